@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class NUI_lang_select_this : MonoBehaviour {
+		
+
+		public void select_this () {
+				// Index among siblings matches the language index, since entries are created in
+				// language order.
+				int set=0;
+				for (int i=0; i<transform.parent.childCount; i++){
+						if (transform.parent.GetChild(i).gameObject == gameObject){
+							set=i; break;
+						}
+				}
+
+				NUI_lang LD = _S.NUI.lang.GetComponent<NUI_lang>();
+				if (_S.LOC.selected_lang!=set){
+				int last_set=_S.LOC.selected_lang;
+				_S.LOC.selected_lang=set;
+				LD.Y_offset = Mathf.Clamp(_S.LOC.selected_lang-last_set,1,-1);
+				// Holds the scroll-driven selection while the list scrolls to the tapped entry.
+				LD.select_hold=0.5f;
+				}
+		}
+
+
+}
