@@ -65,7 +65,7 @@ public class walls_crash : MonoBehaviour {
 		}
 	
 	// Height follows crash: full height while crash is 1, near flat as it reaches 0.
-	transform.localScale= new Vector3(5, MathUtil.Sinerp(.01f,1,crash)*5.25f ,5);
+	transform.localScale= new Vector3(5, quavevan.Sinerp(.01f,1,crash)*5.25f ,5);
 	// Child 1 keeps the world position captured at crash while the parent scales.
 	transform.GetChild(1).position=refl_pos;
 	// Crash drops 3 per second, so the shrink takes about 1/3 s, then it stays tiny until -2,

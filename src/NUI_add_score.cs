@@ -15,13 +15,13 @@ public class NUI_add_score : UnityEngine.MonoBehaviour
 	private float life = default(float);
 	private void OnEnable ()
 	{
-		if (_S.PL && _S.PL.HeroBikeT)
+		if (GameState.Player && GameState.Player.HeroBikeT)
 		{
-			var Sp = UnityEngine.RectTransformUtility.WorldToScreenPoint(UnityEngine.Camera.main, _S.PL.HeroBikeT.position + new UnityEngine.Vector3((float)0, (float)1, (float)0));
+			var Sp = UnityEngine.RectTransformUtility.WorldToScreenPoint(UnityEngine.Camera.main, GameState.Player.HeroBikeT.position + new UnityEngine.Vector3((float)0, (float)1, (float)0));
 			var Wp = default(UnityEngine.Vector3);
 			// Converts the hero's screen point into the pop-up container's plane; if that fails
 			// the pop-up keeps its previous position.
-			if (UnityEngine.RectTransformUtility.ScreenPointToWorldPointInRectangle(_S.POOL.addscore, Sp, UnityEngine.Camera.main, out Wp))
+			if (UnityEngine.RectTransformUtility.ScreenPointToWorldPointInRectangle(GameState.POOL.addscore, Sp, UnityEngine.Camera.main, out Wp))
 			{
 				this.RT.position = Wp;
 			}
@@ -43,11 +43,11 @@ public class NUI_add_score : UnityEngine.MonoBehaviour
 			{
 				// Moved to the pool parent before deactivating, so the loop below no longer sees
 				// it among the live pop-ups.
-				this.RT.parent = _S.POOL.addscore_pool;
+				this.RT.parent = GameState.POOL.addscore_pool;
 				this.gameObject.active = false;
 			}
-			this.RT.localScale = new UnityEngine.Vector3((_S.POOL.addscore_scale).Evaluate(this.life), (_S.POOL.addscore_scale).Evaluate(this.life), (_S.POOL.addscore_scale).Evaluate(this.life));
-			for (global::System.Collections.IEnumerator Enumerator = _S.POOL.addscore.GetEnumerator(); Enumerator.MoveNext(); )
+			this.RT.localScale = new UnityEngine.Vector3((GameState.POOL.addscore_scale).Evaluate(this.life), (GameState.POOL.addscore_scale).Evaluate(this.life), (GameState.POOL.addscore_scale).Evaluate(this.life));
+			for (global::System.Collections.IEnumerator Enumerator = GameState.POOL.addscore.GetEnumerator(); Enumerator.MoveNext(); )
 			{
 				UnityEngine.Transform Tr = ((UnityEngine.Transform)(Enumerator.Current));
 				if (Tr != this.RT)

@@ -17,11 +17,11 @@ public class NUI_crown_screen : UnityEngine.MonoBehaviour
 	private bool help = default(bool);
 	private void OnEnable ()
 	{
-		if (_S.PL)
+		if (GameState.Player)
 		{
 			// Until the crown tutorial is done, input passes through so the tutorial tap in Update
 			// drives the screen.
-			if (!_S.PL.help.crown_screen)
+			if (!GameState.Player.help.crown_screen)
 			{
 				((UnityEngine.CanvasGroup)(base.GetComponent<UnityEngine.CanvasGroup>())).blocksRaycasts = false;
 			}
@@ -46,13 +46,13 @@ public class NUI_crown_screen : UnityEngine.MonoBehaviour
 		this.Y_parent = ((int)0);
 		{
 			var Next = ((int)0);
-			var Count = _S.PL.crown_UPG.Length;
+			var Count = GameState.Player.crown_UPG.Length;
 			while (Next < Count)
 			{
 				var E = Next++;
 				{
 					var G = new global::System.Collections.Generic.List<string>();
-					if (!_S.PL.crown_UPG[E].status)
+					if (!GameState.Player.crown_UPG[E].status)
 					{
 						((UnityEngine.Component)((UnityEngine.Component)this.parent).transform.GetChild(E).GetChild(0)).gameObject.transform.localEulerAngles = new UnityEngine.Vector3((float)0, (float)0, (float)0);
 						((UnityEngine.Component)(((UnityEngine.Component)((UnityEngine.Component)this.parent).transform.GetChild(E).GetChild(0)).gameObject.transform.GetChild(0))).gameObject.active = true;
@@ -65,16 +65,16 @@ public class NUI_crown_screen : UnityEngine.MonoBehaviour
 					{
 						((UnityEngine.Component)((UnityEngine.Component)this.parent).transform.GetChild(E).GetChild(0)).gameObject.transform.localEulerAngles = new UnityEngine.Vector3((float)0, (float)180, (float)0);
 						((UnityEngine.Component)(((UnityEngine.Component)((UnityEngine.Component)this.parent).transform.GetChild(E).GetChild(0)).gameObject.transform.GetChild(0))).gameObject.active = false;
-						G.Add((_S.PL.crown_UPG[E].GO.name));
+						G.Add((GameState.Player.crown_UPG[E].GO.name));
 						this.Y_parent = ((int)((E + 1)));
 					}
 					((get_string)(((UnityEngine.Component)(((UnityEngine.Component)((UnityEngine.Component)this.parent).transform.GetChild(E).GetChild(2))).gameObject.GetComponent<get_string>()))).set_ID(G);
 				}
 			}
 		}
-		((UnityEngine.Component)this.parent).transform.localPosition = new UnityEngine.Vector3((float)0, (float)(-((_S.PL.crown_UPG.Length * 0.5f * 115 - 57.5f)) + this.Y_parent * 115), (float)0);
+		((UnityEngine.Component)this.parent).transform.localPosition = new UnityEngine.Vector3((float)0, (float)(-((GameState.Player.crown_UPG.Length * 0.5f * 115 - 57.5f)) + this.Y_parent * 115), (float)0);
 		// Opens the next card when crowns earned outnumber cards opened and a card remains.
-		if (this.Y_parent - 1 < quavevan.decod(_S.PL.crown_count) && this.Y_parent < _S.PL.crown_UPG.Length)
+		if (this.Y_parent - 1 < quavevan.decod(GameState.Player.crown_count) && this.Y_parent < GameState.Player.crown_UPG.Length)
 		{
 			this.open_new = 1.75f;
 		}
@@ -88,34 +88,34 @@ public class NUI_crown_screen : UnityEngine.MonoBehaviour
 		{
 			// First visit runs a two-tap tutorial, starting only once the guide panel is almost
 			// fully shown.
-			if (!_S.PL.help.crown_screen && _S.NUI.elements.plane_girl[0].phase > 0.9f)
+			if (!GameState.Player.help.crown_screen && GameState.MenuUi.elements.plane_girl[0].phase > 0.9f)
 			{
-				if (!_S.NUI.elements.crown_screen[1].gameObject.active)
+				if (!GameState.MenuUi.elements.crown_screen[1].gameObject.active)
 				{
-					_S.NUI.elements.crown_screen[3].status = true;
-					_S.NUI.elements.crown_screen[3].gameObject.active = true;
+					GameState.MenuUi.elements.crown_screen[3].status = true;
+					GameState.MenuUi.elements.crown_screen[3].gameObject.active = true;
 				}
-				if (_S.NUI.elements.crown_screen[3].phase > 0.9f && UnityEngine.Input.GetMouseButtonDown((int)0) && _S.NUI.elements.crown_screen[3].status)
+				if (GameState.MenuUi.elements.crown_screen[3].phase > 0.9f && UnityEngine.Input.GetMouseButtonDown((int)0) && GameState.MenuUi.elements.crown_screen[3].status)
 				{
-					_S.AU.play(_S.AU.GUI.GUI_btn);
+					GameState.Audio.play(GameState.Audio.GUI.GUI_btn);
 					if (!this.help)
 					{
-						_S.NUI.call_plane_girl_str("kiwi_crown_screen2", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.simple);
+						GameState.MenuUi.call_plane_girl_str("kiwi_crown_screen2", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.simple);
 						this.help = true;
-						_S.NUI.elements.crown_screen[1].gameObject.active = false;
+						GameState.MenuUi.elements.crown_screen[1].gameObject.active = false;
 						// Off then on so the element's OnEnable runs again.
-						_S.NUI.elements.crown_screen[1].gameObject.active = true;
-						_S.NUI.elements.crown_screen[3].phase = (float)0;
+						GameState.MenuUi.elements.crown_screen[1].gameObject.active = true;
+						GameState.MenuUi.elements.crown_screen[3].phase = (float)0;
 					}
 					else 
 					{
 						((UnityEngine.CanvasGroup)(this.GetComponent<UnityEngine.CanvasGroup>())).blocksRaycasts = true;
-						_S.NUI.clear_plane_girl();
-						_S.NUI.elements.crown_screen[3].status = false;
-						_S.NUI.elements.crown_screen[1].status = true;
-						_S.NUI.elements.crown_screen[1].gameObject.active = true;
-						_S.PL.help.crown_screen = true;
-						_S.SL.save_help();
+						GameState.MenuUi.clear_plane_girl();
+						GameState.MenuUi.elements.crown_screen[3].status = false;
+						GameState.MenuUi.elements.crown_screen[1].status = true;
+						GameState.MenuUi.elements.crown_screen[1].gameObject.active = true;
+						GameState.Player.help.crown_screen = true;
+						GameState.SaveLoad.save_help();
 					}
 				}
 			}
@@ -123,20 +123,20 @@ public class NUI_crown_screen : UnityEngine.MonoBehaviour
 			// slowed; the sound plays at 0.9 and the unlock is saved at 0.02.
 			if (this.open_new > (int)0)
 			{
-				_S.NUI.elements.crown_screen[1].status = false;
+				GameState.MenuUi.elements.crown_screen[1].status = false;
 				var Pr = this.open_new;
 				this.open_new -= UnityEngine.Time.unscaledDeltaTime;
 				// Each threshold fires on the single frame the countdown crosses it.
 				if (Pr >= 0.9f && this.open_new <= 0.9f)
 				{
-					_S.AU.play(_S.AU.GUI.open_new_crown);
+					GameState.Audio.play(GameState.Audio.GUI.open_new_crown);
 				}
 				if (Pr >= 0.02f && this.open_new <= 0.02f)
 				{
 					var G = new global::System.Collections.Generic.List<string>();
-					_S.PL.crown_UPG[this.Y_parent].status = true;
-					_S.SL.save_crowns_upgrades();
-					G.Add((_S.PL.crown_UPG[this.Y_parent].GO.name));
+					GameState.Player.crown_UPG[this.Y_parent].status = true;
+					GameState.SaveLoad.save_crowns_upgrades();
+					G.Add((GameState.Player.crown_UPG[this.Y_parent].GO.name));
 					((get_string)(((UnityEngine.Component)(((UnityEngine.Component)((UnityEngine.Component)this.parent).transform.GetChild(this.Y_parent).GetChild(2))).gameObject.GetComponent<get_string>()))).set_ID(G);
 				}
 				// Flip angle rises 0 to 180 along the curve; the lock label hides past 90 while
@@ -154,36 +154,36 @@ public class NUI_crown_screen : UnityEngine.MonoBehaviour
 				{
 					{
 						var Next = 0;
-						var Count = _S.PL.crown_UPG.Length;
+						var Count = GameState.Player.crown_UPG.Length;
 						while (Next < Count)
 						{
 							var E = Next++;
-							if (_S.PL.crown_UPG[E].status)
+							if (GameState.Player.crown_UPG[E].status)
 							{
 								this.Y_parent = ((int)((E + 1)));
 							}
 						}
 					}
-					if (this.Y_parent - 1 < quavevan.decod(_S.PL.crown_count) && this.Y_parent < _S.PL.crown_UPG.Length)
+					if (this.Y_parent - 1 < quavevan.decod(GameState.Player.crown_count) && this.Y_parent < GameState.Player.crown_UPG.Length)
 					{
 						this.open_new = 1.75f;
 					}
-					else if (!_S.PL.help.crown_screen)
+					else if (!GameState.Player.help.crown_screen)
 					{
-						_S.NUI.call_plane_girl_str("kiwi_crown_screen1", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.smile);
+						GameState.MenuUi.call_plane_girl_str("kiwi_crown_screen1", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.smile);
 					}
 					else 
 					{
 						// The all-crowns message shows once, when earned crowns equal one fewer
 						// than the card count.
-						if (!_S.PL.help.crown_screen_all_crowns && quavevan.decod(_S.PL.crown_count) == _S.PL.crown_UPG.Length - 1)
+						if (!GameState.Player.help.crown_screen_all_crowns && quavevan.decod(GameState.Player.crown_count) == GameState.Player.crown_UPG.Length - 1)
 						{
-							_S.NUI.call_plane_girl_str("kiwi_mt09_allcrowns", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.smile);
-							_S.PL.help.crown_screen_all_crowns = true;
-							_S.SL.save_help();
+							GameState.MenuUi.call_plane_girl_str("kiwi_mt09_allcrowns", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.smile);
+							GameState.Player.help.crown_screen_all_crowns = true;
+							GameState.SaveLoad.save_help();
 						}
-						_S.NUI.elements.crown_screen[1].status = true;
-						_S.NUI.elements.crown_screen[1].gameObject.active = true;
+						GameState.MenuUi.elements.crown_screen[1].status = true;
+						GameState.MenuUi.elements.crown_screen[1].gameObject.active = true;
 					}
 				}
 			}
@@ -197,16 +197,16 @@ public class NUI_crown_screen : UnityEngine.MonoBehaviour
 		this.loaded = true;
 		var T = -35f;
 		// E.g. 4 cards put the first at 172.5 and the last at -172.5.
-		var Y = _S.PL.crown_UPG.Length * 0.5f * 115 - 57.5f;
-		((UnityEngine.RectTransform)(((UnityEngine.Component)this.parent).gameObject.GetComponent<UnityEngine.RectTransform>())).sizeDelta = new UnityEngine.Vector2((float)1920, (float)(_S.PL.crown_UPG.Length * 115));
+		var Y = GameState.Player.crown_UPG.Length * 0.5f * 115 - 57.5f;
+		((UnityEngine.RectTransform)(((UnityEngine.Component)this.parent).gameObject.GetComponent<UnityEngine.RectTransform>())).sizeDelta = new UnityEngine.Vector2((float)1920, (float)(GameState.Player.crown_UPG.Length * 115));
 		{
 			var Next = 0;
-			var Count = _S.PL.crown_UPG.Length;
+			var Count = GameState.Player.crown_UPG.Length;
 			while (Next < Count)
 			{
 				int E = Next++;
 				{
-					var R = UnityEngine.Object.Instantiate(_S.PL.crown_UPG[E].GO, new UnityEngine.Vector3(), UnityEngine.Quaternion.identity);
+					var R = UnityEngine.Object.Instantiate(GameState.Player.crown_UPG[E].GO, new UnityEngine.Vector3(), UnityEngine.Quaternion.identity);
 					R.transform.parent = (this.parent);
 					R.transform.localScale = new UnityEngine.Vector3((float)50, (float)50, (float)50);
 					R.transform.localEulerAngles = new UnityEngine.Vector3();

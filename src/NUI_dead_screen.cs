@@ -34,7 +34,7 @@ public class NUI_dead_screen : MonoBehaviour
 			GA.Add("HEROISM");
 			GA.Add("$  ");
 			GA.Add("lvl_lable");
-			GA.Add("$" + quavevan.decod(_S.PL.score_lvl).ToString());
+			GA.Add("$" + quavevan.decod(GameState.Player.score_lvl).ToString());
 			this.score_lvl.set_ID(GA);
 		}
 	}
@@ -42,45 +42,45 @@ public class NUI_dead_screen : MonoBehaviour
 	{
 		unchecked
 		{
-			if (_S.PL)
+			if (GameState.Player)
 			{
-				_S.ZL.hide_panel();
-				_S.PL.extra_life = false;
-				_S.PL.extra_life_used = false;
-				if (_S.GS.gas_enable)
+				GameState.ZoneLabels.hide_panel();
+				GameState.Player.extra_life = false;
+				GameState.Player.extra_life_used = false;
+				if (GameState.GasSystem.gas_enable)
 				{
 					// Counts runs toward the next ad and stops at the show threshold.
-					_S.GS.popup_cur_queue++;
-					if (_S.GS.popup_cur_queue > _S.GS.popup_show_queue)
+					GameState.GasSystem.popup_cur_queue++;
+					if (GameState.GasSystem.popup_cur_queue > GameState.GasSystem.popup_show_queue)
 					{
-						_S.GS.popup_cur_queue = _S.GS.popup_show_queue;
+						GameState.GasSystem.popup_cur_queue = GameState.GasSystem.popup_show_queue;
 					}
 				}
-				_S.PL.flight_checkpoint_timer = (float)0;
+				GameState.Player.flight_checkpoint_timer = (float)0;
 				// Finishing this flight mission moves the checkpoint on one zone part; after part
 				// 3 the zone advances and the part returns to 1.
-				if (_S.LVLS.missions_order.Count == 1 && _S.LVLS.current_mission && _S.LVLS.current_mission.GetComponent<mt10_flight>() && _S.LVLS.current_mission.GetComponent<mt10_flight>().change_zone_progress == 3)
+				if (GameState.Levels.missions_order.Count == 1 && GameState.Levels.current_mission && GameState.Levels.current_mission.GetComponent<mt10_flight>() && GameState.Levels.current_mission.GetComponent<mt10_flight>().change_zone_progress == 3)
 				{
-					_S.PL.rate.later = false;
-					_S.SL.save_rate();
-					_S.LVLS.start_from_flight = false;
-					_S.SL.save_start_from();
-					_S.PL.current_zone_part++;
-					if (quavevan.decod(_S.PL.current_zone_part) > 3)
+					GameState.Player.rate.later = false;
+					GameState.SaveLoad.save_rate();
+					GameState.Levels.start_from_flight = false;
+					GameState.SaveLoad.save_start_from();
+					GameState.Player.current_zone_part++;
+					if (quavevan.decod(GameState.Player.current_zone_part) > 3)
 					{
-						_S.PL.current_zone++;
-						_S.PL.current_zone_part = quavevan.cod((int)1);
+						GameState.Player.current_zone++;
+						GameState.Player.current_zone_part = quavevan.cod((int)1);
 					}
-					_S.PL.set_checkpoint();
+					GameState.Player.set_checkpoint();
 				}
 				this.new_skins = ((int)0);
 				this.wheel_of_F = false;
 				// The wheel is offered only above 49 points with the roulette upgrade.
-				if (_S.PL.upgrades.roulette && quavevan.decod(_S.PL.current_score) > 49)
+				if (GameState.Player.upgrades.roulette && quavevan.decod(GameState.Player.current_score) > 49)
 				{
 					this.wheel_of_F = true;
 				}
-				this.crown_counter.text = "x " + quavevan.decod(_S.PL.crown_count).ToString();
+				this.crown_counter.text = "x " + quavevan.decod(GameState.Player.crown_count).ToString();
 				this.update_score_lvl();
 			}
 			this.reset_phase();
@@ -97,10 +97,10 @@ public class NUI_dead_screen : MonoBehaviour
 		{
 			// Fires on the first frame the queue reaches its threshold and resets it, so an ad
 			// shows at most once per cycle.
-			if (_S.GS.gas_enable & _S.PL.help.main_game && _S.GS.popup_cur_queue >= _S.GS.popup_show_queue)
+			if (GameState.GasSystem.gas_enable & GameState.Player.help.main_game && GameState.GasSystem.popup_cur_queue >= GameState.GasSystem.popup_show_queue)
 			{
-				_S.GS.popup_cur_queue = 0;
-				_S.ADS.ShowInterstitial();
+				GameState.GasSystem.popup_cur_queue = 0;
+				GameState.Ads.ShowInterstitial();
 			}
 			if (hold_ad && UnityEngine.Input.GetMouseButtonDown((int)0))
 			{
@@ -116,19 +116,19 @@ public class NUI_dead_screen : MonoBehaviour
 			if (this.phase < 1f & !this.hold_ad)
 			{
 				// Fog fades to clear over the first half second of phase.
-				_S.LVLS.fog_line.color = UnityEngine.Vector4.Lerp(_S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].fog_color, new UnityEngine.Vector4(0f, 0f, 0f, 0f), UnityEngine.Mathf.Clamp01(phase * 2f));
-				_S.LVLS.fog_center.color = UnityEngine.Vector4.Lerp(_S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].centr_color, new UnityEngine.Vector4(0f, 0f, 0f, 0f), UnityEngine.Mathf.Clamp01(phase * 2f));
-				if (!_S.PL.rate.rated && _S.PL.rate.rate_wait < ((int)100) && this.phase == 0.1f)
+				GameState.Levels.fog_line.color = UnityEngine.Vector4.Lerp(GameState.Levels.zone_theme[GameState.Levels.cur_zone_Ground_Mat].fog_color, new UnityEngine.Vector4(0f, 0f, 0f, 0f), UnityEngine.Mathf.Clamp01(phase * 2f));
+				GameState.Levels.fog_center.color = UnityEngine.Vector4.Lerp(GameState.Levels.zone_theme[GameState.Levels.cur_zone_Ground_Mat].centr_color, new UnityEngine.Vector4(0f, 0f, 0f, 0f), UnityEngine.Mathf.Clamp01(phase * 2f));
+				if (!GameState.Player.rate.rated && GameState.Player.rate.rate_wait < ((int)100) && this.phase == 0.1f)
 				{
-					_S.PL.rate.rate_wait++;
-					_S.SL.save_rate();
+					GameState.Player.rate.rate_wait++;
+					GameState.SaveLoad.save_rate();
 				}
 				var Ph = this.phase;
 				this.phase += UnityEngine.Time.unscaledDeltaTime;
 				// Photo shows once, on the frame phase crosses 0.15.
-				if (_S.PC.have_photo && this.phase >= 0.15f && Ph <= 0.15f)
+				if (GameState.PhotoCam.have_photo && this.phase >= 0.15f && Ph <= 0.15f)
 				{
-					_S.PC.P.show_photo(new UnityEngine.Vector3((float)-215, (float)0, (float)0), (float)160);
+					GameState.PhotoCam.P.show_photo(new UnityEngine.Vector3((float)-215, (float)0, (float)0), (float)160);
 				}
 				if (this.phase > 0.4f)
 				{
@@ -144,8 +144,8 @@ public class NUI_dead_screen : MonoBehaviour
 				{
 					this.progress_lbl.gameObject.active = true;
 					this.progress_lbl.status = true;
-					_S.NUI.elements.dead[5].gameObject.active = true;
-					_S.NUI.elements.dead[5].status = true;
+					GameState.MenuUi.elements.dead[5].gameObject.active = true;
+					GameState.MenuUi.elements.dead[5].status = true;
 				}
 				else if (this.phase > 0.7f)
 				{

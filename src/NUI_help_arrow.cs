@@ -39,7 +39,7 @@ _on=true;
 
 
 				arrow.transform.eulerAngles = new Vector3(-90, Mathf.Repeat(Time.unscaledTime*100,360), 0);
-				glow.transform.eulerAngles = new Vector3(0, _S.cam_root_s.transform.eulerAngles.y, 0);
+				glow.transform.eulerAngles = new Vector3(0, GameState.cam_root_s.transform.eulerAngles.y, 0);
 
 
 				root.transform.localPosition = new Vector3(0, 2-pow*0.5f+Mathf.Sin(Time.unscaledTime*2)*0.15f, 0);
@@ -47,11 +47,11 @@ _on=true;
                 pos = parent.position;
             }
 				// Pushed 5 units along the camera view vector so it sits in front of the scene.
-				transform.position = pos+offset+_S.cam_root_s.wiev_vec*5;
+				transform.position = pos+offset+GameState.cam_root_s.wiev_vec*5;
 
-				if (_S.PL && _S.PL.HeroBikeT){
+				if (GameState.Player && GameState.Player.HeroBikeT){
 						// Turns off once the bike comes within 0.75 of the arrow's x or passes it.
-						if (_S.PL.HeroBikeT.position.x+0.75f>pos.x+offset.x){
+						if (GameState.Player.HeroBikeT.position.x+0.75f>pos.x+offset.x){
 						_on=false;
 						}
 				}

@@ -16,7 +16,7 @@ public class NUI_lang : MonoBehaviour {
 
 
 		void OnEnable () {
-		if (_S.LVLS){
+		if (GameState.Levels){
 				timer=0;
 				Y_offset=0;
 				load_lang();
@@ -27,16 +27,16 @@ public class NUI_lang : MonoBehaviour {
 		void load_lang () { if (!loaded){loaded=true;
 				// Entries are spaced skin_txt_size apart and centred on zero, e.g. 3 languages
 				// give offsets -60, 0 and 60.
-				float half = _S.LOC.all.Length*skin_txt_size*-0.5f + skin_txt_size*0.5f;
+				float half = GameState.Localization.all.Length*skin_txt_size*-0.5f + skin_txt_size*0.5f;
 				float addit=0;
 				
 				// Adds 600 of padding so the first and last entries can still scroll to the
 				// centre.
-				lang_points.GetComponent<RectTransform>().sizeDelta = new Vector2(270,(_S.LOC.all.Length-1)*skin_txt_size+50+600);
+				lang_points.GetComponent<RectTransform>().sizeDelta = new Vector2(270,(GameState.Localization.all.Length-1)*skin_txt_size+50+600);
 
-				_S.LOC.set_lang(); int old_lang = _S.LOC.selected_lang;
-				int i=0; foreach(TextAsset TA in _S.LOC.all){
-				GameObject SM = (GameObject)Instantiate(_S.IC.UI.lang_point, new Vector3(), Quaternion.identity);
+				GameState.Localization.set_lang(); int old_lang = GameState.Localization.selected_lang;
+				int i=0; foreach(TextAsset TA in GameState.Localization.all){
+				GameObject SM = (GameObject)Instantiate(GameState.InstanceContent.UI.lang_point, new Vector3(), Quaternion.identity);
 				SM.transform.parent = lang_points;
 				SM.transform.localEulerAngles = new Vector3();
 				SM.transform.localPosition = new Vector3(0,-half-addit,0);
@@ -44,37 +44,37 @@ public class NUI_lang : MonoBehaviour {
 
 				// Each language is switched to briefly to read its own name, then the saved choice
 				// is restored.
-				_S.LOC.selected_lang = i;
-				_S.LOC.set_lang();
-                SM.GetComponent<UnityEngine.UI.Text>().text = _S.LOC.find_string("lang_full");
+				GameState.Localization.selected_lang = i;
+				GameState.Localization.set_lang();
+                SM.GetComponent<UnityEngine.UI.Text>().text = GameState.Localization.find_string("lang_full");
 				addit += skin_txt_size;
 				i++;}
-				_S.LOC.selected_lang = old_lang;
-				_S.LOC.set_lang();
+				GameState.Localization.selected_lang = old_lang;
+				GameState.Localization.set_lang();
 		}}
 
 		void set_lang () {
 				List<string> eds = new List<string>();
 				eds.Add("kiwi_set_lang");
-				_S.NUI.call_plane_girl(eds, NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.simple);
+				GameState.MenuUi.call_plane_girl(eds, NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.simple);
 
 				// Scroll offset that centres the selected entry; this matches Update.
-				float half = _S.LOC.selected_lang*skin_txt_size - lang_points.transform.childCount*skin_txt_size*0.5f + skin_txt_size*0.5f;
+				float half = GameState.Localization.selected_lang*skin_txt_size - lang_points.transform.childCount*skin_txt_size*0.5f + skin_txt_size*0.5f;
 				lang_points.transform.localPosition = new Vector3(0,half,0);
 
 				reload_lang();
 		}
 		void reload_lang () {
-				_S.AU.play(_S.AU.WOF.click);
-				_S.SL.save_sets();
+				GameState.Audio.play(GameState.Audio.WOF.click);
+				GameState.SaveLoad.save_sets();
 		}
 
 		void Update () {
 
-				float half = _S.LOC.selected_lang*skin_txt_size - lang_points.transform.childCount*skin_txt_size*0.5f + skin_txt_size*0.5f;
+				float half = GameState.Localization.selected_lang*skin_txt_size - lang_points.transform.childCount*skin_txt_size*0.5f + skin_txt_size*0.5f;
 				float current = lang_points.localPosition.y;
 
-				int last_select = _S.LOC.selected_lang;
+				int last_select = GameState.Localization.selected_lang;
 
 				if (select_hold>0){
 					select_hold -= Time.unscaledDeltaTime;
@@ -88,16 +88,16 @@ public class NUI_lang : MonoBehaviour {
 				if (select_hold==0){
 						// Moving more than half a row off centre steps the selection by one per
 						// frame.
-						if (current<half - skin_txt_size*0.5f){_S.LOC.selected_lang--;}
-						if (current>half + skin_txt_size*0.5f){_S.LOC.selected_lang++;}
+						if (current<half - skin_txt_size*0.5f){GameState.Localization.selected_lang--;}
+						if (current>half + skin_txt_size*0.5f){GameState.Localization.selected_lang++;}
 				}
 
-				if (last_select==_S.LOC.selected_lang){
+				if (last_select==GameState.Localization.selected_lang){
 					float delta = current-half;
 					// Pulls the list back to centre, with speed proportional to the distance.
 					_SR.velocity = new Vector2(0,-delta*25);
 				}else{
-					Y_offset=last_select-_S.LOC.selected_lang;
+					Y_offset=last_select-GameState.Localization.selected_lang;
 					_SR.velocity = new Vector2(0,0);
 					// Any change of selection plays a click and saves the settings.
 					reload_lang();

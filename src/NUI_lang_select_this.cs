@@ -13,11 +13,11 @@ public class NUI_lang_select_this : MonoBehaviour {
 						}
 				}
 
-				NUI_lang LD = _S.NUI.lang.GetComponent<NUI_lang>();
-				if (_S.LOC.selected_lang!=set){
-				int last_set=_S.LOC.selected_lang;
-				_S.LOC.selected_lang=set;
-				LD.Y_offset = Mathf.Clamp(_S.LOC.selected_lang-last_set,1,-1);
+				NUI_lang LD = GameState.MenuUi.lang.GetComponent<NUI_lang>();
+				if (GameState.Localization.selected_lang!=set){
+				int last_set=GameState.Localization.selected_lang;
+				GameState.Localization.selected_lang=set;
+				LD.Y_offset = Mathf.Clamp(GameState.Localization.selected_lang-last_set,1,-1);
 				// Holds the scroll-driven selection while the list scrolls to the tapped entry.
 				LD.select_hold=0.5f;
 				}

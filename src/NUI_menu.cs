@@ -149,12 +149,12 @@ public class NUI_menu : MonoBehaviour
                 // 2.01 to 1.98 shows 2 (1 + 1), once per second instead of every frame.
                 if((int)pause_timer != (int)old_timer)
                     {
-                    _S.ZL.race_timer((int)(pause_timer + 1));
+                    GameState.ZoneLabels.race_timer((int)(pause_timer + 1));
                     }
                 }
             else
                 {
-                _S.ZL.hide_panel();
+                GameState.ZoneLabels.hide_panel();
                 }
             // The extra 0.25 s below zero lets the panel hide before play resumes; resetting pause
             // here matters because control_time_scale would otherwise force timeScale back to 0.
@@ -197,7 +197,7 @@ public class NUI_menu : MonoBehaviour
         {
         List<string> plane_girl_set = new List<string>();
         plane_girl_set.Add(str);
-        _S.NUI.call_plane_girl(plane_girl_set, PGM, Atype);
+        GameState.MenuUi.call_plane_girl(plane_girl_set, PGM, Atype);
         }
     /// <summary>
     /// Shows the companion with a queue of string IDs; the first is shown at once and removed, the
@@ -210,7 +210,7 @@ public class NUI_menu : MonoBehaviour
         // replay it.
         if(!elements.plane_girl[0].gameObject.active)
             {
-            _S.AU.play(_S.AU.KIWI.show);
+            GameState.Audio.play(GameState.Audio.KIWI.show);
             }
         plane_girl_mode = PGM;
         plane_girl_string = PGS;
@@ -272,8 +272,8 @@ public class NUI_menu : MonoBehaviour
 
             if(plane_girl_timer < 3.5f)
                 {
-                _S.NUI.elements.dead[2].gameObject.active = true;
-                _S.NUI.elements.dead[2].status = true;
+                GameState.MenuUi.elements.dead[2].gameObject.active = true;
+                GameState.MenuUi.elements.dead[2].status = true;
                 }
 
             if(plane_girl_timer < 3)
@@ -281,11 +281,11 @@ public class NUI_menu : MonoBehaviour
                 plane_girl_timer = 1;
                 if(Input.GetMouseButton(0))
                     {
-                    _S.AU.play(_S.AU.GUI.GUI_btn);
+                    GameState.Audio.play(GameState.Audio.GUI.GUI_btn);
                     plane_girl_timer = 0;
                     elements.plane_girl[0].status = false;
                     elements.plane_girl[1].status = false;
-                    _S.LVLS.goto_tavern();
+                    GameState.Levels.goto_tavern();
                     }
 
                 }
@@ -355,7 +355,7 @@ public class NUI_menu : MonoBehaviour
         {
         // Multitouch is only on while the player can control the bike, so menus receive single
         // taps.
-        if(!_S.PL.controlable)
+        if(!GameState.Player.controlable)
             {
             if(Input.multiTouchEnabled)
                 {
@@ -414,16 +414,16 @@ public class NUI_menu : MonoBehaviour
     public void open_life_screen()
         {
         elements_close_all();
-        _S.NUI.time_scale = 0;
+        GameState.MenuUi.time_scale = 0;
         // The extra-life offer appears only when one is owned and not yet used; otherwise the
         // plain life screen opens.
-        if(_S.PL.extra_life & !_S.PL.extra_life_used)
+        if(GameState.Player.extra_life & !GameState.Player.extra_life_used)
             {
             elements.life[1].gameObject.active = true;
             elements.life[1].status = true;
             elements.life[2].gameObject.active = true;
             elements.life[2].status = true;
-            _S.NUI.call_plane_girl_str("kiwi_get_extra_life", _plane_girl_mode.online_hold, NUI_kiwi._Atype.ooy);
+            GameState.MenuUi.call_plane_girl_str("kiwi_get_extra_life", _plane_girl_mode.online_hold, NUI_kiwi._Atype.ooy);
             }
         else
             {
@@ -454,26 +454,26 @@ public class NUI_menu : MonoBehaviour
     /// </summary>
     public void open_dead_screen()
         {
-        if(!_S.PL.help.main_game)
+        if(!GameState.Player.help.main_game)
             {
-            _S.PL.fin_education();
-            _S.LVLS.goto_tavern();
+            GameState.Player.fin_education();
+            GameState.Levels.goto_tavern();
             }
         else
             {
-            _S.NUI.clear_plane_girl();
-            _S.POOL.hide_maincontrol();
-            _S.POOL.hide_score();
-            if(_S.LVLS.current_mission.GetComponent<mt04_race>())
+            GameState.MenuUi.clear_plane_girl();
+            GameState.POOL.hide_maincontrol();
+            GameState.POOL.hide_score();
+            if(GameState.Levels.current_mission.GetComponent<mt04_race>())
                 {
-                _S.LVLS.start_from_race = false;
-                _S.SL.save_start_from();
-                _S.LVLS.goto_tavern();
+                GameState.Levels.start_from_race = false;
+                GameState.SaveLoad.save_start_from();
+                GameState.Levels.goto_tavern();
                 }
             else
                 {
-                _S.NUI.time_scale = 0;
-                _S.ZL.hide_panel();
+                GameState.MenuUi.time_scale = 0;
+                GameState.ZoneLabels.hide_panel();
                 elements_close_all();
                 elements.dead[1].gameObject.active = true;
                 elements.dead[1].status = true;
@@ -494,9 +494,9 @@ public class NUI_menu : MonoBehaviour
         }
     public void open_crown_screen()
         {
-        _S.POOL.hide_maincontrol();
+        GameState.POOL.hide_maincontrol();
         elements_close_all();
-        _S.ZL.hide_panel();
+        GameState.ZoneLabels.hide_panel();
         foreach(NUI_elements x in elements.crown_screen)
             {
             x.gameObject.active = true;
@@ -507,36 +507,36 @@ public class NUI_menu : MonoBehaviour
         }
     public void close_btn()
     {
-        _S.SL.save_crowns_upgrades();
+        GameState.SaveLoad.save_crowns_upgrades();
         clear_plane_girl();
         // After the crown screen in a mt09_general_skeleton mission, play continues into the next
         // mission instead of closing the shop.
-        if (elements.crown_screen[0].gameObject.active && _S.LVLS.current_mission && _S.LVLS.current_mission.GetComponent<mt09_general_skeleton>())
+        if (elements.crown_screen[0].gameObject.active && GameState.Levels.current_mission && GameState.Levels.current_mission.GetComponent<mt09_general_skeleton>())
             {
-            _S.NUI.elements_close_all();
-            _S.NUI.open_game();
-            _S.PL.controlable = true;
-            _S.PL.Hero_bike.movement_enable = true;
+            GameState.MenuUi.elements_close_all();
+            GameState.MenuUi.open_game();
+            GameState.Player.controlable = true;
+            GameState.Player.Hero_bike.movement_enable = true;
             // Turns the bike by 90 degrees, wrapping anything above 45 back to -45, so the angle
             // stays within -45..45.
-            _S.PL.Hero_bike.movement_angle += 90;
-            if (_S.PL.Hero_bike.movement_angle > 45)
+            GameState.Player.Hero_bike.movement_angle += 90;
+            if (GameState.Player.Hero_bike.movement_angle > 45)
                 {
-                _S.PL.Hero_bike.movement_angle = -45;
+                GameState.Player.Hero_bike.movement_angle = -45;
                 }
-            _S.PL.Hero_bike.auto_drift = true;
-            _S.NUI.close_elements(_S.NUI.elements.ene_lifes);
-                _S.PL.cur_stat.skulls += 1;
-            _S.LVLS.next_mission(false);
-            _S.PL.flight_checkpoint_timer = 0.5f;
-            _S.PL.check_checkpoint_type = player._CPtype.flight;
-            _S.PL.set_upgrades();
-            _S.PL.rate.later = false;
-            _S.SL.save_rate();
+            GameState.Player.Hero_bike.auto_drift = true;
+            GameState.MenuUi.close_elements(GameState.MenuUi.elements.ene_lifes);
+                GameState.Player.cur_stat.skulls += 1;
+            GameState.Levels.next_mission(false);
+            GameState.Player.flight_checkpoint_timer = 0.5f;
+            GameState.Player.check_checkpoint_type = player._CPtype.flight;
+            GameState.Player.set_upgrades();
+            GameState.Player.rate.later = false;
+            GameState.SaveLoad.save_rate();
             }
         else
             {
-            _S.NUI.close_shop();
+            GameState.MenuUi.close_shop();
             }
          
 
@@ -544,9 +544,9 @@ public class NUI_menu : MonoBehaviour
 
     public void pause_game()
     {
-        _S.NUI.clear_plane_girl();
-        _S.POOL.hide_maincontrol();
-        _S.POOL.hide_score();
+        GameState.MenuUi.clear_plane_girl();
+        GameState.POOL.hide_maincontrol();
+        GameState.POOL.hide_score();
         pause = true;
         elements_close_all();
         foreach (NUI_elements x in elements.pause)
@@ -557,25 +557,25 @@ public class NUI_menu : MonoBehaviour
 
         // Element 7 stays closed until the main tutorial is done and new skins are enabled; only
         // then does the companion announce the race.
-        if (!_S.PL.help.main_game || !_S.PL.new_skins_enable)
+        if (!GameState.Player.help.main_game || !GameState.Player.new_skins_enable)
             {
             elements.pause[7].status = false;
             }
         else
             {
-            _S.NUI.call_plane_girl_str("kiwi_pause_race_available", _plane_girl_mode.online_hold, NUI_kiwi._Atype.smile);
+            GameState.MenuUi.call_plane_girl_str("kiwi_pause_race_available", _plane_girl_mode.online_hold, NUI_kiwi._Atype.smile);
             }
-        if (_S.PC.have_photo)
+        if (GameState.PhotoCam.have_photo)
             {
-            _S.PC.P.show_photo(new Vector3(0, 40, 0), 170);
+            GameState.PhotoCam.P.show_photo(new Vector3(0, 40, 0), 170);
             }
         // The debug element is shown only when temp_pause_debug is set.
-        if (!_S.PL.temp_pause_debug)
+        if (!GameState.Player.temp_pause_debug)
             {
             elements.pause[8].status = false;
             elements.pause[8].gameObject.SetActive(false);
             }
-        _S.ZL.hide_panel();
+        GameState.ZoneLabels.hide_panel();
     }
     public void open_game()
     {
@@ -588,22 +588,22 @@ public class NUI_menu : MonoBehaviour
         }
         // Element 0 of the game screen stays hidden during races and before the main tutorial is
         // finished.
-        if(_S.LVLS.current_mission.GetComponent<mt04_race>() || !_S.PL.help.main_game)
+        if(GameState.Levels.current_mission.GetComponent<mt04_race>() || !GameState.Player.help.main_game)
             {
             elements.game[0].status = false;
             }
 
-        if (!_S.PL.new_skins_enable)
+        if (!GameState.Player.new_skins_enable)
             {
             elements.game[2].status = false;
             }
-        _S.PL.check_new_skins_enable();
+        GameState.Player.check_new_skins_enable();
     }
     public void unpause_game()
     {
         elements_close_all();
         clear_plane_girl();
-        _S.cam_root_s.current_post = 0;
+        GameState.cam_root_s.current_post = 0;
         // At full speed the game screen opens at once; otherwise the countdown in Update resumes
         // play.
         if (Time.timeScale == 1)
@@ -618,58 +618,58 @@ public class NUI_menu : MonoBehaviour
     }
     public void close_shop()
     {
-        _S.LVLS.fog_line.gameObject.active = true;
+        GameState.Levels.fog_line.gameObject.active = true;
         clear_plane_girl();
         pause = false;
         shop.active = false;
         // Closing the shop inside the tavern returns to a menu; anywhere else it resumes riding
         // with the bike reset to angle -45.
-        if ((bool)_S.LVLS.current_mission & (bool)_S.LVLS.current_mission.GetComponent<mt00_tavern>() & !_S.LVLS.last_mission)
+        if ((bool)GameState.Levels.current_mission & (bool)GameState.Levels.current_mission.GetComponent<mt00_tavern>() & !GameState.Levels.last_mission)
             {
             // The first language choice is saved here, so the language screen later opens with
             // camera post 3 instead of 1.
-            if (_S.LVLS.start_from_flight & _S.PL.help.main_game && !_S.LVLS.start_from_race)
+            if (GameState.Levels.start_from_flight & GameState.Player.help.main_game && !GameState.Levels.start_from_race)
                 {
-                _S.POOL.flight_mission_angar.reset_angar(bike._Ttype.air);
+                GameState.POOL.flight_mission_angar.reset_angar(bike._Ttype.air);
                 auto_open_menu();
                 }
             else
                 {
-                if (!_S.PL.help.language)
+                if (!GameState.Player.help.language)
                     {
-                    _S.PL.help.language = true;
-                    _S.SL.save_help();
+                    GameState.Player.help.language = true;
+                    GameState.SaveLoad.save_help();
                     }
-                if (_S.PL.help.main_start)
+                if (GameState.Player.help.main_start)
                     {
                     auto_open_menu();
                     }
                 else
                     {
-                    _S.NUI.open_main_start();
+                    GameState.MenuUi.open_main_start();
                     }
                 }
             }
         else
             {
-            _S.POOL.add_plane_shadow(_S.PL.HeroBikeT.transform.position, Random.Range(0, 360));
+            GameState.POOL.add_plane_shadow(GameState.Player.HeroBikeT.transform.position, Random.Range(0, 360));
             Time.timeScale = 1;
-            _S.cam_root_s.current_post = 0;
-            _S.PL.Hero_bike.movement_enable = true;
-            _S.PL.Hero_bike.movement_angle = -45;
+            GameState.cam_root_s.current_post = 0;
+            GameState.Player.Hero_bike.movement_enable = true;
+            GameState.Player.Hero_bike.movement_angle = -45;
 
-            _S.PL.Hero_biker.biker_do = biker._biker_do.ride_bike;
-            _S.PL.controlable = true;
-            _S.PL.Hero_bike.movement_enable = true;
-            _S.cam_root_s.look_at = my_camera._look_at.Hero;
-            _S.PL.Hero_bike.culldown_color = Color.white;
-            _S.PL.Hero_bike.god_culldown = 1;
+            GameState.Player.Hero_biker.biker_do = biker._biker_do.ride_bike;
+            GameState.Player.controlable = true;
+            GameState.Player.Hero_bike.movement_enable = true;
+            GameState.cam_root_s.look_at = my_camera._look_at.Hero;
+            GameState.Player.Hero_bike.culldown_color = Color.white;
+            GameState.Player.Hero_bike.god_culldown = 1;
             open_game();
             }
         // Null shadow colour entries are removed before the shop and sets are saved.
-        _S.LVLS._shadow_color.RemoveAll(item => item == null);
-        _S.SL.save_shop();
-        _S.SL.save_sets();
+        GameState.Levels._shadow_color.RemoveAll(item => item == null);
+        GameState.SaveLoad.save_shop();
+        GameState.SaveLoad.save_sets();
         System.GC.Collect();
     }
     public void auto_close_menu()
@@ -680,30 +680,30 @@ public class NUI_menu : MonoBehaviour
     {
         // Resets all water border values to 4.5 together so no transition from an earlier border
         // plays.
-        _S.LVLS.water_border = 4.5f;
-        _S.LVLS.set_water_border = 4.5f - 0;
-        _S.LVLS.water_border_new = _S.LVLS.set_water_border;
-        _S.LVLS.water_border_phase = 0.01f;
-        _S.LVLS.water_border_old = 4.5f;
-        _S.POOL.hide_maincontrol();
+        GameState.Levels.water_border = 4.5f;
+        GameState.Levels.set_water_border = 4.5f - 0;
+        GameState.Levels.water_border_new = GameState.Levels.set_water_border;
+        GameState.Levels.water_border_phase = 0.01f;
+        GameState.Levels.water_border_old = 4.5f;
+        GameState.POOL.hide_maincontrol();
         elements_close_all();
         shop.active = false;
         lang.active = false;
-        _S.cam_root_s.current_post = 0;
+        GameState.cam_root_s.current_post = 0;
         clear_plane_girl();
         pause = false;
         Time.timeScale = 1;
-        _S.POOL.add_wall(new Vector3(1.55f, 0, -5.15f));
-        _S.POOL.add_wall(new Vector3(6.67f, 0, 7.31f));
-        _S.POOL.add_wall(new Vector3(-3.6f, 0, 2.39f));
-        _S.POOL.add_wall(new Vector3(3.21f, 0, 6.76f));
-        _S.POOL.add_wall(new Vector3(5.25f, 0, -8.98f));
-        _S.POOL.add_wall(new Vector3(11.78f, 0, -5.2f));
-        _S.POOL.add_wall(new Vector3(8.92f, 0, 5.28f));
-        _S.POOL.add_wall(new Vector3(-.39f, 0, -3.54f));
-        _S.POOL.help_HR_grave.active = true;
+        GameState.POOL.add_wall(new Vector3(1.55f, 0, -5.15f));
+        GameState.POOL.add_wall(new Vector3(6.67f, 0, 7.31f));
+        GameState.POOL.add_wall(new Vector3(-3.6f, 0, 2.39f));
+        GameState.POOL.add_wall(new Vector3(3.21f, 0, 6.76f));
+        GameState.POOL.add_wall(new Vector3(5.25f, 0, -8.98f));
+        GameState.POOL.add_wall(new Vector3(11.78f, 0, -5.2f));
+        GameState.POOL.add_wall(new Vector3(8.92f, 0, 5.28f));
+        GameState.POOL.add_wall(new Vector3(-.39f, 0, -3.54f));
+        GameState.POOL.help_HR_grave.active = true;
         
-        _S.LVLS.current_mission.GetComponent<mt00_tavern>().help_mission_progress = 1;
+        GameState.Levels.current_mission.GetComponent<mt00_tavern>().help_mission_progress = 1;
     }
     public void open_promo()
         {
@@ -727,18 +727,18 @@ public class NUI_menu : MonoBehaviour
                 }
             }
 
-        _S.LVLS.fog_line.gameObject.active = true;
-        if (!_S.LVLS.start_from_race)
+        GameState.Levels.fog_line.gameObject.active = true;
+        if (!GameState.Levels.start_from_race)
         {
-            _S.POOL.help_maincontrol.active = true;
+            GameState.POOL.help_maincontrol.active = true;
         }
 
-        if (_S.LVLS.start_from_race)
-        { _S.ZL.race_start(); };
+        if (GameState.Levels.start_from_race)
+        { GameState.ZoneLabels.race_start(); };
         elements_close_all();
         shop.active = false;
         lang.active = false;
-        _S.cam_root_s.current_post = 0;
+        GameState.cam_root_s.current_post = 0;
         foreach (NUI_elements x in elements.main)
         {
             x.gameObject.active = true;
@@ -746,28 +746,28 @@ public class NUI_menu : MonoBehaviour
         }
         // Element 4 of the main menu is shown only when starting from the wheel of fortune and not
         // from a race.
-        if (!_S.LVLS.start_from_wheel_of_fortune || _S.LVLS.start_from_race)
+        if (!GameState.Levels.start_from_wheel_of_fortune || GameState.Levels.start_from_race)
             {
             elements.main[4].status = false;
             elements.main[4].gameObject.SetActive(false);
             }
 
-        Text crown_miss_new = _S.NUI.elements.main[5].transform.GetChild(0).GetComponent<Text>();
-        crown_miss_new.text = quavevan.decod(_S.PL.crown_count).ToString();
+        Text crown_miss_new = GameState.MenuUi.elements.main[5].transform.GetChild(0).GetComponent<Text>();
+        crown_miss_new.text = quavevan.decod(GameState.Player.crown_count).ToString();
 
-        if (!_S.LVLS.start_from_race)
+        if (!GameState.Levels.start_from_race)
             {
-            _S.AU.MUSIC.play = true;
-                _S.NUI.elements.main[3].enabled = true;
+            GameState.Audio.MUSIC.play = true;
+                GameState.MenuUi.elements.main[3].enabled = true;
                 // Zone text is shown as "zone-part", e.g. zone 2 part 3 reads "2-3".
-                _S.NUI.elements.main[3].transform.GetChild(0).GetComponent<Text>().text = quavevan.decod(_S.PL.current_zone).ToString() + "-" + quavevan.decod(_S.PL.current_zone_part);
+                GameState.MenuUi.elements.main[3].transform.GetChild(0).GetComponent<Text>().text = quavevan.decod(GameState.Player.current_zone).ToString() + "-" + quavevan.decod(GameState.Player.current_zone_part);
             }
         else
             {
-            _S.NUI.elements.main[3].enabled = false;
-            _S.NUI.elements.main[3].gameObject.SetActive(false);
+            GameState.MenuUi.elements.main[3].enabled = false;
+            GameState.MenuUi.elements.main[3].gameObject.SetActive(false);
             }
-        if(_S.GS.gas_enable)
+        if(GameState.GasSystem.gas_enable)
             {
             elements.main[1].status = true;
             elements.main[1].gameObject.SetActive(true);
@@ -777,42 +777,42 @@ public class NUI_menu : MonoBehaviour
             elements.main[1].status = false;
             elements.main[1].gameObject.SetActive(false);
             }
-        Text x2 = _S.NUI.elements.main[8].transform.GetChild(0).GetComponent<Text>();
-        x2.text = quavevan.decod(_S.PL.max_score).ToString();
+        Text x2 = GameState.MenuUi.elements.main[8].transform.GetChild(0).GetComponent<Text>();
+        x2.text = quavevan.decod(GameState.Player.max_score).ToString();
         // The rate offer needs all of: not yet rated, postponed or offered, enough waiting, a
         // fitting popup queue, a normal start after the main tutorial, a checkpoint past 1-1, and
         // purchasing available.
         bool x3 = true;
-        if(_S.PL.rate.rated || _S.PL.rate.later || _S.PL.rate.rate_offer)
+        if(GameState.Player.rate.rated || GameState.Player.rate.later || GameState.Player.rate.rate_offer)
             {
             x3 = false;
             }
-        if(_S.PL.rate.rate_wait < _S.PL.rate.rate_wait_max)
+        if(GameState.Player.rate.rate_wait < GameState.Player.rate.rate_wait_max)
             {
             x3 = false;
             }
-        if(_S.GS.gas_enable)
+        if(GameState.GasSystem.gas_enable)
             {
-            if(_S.GS.popup_cur_queue == 0 || _S.GS.popup_cur_queue >= _S.GS.popup_show_queue)
+            if(GameState.GasSystem.popup_cur_queue == 0 || GameState.GasSystem.popup_cur_queue >= GameState.GasSystem.popup_show_queue)
                 {
                 x3 = false;
                 }
             }
-        if(_S.LVLS.start_from_race || _S.LVLS.start_from_new_npc || !_S.PL.help.main_game)
+        if(GameState.Levels.start_from_race || GameState.Levels.start_from_new_npc || !GameState.Player.help.main_game)
             {
             x3 = false;
             }
-        if(quavevan.decod(_S.PL.checkpoint_zone) == 1 && quavevan.decod(_S.PL.checkpoint_zone_part) == 1)
+        if(quavevan.decod(GameState.Player.checkpoint_zone) == 1 && quavevan.decod(GameState.Player.checkpoint_zone_part) == 1)
             {
             x3 = false;
             }
         if(x3)
             {
-            if(_S.GS.PR.PurchaseEnable())
+            if(GameState.GasSystem.PR.PurchaseEnable())
                 {
                 open_rate_menu1();
-                _S.PL.rate.rate_wait = 0;
-                _S.PL.rate.rate_offer = true;
+                GameState.Player.rate.rate_wait = 0;
+                GameState.Player.rate.rate_offer = true;
                 }
             }
 
@@ -824,8 +824,8 @@ public class NUI_menu : MonoBehaviour
     /// </summary>
     public void elements_close_all()
     {
-        _S.LVLS.fog_line.gameObject.active = true;
-        _S.PC.P.hide_photo();
+        GameState.Levels.fog_line.gameObject.active = true;
+        GameState.PhotoCam.P.hide_photo();
         NUI_elements[] man = FindObjectsOfType(typeof(NUI_elements)) as NUI_elements[];
         foreach (NUI_elements x in man)
             {
@@ -852,37 +852,37 @@ public class NUI_menu : MonoBehaviour
             x.gameObject.active = true;
             x.status = true;
         }
-        if (_S.PL.new_skins_enable)
+        if (GameState.Player.new_skins_enable)
             {
-            _S.NUI.call_plane_girl_str("kiwi_pause_confirm_race", _plane_girl_mode.online_hold, NUI_kiwi._Atype.simple);
+            GameState.MenuUi.call_plane_girl_str("kiwi_pause_confirm_race", _plane_girl_mode.online_hold, NUI_kiwi._Atype.simple);
             }
         else
             {
-            _S.NUI.call_plane_girl_str("kiwi_pause_confirm", _plane_girl_mode.online_hold, NUI_kiwi._Atype.ooy);
+            GameState.MenuUi.call_plane_girl_str("kiwi_pause_confirm", _plane_girl_mode.online_hold, NUI_kiwi._Atype.ooy);
             }
     }
     public void open_lang()
     {
-        _S.ZL.hide_panel();
+        GameState.ZoneLabels.hide_panel();
         elements_close_all();
-        _S.LVLS.fog_line.gameObject.active = false;
+        GameState.Levels.fog_line.gameObject.active = false;
         foreach (NUI_elements x in elements.lang)
             {
             x.gameObject.active = true;
             x.status = true;
             }
-        _S.POOL.hide_maincontrol();
-        _S.cam_root_s.look_at = my_camera._look_at.none;
-        _S.cam_root_s.camera_speed = 0;
-        if(_S.PL.help.language)
+        GameState.POOL.hide_maincontrol();
+        GameState.cam_root_s.look_at = my_camera._look_at.none;
+        GameState.cam_root_s.camera_speed = 0;
+        if(GameState.Player.help.language)
             {
-            _S.cam_root_s.set_post(3);
-            _S.cam_root_s.current_post = 3;
+            GameState.cam_root_s.set_post(3);
+            GameState.cam_root_s.current_post = 3;
             }
         else
             {
-            _S.cam_root_s.set_post(1);
-            _S.cam_root_s.current_post = 1;
+            GameState.cam_root_s.set_post(1);
+            GameState.cam_root_s.current_post = 1;
             }
         // Turning lang off then on restarts its OnEnable logic even if it was already active.
         lang.active = false;
@@ -891,26 +891,26 @@ public class NUI_menu : MonoBehaviour
         pause = true;
         // Both objects are checked because the language screen can open before the player bike
         // exists.
-        if (_S.PL&&_S.PL.Hero_bike)
+        if (GameState.Player&&GameState.Player.Hero_bike)
         {
-            _S.PL.Hero_bike.movement_enable = false;
-            _S.PL.Hero_bike.cur_speed_UP = 0;
-            _S.PL.Hero_bike.cur_movement_speed = 0;
+            GameState.Player.Hero_bike.movement_enable = false;
+            GameState.Player.Hero_bike.cur_speed_UP = 0;
+            GameState.Player.Hero_bike.cur_movement_speed = 0;
         }
 
     }
     public void open_rate_menu1()
         {
         elements_close_all();
-        _S.POOL.hide_maincontrol();
-        _S.ZL.hide_panel();
+        GameState.POOL.hide_maincontrol();
+        GameState.ZoneLabels.hide_panel();
         // The rate menu is split: elements 0-2 form the first step, 0 and 3-5 the second.
         for(int i = 0; i < 3; i++)
             {
             elements.rate_menu[i].gameObject.active = true;
             elements.rate_menu[i].status = true;
             }
-        _S.NUI.call_plane_girl_str("kiwi_rate_ask_first", _plane_girl_mode.online_hold, NUI_kiwi._Atype.simple);
+        GameState.MenuUi.call_plane_girl_str("kiwi_rate_ask_first", _plane_girl_mode.online_hold, NUI_kiwi._Atype.simple);
         }
     public void open_rate_menu2()
         {
@@ -926,8 +926,8 @@ public class NUI_menu : MonoBehaviour
     public void open_credits()
     {
         elements_close_all();
-        _S.POOL.hide_maincontrol();
-        _S.ZL.hide_panel();
+        GameState.POOL.hide_maincontrol();
+        GameState.ZoneLabels.hide_panel();
         foreach (NUI_elements x in elements.credits)
         {
             x.gameObject.active = true;
@@ -937,7 +937,7 @@ public class NUI_menu : MonoBehaviour
         elements.credits[6].gameObject.active = false;
         elements.credits[6].status = false;
         // Element 13 of the credits is hidden on screens below 1000 pixels high.
-        if(_S.PL.default_resolution.y < 1000)
+        if(GameState.Player.default_resolution.y < 1000)
             {
             elements.credits[13].gameObject.active = false;
             elements.credits[13].status = false;
@@ -946,8 +946,8 @@ public class NUI_menu : MonoBehaviour
     public void open_airbox()
     {
         elements_close_all();
-        _S.POOL.hide_maincontrol();
-        _S.ZL.hide_panel();
+        GameState.POOL.hide_maincontrol();
+        GameState.ZoneLabels.hide_panel();
         foreach (NUI_elements x in elements.airbox)
         {
             x.gameObject.active = true;
@@ -983,8 +983,8 @@ public class NUI_menu : MonoBehaviour
     public void open_how2play()
     {
         elements_close_all();
-        _S.POOL.hide_maincontrol();
-        _S.ZL.hide_panel();
+        GameState.POOL.hide_maincontrol();
+        GameState.ZoneLabels.hide_panel();
         foreach (NUI_elements x in elements.how2play)
         {
             Debug.Log("nui_elements.gameObject==" + x.gameObject.name);
@@ -997,18 +997,18 @@ public class NUI_menu : MonoBehaviour
     public void open_shop()
     {
 
-        _S.ZL.hide_panel();
+        GameState.ZoneLabels.hide_panel();
         elements_close_all();
-        _S.LVLS.fog_line.gameObject.active = false;
-        _S.POOL.hide_maincontrol();
-        _S.cam_root_s.look_at = my_camera._look_at.none;
-        _S.cam_root_s.camera_speed = 0;
+        GameState.Levels.fog_line.gameObject.active = false;
+        GameState.POOL.hide_maincontrol();
+        GameState.cam_root_s.look_at = my_camera._look_at.none;
+        GameState.cam_root_s.camera_speed = 0;
         shop.active = true;
         Time.timeScale = 0;
         pause = true;
-        _S.PL.Hero_bike.movement_enable = false;
-        _S.PL.Hero_bike.cur_speed_UP = 0;
-        _S.PL.Hero_bike.cur_movement_speed = 0;
+        GameState.Player.Hero_bike.movement_enable = false;
+        GameState.Player.Hero_bike.cur_speed_UP = 0;
+        GameState.Player.Hero_bike.cur_movement_speed = 0;
         foreach (NUI_elements x in elements.shop)
         {
             x.gameObject.active = true;
@@ -1019,8 +1019,8 @@ public class NUI_menu : MonoBehaviour
     }
     public void open_exit_game()
     {
-        _S.NUI.clear_plane_girl();
-        _S.POOL.hide_score();
+        GameState.MenuUi.clear_plane_girl();
+        GameState.POOL.hide_score();
         // Opening the exit dialog from the main menu does not pause, so the menu scene keeps
         // running.
         if (old_element != "main_menu")
@@ -1028,15 +1028,15 @@ public class NUI_menu : MonoBehaviour
             pause = true;
             }
         elements_close_all();
-        _S.POOL.hide_maincontrol();
-        _S.ZL.hide_panel();
+        GameState.POOL.hide_maincontrol();
+        GameState.ZoneLabels.hide_panel();
         foreach (NUI_elements x in elements.exit_game)
         {
             x.gameObject.active = true;
             x.status = true;
         }
 
-        _S.NUI.call_plane_girl_str("exit_game_confirm", _plane_girl_mode.online_hold, NUI_kiwi._Atype.ooy);
+        GameState.MenuUi.call_plane_girl_str("exit_game_confirm", _plane_girl_mode.online_hold, NUI_kiwi._Atype.ooy);
     }
     public void exit_game(bool _exit)
     {
@@ -1067,14 +1067,14 @@ public class NUI_menu : MonoBehaviour
     public void open_clear_all_saves()
     {
         elements_close_all();
-        _S.POOL.hide_maincontrol();
-        _S.ZL.hide_panel();
+        GameState.POOL.hide_maincontrol();
+        GameState.ZoneLabels.hide_panel();
         foreach(NUI_elements x in elements.clear_all_saves)
             {
             x.gameObject.active = true;
             x.status = true;
             }
-        _S.NUI.call_plane_girl_str("clear_all_saves", _plane_girl_mode.online_hold, NUI_kiwi._Atype.ooy);
+        GameState.MenuUi.call_plane_girl_str("clear_all_saves", _plane_girl_mode.online_hold, NUI_kiwi._Atype.ooy);
     }
     /// <summary>
     /// Resets progress and settings in memory, deletes all PlayerPrefs, then saves the reset
@@ -1083,7 +1083,7 @@ public class NUI_menu : MonoBehaviour
     public void clear_all_saves()
         {
         gas_system GSYS = GameObject.Find("_gas_system").GetComponent<gas_system>();
-        bool gas_enable_cash = _S.GS.gas_enable;
+        bool gas_enable_cash = GameState.GasSystem.gas_enable;
         GSYS.gas_enable = true;
         levels _LVLS = GameObject.Find("_levels").GetComponent<levels>();
         _LVLS.start_from_race = false;
@@ -1166,9 +1166,9 @@ public class NUI_menu : MonoBehaviour
         // PlayerPrefs are deleted before save_all, so only the values reset above are written
         // back.
         PlayerPrefs.DeleteAll();
-        _S.LVLS.goto_tavern();
-        _S.GS.gas_enable = gas_enable_cash;
-        _S.SL.save_all();
+        GameState.Levels.goto_tavern();
+        GameState.GasSystem.gas_enable = gas_enable_cash;
+        GameState.SaveLoad.save_all();
     }
 
     public void close_menu()

@@ -27,7 +27,7 @@ public class NUI_score_indi : MonoBehaviour
 
 		// Faces the camera root's yaw plus 90 degrees, tilted 35 degrees, so the text reads toward
 		// the view.
-		transform.eulerAngles = new Vector3 (35, _S.cam_root.transform.eulerAngles.y + 90, 0);
+		transform.eulerAngles = new Vector3 (35, GameState.cam_root.transform.eulerAngles.y + 90, 0);
 		transform.position = Vector3.Lerp (transform.position, start_pos, Time.unscaledDeltaTime * 5);
 	}
 }

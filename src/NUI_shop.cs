@@ -63,17 +63,17 @@ public class NUI_shop : MonoBehaviour
     {
         int tmp_start_from = 0;
         // A skin earned by winning a race is unlocked here, then preselected below.
-        if (_S.LVLS.start_from_new_npc)
+        if (GameState.Levels.start_from_new_npc)
         {
-            _S.PL.skins_SHOP[_S.LVLS.start_from_race_npc].status = true;
-            tmp_start_from = _S.LVLS.start_from_race_npc;
+            GameState.Player.skins_SHOP[GameState.Levels.start_from_race_npc].status = true;
+            tmp_start_from = GameState.Levels.start_from_race_npc;
         }
 
-        for (int i = 0; i < _S.PL.skins_SHOP.Count; i++)
+        for (int i = 0; i < GameState.Player.skins_SHOP.Count; i++)
         {
-            if (_S.PL.skins_SHOP[i].status)
+            if (GameState.Player.skins_SHOP[i].status)
             {
-                if (_S.PL.current_skin == _S.PL.skins_SHOP[i].GO)
+                if (GameState.Player.current_skin == GameState.Player.skins_SHOP[i].GO)
                 {
                     // This orange has red above 0.9, which reload_preview_skin reads as the
                     // equipped skin.
@@ -85,7 +85,7 @@ public class NUI_shop : MonoBehaviour
                     shop_skins.transform.GetChild(i).GetComponent<Text>().color = Color.white;
                 }
 
-                if (_S.LVLS.start_from_new_npc)
+                if (GameState.Levels.start_from_new_npc)
                 {
                     selected_skin = tmp_start_from;
                 }
@@ -99,11 +99,11 @@ public class NUI_shop : MonoBehaviour
         }
 
         // The flag is cleared and saved so the forced selection happens only once.
-        if (_S.LVLS.start_from_new_npc)
+        if (GameState.Levels.start_from_new_npc)
         {
-            _S.LVLS.start_from_new_npc = false;
-            _S.SL.save_start_from();
-            _S.SL.save_shop();
+            GameState.Levels.start_from_new_npc = false;
+            GameState.SaveLoad.save_start_from();
+            GameState.SaveLoad.save_shop();
         }
 
         // Centres the selected row. With 10 rows and row 2 selected: 2*60 - 300 + 30 = -150.
@@ -127,16 +127,16 @@ public class NUI_shop : MonoBehaviour
         {
             loaded = true;
             // Rows are laid out 60 units apart, centred around zero.
-            float startPos = _S.PL.skins_SHOP.Count * skin_txt_size * -0.5f + skin_txt_size * 0.5f;
+            float startPos = GameState.Player.skins_SHOP.Count * skin_txt_size * -0.5f + skin_txt_size * 0.5f;
             float localPos_Y = 0;
 
             // Height covers every row step plus extra padding, so the first and last rows can
             // scroll to the centre.
-            shop_skins.GetComponent<RectTransform>().sizeDelta = new Vector2(270, ((_S.PL.skins_SHOP.Count - 1) * skin_txt_size) + (50) + ((600) - 00));
+            shop_skins.GetComponent<RectTransform>().sizeDelta = new Vector2(270, ((GameState.Player.skins_SHOP.Count - 1) * skin_txt_size) + (50) + ((600) - 00));
 
-            foreach (player._skin TS in _S.PL.skins_SHOP)
+            foreach (player._skin TS in GameState.Player.skins_SHOP)
             {
-                GameObject GO = Instantiate(_S.IC.UI.skin_name, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+                GameObject GO = Instantiate(GameState.InstanceContent.UI.skin_name, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
                 GO.transform.parent = shop_skins;
                 GO.transform.localEulerAngles = new Vector3(0, 0, 0);
                 GO.transform.localPosition = new Vector3(0, -startPos - localPos_Y, 0);
@@ -172,18 +172,18 @@ public class NUI_shop : MonoBehaviour
 
     public void select_this()
     {
-        if (_S.NUI.shop.active)
+        if (GameState.MenuUi.shop.active)
         {
             // The -1 converts the 1-based selected_skin to a list index.
-            _S.PL.current_skin = _S.PL.skins_SHOP[selected_skin - 1].GO;
-            _S.PL.reload_hero();
-            _S.SL.save_shop();
+            GameState.Player.current_skin = GameState.Player.skins_SHOP[selected_skin - 1].GO;
+            GameState.Player.reload_hero();
+            GameState.SaveLoad.save_shop();
         }
     }
 
     void reload_preview_skin()
     {
-        _S.AU.play(_S.AU.WOF.click);
+        GameState.Audio.play(GameState.Audio.WOF.click);
         crown_lock.status = false;
         crown_lock_crown.status = false;
         crown_lock_progress.status = false;
@@ -196,7 +196,7 @@ public class NUI_shop : MonoBehaviour
                 Destroy(cur_skin.gameObject);
             }
 
-            player._skin SKIN = _S.PL.skins_SHOP[selected_skin - 1];
+            player._skin SKIN = GameState.Player.skins_SHOP[selected_skin - 1];
 
             GameObject GO = Instantiate(SKIN.shop_skin_GO, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
             GO.transform.parent = content;
@@ -244,7 +244,7 @@ public class NUI_shop : MonoBehaviour
                 MR.material.SetFloat("_Outline", 0.02f * 0.9f);
                 // Enough crowns shows the progress unlock; otherwise a count such as 3/5 crowns is
                 // shown.
-                if (SKIN.crowns <= quavevan.decod(_S.PL.crown_count))
+                if (SKIN.crowns <= quavevan.decod(GameState.Player.crown_count))
                 {
                     if (crown_lock.gameObject.active == false)
                     {
@@ -256,12 +256,12 @@ public class NUI_shop : MonoBehaviour
                     }
                     crown_lock.status = true;
 
-                    if (_S.LVLS.start_from_race == false)
+                    if (GameState.Levels.start_from_race == false)
                         prepare_progressor();
                 }
                 else
                 {
-                    crown_lock_crown.transform.GetChild(0).GetComponent<Text>().text = quavevan.decod(_S.PL.crown_count).ToString() + "/" + SKIN.crowns.ToString(); ;
+                    crown_lock_crown.transform.GetChild(0).GetComponent<Text>().text = quavevan.decod(GameState.Player.crown_count).ToString() + "/" + SKIN.crowns.ToString(); ;
                     if (crown_lock_crown.gameObject.active == false)
                     {
                         crown_lock_crown.gameObject.active = true;
@@ -282,16 +282,16 @@ public class NUI_shop : MonoBehaviour
             _PREV_SR.velocity = new Vector2(500, 0);
         }
 
-        if (selected_skin > 0 && selected_skin <= _S.PL.skins_SHOP.Count)
-            _S.PL.skin_promo.set_skin(_S.PL.skins_SHOP[selected_skin - 1]);
+        if (selected_skin > 0 && selected_skin <= GameState.Player.skins_SHOP.Count)
+            GameState.Player.skin_promo.set_skin(GameState.Player.skins_SHOP[selected_skin - 1]);
     }
 
     //********************** progressor
 
     void prepare_progressor()
     {
-        lerp_score = quavevan.decod(_S.PL.total_score);
-        max_score = _S.PL.heroism[_S.PL.get_cur_heroism_score()].score_need;
+        lerp_score = quavevan.decod(GameState.Player.total_score);
+        max_score = GameState.Player.heroism[GameState.Player.get_cur_heroism_score()].score_need;
         // Texture offset -10 * fraction fills the bar: half the needed score shifts it by -5.
         MR.material.SetTextureOffset("_MainTex", new Vector2(lerp_score / max_score * -10, 0.5f));
         MR_mask.material.SetTextureOffset("_MainTex", new Vector2(lerp_score / max_score * -10, 0));
@@ -309,7 +309,7 @@ public class NUI_shop : MonoBehaviour
         lis.Add("HEROISM");
         lis.Add("$  ");
         lis.Add("lvl_lable");
-        lis.Add("$" + quavevan.decod(_S.PL.score_lvl).ToString());
+        lis.Add("$" + quavevan.decod(GameState.Player.score_lvl).ToString());
 
         crown_lock_progress_lable.set_ID(lis);
         lerp_add_progress = 0;
@@ -333,14 +333,14 @@ public class NUI_shop : MonoBehaviour
 
                 // Blocks screen input while the bar animates, so a second reward cannot start
                 // midway.
-                _S.POOL.temp_block_screen.active = lerp < 1 ? true : false;
+                GameState.POOL.temp_block_screen.active = lerp < 1 ? true : false;
             }
             else if (crown_lock_progress.phase > 0.5f)
             {
                 // While idle, the mask previews where the next reward would bring the bar.
                 lerp_add_progress = Mathf.Clamp01(lerp_add_progress + Time.unscaledDeltaTime * 3);
 
-                float score_to_set = Mathf.Clamp(lerp_score + _S.PL.heroism[_S.PL.get_cur_heroism_score()].score4add, 0, max_score);
+                float score_to_set = Mathf.Clamp(lerp_score + GameState.Player.heroism[GameState.Player.get_cur_heroism_score()].score4add, 0, max_score);
 
                 // Within 50 of the goal rounds up to full, so a tiny remainder never needs another
                 // reward.
@@ -358,7 +358,7 @@ public class NUI_shop : MonoBehaviour
     {
         print("reward_progressor");
         old_score = lerp_score;
-        float score_to_set = Mathf.Clamp(lerp_score + _S.PL.heroism[_S.PL.get_cur_heroism_score()].score4add, 0, max_score);
+        float score_to_set = Mathf.Clamp(lerp_score + GameState.Player.heroism[GameState.Player.get_cur_heroism_score()].score4add, 0, max_score);
 
         if (score_to_set + 50 > max_score)
             score_to_set = max_score;
@@ -366,8 +366,8 @@ public class NUI_shop : MonoBehaviour
         // A full bar is not saved here. newchar_progressor resets the score to zero instead.
         if (lerp_score < max_score)
         {
-            _S.PL.total_score = quavevan.cod(Mathf.RoundToInt(lerp_score));
-            _S.SL.save_score_lvl();
+            GameState.Player.total_score = quavevan.cod(Mathf.RoundToInt(lerp_score));
+            GameState.SaveLoad.save_score_lvl();
         }
         lerp_add_progress = 0;
         lerp = 0;
@@ -380,34 +380,34 @@ public class NUI_shop : MonoBehaviour
     void newchar_progressor()
     {
         crown_lock_progress.press_this();
-        _S.AU.play(_S.AU.SPECIAL.take_airbox);
+        GameState.Audio.play(GameState.Audio.SPECIAL.take_airbox);
         lerp_score = max_score;
-        _S.PL.score_lvl++;
+        GameState.Player.score_lvl++;
 
-        _S.PL.total_score = quavevan.cod(0);
+        GameState.Player.total_score = quavevan.cod(0);
 
-        _S.SL.save_score_lvl();
+        GameState.SaveLoad.save_score_lvl();
 
-        _S.LVLS.start_from_race = true;
-        _S.LVLS.start_from_race_npc = selected_skin - 1;
-        _S.SL.save_opponent();
-        _S.SL.save_start_from();
+        GameState.Levels.start_from_race = true;
+        GameState.Levels.start_from_race_npc = selected_skin - 1;
+        GameState.SaveLoad.save_opponent();
+        GameState.SaveLoad.save_start_from();
 
-        _S.NUI.elements_close_all();
-        _S.NUI.shop.active = false;
-        _S.NUI.elements.crown_screen[0].gameObject.active = true;
-        _S.NUI.elements.crown_screen[0].status = true;
+        GameState.MenuUi.elements_close_all();
+        GameState.MenuUi.shop.active = false;
+        GameState.MenuUi.elements.crown_screen[0].gameObject.active = true;
+        GameState.MenuUi.elements.crown_screen[0].status = true;
 
-        _S.NUI.elements.dead[3].gameObject.active = true;
-        _S.NUI.elements.dead[3].status = true;
+        GameState.MenuUi.elements.dead[3].gameObject.active = true;
+        GameState.MenuUi.elements.dead[3].status = true;
 
-        foreach (Transform TT in _S.NUI.elements.dead[3].transform.GetChild(0))
+        foreach (Transform TT in GameState.MenuUi.elements.dead[3].transform.GetChild(0))
         {
             Destroy(TT.gameObject);
         }
 
-        op_preview = Instantiate(_S.PL.skins_SHOP[_S.LVLS.start_from_race_npc].shop_skin_GO, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-        op_preview.transform.parent = _S.NUI.elements.dead[3].transform.GetChild(0);
+        op_preview = Instantiate(GameState.Player.skins_SHOP[GameState.Levels.start_from_race_npc].shop_skin_GO, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        op_preview.transform.parent = GameState.MenuUi.elements.dead[3].transform.GetChild(0);
         op_preview.transform.localPosition = new Vector3(0, 0, 0);
         op_preview.transform.localEulerAngles = new Vector3(0, 309, 0);
         op_preview.transform.localScale = new Vector3(1, 1, 1);
@@ -418,9 +418,9 @@ public class NUI_shop : MonoBehaviour
 
 
         List<string> lis = new List<string>();
-        _S.AU.play(_S.AU.BIKE.speed_up);
+        GameState.Audio.play(GameState.Audio.BIKE.speed_up);
         lis.Add("PG_new_opp");
-        _S.NUI.call_plane_girl(lis, NUI_menu._plane_girl_mode.new_skin_chalange, NUI_kiwi._Atype.smile);
+        GameState.MenuUi.call_plane_girl(lis, NUI_menu._plane_girl_mode.new_skin_chalange, NUI_kiwi._Atype.smile);
     }
 
 

@@ -29,7 +29,7 @@ public class NUI_skin_promo : MonoBehaviour {
    }
 
    public void press_this(){
-      _S.ANAL.press_skin_promo (link);
+      GameState.ANAL.press_skin_promo (link);
       Application.OpenURL(link);
    }
 }

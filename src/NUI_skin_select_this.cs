@@ -14,7 +14,7 @@ public class NUI_skin_select_this : MonoBehaviour
             break;
          }
       }
-      NUI_shop NS = _S.NUI.shop.GetComponent<NUI_shop> ();
+      NUI_shop NS = GameState.MenuUi.shop.GetComponent<NUI_shop> ();
       if (NS.selected_skin != skin_select + 1)
       {
          // Stored 1-based. The hold lets the list scroll to the tapped row before the preview

@@ -22,7 +22,7 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
 	/// </summary>
 	int shot = 0;
 	void OnEnable() {
-		_S.AU.play(_S.AU.FX.throwing);
+		GameState.Audio.play(GameState.Audio.FX.throwing);
 		// Starts on a random sector boundary, 0 to 300 degrees, so new_i is whole when the wheel
 		// is at rest.
 		ang = Random.Range (0, 6)*60;
@@ -37,10 +37,10 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
 		// spinning.
 		speed = -0.5f;
 
-		if(!_S.PL.help.wof) {
+		if(!GameState.Player.help.wof) {
 			List<string> ID = new List<string> ();
 			ID.Add ("kiwi_wof_start");
-			_S.NUI.call_plane_girl (ID, NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.simple);
+			GameState.MenuUi.call_plane_girl (ID, NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.simple);
 		}
 	}
 	void Update () {
@@ -49,13 +49,13 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
 			float m = 0;
 		
 			if (shot == 0 && speed < 0 && Input.GetMouseButtonDown (0)) {
-				if(!_S.PL.help.wof) {
+				if(!GameState.Player.help.wof) {
 					List<string> ID = new List<string> ();
 					ID.Add ("kiwi_wof_shot");
-					_S.NUI.call_plane_girl (ID, NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.passion);
+					GameState.MenuUi.call_plane_girl (ID, NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.passion);
 				}
 
-				_S.AU.play (_S.AU.WOF.start);
+				GameState.Audio.play (GameState.Audio.WOF.start);
 				TAP.status = false;
 				TAP.phase = 0;
 				TAP.gameObject.active = false;
@@ -74,7 +74,7 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
 				new_i = (int)((ang + 30) / 60);
 				if (old_i != new_i) {
 					// No click on sector 0, so crossing the wrap-around point at 360 stays silent.
-					if(new_i != 0) _S.AU.play (_S.AU.WOF.click);
+					if(new_i != 0) GameState.Audio.play (GameState.Audio.WOF.click);
 					counter_offset = 1;
 				}
 				old_i = new_i;
@@ -94,8 +94,8 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
 
 					// The pending wheel start is cleared and saved as soon as the player stops the
 					// wheel, before any reward is given.
-					_S.LVLS.start_from_wheel_of_fortune = false;
-					_S.SL.save_start_from ();
+					GameState.Levels.start_from_wheel_of_fortune = false;
+					GameState.SaveLoad.save_start_from ();
 				}
 
 				m = Mathf.Clamp01 (StartCur.Evaluate (speed));
@@ -114,27 +114,27 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
 					// Clamp01 makes speed land on exactly 0, so this equality test does fire.
 					if (speed == 0) {
 						if (new_i == 1 || new_i == 3 || new_i == 5) {
-							_S.AU.play (_S.AU.WOF.hit_null);
+							GameState.Audio.play (GameState.Audio.WOF.hit_null);
 							// The first-time helper comments and the miss analytics event are sent
 							// only while the wheel help flag is unset.
-							if (!_S.PL.help.wof) {
+							if (!GameState.Player.help.wof) {
 								List<string> ID = new List<string> ();
 								ID.Add ("kiwi_wof_null");
-								_S.NUI.call_plane_girl (ID, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.ooy);
-								_S.ANAL.wheel_of_fortune ("-miss-");
+								GameState.MenuUi.call_plane_girl (ID, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.ooy);
+								GameState.ANAL.wheel_of_fortune ("-miss-");
 							}
 						} else {
-							_S.AU.play (_S.AU.WOF.hit_success);
+							GameState.Audio.play (GameState.Audio.WOF.hit_success);
 
 							List<string> ID = new List<string> ();
 							ID.Add ("kiwi_wof_success");
-							_S.NUI.call_plane_girl (ID, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.smile);
+							GameState.MenuUi.call_plane_girl (ID, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.smile);
 						}
 
 						// Marking the help flag as seen and saving it stops the helper lines from
 						// repeating on later spins.
-						_S.PL.help.wof = true;
-						_S.SL.save_help ();
+						GameState.Player.help.wof = true;
+						GameState.SaveLoad.save_help ();
 
 						shotPRT.active = true;
 						shot = 2;
@@ -160,39 +160,39 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
 				if (speed == 1) {
 					NEL.status = false;
 
-					_S.PL.Hero_bike.movement_enable = true;
-					_S.PC.prepare_shot ("on_start");
+					GameState.Player.Hero_bike.movement_enable = true;
+					GameState.PhotoCam.prepare_shot ("on_start");
 
-					_S.PL.Hero_bike.movement_angle = -45;
-					_S.PL.Hero_bike.speed_UP = 1;
-					_S.PL.Hero_bike.cur_movement_angle = 0;
-					_S.PL.controlable = true;
-					_S.cam_root_s.look_at = my_camera._look_at.Hero;
+					GameState.Player.Hero_bike.movement_angle = -45;
+					GameState.Player.Hero_bike.speed_UP = 1;
+					GameState.Player.Hero_bike.cur_movement_angle = 0;
+					GameState.Player.controlable = true;
+					GameState.cam_root_s.look_at = my_camera._look_at.Hero;
 
 
-					_S.LVLS.next_mission (false);
-					_S.NUI.open_game ();
+					GameState.Levels.next_mission (false);
+					GameState.MenuUi.open_game ();
 
 					if (new_i == 4) {
-						_S.PL.upgrades.cur_megabomb = true;
-						_S.POOL.add_addscore(_S.LOC.find_string("score_megabomb"), 45);
-						_S.ANAL.wheel_of_fortune ("megabomb");
+						GameState.Player.upgrades.cur_megabomb = true;
+						GameState.POOL.add_addscore(GameState.Localization.find_string("score_megabomb"), 45);
+						GameState.ANAL.wheel_of_fortune ("megabomb");
 					}
 
 					if (new_i == 0 || new_i == 6) {
-						_S.POOL.add_life (_S.PL.HeroBikeT.position);
-						_S.POOL.add_addscore(_S.LOC.find_string("score_life"), 45);
-						_S.ANAL.wheel_of_fortune ("life");
+						GameState.POOL.add_life (GameState.Player.HeroBikeT.position);
+						GameState.POOL.add_addscore(GameState.Localization.find_string("score_life"), 45);
+						GameState.ANAL.wheel_of_fortune ("life");
 					}
 
 					if (new_i == 2) {
-						_S.POOL.add_addscore(_S.LOC.find_string("score_gun"), 45);
-						_S.PL.Hero_biker.enable_gun = true;
-						_S.PL.Hero_biker.weapon.transform.localScale = new Vector3 (2.5f, 2.5f, 2.5f);
-						_S.ANAL.wheel_of_fortune ("gun");
+						GameState.POOL.add_addscore(GameState.Localization.find_string("score_gun"), 45);
+						GameState.Player.Hero_biker.enable_gun = true;
+						GameState.Player.Hero_biker.weapon.transform.localScale = new Vector3 (2.5f, 2.5f, 2.5f);
+						GameState.ANAL.wheel_of_fortune ("gun");
 					}
 
-					_S.LVLS.airbox ("reset");
+					GameState.Levels.airbox ("reset");
 				}
 			}
 		}

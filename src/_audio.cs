@@ -212,8 +212,8 @@ public class _audio : MonoBehaviour {
 		// passes 1 after Update has added 0.6 twice. A pooled source is fetched only when all
 		// checks pass, and every property is reset because the source may still carry the last
 		// caller's pitch and volume.
-		if (global_volume > 0 && volume_hold_timer>1f && _S.PL.enable_sound) {
-		AudioSource source=_S.POOL.GetAudioSource();
+		if (global_volume > 0 && volume_hold_timer>1f && GameState.Player.enable_sound) {
+		AudioSource source=GameState.POOL.GetAudioSource();
 		
 	
 		
@@ -227,8 +227,8 @@ public class _audio : MonoBehaviour {
 	}
 	
 	public void play_speed(AudioClip AU,float speed) {
-		if (global_volume > 0 && volume_hold_timer>1f && _S.PL.enable_sound) {
-		AudioSource source=_S.POOL.GetAudioSource();
+		if (global_volume > 0 && volume_hold_timer>1f && GameState.Player.enable_sound) {
+		AudioSource source=GameState.POOL.GetAudioSource();
 		
 		
 		
@@ -241,8 +241,8 @@ public class _audio : MonoBehaviour {
 	}
 	
 	public void play_volume(AudioClip AU,float volume) {
-		if (global_volume > 0 && volume_hold_timer>1f && _S.PL.enable_sound) {
-		AudioSource source=_S.POOL.GetAudioSource();
+		if (global_volume > 0 && volume_hold_timer>1f && GameState.Player.enable_sound) {
+		AudioSource source=GameState.POOL.GetAudioSource();
 		
 		
 		
@@ -256,8 +256,8 @@ public class _audio : MonoBehaviour {
 	}
 
 	public void play_volume_rnd(AudioClip AU, float volume) {
-		if (global_volume > 0 && volume_hold_timer>1f && _S.PL.enable_sound) {
-		AudioSource source=_S.POOL.GetAudioSource();
+		if (global_volume > 0 && volume_hold_timer>1f && GameState.Player.enable_sound) {
+		AudioSource source=GameState.POOL.GetAudioSource();
 		
 		
 		
@@ -270,8 +270,8 @@ public class _audio : MonoBehaviour {
 	}
 	
 	public void play_volume_speed(AudioClip AU, float volume, float speed) {
-		if (global_volume > 0 && volume_hold_timer>1f && _S.PL.enable_sound) {
-		AudioSource source=_S.POOL.GetAudioSource();
+		if (global_volume > 0 && volume_hold_timer>1f && GameState.Player.enable_sound) {
+		AudioSource source=GameState.POOL.GetAudioSource();
 		
 		
 		
@@ -284,8 +284,8 @@ public class _audio : MonoBehaviour {
 	}
 	
 	public void play_rnd(AudioClip AU) {
-		if (global_volume > 0 && volume_hold_timer>1f && _S.PL.enable_sound) {
-		AudioSource source=_S.POOL.GetAudioSource();
+		if (global_volume > 0 && volume_hold_timer>1f && GameState.Player.enable_sound) {
+		AudioSource source=GameState.POOL.GetAudioSource();
 		
 		
 	
@@ -301,11 +301,11 @@ public class _audio : MonoBehaviour {
 
 
 	public void click_GUI_btn() {
-		_S.AU.play(GUI.GUI_btn);
+		GameState.Audio.play(GUI.GUI_btn);
 	}
 	
 	public void click_GUI_btn_select() {
-		_S.AU.play(GUI.GUI_btn_select);
+		GameState.Audio.play(GUI.GUI_btn_select);
 	}
 	
 	//SPECIAL
@@ -326,23 +326,23 @@ public class _audio : MonoBehaviour {
 
 
 	public void switch_drift_loop() {          //switch audio clip when bike transition
-		if (_S.PL && _S.PL.Hero_bike) {
-		if (_S.PL.Hero_bike.Ttype == bike._Ttype.ground) BIKE.drift_loop.clip = _S.AU.BIKE.drift_ground;
-		if (_S.PL.Hero_bike.Ttype == bike._Ttype.water) BIKE.drift_loop.clip=_S.AU.BIKE.drift_water;
-		if (_S.PL.Hero_bike.Ttype == bike._Ttype.air) BIKE.drift_loop.clip=_S.AU.BIKE.drift_air;
+		if (GameState.Player && GameState.Player.Hero_bike) {
+		if (GameState.Player.Hero_bike.Ttype == bike._Ttype.ground) BIKE.drift_loop.clip = GameState.Audio.BIKE.drift_ground;
+		if (GameState.Player.Hero_bike.Ttype == bike._Ttype.water) BIKE.drift_loop.clip=GameState.Audio.BIKE.drift_water;
+		if (GameState.Player.Hero_bike.Ttype == bike._Ttype.air) BIKE.drift_loop.clip=GameState.Audio.BIKE.drift_air;
 			BIKE.drift_loop.Play();
 		}
 	}
 	
 	private void control_drift_loop() {
 		float vol = 0f;
-		if (_S.PL && _S.PL.Hero_bike ) {
-			if (_S.PL.enable_sound && !_S.PL.Hero_bike.crashed () && _S.PL.Hero_bike.drift_hold > 0 && !_S.PL.Hero_bike.auto_drift) {
+		if (GameState.Player && GameState.Player.Hero_bike ) {
+			if (GameState.Player.enable_sound && !GameState.Player.Hero_bike.crashed () && GameState.Player.Hero_bike.drift_hold > 0 && !GameState.Player.Hero_bike.auto_drift) {
 				// On ground the drift sounds only while a wheel touches something. On water it
 				// sounds only while both wheels are clear and the bike is below -0.15 in y.
-				if (_S.PL.Hero_bike.Ttype == bike._Ttype.ground) if (_S.PL.Hero_bike.hit_B.transform || _S.PL.Hero_bike.hit_F.transform) vol = 1f;
-				if (_S.PL.Hero_bike.Ttype == bike._Ttype.water) if (!_S.PL.Hero_bike.hit_B.transform && !_S.PL.Hero_bike.hit_F.transform && _S.PL.HeroBikeT.position.y < -0.15f) vol = 1f;
-				if (_S.PL.Hero_bike.Ttype == bike._Ttype.air) vol = 1f;
+				if (GameState.Player.Hero_bike.Ttype == bike._Ttype.ground) if (GameState.Player.Hero_bike.hit_B.transform || GameState.Player.Hero_bike.hit_F.transform) vol = 1f;
+				if (GameState.Player.Hero_bike.Ttype == bike._Ttype.water) if (!GameState.Player.Hero_bike.hit_B.transform && !GameState.Player.Hero_bike.hit_F.transform && GameState.Player.HeroBikeT.position.y < -0.15f) vol = 1f;
+				if (GameState.Player.Hero_bike.Ttype == bike._Ttype.air) vol = 1f;
 			}
 		}
 		// Eases toward the target at rate 10 per second, so the drift sound fades in and out over
@@ -428,7 +428,7 @@ public class _audio : MonoBehaviour {
 		
 		// Each princess_song entry shifts pitch by a tenth, so an entry of 3 plays at 1.3. Throws
 		// if the array is empty.
-		_S.AU.play_speed(_S.AU.SPECIAL.take_princess, 1+( (float)princess_song[cur_princess]*0.1f) );
+		GameState.Audio.play_speed(GameState.Audio.SPECIAL.take_princess, 1+( (float)princess_song[cur_princess]*0.1f) );
 		cur_princess++;
 		if (cur_princess>=princess_song.Length) cur_princess=0;
 	}
@@ -440,7 +440,7 @@ public class _audio : MonoBehaviour {
 		
 		//BANG!
 		if (bang_count>0) {
-		if (bang_count<3) _S.AU.play_rnd(_S.AU.FX.bang) ; else _S.AU.play_rnd(_S.AU.FX.mega_bang);
+		if (bang_count<3) GameState.Audio.play_rnd(GameState.Audio.FX.bang) ; else GameState.Audio.play_rnd(GameState.Audio.FX.mega_bang);
 			bang_count=0;
 		}
 	}

@@ -21,9 +21,9 @@ public class _mt_test_ground : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		if (!_S.LVLS.last_mission) {
+		if (!GameState.Levels.last_mission) {
 
-			_S.LVLS.clear_levels ();
+			GameState.Levels.clear_levels ();
 
 			// Range with int arguments excludes 4, so the random angle is 0, 90, 180 or 270.
 			float FF = UnityEngine.Random.Range(0,4) * 90;
@@ -33,12 +33,12 @@ public class _mt_test_ground : MonoBehaviour {
 				FF = int.Parse (start_cam_angle.ToString ().Replace ("deg", string.Empty));
 			}
 
-			_S.cam_root_s.cam_2_angle (FF);
+			GameState.cam_root_s.cam_2_angle (FF);
 
-			if (_S.LVLS.cur_zone_type != levels.zones_types.river) {
-				_S.LVLS.Load_List.Add(GR_land_start);
+			if (GameState.Levels.cur_zone_type != levels.zones_types.river) {
+				GameState.Levels.Load_List.Add(GR_land_start);
 			} else {
-				_S.LVLS.Load_List.Add(GR_water_start);
+				GameState.Levels.Load_List.Add(GR_water_start);
 			}
 		}
 	}
@@ -48,18 +48,18 @@ public class _mt_test_ground : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if (_S.PL && _S.PL.Hero)
-		if (_S.LVLS.ground_build_x - _S.LVLS.ground_update_offset < _S.PL.Hero.transform.position.x &
-		    _S.LVLS.Load_List.Count == 0) {
+		if (GameState.Player && GameState.Player.Hero)
+		if (GameState.Levels.ground_build_x - GameState.Levels.ground_update_offset < GameState.Player.Hero.transform.position.x &
+		    GameState.Levels.Load_List.Count == 0) {
 			if (Grounds.Count > 0) {
-				_S.LVLS.Load_List.Add(Grounds[cur_gr]);
+				GameState.Levels.Load_List.Add(Grounds[cur_gr]);
 				cur_gr++;
 				if (cur_gr == Grounds.Count) {
 					cur_gr = 0;
 				}
 			} else {
 				// With no grounds set, the mission ends as soon as loading is needed.
-				_S.LVLS.next_mission(false);
+				GameState.Levels.next_mission(false);
 			}
 		}
 

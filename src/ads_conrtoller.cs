@@ -76,6 +76,8 @@ public class ads_conrtoller : MonoBehaviour, IInterstitialAdListener, IRewardedV
 
 	public void ShowInterstitial()
 	{
+		Appodeal.setInterstitialCallbacks(this);
+		Appodeal.show(Appodeal.INTERSTITIAL);
 	}
 	/// <summary>
 	/// The reward is chosen by name: "get_progress" and "restart_race4ad" have their own rewards,

@@ -106,7 +106,7 @@ public class air_box_2 : MonoBehaviour {
 			// rises from 2 to 14.
 			take=Mathf.Clamp01(take-Time.deltaTime*3);
 			root.position=Vector3.Lerp(root.position,GameState.Player.Hero.transform.position+new Vector3(0,0.5f,0),Time.deltaTime*20*(0.7f-take));
-			float VS=MathUtil.Berp01(take);
+			float VS=quavevan.Berp01(take);
 			root.localScale=new Vector3(VS,VS,VS);
 			if (take<=0) {
 				// The shop opens only after the pickup animation ends; realize_content grants

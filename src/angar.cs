@@ -49,49 +49,49 @@ public class angar : UnityEngine.MonoBehaviour
 		UnityEngine.GameObject Bike = null;
 		if (bike_type.Equals(bike._Ttype.ground))
 		{
-			if (_S.PL.Hero_biker && _S.PL.Hero_biker.special_transport.ground)
+			if (GameState.Player.Hero_biker && GameState.Player.Hero_biker.special_transport.ground)
 			{
-				Bike = _S.PL.Hero_biker.special_transport.ground;
+				Bike = GameState.Player.Hero_biker.special_transport.ground;
 			}
 			else 
 			{
-				Bike = _S.IC.transport.bike;
+				Bike = GameState.InstanceContent.transport.bike;
 			}
 		}
 		if (bike_type.Equals(bike._Ttype.water))
 		{
-			if (_S.PL.Hero_biker && _S.PL.Hero_biker.special_transport.water)
+			if (GameState.Player.Hero_biker && GameState.Player.Hero_biker.special_transport.water)
 			{
-				Bike = _S.PL.Hero_biker.special_transport.water;
+				Bike = GameState.Player.Hero_biker.special_transport.water;
 			}
 			else 
 			{
-				Bike = _S.IC.transport.boat;
+				Bike = GameState.InstanceContent.transport.boat;
 			}
 		}
 		if (bike_type.Equals(bike._Ttype.air))
 		{
-			if (_S.PL.Hero_biker && _S.PL.Hero_biker.special_transport.air)
+			if (GameState.Player.Hero_biker && GameState.Player.Hero_biker.special_transport.air)
 			{
-				Bike = _S.PL.Hero_biker.special_transport.air;
+				Bike = GameState.Player.Hero_biker.special_transport.air;
 			}
 			else 
 			{
-				Bike = _S.IC.transport.plane;
+				Bike = GameState.InstanceContent.transport.plane;
 			}
 		}
 		var Pos = base.transform.position;
 		this.newBike = ((UnityEngine.GameObject)(UnityEngine.Object.Instantiate(Bike, Pos, UnityEngine.Quaternion.identity)));
-		if (_S.PL.Hero_biker)
+		if (GameState.Player.Hero_biker)
 		{
 			// Scale is the global biker scale times the hero's own factor, e.g. 0.8 * 1.25 gives
 			// 1.0 on every axis.
-			this.newBike.transform.localScale = new UnityEngine.Vector3(_S.PL.bikers_scale, _S.PL.bikers_scale, _S.PL.bikers_scale) * _S.PL.Hero_biker.b_scale;
+			this.newBike.transform.localScale = new UnityEngine.Vector3(GameState.Player.bikers_scale, GameState.Player.bikers_scale, GameState.Player.bikers_scale) * GameState.Player.Hero_biker.b_scale;
 		}
 	}
 	private void Update ()
 	{
-		var Hpos = _S.PL.HeroBikeT.position;
+		var Hpos = GameState.Player.HeroBikeT.position;
 		// Once the hero is more than 20 units past the station it switches itself off, which also
 		// stops this Update.
 		if (Hpos.x > base.transform.position.x + (int)20)
@@ -105,9 +105,9 @@ public class angar : UnityEngine.MonoBehaviour
 		this.control_flags();
 		if (!this.decor)
 		{
-			if ((_S.PL.Hero && _S.PL.Hero_biker.bike))
+			if ((GameState.Player.Hero && GameState.Player.Hero_biker.bike))
 			{
-				var Hr = _S.PL.Hero_biker.bike;
+				var Hr = GameState.Player.Hero_biker.bike;
 				// Pull strength: 1 within 1 unit of the station on X, falling to 0 at 11 units;
 				// e.g. 6 units away gives 1 - (0.6 - 0.1) = 0.5.
 				var R = 1f - UnityEngine.Mathf.Clamp01(UnityEngine.Mathf.Abs(base.transform.position.x - Hr.transform.position.x) * 0.1f - 0.1f);
@@ -120,30 +120,30 @@ public class angar : UnityEngine.MonoBehaviour
 					// is still short of the station.
 					if (R > (float)0.7 || R > (float)0.5 && base.transform.position.x > Hr.transform.position.x)
 					{
-						_S.PL.Hero_bike.auto_drift = true;
-						_S.PL.Hero_bike.god = true;
+						GameState.Player.Hero_bike.auto_drift = true;
+						GameState.Player.Hero_bike.god = true;
 					}
 					Hr.transform.position = UnityEngine.Vector3.Lerp(Hr.transform.position, new UnityEngine.Vector3(Hr.transform.position.x, Hr.transform.position.y, base.transform.position.z), UnityEngine.Time.deltaTime * quavevan.Hermite((float)0, (float)5, R));
 					if (R > (float)0.8)
 					{
-						_S.PL.Hero_bike.cur_movement_angle = UnityEngine.Mathf.Lerp(_S.PL.Hero_bike.cur_movement_angle, (float)0, UnityEngine.Time.deltaTime * 15f);
+						GameState.Player.Hero_bike.cur_movement_angle = UnityEngine.Mathf.Lerp(GameState.Player.Hero_bike.cur_movement_angle, (float)0, UnityEngine.Time.deltaTime * 15f);
 					}
 				}
 			}
-			if (_S.PL.HeroBikeT)
+			if (GameState.Player.HeroBikeT)
 			{
-				var T = _S.PL.HeroBikeT.position;
+				var T = GameState.Player.HeroBikeT.position;
 				// Holds the trail from 7.5 units before the station to 2 units after it.
-				if (T.x + 7.5f > base.transform.position.x && _S.PL.HeroBikeT.position.x - 2f < base.transform.position.x)
+				if (T.x + 7.5f > base.transform.position.x && GameState.Player.HeroBikeT.position.x - 2f < base.transform.position.x)
 				{
-					_S.PL.Hero_bike.hold_trail = 3;
+					GameState.Player.Hero_bike.hold_trail = 3;
 				}
 			}
 			// The switched flag keeps the swap to once per reset_angar, since the hero stays past
 			// the station for many frames.
-			if (!this.switched && _S.PL.HeroBikeT)
+			if (!this.switched && GameState.Player.HeroBikeT)
 			{
-				var Hp = _S.PL.HeroBikeT.position;
+				var Hp = GameState.Player.HeroBikeT.position;
 				if (Hp.x > base.transform.position.x)
 				{
 					this.switch_transport();
@@ -157,53 +157,53 @@ public class angar : UnityEngine.MonoBehaviour
 	/// </summary>
 	private void switch_transport ()
 	{
-		if (!_S.PL.help.first_ice_drift && _S.LVLS.cur_zone_type == levels.zones_types.ice)
+		if (!GameState.Player.help.first_ice_drift && GameState.Levels.cur_zone_type == levels.zones_types.ice)
 		{
-			_S.NUI.call_plane_girl_str("kiwi_ice_drift_danger", NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.ooy);
-			_S.NUI.slomo_timer = (float)2;
-			_S.PL.help.first_ice_drift = true;
-			_S.SL.save_help();
+			GameState.MenuUi.call_plane_girl_str("kiwi_ice_drift_danger", NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.ooy);
+			GameState.MenuUi.slomo_timer = (float)2;
+			GameState.Player.help.first_ice_drift = true;
+			GameState.SaveLoad.save_help();
 		}
-		if (!_S.PL.help.main_game)
+		if (!GameState.Player.help.main_game)
 		{
-			_S.NUI.call_plane_girl_str("kiwi_mt10_help_start", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.smile);
-			_S.NUI.slomo_timer = (float)1;
+			GameState.MenuUi.call_plane_girl_str("kiwi_mt10_help_start", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.smile);
+			GameState.MenuUi.slomo_timer = (float)1;
 		}
 		// Set before the swap so no later frame can start a second one.
 		this.switched = true;
 		var Ds = true;
-		var OldBike = _S.PL.Hero_biker.bike;
-		_S.PL.Hero_biker.bike = this.newBike;
-		_S.PL.Hero_biker.biker2bike();
-		_S.PL.update_hero_scripts();
-		if (_S.PL.Hero_bike.Ttype.Equals(bike._Ttype.air))
+		var OldBike = GameState.Player.Hero_biker.bike;
+		GameState.Player.Hero_biker.bike = this.newBike;
+		GameState.Player.Hero_biker.biker2bike();
+		GameState.Player.update_hero_scripts();
+		if (GameState.Player.Hero_bike.Ttype.Equals(bike._Ttype.air))
 		{
-			_S.AU.play(_S.AU.BIKE.plane_takeoff);
-			_S.PL.Hero_biker.shadow.gameObject.active = false;
+			GameState.Audio.play(GameState.Audio.BIKE.plane_takeoff);
+			GameState.Player.Hero_biker.shadow.gameObject.active = false;
 		}
 		else 
 		{
-			_S.AU.play(_S.AU.BIKE.start);
-			_S.PL.Hero_biker.shadow.gameObject.active = true;
+			GameState.Audio.play(GameState.Audio.BIKE.start);
+			GameState.Player.Hero_biker.shadow.gameObject.active = true;
 		}
-		_S.PL.Hero_biker.MeshR.material.SetColor(@"_TintColor", UnityEngine.Color.white);
+		GameState.Player.Hero_biker.MeshR.material.SetColor(@"_TintColor", UnityEngine.Color.white);
 		// Read before Destroy below, because the old speed and movement flag are copied onto the
 		// new vehicle.
 		var O = OldBike.GetComponent<bike>();
-		_S.PL.Hero_bike.auto_drift = Ds;
+		GameState.Player.Hero_bike.auto_drift = Ds;
 		if (Ds)
 		{
-			_S.PL.Hero_bike.cur_movement_angle = (float)0;
+			GameState.Player.Hero_bike.cur_movement_angle = (float)0;
 		}
-		_S.PL.Hero_bike.movement_enable = true;
-		_S.PL.Hero_bike.movement_enable = O.movement_enable;
-		_S.PL.Hero_bike.god = true;
-		_S.PL.Hero_bike.cur_movement_speed = O.cur_movement_speed;
+		GameState.Player.Hero_bike.movement_enable = true;
+		GameState.Player.Hero_bike.movement_enable = O.movement_enable;
+		GameState.Player.Hero_bike.god = true;
+		GameState.Player.Hero_bike.cur_movement_speed = O.cur_movement_speed;
 		UnityEngine.Object.Destroy(OldBike);
 		// Cleared so reset_angar will not destroy the vehicle the hero is now riding.
 		this.newBike = null;
-		_S.PL.set_AI(_S.PL.Hero, false);
-		_S.AU.switch_drift_loop();
+		GameState.Player.set_AI(GameState.Player.Hero, false);
+		GameState.Audio.switch_drift_loop();
 	}
 	private void control_flags ()
 	{

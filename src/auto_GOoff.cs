@@ -36,7 +36,7 @@ public class auto_GOoff : MonoBehaviour {
 			Vector3 pos=transform.position;
 				// Hides the object once it is more than distance units left of the camera root on
 				// x.
-				if (pos.x + distance < _S.cam_root.transform.position.x)    gameObject.active=false;
+				if (pos.x + distance < GameState.cam_root.transform.position.x)    gameObject.active=false;
 			}
 		
 		

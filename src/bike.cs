@@ -155,7 +155,7 @@ public class bike : MonoBehaviour
         }
         if (this.Ttype != bike._Ttype.air)
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate(_S.IC.specials.bike_reflect, this.transform.position, Quaternion.identity);
+            GameObject gameObject = UnityEngine.Object.Instantiate(GameState.InstanceContent.specials.bike_reflect, this.transform.position, Quaternion.identity);
             gameObject.GetComponent<npc_reflect>().obj = this.bike_body.transform;
             gameObject.GetComponent<npc_reflect>().scale_source = this.transform;
         }
@@ -163,22 +163,22 @@ public class bike : MonoBehaviour
     public void jump_up()
     {
         // Always launches the hero's bike, whichever bike gets the key.
-        _S.PL.Hero_bike.jump = 50f;
-        _S.PL.Hero_bike.cren = 35f;
-        _S.PL.HeroBikeT.position += new Vector3(0f, 0.2f, 0f);
-        _S.PL.Hero_bike.on_land = false;
+        GameState.Player.Hero_bike.jump = 50f;
+        GameState.Player.Hero_bike.cren = 35f;
+        GameState.Player.HeroBikeT.position += new Vector3(0f, 0.2f, 0f);
+        GameState.Player.Hero_bike.on_land = false;
     }
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.LeftShift) && _S.PL.temp_hotkeys)
+        if (Input.GetKeyDown(KeyCode.LeftShift) && GameState.Player.temp_hotkeys)
         {
             this.jump_up();
         }
-        if (!_S.NUI.pause)
+        if (!GameState.MenuUi.pause)
         {
             // Top speed is taken from the current level every frame, so setting max_speed
             // elsewhere has no effect.
-            this.max_speed = _S.LVLS.cur_lvl_speed;
+            this.max_speed = GameState.Levels.cur_lvl_speed;
             this.control_ground_movement();
             this.control_water_movement();
             this.control_air_movement();
@@ -189,7 +189,7 @@ public class bike : MonoBehaviour
             this.burning -= Time.deltaTime;
             if (UnityEngine.Random.Range(0, 4) == 0)
             {
-                _S.POOL.add_burning(this.transform.position + new Vector3(0f, 0.3f, 0f));
+                GameState.POOL.add_burning(this.transform.position + new Vector3(0f, 0.3f, 0f));
             }
         }
     }
@@ -325,17 +325,17 @@ public class bike : MonoBehaviour
                     flag = true;
                 }
                 // Dirt is left out while skidding on ice.
-                if (this.instability_timer <= 0f || this.cur_movement_speed <= 0f || _S.LVLS.cur_zone_type != levels.zones_types.ice)
+                if (this.instability_timer <= 0f || this.cur_movement_speed <= 0f || GameState.Levels.cur_zone_type != levels.zones_types.ice)
                 {
                     if (flag)
                     {
                         if (this.hit_B.transform)
                         {
-                            _S.POOL.add_bike_dirt(this.hit_B.point - new Vector3(0f, 0.1f, 0f));
+                            GameState.POOL.add_bike_dirt(this.hit_B.point - new Vector3(0f, 0.1f, 0f));
                         }
                         if (this.drift_hold > 0.75f && this.hit_F.transform && this.cur_speed_UP < 0.1f)
                         {
-                            _S.POOL.add_bike_dirt(this.hit_F.point - new Vector3(0f, 0.1f, 0f));
+                            GameState.POOL.add_bike_dirt(this.hit_F.point - new Vector3(0f, 0.1f, 0f));
                         }
                     }
                 }
@@ -352,7 +352,7 @@ public class bike : MonoBehaviour
                     {
                         num = -0.3f;
                     }
-                    _S.POOL.add_bike_dirt(this.transform.position - new Vector3(0f, 0.1f, num));
+                    GameState.POOL.add_bike_dirt(this.transform.position - new Vector3(0f, 0.1f, num));
                 }
             }
         }
@@ -419,7 +419,7 @@ public class bike : MonoBehaviour
             // unparented and left in the scene.
             if (!wheels2.trail && enable && wheels2.enable_trail)
             {
-                GameObject gameObject = UnityEngine.Object.Instantiate(_S.IC.effects.wheel_trail, wheels2.GO.transform.position - new Vector3(0f, 0.1f, 0f), Quaternion.identity);
+                GameObject gameObject = UnityEngine.Object.Instantiate(GameState.InstanceContent.effects.wheel_trail, wheels2.GO.transform.position - new Vector3(0f, 0.1f, 0f), Quaternion.identity);
                 wheels2.trail = gameObject.transform;
                 wheels2.trail.parent = wheels2.GO.transform;
             }
@@ -436,7 +436,7 @@ public class bike : MonoBehaviour
         {
             // The hero on a parachute is carried to height 5 if more than 5 ahead of the camera;
             // blinking is kept at 0.8 for the whole descent.
-            if (_S.PL.Hero && quavevan.bbike(_S.PL.Hero) == this.gameObject && this.back_side.transform.position.x > _S.cam_root.transform.position.x + 5f)
+            if (GameState.Player.Hero && quavevan.bbike(GameState.Player.Hero) == this.gameObject && this.back_side.transform.position.x > GameState.cam_root.transform.position.x + 5f)
             {
                 this.transform.position = new Vector3(this.back_side.transform.position.x, 5f, this.back_side.transform.position.z);
             }
@@ -484,7 +484,7 @@ public class bike : MonoBehaviour
                     float num2 = (i + 0.01f) / this.plane_guns.Length;
                     if (num <= num2 && this.plane_shot_phase >= num2)
                     {
-                        _S.POOL.add_plane_shot_trail(new Vector3(this.plane_guns[i].transform.position.x, 0f, this.plane_guns[i].transform.position.z), this.plane_guns[i].transform.eulerAngles);
+                        GameState.POOL.add_plane_shot_trail(new Vector3(this.plane_guns[i].transform.position.x, 0f, this.plane_guns[i].transform.position.z), this.plane_guns[i].transform.eulerAngles);
                     }
                 }
             }
@@ -500,13 +500,13 @@ public class bike : MonoBehaviour
             {
                 // Only on ice do lava patches start a 2 second skid, and only while drifting hard;
                 // the oil sound plays only when instability has run out.
-                if (this.hit_B.transform.name == "lava" && _S.LVLS.cur_zone_type == levels.zones_types.ice)
+                if (this.hit_B.transform.name == "lava" && GameState.Levels.cur_zone_type == levels.zones_types.ice)
                 {
                     if (this.instability_timer < 2f & this.drift_hold > 3f)
                     {
                         if (this.instability <= 0f)
                         {
-                            _S.AU.play_rnd(_S.AU.BIKE.oil);
+                            GameState.Audio.play_rnd(GameState.Audio.BIKE.oil);
                         }
                         this.instability_timer = 2f;
                     }
@@ -580,27 +580,27 @@ public class bike : MonoBehaviour
     {
         if (this.Ttype == bike._Ttype.ground)
         {
-            if (this.transform.position.y < -0.35f & Mathf.Abs(this.transform.position.z) < _S.LVLS.water_border)
+            if (this.transform.position.y < -0.35f & Mathf.Abs(this.transform.position.z) < GameState.Levels.water_border)
             {
                 this.transform.position = new Vector3(this.transform.position.x, 0f, this.transform.position.z);
             }
             if (this.transform.position.y < -0.5f & this.MeshsOn)
             {
-                _S.POOL.add_splash(new Vector3(this.transform.position.x, -0.25f, this.transform.position.z));
-                if (_S.PL.Hero && quavevan.bbike(_S.PL.Hero) == this.gameObject)
+                GameState.POOL.add_splash(new Vector3(this.transform.position.x, -0.25f, this.transform.position.z));
+                if (GameState.Player.Hero && quavevan.bbike(GameState.Player.Hero) == this.gameObject)
                 {
-                    _S.PL.Hero_biker.drop_weapon();
+                    GameState.Player.Hero_biker.drop_weapon();
                 }
                 this.show_meshs(false);
-                if (_S.PL.Hero && quavevan.bbike(_S.PL.Hero) == this.gameObject)
+                if (GameState.Player.Hero && quavevan.bbike(GameState.Player.Hero) == this.gameObject)
                 {
-                    if (!_S.PL.help.main_game && !_S.PL.help.mt08_warning)
+                    if (!GameState.Player.help.main_game && !GameState.Player.help.mt08_warning)
                     {
-                        _S.NUI.call_plane_girl_str("kiwi_mt00_help_dead", NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.ooy);
+                        GameState.MenuUi.call_plane_girl_str("kiwi_mt00_help_dead", NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.ooy);
                     }
                     if (this.god_culldown > 0f)
                     {
-                        _S.PL.Hero_shield_active = 2f;
+                        GameState.Player.Hero_shield_active = 2f;
                     }
                 }
             }
@@ -610,7 +610,7 @@ public class bike : MonoBehaviour
                 {
                     this.movement_enable = false;
                 }
-                if (Input.GetKeyDown("space") && _S.PL.temp_hotkeys)
+                if (Input.GetKeyDown("space") && GameState.Player.temp_hotkeys)
                 {
                     this.set_autodrift(true);
                 }
@@ -618,18 +618,18 @@ public class bike : MonoBehaviour
                 // A tap while the heading already matches movement_angle within 5 degrees and
                 // speed lies between 20% and 30% of max_speed forces a full drift: with max_speed
                 // 5.5 that window is speed 1.1 to 1.65.
-                if (_S.PL.help.mt01_drift && !_S.NUI.pause && Mathf.Abs(this.movement_angle - this.cur_movement_angle) < 5f && _S.PL.Hero && _S.PL.controlable && _S.PL.Hero_biker.bike == this.gameObject && Input.GetMouseButton(0) && this.cur_movement_speed + this.max_speed * 0.8f > this.max_speed && this.cur_movement_speed + this.max_speed * 0.7f < this.max_speed)
+                if (GameState.Player.help.mt01_drift && !GameState.MenuUi.pause && Mathf.Abs(this.movement_angle - this.cur_movement_angle) < 5f && GameState.Player.Hero && GameState.Player.controlable && GameState.Player.Hero_biker.bike == this.gameObject && Input.GetMouseButton(0) && this.cur_movement_speed + this.max_speed * 0.8f > this.max_speed && this.cur_movement_speed + this.max_speed * 0.7f < this.max_speed)
                 {
                     this.drift_hold = 10f;
                     this.cur_movement_angle = this.movement_angle * 0.25f;
                 }
                 // A held button in the first 25 degrees of a turn snaps the heading straight, but
                 // only before drift_hold has reached its cap of 10.
-                if (_S.PL.help.mt01_drift && !_S.NUI.pause && _S.PL.Hero_biker.bike == this.gameObject && this.movement_enable && _S.PL.Hero && _S.PL.controlable && Input.GetMouseButton(0) && this.drift_hold < 10f && Mathf.Abs(this.movement_angle - this.cur_movement_angle) < 25f)
+                if (GameState.Player.help.mt01_drift && !GameState.MenuUi.pause && GameState.Player.Hero_biker.bike == this.gameObject && this.movement_enable && GameState.Player.Hero && GameState.Player.controlable && Input.GetMouseButton(0) && this.drift_hold < 10f && Mathf.Abs(this.movement_angle - this.cur_movement_angle) < 25f)
                 {
                     this.cur_movement_angle = 0f;
                 }
-                if (this.auto_drift || (_S.PL.help.mt01_drift && !_S.NUI.pause && _S.PL.Hero && _S.PL.controlable && _S.PL.Hero_biker.bike == this.gameObject && Input.GetMouseButton(0) && Mathf.Abs(this.cur_movement_angle - this.movement_angle) > 25f))
+                if (this.auto_drift || (GameState.Player.help.mt01_drift && !GameState.MenuUi.pause && GameState.Player.Hero && GameState.Player.controlable && GameState.Player.Hero_biker.bike == this.gameObject && Input.GetMouseButton(0) && Mathf.Abs(this.cur_movement_angle - this.movement_angle) > 25f))
                 {
                     this.drift_hold = Mathf.Clamp(this.drift_hold + Time.deltaTime * 6f, 0f, 10f);
                     if (this.drift_hold >= 1f)
@@ -688,10 +688,10 @@ public class bike : MonoBehaviour
                 // The start sound plays only on the frame speed leaves zero, and only if the
                 // shared audio cooldown is clear, so several bikes starting at once give one
                 // sound.
-                if (num2 == 0f & this.cur_movement_speed > 0f & _S.AU.bike_start_cull_down == 0f)
+                if (num2 == 0f & this.cur_movement_speed > 0f & GameState.Audio.bike_start_cull_down == 0f)
                 {
-                    _S.AU.play(_S.AU.BIKE.start);
-                    _S.AU.bike_start_cull_down = 1f;
+                    GameState.Audio.play(GameState.Audio.BIKE.start);
+                    GameState.Audio.bike_start_cull_down = 1f;
                 }
                 float num3 = this.movement_angle;
                 if (flag)
@@ -735,7 +735,7 @@ public class bike : MonoBehaviour
                     }
                     if (this.hit_B.transform.gameObject.tag == "crash_fall")
                     {
-                        _S.POOL.add_hit_obstacle(this.transform.position);
+                        GameState.POOL.add_hit_obstacle(this.transform.position);
                         this.crash(this.bike_velocity);
                     }
                 }
@@ -747,7 +747,7 @@ public class bike : MonoBehaviour
                     }
                     if (this.hit_F.transform.gameObject.tag == "crash_fall")
                     {
-                        _S.POOL.add_hit_obstacle(this.transform.position);
+                        GameState.POOL.add_hit_obstacle(this.transform.position);
                         this.crash(this.bike_velocity);
                     }
                 }
@@ -818,10 +818,10 @@ public class bike : MonoBehaviour
                         // height 1.2.
                         if (this.on_land & this.cren > 5f)
                         {
-                            _S.AU.play_rnd(_S.AU.BIKE.jump);
+                            GameState.Audio.play_rnd(GameState.Audio.BIKE.jump);
                             if (this.transform.position.y > 1.2f)
                             {
-                                _S.PC.prepare_shot("bike_jump");
+                                GameState.PhotoCam.prepare_shot("bike_jump");
                             }
                         }
                         this.on_land = false;
@@ -831,7 +831,7 @@ public class bike : MonoBehaviour
                 {
                     if (!this.on_land)
                     {
-                        _S.AU.play_rnd(_S.AU.BIKE.landing);
+                        GameState.Audio.play_rnd(GameState.Audio.BIKE.landing);
                     }
                     this.on_land = true;
                     this.jump = this.cren * (this.cur_movement_speed / this.max_speed) * 0.2f;
@@ -900,12 +900,12 @@ public class bike : MonoBehaviour
                         // The hero's bike with lives left, or any bike still blinking, loses a
                         // life instead of crashing; during the blink no further life is taken, and
                         // the blink is kept between 0.3 and 1.
-                        if ((_S.PL.Hero && quavevan.bbike(_S.PL.Hero) == this.gameObject && _S.PL.hero_lifes.Count > 0) || this.god_culldown > 0f)
+                        if ((GameState.Player.Hero && quavevan.bbike(GameState.Player.Hero) == this.gameObject && GameState.Player.hero_lifes.Count > 0) || this.god_culldown > 0f)
                         {
                             if (this.god_culldown <= 0f)
                             {
-                                _S.PL.destroy_life();
-                                _S.POOL.add_hit_obstacle(this.transform.position + new Vector3(0.2f, 0.5f, 0f));
+                                GameState.Player.destroy_life();
+                                GameState.POOL.add_hit_obstacle(this.transform.position + new Vector3(0.2f, 0.5f, 0f));
                             }
                             if (this.god_culldown > 0f)
                             {
@@ -919,7 +919,7 @@ public class bike : MonoBehaviour
                         else
                         {
                             this.crash(this.bike_velocity);
-                            _S.POOL.add_hit_obstacle(this.transform.position + new Vector3(0.2f, 0.5f, 0f));
+                            GameState.POOL.add_hit_obstacle(this.transform.position + new Vector3(0.2f, 0.5f, 0f));
                         }
                     }
                     // After a wall hit the lane turns back toward the middle: the right half
@@ -972,10 +972,10 @@ public class bike : MonoBehaviour
         {
             if (this.transform.position.y < -0.5f & this.MeshsOn & this.RB.isKinematic == false)
             {
-                _S.POOL.add_splash(new Vector3(this.transform.position.x, -0.25f, this.transform.position.z));
-                if (_S.PL.Hero && quavevan.bbike(_S.PL.Hero) == this.gameObject)
+                GameState.POOL.add_splash(new Vector3(this.transform.position.x, -0.25f, this.transform.position.z));
+                if (GameState.Player.Hero && quavevan.bbike(GameState.Player.Hero) == this.gameObject)
                 {
-                    _S.PL.Hero_biker.drop_weapon();
+                    GameState.Player.Hero_biker.drop_weapon();
                 }
                 this.show_meshs(false);
             }
@@ -988,21 +988,21 @@ public class bike : MonoBehaviour
                 // on_land from before this frame is kept to tell a first touch of the water from
                 // staying on the surface.
                 bool on_land = this.on_land;
-                if (Input.GetKeyDown("space") && _S.PL.temp_hotkeys)
+                if (Input.GetKeyDown("space") && GameState.Player.temp_hotkeys)
                 {
                     this.set_autodrift(true);
                 }
                 bool flag = false;
-                if (!_S.NUI.pause && Mathf.Abs(this.movement_angle - this.cur_movement_angle) < 5f && _S.PL.Hero && _S.PL.controlable && _S.PL.Hero_biker.bike == this.gameObject && Input.GetMouseButton(0) && this.cur_movement_speed + this.max_speed * 0.8f > this.max_speed && this.cur_movement_speed + this.max_speed * 0.7f < this.max_speed)
+                if (!GameState.MenuUi.pause && Mathf.Abs(this.movement_angle - this.cur_movement_angle) < 5f && GameState.Player.Hero && GameState.Player.controlable && GameState.Player.Hero_biker.bike == this.gameObject && Input.GetMouseButton(0) && this.cur_movement_speed + this.max_speed * 0.8f > this.max_speed && this.cur_movement_speed + this.max_speed * 0.7f < this.max_speed)
                 {
                     this.drift_hold = 10f;
                     this.cur_movement_angle = -this.movement_angle;
                 }
-                if (!_S.NUI.pause && _S.PL.Hero_biker.bike == this.gameObject && this.movement_enable && _S.PL.Hero && _S.PL.controlable && Input.GetMouseButton(0) && this.drift_hold < 10f && Mathf.Abs(this.movement_angle - this.cur_movement_angle) < 25f)
+                if (!GameState.MenuUi.pause && GameState.Player.Hero_biker.bike == this.gameObject && this.movement_enable && GameState.Player.Hero && GameState.Player.controlable && Input.GetMouseButton(0) && this.drift_hold < 10f && Mathf.Abs(this.movement_angle - this.cur_movement_angle) < 25f)
                 {
                     this.cur_movement_angle = 0f;
                 }
-                if (this.auto_drift || (!_S.NUI.pause && _S.PL.Hero && _S.PL.controlable && _S.PL.Hero_biker.bike == this.gameObject && Input.GetMouseButton(0) && Mathf.Abs(this.cur_movement_angle - this.movement_angle) > 25f))
+                if (this.auto_drift || (!GameState.MenuUi.pause && GameState.Player.Hero && GameState.Player.controlable && GameState.Player.Hero_biker.bike == this.gameObject && Input.GetMouseButton(0) && Mathf.Abs(this.cur_movement_angle - this.movement_angle) > 25f))
                 {
                     this.drift_hold = Mathf.Clamp(this.drift_hold + Time.deltaTime * 6f, 0f, 10f);
                     if (this.drift_hold >= 1f)
@@ -1055,10 +1055,10 @@ public class bike : MonoBehaviour
                 this.cur_speed_UP = Mathf.Clamp(Mathf.Lerp(this.cur_speed_UP, this.speed_UP, Time.deltaTime * 5f), -0.75f, 0.75f);
                 float num2 = this.cur_movement_speed;
                 this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * (float)this.movement_enable_sign(), 0f, this.max_speed);
-                if (num2 == 0f & this.cur_movement_speed > 0f & _S.AU.bike_start_cull_down == 0f)
+                if (num2 == 0f & this.cur_movement_speed > 0f & GameState.Audio.bike_start_cull_down == 0f)
                 {
-                    _S.AU.play(_S.AU.BIKE.start);
-                    _S.AU.bike_start_cull_down = 1f;
+                    GameState.Audio.play(GameState.Audio.BIKE.start);
+                    GameState.Audio.bike_start_cull_down = 1f;
                 }
                 float num3 = this.movement_angle;
                 if (flag)
@@ -1078,7 +1078,7 @@ public class bike : MonoBehaviour
                 Physics.Raycast(this.back_side.transform.position + new Vector3(0f, 0.75f, 0f), -Vector3.up, out this.hit_B, this.ray_length());
                 if ((this.hit_B.transform && this.hit_B.transform.gameObject.tag == "crash_fall") || (this.hit_F.transform && this.hit_F.transform.gameObject.tag == "crash_fall"))
                 {
-                    _S.POOL.add_hit_obstacle(this.transform.position);
+                    GameState.POOL.add_hit_obstacle(this.transform.position);
                     this.crash(this.bike_velocity);
                 }
                 if (this.hit_B.transform & this.hit_F.transform)
@@ -1117,7 +1117,7 @@ public class bike : MonoBehaviour
                     this.cren = Mathf.Clamp(this.cren - Time.deltaTime * 10f, -45f, 45f);
                     if (flag2 & this.cren > 5f)
                     {
-                        _S.AU.play_rnd(_S.AU.BIKE.jump);
+                        GameState.Audio.play_rnd(GameState.Audio.BIKE.jump);
                     }
                     this.on_land = false;
                 }
@@ -1126,7 +1126,7 @@ public class bike : MonoBehaviour
                     this.jump = this.cren * (this.cur_movement_speed / this.max_speed) * 0.2f;
                     if (!this.on_land)
                     {
-                        _S.AU.play_rnd(_S.AU.BIKE.landing);
+                        GameState.Audio.play_rnd(GameState.Audio.BIKE.landing);
                     }
                     this.on_land = true;
                 }
@@ -1138,7 +1138,7 @@ public class bike : MonoBehaviour
                 {
                     if (!on_land)
                     {
-                        _S.POOL.add_splash(new Vector3(this.transform.position.x, -0.25f, this.transform.position.z) + b.normalized * this.cur_movement_speed * 0.12f);
+                        GameState.POOL.add_splash(new Vector3(this.transform.position.x, -0.25f, this.transform.position.z) + b.normalized * this.cur_movement_speed * 0.12f);
                         this.cur_movement_speed *= 0.75f;
                         Vector3 p = this.boat_wave[0].POS;
                         float x = this.transform.position.x;
@@ -1208,12 +1208,12 @@ public class bike : MonoBehaviour
                     {
                         // The boat checks for the hero through HeroBikeT, not through the biker
                         // lookup used on ground.
-                        if ((_S.PL.Hero && _S.PL.HeroBikeT.gameObject == this.gameObject && _S.PL.hero_lifes.Count > 0) || this.god_culldown > 0f)
+                        if ((GameState.Player.Hero && GameState.Player.HeroBikeT.gameObject == this.gameObject && GameState.Player.hero_lifes.Count > 0) || this.god_culldown > 0f)
                         {
                             if (this.god_culldown <= 0f)
                             {
-                                _S.PL.destroy_life();
-                                _S.POOL.add_hit_obstacle(this.transform.position + new Vector3(0.2f, 0.5f, 0f));
+                                GameState.Player.destroy_life();
+                                GameState.POOL.add_hit_obstacle(this.transform.position + new Vector3(0.2f, 0.5f, 0f));
                             }
                             if (this.god_culldown > 0f)
                             {
@@ -1227,7 +1227,7 @@ public class bike : MonoBehaviour
                         else
                         {
                             this.crash(this.bike_velocity);
-                            _S.POOL.add_hit_obstacle(this.transform.position + new Vector3(0.2f, 0.5f, 0f));
+                            GameState.POOL.add_hit_obstacle(this.transform.position + new Vector3(0.2f, 0.5f, 0f));
                         }
                     }
                     if (this.transform.position.z < 0f)
@@ -1289,9 +1289,9 @@ public class bike : MonoBehaviour
                     this.movement_enable = false;
                 }
                 angar angar = null;
-                if (_S.POOL.flight_mission_angar.gameObject.active)
+                if (GameState.POOL.flight_mission_angar.gameObject.active)
                 {
-                    angar = _S.POOL.flight_mission_angar;
+                    angar = GameState.POOL.flight_mission_angar;
                 }
                 float num = this.plane_land;
                 this.plane_land = 0f;
@@ -1305,13 +1305,13 @@ public class bike : MonoBehaviour
                     // plane up.
                     if (Mathf.Abs(this.transform.position.z - gameObject.transform.position.z) > 1.5f && this.plane_land > 0.99f)
                     {
-                        _S.POOL.add_bang(this.transform.position, true, false);
+                        GameState.POOL.add_bang(this.transform.position, true, false);
                         this.show_meshs(false);
                     }
                 }
                 if (num == 0f && this.plane_land > 0f)
                 {
-                    _S.AU.play(_S.AU.BIKE.plane_landing);
+                    GameState.Audio.play(GameState.Audio.BIKE.plane_landing);
                 }
                 // Past ±5 in z the plane is pulled back, harder the further out it is, and any
                 // turn that points further out is straightened.
@@ -1343,7 +1343,7 @@ public class bike : MonoBehaviour
                             // let go once the turn settles or flips.
                             if (Mathf.Abs(this.cur_movement_angle - this.movement_angle) > 15f && ((gameObject2.transform.localPosition.y > 0f & this.movement_angle < 0f) || (gameObject2.transform.localPosition.y < 0f & this.movement_angle > 0f)))
                             {
-                                GameObject gameObject3 = UnityEngine.Object.Instantiate(_S.IC.effects.wing_trail, default(Vector3), Quaternion.Euler(0f, this.transform.eulerAngles.y + 180f, 0f));
+                                GameObject gameObject3 = UnityEngine.Object.Instantiate(GameState.InstanceContent.effects.wing_trail, default(Vector3), Quaternion.Euler(0f, this.transform.eulerAngles.y + 180f, 0f));
                                 gameObject3.transform.parent = gameObject2.transform;
                                 gameObject3.transform.localPosition = default(Vector3);
                                 gameObject3.GetComponent<TrailRenderer>().Clear();
@@ -1357,21 +1357,21 @@ public class bike : MonoBehaviour
                         }
                     }
                 }
-                if (Input.GetKeyDown("space") && _S.PL.temp_hotkeys)
+                if (Input.GetKeyDown("space") && GameState.Player.temp_hotkeys)
                 {
                     this.set_autodrift(true);
                 }
                 bool flag = false;
-                if (!_S.NUI.pause && Mathf.Abs(this.movement_angle - this.cur_movement_angle) < 5f && _S.PL.Hero && _S.PL.controlable && _S.PL.Hero_biker.bike == this.gameObject && Input.GetMouseButton(0) && this.cur_movement_speed + this.max_speed * 0.8f > this.max_speed && this.cur_movement_speed + this.max_speed * 0.7f < this.max_speed)
+                if (!GameState.MenuUi.pause && Mathf.Abs(this.movement_angle - this.cur_movement_angle) < 5f && GameState.Player.Hero && GameState.Player.controlable && GameState.Player.Hero_biker.bike == this.gameObject && Input.GetMouseButton(0) && this.cur_movement_speed + this.max_speed * 0.8f > this.max_speed && this.cur_movement_speed + this.max_speed * 0.7f < this.max_speed)
                 {
                     this.drift_hold = 10f;
                     this.cur_movement_angle = -this.movement_angle;
                 }
-                if (!_S.NUI.pause && _S.PL.Hero_biker.bike == this.gameObject && this.movement_enable && _S.PL.Hero && _S.PL.controlable && Input.GetMouseButton(0) && this.drift_hold < 10f && Mathf.Abs(this.movement_angle - this.cur_movement_angle) < 25f)
+                if (!GameState.MenuUi.pause && GameState.Player.Hero_biker.bike == this.gameObject && this.movement_enable && GameState.Player.Hero && GameState.Player.controlable && Input.GetMouseButton(0) && this.drift_hold < 10f && Mathf.Abs(this.movement_angle - this.cur_movement_angle) < 25f)
                 {
                     this.cur_movement_angle = 0f;
                 }
-                if (this.auto_drift || (!_S.NUI.pause && _S.PL.Hero && _S.PL.controlable && _S.PL.Hero_biker.bike == this.gameObject && Input.GetMouseButton(0) && Mathf.Abs(this.cur_movement_angle - this.movement_angle) > 25f))
+                if (this.auto_drift || (!GameState.MenuUi.pause && GameState.Player.Hero && GameState.Player.controlable && GameState.Player.Hero_biker.bike == this.gameObject && Input.GetMouseButton(0) && Mathf.Abs(this.cur_movement_angle - this.movement_angle) > 25f))
                 {
                     this.drift_hold = Mathf.Clamp(this.drift_hold + Time.deltaTime * 6f, 0f, 10f);
                     if (this.drift_hold >= 1f)
@@ -1435,7 +1435,7 @@ public class bike : MonoBehaviour
                 this.transform.position += b;
                 // Height follows a shared curve of plane_land, so flying height is set entirely by
                 // how near the hangar is.
-                this.transform.position = new Vector3(this.transform.position.x, _S.PL.plane_landing.Evaluate(this.plane_land), this.transform.position.z);
+                this.transform.position = new Vector3(this.transform.position.x, GameState.Player.plane_landing.Evaluate(this.plane_land), this.transform.position.z);
                 this.bike_velocity = new Vector3(0.9f, 0f, -this.cur_movement_angle * 0.02f) * this.cur_movement_speed;
                 this.control_specials();
             }
@@ -1497,24 +1497,24 @@ public class bike : MonoBehaviour
     }
     public void crash(Vector3 veloc)
     {
-        if (_S.PL.Hero && quavevan.bbike(_S.PL.Hero) == this.gameObject)
+        if (GameState.Player.Hero && quavevan.bbike(GameState.Player.Hero) == this.gameObject)
         {
-            if (!_S.PL.help.main_game && !_S.PL.help.mt08_warning)
+            if (!GameState.Player.help.main_game && !GameState.Player.help.mt08_warning)
             {
-                _S.NUI.call_plane_girl_str("kiwi_mt00_help_dead", NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.shock);
+                GameState.MenuUi.call_plane_girl_str("kiwi_mt00_help_dead", NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.shock);
             }
-            _S.PL.Hero_biker.drop_weapon();
+            GameState.Player.Hero_biker.drop_weapon();
         }
         // Riders are thrown only on the first crash; later calls just reset the blink.
         if (this.RB.isKinematic & this.MeshsOn)
         {
-            _S.AU.play(_S.AU.FX.hero_crash);
+            GameState.Audio.play(GameState.Audio.FX.hero_crash);
             if (this.hero_place.transform.childCount > 0)
             {
                 // The dead screen opens only when the first rider is the hero.
-                if (this.hero_place.transform.GetChild(0) == _S.PL.Hero)
+                if (this.hero_place.transform.GetChild(0) == GameState.Player.Hero)
                 {
-                    _S.NUI.open_dead_screen();
+                    GameState.MenuUi.open_dead_screen();
                 }
                 IEnumerator enumerator = this.hero_place.transform.GetEnumerator();
                 try
@@ -1560,9 +1560,9 @@ public class bike : MonoBehaviour
             this.RB.velocity = veloc;
         }
         // A hero who crashes while blinking gets a 2 second shield.
-        if (_S.PL.Hero && quavevan.bbike(_S.PL.Hero) == this.gameObject && this.god_culldown > 0f)
+        if (GameState.Player.Hero && quavevan.bbike(GameState.Player.Hero) == this.gameObject && this.god_culldown > 0f)
         {
-            _S.PL.Hero_shield_active = 2f;
+            GameState.Player.Hero_shield_active = 2f;
         }
         this.off_culldown();
     }
@@ -1592,7 +1592,7 @@ public class bike : MonoBehaviour
         {
             // A parachute still attached goes back to the pool root so it is not destroyed with
             // the bike.
-            this.parachute.transform.parent = _S.POOL.parasuits_root;
+            this.parachute.transform.parent = GameState.POOL.parasuits_root;
         }
     }
 }

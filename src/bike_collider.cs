@@ -9,7 +9,7 @@ public class bike_collider : MonoBehaviour
         GameObject myBike = transform.parent.parent.gameObject;
         if (other.gameObject.tag == "crash_fall" && !component.crashed())
         {
-            _S.POOL.add_hit_obstacle(transform.position);
+            GameState.POOL.add_hit_obstacle(transform.position);
             component.crash(component.bike_velocity);
         }
         if (other.gameObject.tag == "crash" && !component.crashed())
@@ -24,30 +24,30 @@ public class bike_collider : MonoBehaviour
                 {
                     other.GetComponent<walls_crash>().crash_this(0.5f);
                 }
-                if (_S.PL.hero_lifes.Count > 0 & (component.god_culldown > 0f) & (component.speed_UP <= 0f))
+                if (GameState.Player.hero_lifes.Count > 0 & (component.god_culldown > 0f) & (component.speed_UP <= 0f))
                 {
-                    _S.POOL.add_hit_obstacle(transform.position);
+                    GameState.POOL.add_hit_obstacle(transform.position);
                 }
             }
             if (component.speed_UP > 0f && component.culldown_color.r > 3f)
             {
-                _S.POOL.add_fire_sphere(transform.position);
+                GameState.POOL.add_fire_sphere(transform.position);
                 component.cur_speed_UP = 0f;
                 // Each boosted wall smash raises speed_UP by one, capped at 2.
                 component.speed_UP = Mathf.Clamp(component.speed_UP + 1f, 0f, 2f);
-                if (quavevan.bbiker(myBike) == _S.PL.Hero)
+                if (quavevan.bbiker(myBike) == GameState.Player.Hero)
                 {
-                    if ((bool)_S.LVLS && (bool)_S.LVLS.current_mission && (bool)_S.LVLS.current_mission.GetComponent<mt06_bonus>())
+                    if ((bool)GameState.Levels && (bool)GameState.Levels.current_mission && (bool)GameState.Levels.current_mission.GetComponent<mt06_bonus>())
                     {
-                        _S.NUI.elements.indicators[0].press_this();
-                        mt06_bonus component2 = _S.LVLS.current_mission.GetComponent<mt06_bonus>();
+                        GameState.MenuUi.elements.indicators[0].press_this();
+                        mt06_bonus component2 = GameState.Levels.current_mission.GetComponent<mt06_bonus>();
                         component2.cur_wall++;
                         // The bonus shot is prepared only while the count stays more than two
                         // walls short of the target. For example, with need_wall 10, this happens
                         // for cur_wall 1 through 7.
                         if (component2.cur_wall < component2.need_wall - 2f)
                         {
-                            _S.PC.prepare_shot("bonus");
+                            GameState.PhotoCam.prepare_shot("bonus");
                         }
                     }
                     quavevan.add_cur_score("break_wall");
@@ -57,12 +57,12 @@ public class bike_collider : MonoBehaviour
             {
                 // && binds tighter than ||, so an active god_culldown alone enters this branch for
                 // any bike, even a non-hero one.
-                if ((bool)_S.PL.Hero && quavevan.bbike(_S.PL.Hero) == transform.parent.parent.gameObject && _S.PL.hero_lifes.Count > 0 || component.god_culldown > 0f)
+                if ((bool)GameState.Player.Hero && quavevan.bbike(GameState.Player.Hero) == transform.parent.parent.gameObject && GameState.Player.hero_lifes.Count > 0 || component.god_culldown > 0f)
                 {
                     if (component.god_culldown <= 0f)
                     {
-                        _S.PL.destroy_life();
-                        _S.POOL.add_hit_obstacle(transform.position);
+                        GameState.Player.destroy_life();
+                        GameState.POOL.add_hit_obstacle(transform.position);
                     }
                     if (component.god_culldown > 0f)
                     {
@@ -79,7 +79,7 @@ public class bike_collider : MonoBehaviour
                 }
                 else
                 {
-                    _S.POOL.add_hit_obstacle(transform.position);
+                    GameState.POOL.add_hit_obstacle(transform.position);
                     component.crash(component.bike_velocity);
                 }
             }

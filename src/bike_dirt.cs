@@ -19,13 +19,13 @@ public class bike_dirt : MonoBehaviour {
 	
 	internal bool front=false;
 	private void LateUpdate () {
-		if (_S.PL && _S.PL.HeroBikeT) {
+		if (GameState.Player && GameState.Player.HeroBikeT) {
 			float old = new_pow;
 			new_pow = 0;
 			// clear tracks pow while the trail is off, so the trail can only restart once pow has
 			// faded to 0.5 or below.
 			if (clear <= 0.5f) {
-				if(_S.PL.Hero_bike.drift_hold > 0.75f || _S.PL.Hero_bike.cur_speed_UP > 0.1f) {
+				if(GameState.Player.Hero_bike.drift_hold > 0.75f || GameState.Player.Hero_bike.cur_speed_UP > 0.1f) {
 					new_pow = 1f;
 					transform.localScale = new Vector3 (1.5f*pow, 2.5f, 2f);
 				}
@@ -53,13 +53,13 @@ public class bike_dirt : MonoBehaviour {
 			// delt is measured before cur_y moves, so the tails bend by the lag between trail and
 			// bike heading.
 			if(new_pow > 0f) {
-				float delt = cur_y - _S.PL.Hero_bike.cur_movement_angle;
-				cur_y = Mathf.Lerp(cur_y, _S.PL.Hero_bike.cur_movement_angle , Time.deltaTime*30f*xxx);
+				float delt = cur_y - GameState.Player.Hero_bike.cur_movement_angle;
+				cur_y = Mathf.Lerp(cur_y, GameState.Player.Hero_bike.cur_movement_angle , Time.deltaTime*30f*xxx);
 				transform.eulerAngles = new Vector3(0f, cur_y, 0f);
 				tail1.localEulerAngles = new Vector3 (270f, -delt * 0.5f, 0f);
 				tail2.localEulerAngles = new Vector3 (270f, delt, 0f);
 				tail2_root.localEulerAngles = new Vector3 (0f, delt, 0f);
-				transform.position = new Vector3(_S.PL.Hero_bike.wheels[0].GO.transform.position.x, 0.6f, Mathf.Lerp(transform.position.z, _S.PL.Hero_bike.wheels[0].GO.transform.position.z, Time.deltaTime*xxx*100f*(1f - Mathf.Abs(delt) * 0.1f)));	
+				transform.position = new Vector3(GameState.Player.Hero_bike.wheels[0].GO.transform.position.x, 0.6f, Mathf.Lerp(transform.position.z, GameState.Player.Hero_bike.wheels[0].GO.transform.position.z, Time.deltaTime*xxx*100f*(1f - Mathf.Abs(delt) * 0.1f)));	
 			}
 		}
 		// The vertical offset runs from 0.11 at pow 0 to 0 at pow 1; this runs every frame, even

@@ -101,12 +101,12 @@ public class biker : MonoBehaviour
 		prt.head = transform.Find("root/spine/head").gameObject;
 
 		if (!gun_source) {
-			gun_source = _S.IC.weapon.gun;
+			gun_source = GameState.InstanceContent.weapon.gun;
 		}
 		
 		// Only the hero gets a weapon instance. Other riders keep weapon null, and weapon code
 		// guards on it.
-		if (_S.PL.Hero == gameObject)
+		if (GameState.Player.Hero == gameObject)
 		{
 			weapon = Instantiate (gun_source, transform.position, Quaternion.identity) as GameObject;
 			weapon_to_item(prt.item_s);
@@ -120,11 +120,11 @@ public class biker : MonoBehaviour
 			}
 		}
 
-		GameObject _g = Instantiate (_S.IC.specials.biker_reflect, transform.position, Quaternion.identity) as GameObject;
+		GameObject _g = Instantiate (GameState.InstanceContent.specials.biker_reflect, transform.position, Quaternion.identity) as GameObject;
 		_g.GetComponent<npc_reflect>().obj = transform;
 		_g.GetComponent<npc_reflect>().scale_source = transform;
 
-		phus_ball = Instantiate (_S.IC.npc_phys_boll, transform.position+
+		phus_ball = Instantiate (GameState.InstanceContent.npc_phys_boll, transform.position+
 		                        new Vector3(0, 0.15f, 0), Quaternion.identity) as GameObject;
 		phus_ball.active = false;
 	}
@@ -162,7 +162,7 @@ public class biker : MonoBehaviour
 			
 			if (Random.Range(0, 4) == 0)
 			{
-				_S.POOL.add_burning(transform.position);
+				GameState.POOL.add_burning(transform.position);
 			}
 		}
 	}
@@ -243,7 +243,7 @@ public class biker : MonoBehaviour
 				// except on a river where it turns at full rate.
 				if (_a["off_bike"].normalizedTime < 0.65f & _a.IsPlaying("off_bike"))
 				{
-					if (_S.LVLS.cur_zone_type == levels.zones_types.river)
+					if (GameState.Levels.cur_zone_type == levels.zones_types.river)
 					{
 						transform.eulerAngles += new Vector3(0, _dangle * 25, 0);
 					}
@@ -269,7 +269,7 @@ public class biker : MonoBehaviour
 				}
 				
 				
-				if (_S.LVLS.cur_zone_type != levels.zones_types.river)
+				if (GameState.Levels.cur_zone_type != levels.zones_types.river)
 				{
 					if (_a["off_bike"].normalizedTime < 0.65f & _a.IsPlaying("off_bike"))
 					{
@@ -291,7 +291,7 @@ public class biker : MonoBehaviour
 					{
 						transform.position = hit.point;
 					}
-					else if (_S.LVLS.cur_zone_type != levels.zones_types.river)
+					else if (GameState.Levels.cur_zone_type != levels.zones_types.river)
 					{
 						transform.position += new Vector3(0, 0.025f, 0);
 						
@@ -312,7 +312,7 @@ public class biker : MonoBehaviour
 				{
 					biker_do = _biker_do.stay;
 				}
-				else if (_S.LVLS.cur_zone_type == levels.zones_types.river)
+				else if (GameState.Levels.cur_zone_type == levels.zones_types.river)
 				{
 					transform.position -= _dir * Time.deltaTime * 4;
 					
@@ -360,7 +360,7 @@ public class biker : MonoBehaviour
 		
 		// Head size is blended between 1 and 3 by the level's head size value each frame, after
 		// animation has posed the bones.
-		prt.head.transform.localScale = new Vector3(quavevan.Berp(1, 3, _S.LVLS.cur_head_size),quavevan.Berp(1, 3, _S.LVLS.cur_head_size),quavevan.Berp(1, 3, _S.LVLS.cur_head_size));
+		prt.head.transform.localScale = new Vector3(quavevan.Berp(1, 3, GameState.Levels.cur_head_size),quavevan.Berp(1, 3, GameState.Levels.cur_head_size),quavevan.Berp(1, 3, GameState.Levels.cur_head_size));
 		
 		control_shadow();
 	}
@@ -386,29 +386,29 @@ public class biker : MonoBehaviour
 	{
 		if (bike && biker_do == _biker_do.crash)
 		{
-			if (gameObject != _S.PL.Hero)
+			if (gameObject != GameState.Player.Hero)
 			{
-				if (!_S.PL.Hero_bike.crashed())
+				if (!GameState.Player.Hero_bike.crashed())
 				{
 					// In a duel mission, a crashed non-hero rider within 1 unit of the hero's bike
 					// is run over. The hero's bike bounces, gets at least 1 second of god
 					// culldown, the rider is moved off to x = -100 and deactivated, and a score is
 					// added.
-					if ((_S.LVLS.current_mission && _S.LVLS.current_mission.GetComponent<mt08_duel>())
-					    || (_S.LVLS.last_mission && _S.LVLS.last_mission.GetComponent<mt08_duel>()))
+					if ((GameState.Levels.current_mission && GameState.Levels.current_mission.GetComponent<mt08_duel>())
+					    || (GameState.Levels.last_mission && GameState.Levels.last_mission.GetComponent<mt08_duel>()))
 					{
-						Vector3 _vec = transform.position - _S.PL.HeroBikeT.position;
+						Vector3 _vec = transform.position - GameState.Player.HeroBikeT.position;
 
 						if (_vec.magnitude < 1)
 						{
-							_S.POOL.add_skeleton_bones(transform.position, 10);
-							_S.POOL.add_hit_obstacle(transform.position);
-							_S.PL.Hero_bike.jump_up();
-							_S.PL.Hero_bike.culldown_color = Color.white;
+							GameState.POOL.add_skeleton_bones(transform.position, 10);
+							GameState.POOL.add_hit_obstacle(transform.position);
+							GameState.Player.Hero_bike.jump_up();
+							GameState.Player.Hero_bike.culldown_color = Color.white;
 							
-							if (_S.PL.Hero_bike.god_culldown < 1)
+							if (GameState.Player.Hero_bike.god_culldown < 1)
 							{
-								_S.PL.Hero_bike.god_culldown = 1f;
+								GameState.Player.Hero_bike.god_culldown = 1f;
 							}
 							
 							transform.position = new Vector3(-100, 0, 0);
@@ -552,7 +552,7 @@ public class biker : MonoBehaviour
 						transform.position = phus_ball.transform.position;
 					}
 					else {
-						_S.POOL.add_splash(new Vector3(transform.position.x, -0.25f, transform.position.z));
+						GameState.POOL.add_splash(new Vector3(transform.position.x, -0.25f, transform.position.z));
 						
 						if (phus_ball) {
 							phus_ball.active = false;
@@ -587,19 +587,19 @@ public class biker : MonoBehaviour
 	
 	public void fire(GameObject ene)
 	{
-		_S.AU.play_rnd(_S.AU.FX.shot);
+		GameState.Audio.play_rnd(GameState.Audio.FX.shot);
 		attack_timer = 1;
 		
 		if (opp_fire) {
 			// Duel shots aim at the shot target pulled 10 units back along the camera view vector.
 			// It counts as a hit on the opponent when the cosines of the two bearings differ by
 			// less than 0.1. Otherwise the end point is pushed 7 units further out.
-			Vector3 _fpos = _S.PL.shot_target.transform.position - _S.cam_root_s.wiev_vec * 10;
+			Vector3 _fpos = GameState.Player.shot_target.transform.position - GameState.cam_root_s.wiev_vec * 10;
 			
 			
-			if (_S.LVLS.current_mission && _S.LVLS.current_mission.GetComponent<mt08_duel>())
+			if (GameState.Levels.current_mission && GameState.Levels.current_mission.GetComponent<mt08_duel>())
 			{
-				mt08_duel _md = _S.LVLS.current_mission.GetComponent<mt08_duel>();
+				mt08_duel _md = GameState.Levels.current_mission.GetComponent<mt08_duel>();
 				
 				if (_md.opponent)
 				{
@@ -620,7 +620,7 @@ public class biker : MonoBehaviour
 						// y damped to 0.25 and x to 0.1, plus 90% of its own velocity, and its AI
 						// is switched off.
 						_md.cur_life -= 1;
-						_S.POOL.add_minus_heart(_md.opponent.transform.position);
+						GameState.POOL.add_minus_heart(_md.opponent.transform.position);
 						_md.combat_hit_culldown = 1;
 
 						GameObject _b = quavevan.bbike(_md.opponent);
@@ -628,14 +628,14 @@ public class biker : MonoBehaviour
 						_b_s.speed_UP = 0.5f;
 						_b_s.cur_speed_UP = 1;
 
-						_S.POOL.add_hit_obstacle(_fpos);
+						GameState.POOL.add_hit_obstacle(_fpos);
 
 						
 						if (_md.cur_life < 1) {
-							_S.POOL.hide_all_bomb_drop_place();
-							_S.PC.prepare_shot("duel_hit_op");
+							GameState.POOL.hide_all_bomb_drop_place();
+							GameState.PhotoCam.prepare_shot("duel_hit_op");
 							
-							_S.NUI.slomo_timer = 1f;
+							GameState.MenuUi.slomo_timer = 1f;
 
 							_b_s.god = false;
 							_b_s.crash((new Vector3(
@@ -645,7 +645,7 @@ public class biker : MonoBehaviour
 							)).normalized * 2f + _b_s.bike_velocity * 0.9f);
 
 
-							_S.PL.switch_biker_AI(_b, false);
+							GameState.Player.switch_biker_AI(_b, false);
 
 							quavevan.add_cur_score("kill_combat");
 						}
@@ -660,35 +660,35 @@ public class biker : MonoBehaviour
 				}
 			}
 			
-			_S.POOL.add_train_bullet_holes(_fpos);
+			GameState.POOL.add_train_bullet_holes(_fpos);
 			
 			// The shared trail is turned off and on so it restarts from the muzzle. It is
 			// stretched along z to the hit distance and then shifted 10 units along the view
 			// vector, matching the offset used for the aim point.
-			_S.POOL.GunTrail.active = false;
-			_S.POOL.GunTrail.transform.position = weapon.transform.position + new Vector3(0, 0.05f, 0);
-			_S.POOL.GunTrail.active = true;
-			_S.POOL.GunTrail.transform.LookAt(_fpos);
+			GameState.POOL.GunTrail.active = false;
+			GameState.POOL.GunTrail.transform.position = weapon.transform.position + new Vector3(0, 0.05f, 0);
+			GameState.POOL.GunTrail.active = true;
+			GameState.POOL.GunTrail.transform.LookAt(_fpos);
 			
-			_S.POOL.GunTrail.transform.localScale = new Vector3(1, 1,
-			                                                    (_S.POOL.GunTrail.transform.position - _fpos).magnitude);
-			_S.POOL.GunTrail.transform.position += _S.cam_root_s.wiev_vec * 10;
+			GameState.POOL.GunTrail.transform.localScale = new Vector3(1, 1,
+			                                                    (GameState.POOL.GunTrail.transform.position - _fpos).magnitude);
+			GameState.POOL.GunTrail.transform.position += GameState.cam_root_s.wiev_vec * 10;
 		}
 		else {
 			Vector3 _fpos = ene.transform.position + new Vector3(Random.Range(-1f, 1f),
 			                                                     Random.Range(-1f, 1f),
 			                                                     Random.Range(-1f, 1f))*0.2f;
 			
-			_S.POOL.GunTrail.active = false;
-			_S.POOL.GunTrail.transform.position = weapon.transform.position + new Vector3(0, 0.05f, 0);
-			_S.POOL.GunTrail.active = true;
-			_S.POOL.GunTrail.transform.LookAt(_fpos);
+			GameState.POOL.GunTrail.active = false;
+			GameState.POOL.GunTrail.transform.position = weapon.transform.position + new Vector3(0, 0.05f, 0);
+			GameState.POOL.GunTrail.active = true;
+			GameState.POOL.GunTrail.transform.LookAt(_fpos);
 			
-			_S.POOL.GunTrail.transform.localScale = new Vector3(1, 1,
-			                                                    (_S.POOL.GunTrail.transform.position - _fpos).magnitude);
-			_S.POOL.GunTrail.transform.position += _S.cam_root_s.wiev_vec * 10;
+			GameState.POOL.GunTrail.transform.localScale = new Vector3(1, 1,
+			                                                    (GameState.POOL.GunTrail.transform.position - _fpos).magnitude);
+			GameState.POOL.GunTrail.transform.position += GameState.cam_root_s.wiev_vec * 10;
 			
-			_S.AU.play_rnd(_S.AU.SPECIAL.kill_skelet);
+			GameState.Audio.play_rnd(GameState.Audio.SPECIAL.kill_skelet);
 			
 			// The target's hit object is a child; life and death velocity live on its parent.
 			ene.transform.parent.GetComponent<npc_life>().life --;
@@ -757,7 +757,7 @@ public class biker : MonoBehaviour
 						
 						if (_a["off_bike"].normalizedTime < 0.65f & _a.IsPlaying("off_bike"))
 						{
-							if (_S.LVLS.cur_zone_type == levels.zones_types.river)
+							if (GameState.Levels.cur_zone_type == levels.zones_types.river)
 							{
 								transform.eulerAngles += new Vector3(0, _dangle * 25, 0);
 							}
@@ -777,7 +777,7 @@ public class biker : MonoBehaviour
 						transform.position -= _dir * Time.deltaTime * 4;
 						
 						
-						if (_S.LVLS.cur_zone_type == levels.zones_types.river)
+						if (GameState.Levels.cur_zone_type == levels.zones_types.river)
 						{
 							
 						}
@@ -866,12 +866,12 @@ public class biker : MonoBehaviour
 	
 	public void drop_weapon()
 	{
-		if (_S.PL.Hero == gameObject) {
+		if (GameState.Player.Hero == gameObject) {
 			// The gun is dropped only when the hero has no lives left, no god culldown and no
 			// active shield. old_enable_gun records whether a gun was lost, so the regained gun
 			// pops in at 1.5 scale instead of 5.
-			if (_S.PL.hero_lifes.Count <= 0
-			    & _S.PL.Hero_bike.god_culldown <= 0 & _S.PL.Hero_shield_active <= 0) {
+			if (GameState.Player.hero_lifes.Count <= 0
+			    & GameState.Player.Hero_bike.god_culldown <= 0 & GameState.Player.Hero_shield_active <= 0) {
 				if (enable_gun) {
 					GameObject _drg = Instantiate(gun_source, weapon.transform.position,
 					                        Quaternion.Euler(weapon.transform.eulerAngles)) as GameObject;

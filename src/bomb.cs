@@ -94,7 +94,7 @@ public class bomb : MonoBehaviour {
 			transform.localScale = new Vector3(new_scale,new_scale,new_scale);
 			// The bomb faces the camera's yaw so that the sprite mesh stays turned toward the
 			// view.
-			transform.eulerAngles = new Vector3(0f,_S.cam_root.transform.eulerAngles.y,0f);
+			transform.eulerAngles = new Vector3(0f,GameState.cam_root.transform.eulerAngles.y,0f);
 			if (droped) {
 				angle += angle_vel*Time.deltaTime*10f;
 				transform.GetChild(0).localEulerAngles = new Vector3(35f,90f,angle);
@@ -115,21 +115,21 @@ public class bomb : MonoBehaviour {
 						if (hit.transform.name == "wall" || hit.transform.name == "wall_hit" || hit.transform.name == "rock") bang();
 				}
 				if (BOMBtype == _Btype.deployed) {
-					if (_S.PL.HeroBikeT) {
+					if (GameState.Player.HeroBikeT) {
 					    // A deployed bomb blows up once the hero has passed it by half a unit, but
 					    // only after its first quarter second of life.
-					    if (_S.PL.HeroBikeT.position.x-0.5f > transform.position.x  &&  life < 0.75f) bang();
+					    if (GameState.Player.HeroBikeT.position.x-0.5f > transform.position.x  &&  life < 0.75f) bang();
 					}
 					angle_vel = Mathf.Lerp(angle_vel,0f,Time.deltaTime*5f);
 					float fl = 0f;
 					
 					
-					if (_S.LVLS.cur_zone_type == levels.zones_types.river) {
+					if (GameState.Levels.cur_zone_type == levels.zones_types.river) {
 						
 						// This fires only on the frame where life crosses 1.525, so each bomb
 						// makes one splash, just before it lands.
 						if(old_life >= 1.525f && life <= 1.525f) {
-							_S.POOL.add_splash(new Vector3(direct.x,-0.65f,direct.z));
+							GameState.POOL.add_splash(new Vector3(direct.x,-0.65f,direct.z));
 						}
 						
 						fl = Mathf.Sin(Time.time*4f)*0.1f - 0.35f;
@@ -144,11 +144,11 @@ public class bomb : MonoBehaviour {
 				}
 				if (BOMBtype == _Btype.to_point) {
 					
-					mt05_train Mt05 = _S.LVLS.current_mission.GetComponent<mt05_train>();
+					mt05_train Mt05 = GameState.Levels.current_mission.GetComponent<mt05_train>();
 					
 					angle_vel = Mathf.Lerp(angle_vel,0f,Time.deltaTime*5f);
 					float fl = 0f;
-					if (_S.LVLS.cur_zone_type == levels.zones_types.river) {
+					if (GameState.Levels.cur_zone_type == levels.zones_types.river) {
 						fl = Mathf.Sin(Time.time*4f)*0.1f;
 					}
 					// The arc runs over life from 1 to 0. The height is sin(life*180°)*2, so it
@@ -170,16 +170,16 @@ public class bomb : MonoBehaviour {
 								// below zero from the extra hit.
 								if (megabomb && Mt05.cur_life > 0) Mt05.cur_life--;
 								Mt05.Train[0].GetComponent<mt05_base>().speed *= 0.5f;
-								_S.POOL.add_bang(Mt05.Train[0].transform.position + new Vector3(2f,1.5f,1.5f),true,megabomb);
+								GameState.POOL.add_bang(Mt05.Train[0].transform.position + new Vector3(2f,1.5f,1.5f),true,megabomb);
 								check_megabomb();
 								check_obstacles();
 								Mt05.eyeshock = 1f;
 								if (Mt05.cur_life < 1) {
-									_S.NUI.slomo_timer = 1f;
+									GameState.MenuUi.slomo_timer = 1f;
 									((MeshRenderer)Mt05.Train[0].GetComponent<mt05_base>().content.transform.GetChild(1).GetComponent(typeof(MeshRenderer))).enabled = false;
 									Mt05.eyes_off(true);
-									_S.POOL.add_bang(Mt05.Train[0].transform.position + new Vector3(2f,1.5f,-1.5f),true,megabomb);
-									_S.POOL.add_skeleton_bones(Mt05.Train[0].transform.position  + new Vector3(2f,1.5f,0f));
+									GameState.POOL.add_bang(Mt05.Train[0].transform.position + new Vector3(2f,1.5f,-1.5f),true,megabomb);
+									GameState.POOL.add_skeleton_bones(Mt05.Train[0].transform.position  + new Vector3(2f,1.5f,0f), 10);
 									quavevan.add_cur_score("bang_train_cabin");
 								}
 								else {
@@ -200,34 +200,34 @@ public class bomb : MonoBehaviour {
 				}
 
 				//check for units
-				if (_S.PL.Hero) {
+				if (GameState.Player.Hero) {
 					// Objects in excludes, usually the thrower's own bike, are ignored. A hero in
 					// god mode or already crashed takes no hit.
-					if (!quavevan.GO_in_list(excludes,quavevan.bbike(_S.PL.Hero)) && !_S.PL.Hero_bike.god && !_S.PL.Hero_bike.crashed()) {
-						Vector3 fl = quavevan.bbike(_S.PL.Hero).transform.position - transform.position;
-						if (fl.magnitude < hit_range*0.75f && !_S.PL.Hero_bike.crashed()) {
-							GameObject enemy = _S.PL.HeroBikeT.gameObject;
-							_S.PL.Hero_biker.burning = 1f;
+					if (!quavevan.GO_in_list(excludes,quavevan.bbike(GameState.Player.Hero)) && !GameState.Player.Hero_bike.god && !GameState.Player.Hero_bike.crashed()) {
+						Vector3 fl = quavevan.bbike(GameState.Player.Hero).transform.position - transform.position;
+						if (fl.magnitude < hit_range*0.75f && !GameState.Player.Hero_bike.crashed()) {
+							GameObject enemy = GameState.Player.HeroBikeT.gameObject;
+							GameState.Player.Hero_biker.burning = 1f;
 							// While lives remain or the cooldown is active, a hit costs at most
 							// one life and grants invulnerability. Only with no lives and no
 							// cooldown does the bike crash.
-							if (_S.PL.hero_lifes.Count > 0 || _S.PL.Hero_bike.god_culldown > 0f) {
-								if (_S.PL.Hero_bike.god_culldown <= 0f) _S.PL.destroy_life();
+							if (GameState.Player.hero_lifes.Count > 0 || GameState.Player.Hero_bike.god_culldown > 0f) {
+								if (GameState.Player.Hero_bike.god_culldown <= 0f) GameState.Player.destroy_life();
 								// A running cooldown is clamped to between 0.3 and 1, so repeated
 								// hits can neither stack it nor cut it short.
-								if (_S.PL.Hero_bike.god_culldown > 0f) _S.PL.Hero_bike.god_culldown = Mathf.Clamp(_S.PL.Hero_bike.god_culldown,0.3f,1f);
-									else _S.PL.Hero_bike.god_culldown = 1f;
+								if (GameState.Player.Hero_bike.god_culldown > 0f) GameState.Player.Hero_bike.god_culldown = Mathf.Clamp(GameState.Player.Hero_bike.god_culldown,0.3f,1f);
+									else GameState.Player.Hero_bike.god_culldown = 1f;
 							}
 							else {
 								// The crash push mostly follows the offset along z, and z is left
 								// unscaled. It is normalised to length 2, and then 90% of the
 								// bike's own velocity is added.
-								_S.PL.Hero_bike.crash(new Vector3((enemy.transform.position.x-transform.position.x)*0.1f,(enemy.transform.position.y-transform.position.y)*0.25f,enemy.transform.position.z-transform.position.z).normalized*2f + enemy.GetComponent<bike>().bike_velocity*0.9f);
+								GameState.Player.Hero_bike.crash(new Vector3((enemy.transform.position.x-transform.position.x)*0.1f,(enemy.transform.position.y-transform.position.y)*0.25f,enemy.transform.position.z-transform.position.z).normalized*2f + enemy.GetComponent<bike>().bike_velocity*0.9f);
 							}
 							
 							check_obstacles();
 							
-							_S.POOL.add_bang(transform.position,true,megabomb);
+							GameState.POOL.add_bang(transform.position,true,megabomb);
 							check_megabomb();
 							banged = 0.01f;
 						}
@@ -235,9 +235,9 @@ public class bomb : MonoBehaviour {
 				}
 				
 				//check for mission 
-				if (_S.LVLS.current_mission) {
+				if (GameState.Levels.current_mission) {
 					//check duel opponent
-					mt08_duel Mt08 = _S.LVLS.current_mission.GetComponent<mt08_duel>();
+					mt08_duel Mt08 = GameState.Levels.current_mission.GetComponent<mt08_duel>();
 					if (Mt08) {
 						if (Mt08.opponent) {
 							if (!quavevan.GO_in_list(excludes,quavevan.bbike(Mt08.opponent))) {
@@ -245,19 +245,19 @@ public class bomb : MonoBehaviour {
 								// less than hit_range, and within 1.66*hit_range in z.
 								if (Mathf.Abs(Mt08.opponent.transform.position.z - transform.position.z) < hit_range*1.66f  &  Mt08.opponent.transform.position.x < transform.position.x  && Mt08.opponent.transform.position.x+hit_range > transform.position.x) {
 									Mt08.cur_life--;
-									_S.AU.play_rnd(_S.AU.SPECIAL.kill_skelet);
+									GameState.Audio.play_rnd(GameState.Audio.SPECIAL.kill_skelet);
 									if (megabomb && Mt08.cur_life > 0) Mt08.cur_life--;
-									_S.POOL.add_minus_heart(Mt08.opponent.transform.position);
+									GameState.POOL.add_minus_heart(Mt08.opponent.transform.position);
 									Mt08.opponent.GetComponent<biker>().burning = 1f;
 									Mt08.combat_hit_culldown = 1f;
 									GameObject God = quavevan.bbike(Mt08.opponent);
 									God.GetComponent<bike>().speed_UP = 1f;
 									if (Mt08.cur_life < 1) {
-										_S.NUI.slomo_timer = 1f;
-										_S.PC.prepare_shot("duel_hit_op");
+										GameState.MenuUi.slomo_timer = 1f;
+										GameState.PhotoCam.prepare_shot("duel_hit_op");
 										God.GetComponent<bike>().god = false;
 										God.GetComponent<bike>().crash(new Vector3((God.transform.position.x-transform.position.x)*0.1f,(God.transform.position.y-transform.position.y)*0.25f,God.transform.position.z-transform.position.z).normalized*2f + God.GetComponent<bike>().bike_velocity*0.9f);
-										_S.PL.switch_biker_AI(God);
+										GameState.Player.switch_biker_AI(God, false);
 										quavevan.add_cur_score("kill_combat");
 									}
 									else {
@@ -266,7 +266,7 @@ public class bomb : MonoBehaviour {
 			
 									check_obstacles();
 									
-									_S.POOL.add_bang(transform.position,true,megabomb);
+									GameState.POOL.add_bang(transform.position,true,megabomb);
 									check_megabomb();
 									banged = 0.01f;
 								}
@@ -275,7 +275,7 @@ public class bomb : MonoBehaviour {
 					}
 					
 					//check mt05 train 
-					mt05_train Mt05 = _S.LVLS.current_mission.GetComponent<mt05_train>();
+					mt05_train Mt05 = GameState.Levels.current_mission.GetComponent<mt05_train>();
 					if (Mt05) {
 						bool be_ric = false;
 						int start_part = -1;
@@ -287,17 +287,17 @@ public class bomb : MonoBehaviour {
 							if ((Mathf.Abs(Mt05.Train[0].transform.position.x + 0.89f - transform.position.x) < Mt05.part_length*0.7f) && 
 								(Mathf.Abs(Mt05.Train[0].transform.position.z - transform.position.z) < Mt05.part_length*0.5f) &&
 								(BOMBtype == _Btype.directed)) {
-								_S.AU.play_rnd(_S.AU.FX.ricochet);
+								GameState.Audio.play_rnd(GameState.Audio.FX.ricochet);
 								be_ric = true;
 								// If the hero is ahead of the train, the bomb is turned into an
 								// arcing to_point throw back onto the cabin. Otherwise it reflects
 								// along z with a short life.
-								if (Mt05.Train[0].transform.position.x+1f  < _S.PL.Hero.transform.position.x) {
+								if (Mt05.Train[0].transform.position.x+1f  < GameState.Player.Hero.transform.position.x) {
 									BOMBtype = _Btype.to_point;
 									life = 1f;
 									droped_from = transform.position;
 									direct = Mt05.Train[0].transform.position + new Vector3(5f,2f,0f);
-									_S.POOL.add_hit_obstacle(transform.position);
+									GameState.POOL.add_hit_obstacle(transform.position);
 									Mt05.Train[0].GetComponent<mt05_base>().speed *= 0.5f;
 								}
 								else {	
@@ -306,7 +306,7 @@ public class bomb : MonoBehaviour {
 									// The *1000 followed by the clamp turns the z offset into a
 									// push of ±1.8 on the side the bomb came from.
 									transform.position = new Vector3(transform.position.x,transform.position.y,Mt05.Train[0].transform.position.z + Mathf.Clamp((transform.position.z-Mt05.Train[0].transform.position.z)*1000f,-1.8f,1.8f));
-									_S.POOL.add_hit_obstacle(transform.position);
+									GameState.POOL.add_hit_obstacle(transform.position);
 								}
 							}
 						}
@@ -324,15 +324,15 @@ public class bomb : MonoBehaviour {
 											Mt05.cur_life --;
 											if (megabomb && Mt05.cur_life > 0) Mt05.cur_life--;
 											Mt05.Train[0].GetComponent<mt05_base>().speed *= 0.5f;
-											_S.POOL.add_bang(Mt05.Train[0].transform.position + new Vector3(2f,1.5f,1.5f),true,megabomb);
+											GameState.POOL.add_bang(Mt05.Train[0].transform.position + new Vector3(2f,1.5f,1.5f),true,megabomb);
 											check_megabomb();
 											Mt05.eyeshock = 1f;
 											if (Mt05.cur_life < 1) {
-												_S.NUI.slomo_timer = 1f;
+												GameState.MenuUi.slomo_timer = 1f;
 												((MeshRenderer)Mt05.Train[0].GetComponent<mt05_base>().content.transform.GetChild(1).GetComponent(typeof(MeshRenderer))).enabled = false;
 												Mt05.eyes_off(true);
-												_S.POOL.add_bang(Mt05.Train[0].transform.position + new Vector3(2f,1.5f,-1.5f),true,megabomb);
-												_S.POOL.add_skeleton_bones(Mt05.Train[0].transform.position  + new Vector3(2f,1.5f,0f));
+												GameState.POOL.add_bang(Mt05.Train[0].transform.position + new Vector3(2f,1.5f,-1.5f),true,megabomb);
+												GameState.POOL.add_skeleton_bones(Mt05.Train[0].transform.position  + new Vector3(2f,1.5f,0f), 10);
 												quavevan.add_cur_score("bang_train_cabin");
 											}
 											else {
@@ -353,12 +353,12 @@ public class bomb : MonoBehaviour {
 											if (Gibs.transform.childCount > 3) {
 												List<string> EVS = new List<string>();
 												EVS.Add("kiwi_mt05_kill_girl");
-												_S.NUI.call_plane_girl(EVS,NUI_menu._plane_girl_mode.online_short,NUI_kiwi._Atype.shock);
+												GameState.MenuUi.call_plane_girl(EVS,NUI_menu._plane_girl_mode.online_short,NUI_kiwi._Atype.shock);
 												Gibs.transform.GetChild(1).gameObject.active = false;
 												mt05_hostage Hostage = Gibs.transform.GetChild(2).GetComponent<mt05_hostage>();
 												Hostage.jump = 2.01f;
 												Hostage.jump_from = Gibs.transform.GetChild(2).position;
-												_S.POOL.add_bang(Gibs.transform.position + new Vector3(0f,1.5f,0f),true,megabomb);
+												GameState.POOL.add_bang(Gibs.transform.position + new Vector3(0f,1.5f,0f),true,megabomb);
 												check_megabomb();
 											}
 										}
@@ -368,19 +368,19 @@ public class bomb : MonoBehaviour {
 											quavevan.add_cur_score("bang_train_container");
 											Gibs.transform.GetChild(1).gameObject.active = false;
 											check_megabomb();
-											_S.POOL.add_bang(Gibs.transform.position + new Vector3(-1f,1.5f,-1f),true,megabomb);
-											_S.POOL.add_bang(Gibs.transform.position + new Vector3(1f,1.5f,-1f),true,megabomb);
-											_S.POOL.add_bang(Gibs.transform.position + new Vector3(-1f,1.5f,1f),true,megabomb);
-											_S.POOL.add_bang(Gibs.transform.position + new Vector3(1f,1.5f,1f),true,megabomb);
+											GameState.POOL.add_bang(Gibs.transform.position + new Vector3(-1f,1.5f,-1f),true,megabomb);
+											GameState.POOL.add_bang(Gibs.transform.position + new Vector3(1f,1.5f,-1f),true,megabomb);
+											GameState.POOL.add_bang(Gibs.transform.position + new Vector3(-1f,1.5f,1f),true,megabomb);
+											GameState.POOL.add_bang(Gibs.transform.position + new Vector3(1f,1.5f,1f),true,megabomb);
 										}
 									}
 									if (Gibs.name.Replace("(Clone)",string.Empty) == "part_tower") {
 										if ((Gibs.transform.GetChild(1)).gameObject.active) {
 											(Gibs.transform.GetChild(1)).gameObject.active = false;
-											_S.PL.cur_stat.skulls ++;
+											GameState.Player.cur_stat.skulls ++;
 											check_megabomb();
-											_S.POOL.add_bang(Mt05.Train[i].transform.position + new Vector3(0f,2.5f,0f),true,megabomb);
-											_S.POOL.add_skeleton_bones(Mt05.Train[i].transform.position  + new Vector3(0f,2.5f,0f));
+											GameState.POOL.add_bang(Mt05.Train[i].transform.position + new Vector3(0f,2.5f,0f),true,megabomb);
+											GameState.POOL.add_skeleton_bones(Mt05.Train[i].transform.position  + new Vector3(0f,2.5f,0f), 10);
 											quavevan.add_cur_score("bang_train_tower");
 										}
 									}
@@ -389,34 +389,34 @@ public class bomb : MonoBehaviour {
 						}
 					}
 					//meet general
-					mt09_general_skeleton Mt09 = _S.LVLS.current_mission.GetComponent<mt09_general_skeleton>();
+					mt09_general_skeleton Mt09 = GameState.Levels.current_mission.GetComponent<mt09_general_skeleton>();
 					if (Mt09) {
 						// Both of the general's steps are tested. The first test is a sphere
 						// around the step root; the second is a box around the step GO, offset
 						// upward and forward.
 						for (int i=0; i<2; i++) {
 							if (Mt09.gen_cur_lifes > 0) {
-								Vector3 gap = _S.POOL.general.step[i].root.transform.position - transform.position;
+								Vector3 gap = GameState.POOL.general.step[i].root.transform.position - transform.position;
 								if (gap.magnitude < hit_range*0.66f) {
 									Mt09.gen_cur_lifes--;
 									if (megabomb && Mt09.gen_cur_lifes > 0) Mt09.gen_cur_lifes--;
-									if (Mt09.gen_cur_lifes > 0) _S.AU.play(_S.AU.KING.laught);
-									else _S.AU.play(_S.AU.KING.angry);
-									if (Mt09.gen_cur_lifes < 1) _S.NUI.slomo_timer = 1f;
-									_S.POOL.general.pain = 1f;
+									if (Mt09.gen_cur_lifes > 0) GameState.Audio.play(GameState.Audio.KING.laught);
+									else GameState.Audio.play(GameState.Audio.KING.angry);
+									if (Mt09.gen_cur_lifes < 1) GameState.MenuUi.slomo_timer = 1f;
+									GameState.POOL.general.pain = 1f;
 									quavevan.add_cur_score("hit_general");
 									bang();
 								}
 								else {
-									if (Mathf.Abs(_S.POOL.general.step[i].GO.transform.position.y + 0.5f - transform.position.y) < hit_range*0.5f & 
-									    Mathf.Abs(_S.POOL.general.step[i].GO.transform.position.z - transform.position.z) < hit_range*0.46f & 
-										Mathf.Abs(_S.POOL.general.step[i].GO.transform.position.x + 0.36f - transform.position.x) < hit_range*1.2f) {
+									if (Mathf.Abs(GameState.POOL.general.step[i].GO.transform.position.y + 0.5f - transform.position.y) < hit_range*0.5f & 
+									    Mathf.Abs(GameState.POOL.general.step[i].GO.transform.position.z - transform.position.z) < hit_range*0.46f & 
+										Mathf.Abs(GameState.POOL.general.step[i].GO.transform.position.x + 0.36f - transform.position.x) < hit_range*1.2f) {
 										Mt09.gen_cur_lifes--;
 										if (megabomb && Mt09.gen_cur_lifes > 0) Mt09.gen_cur_lifes--;
-										if (Mt09.gen_cur_lifes > 0) _S.AU.play(_S.AU.KING.laught);
-										else _S.AU.play(_S.AU.KING.angry);
-										if (Mt09.gen_cur_lifes < 1) _S.NUI.slomo_timer = 1f;
-										_S.POOL.general.pain = 1f;
+										if (Mt09.gen_cur_lifes > 0) GameState.Audio.play(GameState.Audio.KING.laught);
+										else GameState.Audio.play(GameState.Audio.KING.angry);
+										if (Mt09.gen_cur_lifes < 1) GameState.MenuUi.slomo_timer = 1f;
+										GameState.POOL.general.pain = 1f;
 										quavevan.add_cur_score("hit_general");
 										bang();
 									}
@@ -426,14 +426,14 @@ public class bomb : MonoBehaviour {
 					}
 					
 					//check lava take out 
-					mt07_lava Mt07 = _S.LVLS.current_mission.GetComponent<mt07_lava>();
+					mt07_lava Mt07 = GameState.Levels.current_mission.GetComponent<mt07_lava>();
 					if (Mt07) {
 						// Any bomb that gets more than 2 units behind the lava in x holds the lava
 						// back. Each lava piece is held back more strongly the closer it lies in
 						// z, up to 10 units away.
-						if (transform.position.x < _S.POOL.lava_mission_lavaGO.transform.position.x - 2f) {
+						if (transform.position.x < GameState.POOL.lava_mission_lavaGO.transform.position.x - 2f) {
 							Mt07.hold_affect = 1f;
-							foreach(Transform go in _S.POOL.lava_mission_lavaGO.transform) {
+							foreach(Transform go in GameState.POOL.lava_mission_lavaGO.transform) {
 								((mt07_lavaGO)((Component)go).GetComponent(typeof(mt07_lavaGO))).hold_affect = -Mathf.Clamp(10f-Mathf.Abs(transform.position.z - go.position.z),0f,10f)*0.2f*(hit_range*0.66f);
 							}
 							quavevan.add_cur_score("bang_lava");
@@ -450,27 +450,27 @@ public class bomb : MonoBehaviour {
 	/// the directional test in Update.
 	/// </summary>
 	void check_duel_opponent() {
-		if (_S.LVLS.current_mission) {
-			mt08_duel Mt08 = _S.LVLS.current_mission.GetComponent<mt08_duel>();
+		if (GameState.Levels.current_mission) {
+			mt08_duel Mt08 = GameState.Levels.current_mission.GetComponent<mt08_duel>();
 			if (Mt08) {
 				if (Mt08.opponent) {
 					if (!quavevan.GO_in_list(excludes,quavevan.bbike(Mt08.opponent))) {
 						Vector3 fl = Mt08.opponent.transform.position - transform.position;
 						if (fl.magnitude < hit_range) {
 							Mt08.cur_life--;
-							_S.AU.play_rnd(_S.AU.SPECIAL.kill_skelet);
+							GameState.Audio.play_rnd(GameState.Audio.SPECIAL.kill_skelet);
 							if (megabomb && Mt08.cur_life > 0) Mt08.cur_life--;
-							_S.POOL.add_minus_heart(Mt08.opponent.transform.position);
+							GameState.POOL.add_minus_heart(Mt08.opponent.transform.position);
 							Mt08.opponent.GetComponent<biker>().burning = 1f;
 							Mt08.combat_hit_culldown = 1f;
 							GameObject God = quavevan.bbike(Mt08.opponent);
 							God.GetComponent<bike>().speed_UP = 1f;
 							if (Mt08.cur_life < 1) {
-								_S.NUI.slomo_timer = 1f;
-								_S.PC.prepare_shot("duel_hit_op");
+								GameState.MenuUi.slomo_timer = 1f;
+								GameState.PhotoCam.prepare_shot("duel_hit_op");
 								God.GetComponent<bike>().god = false;
 								God.GetComponent<bike>().crash(new Vector3((God.transform.position.x-transform.position.x)*0.1f,(God.transform.position.y-transform.position.y)*0.25f,God.transform.position.z-transform.position.z).normalized*2f + God.GetComponent<bike>().bike_velocity*0.9f);
-								_S.PL.switch_biker_AI(God);
+								GameState.Player.switch_biker_AI(God, false);
 								quavevan.add_cur_score("kill_combat");
 							}
 							else {
@@ -478,7 +478,7 @@ public class bomb : MonoBehaviour {
 							}
 							
 							
-							_S.POOL.add_bang(transform.position,true,megabomb);
+							GameState.POOL.add_bang(transform.position,true,megabomb);
 							check_megabomb();
 							banged = 0.01f;
 						}
@@ -495,8 +495,8 @@ public class bomb : MonoBehaviour {
 	void check_obstacles() {
 		if (!check_obst) {
 			check_obst = true;
-			_S.POOL.crash_walls_point(transform.position,hit_range*2.33f);
-			foreach(Transform t in _S.POOL.walls) {
+			GameState.POOL.crash_walls_point(transform.position,hit_range*2.33f);
+			foreach(Transform t in GameState.POOL.walls) {
 				if ((transform.position - t.position).magnitude < hit_range*2.33f) {
 					((walls_crash)((Component)t).GetComponent(typeof(walls_crash))).enabled = true;
 				}
@@ -507,7 +507,7 @@ public class bomb : MonoBehaviour {
 	void check_megabomb() {
 		if (megabomb) {
 			megabang.active = true;
-			_S.cam_root_s.shake.phase = 1f;
+			GameState.cam_root_s.shake.phase = 1f;
 		}
 	}
 	
@@ -518,7 +518,7 @@ public class bomb : MonoBehaviour {
 		check_megabomb();
 		check_duel_opponent();
 		check_obstacles();
-		GameObject bang = _S.POOL.add_bang(transform.position,false,megabomb);
+		GameObject bang = GameState.POOL.add_bang(transform.position,false,megabomb);
 		bang.GetComponent<bang>().excludes = excludes;
 		banged = 0.01f;
 	}

@@ -14,11 +14,11 @@ public class border_wave : MonoBehaviour {
 	void Update () {
 		// wave_p cycles through [-2, 1); offset shifts the phase, so each wave at offset 1 trails
 		// the one at 0 by one unit.
-		float wave_p = Mathf.Repeat(Time.time/_S.LVLS.wave_speed - offset,3f)-2f;
-		transform.localPosition = new Vector3(0f, 0.01f,-_S.LVLS.wave_Curve.Evaluate(wave_p));
+		float wave_p = Mathf.Repeat(Time.time/GameState.Levels.wave_speed - offset,3f)-2f;
+		transform.localPosition = new Vector3(0f, 0.01f,-GameState.Levels.wave_Curve.Evaluate(wave_p));
 		// Alpha is 0 at wave_p -1.5 and reaches 1 at 0.5; for example wave_p -0.5 gives 0.5.
 		float alf = Mathf.Clamp01((wave_p+1.5f)/2f);
-		Color water_tint = _S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].water_color*1.25f;
+		Color water_tint = GameState.Levels.zone_theme[GameState.Levels.cur_zone_Ground_Mat].water_color*1.25f;
 		MR.material.SetColor("_TintColor", new Color(water_tint.r, water_tint.g, water_tint.b, alf));
 
 		// Past 0.9 the wave flattens and hits zero height at 1.0, so it vanishes just before the

@@ -18,7 +18,7 @@ void Start()
 
 void OnEnable()
 	{
-	if (plane && _S.AU) _S.AU.play_rnd(_S.AU.FX.plane_shot);
+	if (plane && GameState.Audio) GameState.Audio.play_rnd(GameState.Audio.FX.plane_shot);
 	life_timer = 0.75f;
 	// The trail offset is set here as well so a pooled bullet does not show its old offset for one
 	// frame.

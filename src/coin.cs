@@ -30,7 +30,7 @@ public float	cur_frame			= 1;
 		}
 	void OnEnable()
 		{
-		if (_S.LVLS)
+		if (GameState.Levels)
 		if (gold) 
 			{
 			transform.localScale= new Vector3(1.25f,1.25f,1.25f);
@@ -55,7 +55,7 @@ public float	cur_frame			= 1;
 
 	void Update()
 		{
-		if (transform.position.x + 15 < _S.cam_root.transform.position.x) gameObject.active = false;
+		if (transform.position.x + 15 < GameState.cam_root.transform.position.x) gameObject.active = false;
 
 		if (target.active == true)
 			{
@@ -87,7 +87,7 @@ public float	cur_frame			= 1;
 						MeshR.transform.localPosition= new Vector3(0, Mathf.Sin(jump) * 0.15f + 0.15f, 0);
 					   }
 
-			transform.eulerAngles = new Vector3(0, _S.cam_root.transform.eulerAngles.y + 90, 0);
+			transform.eulerAngles = new Vector3(0, GameState.cam_root.transform.eulerAngles.y + 90, 0);
 			set_frame();
 
 			if (transform.GetComponent<npc_life>().life <= 0) kill();
@@ -108,8 +108,8 @@ public float	cur_frame			= 1;
 		}
 	void kill()
 		{
-		_S.PL.cur_stat.skulls ++;
-		_S.AU.kill_skeleton();
+		GameState.Player.cur_stat.skulls ++;
+		GameState.Audio.kill_skeleton();
 
 		// Debris is turned toward the hit velocity, so parts fly the way the coin was struck.
 		float rot_dir = Mathf.Atan2(transform.GetComponent<npc_life>().death_vel.x , transform.GetComponent<npc_life>().death_vel.z) * Mathf.Rad2Deg ;

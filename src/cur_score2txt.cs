@@ -13,7 +13,7 @@ public class cur_score2txt : MonoBehaviour {
 	}
 
 	void Update () {
-		int new_score = _S.PL.current_score;
+		int new_score = GameState.Player.current_score;
 		if (old_score != new_score) {
 			// The score is held encoded, so it is decoded before being shown.
 			T.text = quavevan.decod (new_score).ToString ();

@@ -59,9 +59,9 @@ public class fire_speed_up : MonoBehaviour {
 			// Once the boost has run out, the hero's god state and fire handle are reset and this
 			// object is turned off for reuse. These writes go to the hero bike, not to HB.
 			if(HB.speed_UP <= 0f && HB.cur_speed_UP <= 0.02f) {
-				_S.PL.Hero_bike.culldown_color = Color.white;
-				_S.PL.Hero_bike.god_culldown = 1;
-				_S.PL.Hero_bike.cur_speed_up_fire = null;
+				GameState.Player.Hero_bike.culldown_color = Color.white;
+				GameState.Player.Hero_bike.god_culldown = 1;
+				GameState.Player.Hero_bike.cur_speed_up_fire = null;
 				offset = 0f;
 				gameObject.active = false;
 			}

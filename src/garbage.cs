@@ -10,7 +10,7 @@ public class garbage : MonoBehaviour {
 
 	void Update () {
 		// Always turned to face the camera's yaw.
-		transform.eulerAngles = new Vector3 (0f,_S.cam_root.transform.eulerAngles.y + 90f,0f);
+		transform.eulerAngles = new Vector3 (0f,GameState.cam_root.transform.eulerAngles.y + 90f,0f);
 		if(life < 1){
 			life -= Time.deltaTime;
 			transform.position += veloc * Time.deltaTime;

@@ -71,11 +71,11 @@ public class gas_system : MonoBehaviour {
             if (zero_timer > 0f)
             {
 
-                if (_S.PL != null)
+                if (GameState.Player != null)
                 {
-                    if (_S.PL.Hero_bike != null)
+                    if (GameState.Player.Hero_bike != null)
                     {
-                        if (_S.PL.Hero_bike.movement_enable)
+                        if (GameState.Player.Hero_bike.movement_enable)
                         {
                             zero_timer -= Time.deltaTime;
                         }
@@ -113,11 +113,11 @@ public class gas_system : MonoBehaviour {
         hold_screen.active = false;
         // If fuel is still limited after a restore, nothing was restored. Otherwise a success
         // message is shown.
-        if (_S.GS.gas_enable) {
-            _S.NUI.call_plane_girl_str("kiwi_no_purchase_to_restore", NUI_menu._plane_girl_mode.online_midle, NUI_kiwi._Atype.ooy);
+        if (GameState.GasSystem.gas_enable) {
+            GameState.MenuUi.call_plane_girl_str("kiwi_no_purchase_to_restore", NUI_menu._plane_girl_mode.online_midle, NUI_kiwi._Atype.ooy);
         } else
         {
-            _S.NUI.call_plane_girl_str("kiwi_purchases_restored_success", NUI_menu._plane_girl_mode.online_midle, NUI_kiwi._Atype.smile);
+            GameState.MenuUi.call_plane_girl_str("kiwi_purchases_restored_success", NUI_menu._plane_girl_mode.online_midle, NUI_kiwi._Atype.smile);
         }
     }
 
@@ -129,11 +129,11 @@ public class gas_system : MonoBehaviour {
         {
             _close_on_success();
             gas_enable = false;
-            _S.SL.save_gas_system();
-            _S.AU.play(_S.AU.SPECIAL.take_airbox);
+            GameState.SaveLoad.save_gas_system();
+            GameState.Audio.play(GameState.Audio.SPECIAL.take_airbox);
             hold_screen.active = false;
         }
-        _S.NUI.call_plane_girl_str("kiwi_purchases_restored_success", NUI_menu._plane_girl_mode.online_midle, NUI_kiwi._Atype.smile);
+        GameState.MenuUi.call_plane_girl_str("kiwi_purchases_restored_success", NUI_menu._plane_girl_mode.online_midle, NUI_kiwi._Atype.smile);
     }
     
     public void gas_purchase()
@@ -148,7 +148,7 @@ public class gas_system : MonoBehaviour {
         if (gas_enable)
         {
             hold_screen.active = false;
-            _S.NUI.call_plane_girl_str("kiwi_ads_faild", NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.ooy);
+            GameState.MenuUi.call_plane_girl_str("kiwi_ads_faild", NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.ooy);
         }
     }
 
@@ -160,7 +160,7 @@ public class gas_system : MonoBehaviour {
     public void gas_purchased_cancel()
     {
         hold_screen.active = false;
-        _S.NUI.call_plane_girl_str("kiwi_purchasing_fail", NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.ooy);
+        GameState.MenuUi.call_plane_girl_str("kiwi_purchasing_fail", NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.ooy);
     }
 
     void _close_on_success()
@@ -177,9 +177,9 @@ public class gas_system : MonoBehaviour {
     public void gas_purchased_success() {
         if (gas_enable) {
             gas_enable = false;
-            _S.SL.save_gas_system();
+            GameState.SaveLoad.save_gas_system();
             _close_on_success();
-            _S.AU.play(_S.AU.SPECIAL.take_airbox);
+            GameState.Audio.play(GameState.Audio.SPECIAL.take_airbox);
             hold_screen.active = false;
 
         }

@@ -11,6 +11,6 @@ public class gbx : MonoBehaviour {
 	}
 	
 	void Update () {
-		transform.position = new Vector3(_S.LVLS.ground_build_x,0,0);
+		transform.position = new Vector3(GameState.Levels.ground_build_x,0,0);
 	}
 }

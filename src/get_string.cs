@@ -13,7 +13,7 @@ public class get_string : MonoBehaviour {
 	public List<string> ID = new List<string>();
 	
 	void Start () {
-		_S.LOC.texts.Add(this);
+		GameState.Localization.texts.Add(this);
 		GET();
 	}
 	
@@ -43,7 +43,7 @@ public class get_string : MonoBehaviour {
 						else
 						if (s.Length > 0)
 						{
-							S += _S.LOC.find_string(s);
+							S += GameState.Localization.find_string(s);
 						}
 					}
 					

@@ -23,14 +23,14 @@ public class gr_pointers_turn_ground : MonoBehaviour {
     /// </summary>
     void reset_global_pos()
     {
-        _S.POOL.clear_pool("turn");
-        _S.cam_root.transform.position = new Vector3(5f, 0f, 0f);
-        _S.LVLS.ground_build_x = 15f;
-        _S.cam_root_s.CamPos2 = new Vector3(5f, 0f, 0f);
-        _S.cam_root_s.CamPos = new Vector3(5f, 0f, 0f);
+        GameState.POOL.clear_pool("turn");
+        GameState.cam_root.transform.position = new Vector3(5f, 0f, 0f);
+        GameState.Levels.ground_build_x = 15f;
+        GameState.cam_root_s.CamPos2 = new Vector3(5f, 0f, 0f);
+        GameState.cam_root_s.CamPos = new Vector3(5f, 0f, 0f);
         transform.position = new Vector3(5f, 0f, 0f);
-        _S.LVLS.water_border_update_x = 0f;
-        if (_S.LVLS.visualize_way)
+        GameState.Levels.water_border_update_x = 0f;
+        if (GameState.Levels.visualize_way)
         {
             GameObject[] wvs = GameObject.FindGameObjectsWithTag("way");
             foreach (GameObject wv in wvs) {
@@ -40,15 +40,15 @@ public class gr_pointers_turn_ground : MonoBehaviour {
 
         {
             Vector3 POS_TMP = new Vector3(-50f, 0f, 0f);
-            _S.POOL.ground.position = POS_TMP;
-            _S.POOL.ground_root.position = POS_TMP;
-            _S.POOL.waves.position = POS_TMP;
+            GameState.POOL.ground.position = POS_TMP;
+            GameState.POOL.ground_root.position = POS_TMP;
+            GameState.POOL.waves.position = POS_TMP;
 
-            if (_S.LVLS != null)
+            if (GameState.Levels != null)
             {
-                if (_S.LVLS.current_mission != null)
+                if (GameState.Levels.current_mission != null)
                 {
-                    mt05_train m05 = _S.LVLS.current_mission.GetComponent<mt05_train>();
+                    mt05_train m05 = GameState.Levels.current_mission.GetComponent<mt05_train>();
                     if (m05 != null)
                     {
                         if (m05.cur_train_prt == m05.Train[0])
@@ -58,9 +58,9 @@ public class gr_pointers_turn_ground : MonoBehaviour {
                             for (int i = 1; i < 5; i++)
                             {
 
-                                float temp = _S.LVLS.ground_build_x + i * 6;
+                                float temp = GameState.Levels.ground_build_x + i * 6;
 
-                                _S.POOL.add_short_boost(new Vector3(temp, 0f, Random.Range(-3f, 3f)), false);
+                                GameState.POOL.add_short_boost(new Vector3(temp, 0f, Random.Range(-3f, 3f)), false);
 
                             }
 
@@ -77,8 +77,8 @@ public class gr_pointers_turn_ground : MonoBehaviour {
     }
     public void reset_this()
     {
-        _S.PL.Hero_bike.speed_UP = 0f;
-        MR_turn_ground.material = _S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].TurnRoad;
+        GameState.Player.Hero_bike.speed_UP = 0f;
+        MR_turn_ground.material = GameState.Levels.zone_theme[GameState.Levels.cur_zone_Ground_Mat].TurnRoad;
         turned = false;
         newX = 0f;
         arrowF = 0f;
@@ -87,26 +87,26 @@ public class gr_pointers_turn_ground : MonoBehaviour {
 
     void LateUpdate()
     {
-        if (_S.PL.auto_rotation)
+        if (GameState.Player.auto_rotation)
         {
 
             // The turn window runs from 10 units before the segment to 5 units after it. The
             // spinning indicator shows only before +3 and hides after a crash or past +3.
-            if (_S.PL.Hero_bike.transform.position.x + 10f > transform.position.x & _S.PL.Hero_bike.transform.position.x < transform.position.x + 5f)
+            if (GameState.Player.Hero_bike.transform.position.x + 10f > transform.position.x & GameState.Player.Hero_bike.transform.position.x < transform.position.x + 5f)
             {
                 
-                if (!_S.PL.Hero_bike.crashed())
+                if (!GameState.Player.Hero_bike.crashed())
                 {
-                    if (_S.PL.Hero_bike.transform.position.x < transform.position.x + 3f)
+                    if (GameState.Player.Hero_bike.transform.position.x < transform.position.x + 3f)
                     {
-                        _S.POOL.turning.status = true;
-                        _S.POOL.turning.gameObject.active = true;
+                        GameState.POOL.turning.status = true;
+                        GameState.POOL.turning.gameObject.active = true;
                     }
                 }
 
-                if (_S.PL.Hero_bike.crashed() | _S.PL.Hero_bike.transform.position.x > transform.position.x + 3f)
+                if (GameState.Player.Hero_bike.crashed() | GameState.Player.Hero_bike.transform.position.x > transform.position.x + 3f)
                 {
-                    _S.POOL.turning.status = false;
+                    GameState.POOL.turning.status = false;
                 }
             }
         }
@@ -114,17 +114,17 @@ public class gr_pointers_turn_ground : MonoBehaviour {
 
 	void Update () {
 
-        if (_S.PL.auto_rotation) {
+        if (GameState.Player.auto_rotation) {
             // Uses the same window as LateUpdate: 10 units before the segment to 5 units after it.
-            if (_S.PL.Hero_bike.transform.position.x + 10f > transform.position.x & _S.PL.Hero_bike.transform.position.x < transform.position.x + 5f) {
-                if (_S.POOL.turning.phase > 0f) {
-                    _S.POOL.turning.transform.localEulerAngles = new Vector3(0f, 0f, Mathf.Repeat(Time.time * -360f, 360f));
+            if (GameState.Player.Hero_bike.transform.position.x + 10f > transform.position.x & GameState.Player.Hero_bike.transform.position.x < transform.position.x + 5f) {
+                if (GameState.POOL.turning.phase > 0f) {
+                    GameState.POOL.turning.transform.localEulerAngles = new Vector3(0f, 0f, Mathf.Repeat(Time.time * -360f, 360f));
                     // Pins the spinning indicator 1.6 units above the bike, projected into the
                     // addscore rect.
-                    Vector2 T_pos = RectTransformUtility.WorldToScreenPoint(Camera.main, _S.PL.HeroBikeT.position+new Vector3(0f, 1.6f,0f));
+                    Vector2 T_pos = RectTransformUtility.WorldToScreenPoint(Camera.main, GameState.Player.HeroBikeT.position+new Vector3(0f, 1.6f,0f));
                     Vector3 _T_pos;
-                    if (RectTransformUtility.ScreenPointToWorldPointInRectangle(_S.POOL.addscore, T_pos, Camera.main, out _T_pos)) {
-                        _S.POOL.turning.transform.position = _T_pos;
+                    if (RectTransformUtility.ScreenPointToWorldPointInRectangle(GameState.POOL.addscore, T_pos, Camera.main, out _T_pos)) {
+                        GameState.POOL.turning.transform.position = _T_pos;
                     }
                     
 
@@ -132,13 +132,13 @@ public class gr_pointers_turn_ground : MonoBehaviour {
 
 
 
-                if (!_S.PL.Hero_bike.crashed())
+                if (!GameState.Player.Hero_bike.crashed())
                 {
 
-                    if (_S.PL.Hero_bike.transform.position.x < transform.position.x + 3f)
+                    if (GameState.Player.Hero_bike.transform.position.x < transform.position.x + 3f)
                     {
 
-                        _S.PL.Hero_bike.god_culldown = 0.1f;
+                        GameState.Player.Hero_bike.god_culldown = 0.1f;
 
 
                     }
@@ -146,55 +146,55 @@ public class gr_pointers_turn_ground : MonoBehaviour {
                     if (!turned)
                     {
 
-                        _S.PL.Hero_bike.auto_drift = false;
+                        GameState.Player.Hero_bike.auto_drift = false;
 
                         // While more than 4 units away, the bike is only steered back toward the
                         // center lane at ±45 degrees. Closer in, it aims at minus half the turn
                         // angle.
-                        if (_S.PL.Hero_bike.transform.position.x + 4f < transform.position.x)
+                        if (GameState.Player.Hero_bike.transform.position.x + 4f < transform.position.x)
                         {
 
 
-                            if (_S.PL.Hero_bike.transform.position.z > 0.5f)
+                            if (GameState.Player.Hero_bike.transform.position.z > 0.5f)
                             {
-                                _S.PL.Hero_bike.movement_angle = 45f;
+                                GameState.Player.Hero_bike.movement_angle = 45f;
                             }
-                            if (_S.PL.Hero_bike.transform.position.z < -0.5f)
+                            if (GameState.Player.Hero_bike.transform.position.z < -0.5f)
                             {
-                                _S.PL.Hero_bike.movement_angle = -45f;
+                                GameState.Player.Hero_bike.movement_angle = -45f;
                             }
 
 
                         }
                         else
                         {
-                            _S.PL.Hero_bike.movement_angle = angle * -0.5f;
+                            GameState.Player.Hero_bike.movement_angle = angle * -0.5f;
 
                         }
 
-                        if (_S.PL.controlable) {
-                            _S.PL.Hero_bike.speed_UP = 1f;
-                            _S.AU.play_rnd(_S.AU.BIKE.speed_up);
+                        if (GameState.Player.controlable) {
+                            GameState.Player.Hero_bike.speed_UP = 1f;
+                            GameState.Audio.play_rnd(GameState.Audio.BIKE.speed_up);
                         }
                     }
 
                     // Player control is taken away inside the window and only returned after the
                     // turn, once the bike passes +3.
-                    _S.PL.controlable = false;
+                    GameState.Player.controlable = false;
 
                     if (turned)
                     {
-                        _S.PL.Hero_bike.transform.position =
-                            Vector3.Lerp(_S.PL.Hero_bike.transform.position,
-                            new Vector3(_S.PL.Hero_bike.transform.position.x,
-                                        _S.PL.Hero_bike.transform.position.y, 0f),
+                        GameState.Player.Hero_bike.transform.position =
+                            Vector3.Lerp(GameState.Player.Hero_bike.transform.position,
+                            new Vector3(GameState.Player.Hero_bike.transform.position.x,
+                                        GameState.Player.Hero_bike.transform.position.y, 0f),
                             Time.deltaTime * 2f);
-                        if (_S.PL.Hero_bike.transform.position.x > transform.position.x + 3f)
+                        if (GameState.Player.Hero_bike.transform.position.x > transform.position.x + 3f)
                         {
-                            _S.POOL.crash_walls_point(_S.PL.HeroBikeT.position, 15f);
-                            _S.PL.controlable = true;
-                            _S.PL.Hero_bike.god_culldown = 0.8f;
-                            _S.PL.Hero_bike.culldown_color = Color.white;
+                            GameState.POOL.crash_walls_point(GameState.Player.HeroBikeT.position, 15f);
+                            GameState.Player.controlable = true;
+                            GameState.Player.Hero_bike.god_culldown = 0.8f;
+                            GameState.Player.Hero_bike.culldown_color = Color.white;
 
                         }
                     }
@@ -203,44 +203,44 @@ public class gr_pointers_turn_ground : MonoBehaviour {
         }
         // The turn only fires when the bike is within 5 units, moving, and both its angles are
         // within 10 degrees of minus half the turn angle.
-        if (_S.PL.Hero_bike.transform.position.x + 5f > transform.position.x &
-           _S.PL.Hero_bike.cur_movement_speed > 1f &
-           Mathf.Abs(_S.PL.Hero_bike.cur_movement_angle - (angle * -0.5f)) < 10f &
-           Mathf.Abs(_S.PL.Hero_bike.movement_angle - (angle * -0.5f)) < 10f &
+        if (GameState.Player.Hero_bike.transform.position.x + 5f > transform.position.x &
+           GameState.Player.Hero_bike.cur_movement_speed > 1f &
+           Mathf.Abs(GameState.Player.Hero_bike.cur_movement_angle - (angle * -0.5f)) < 10f &
+           Mathf.Abs(GameState.Player.Hero_bike.movement_angle - (angle * -0.5f)) < 10f &
            !turned &
-           !_S.PL.Hero_bike.crashed()
+           !GameState.Player.Hero_bike.crashed()
             ) {
             // The bike, the shield and the heart UI are parented to the segment, so they rotate
             // with it and then get unparented. If that order changes, they are left behind.
-            _S.PL.Hero_bike.transform.parent = transform;
-            _S.PL.Hero_shield.transform.parent = transform;
-            _S.POOL.heart_lifes[0].transform.parent.parent = transform;
+            GameState.Player.Hero_bike.transform.parent = transform;
+            GameState.Player.Hero_shield.transform.parent = transform;
+            GameState.POOL.heart_lifes[0].transform.parent.parent = transform;
             turned = true;
             // Repeat keeps the camera angle between 0 and 360. For example, 300 plus 90 gives 30.
-            float _CA = Mathf.Repeat(_S.cam_root_s.camera_ang + angle, 360f);
-            _S.cam_root_s.cam_2_angle(_CA);
+            float _CA = Mathf.Repeat(GameState.cam_root_s.camera_ang + angle, 360f);
+            GameState.cam_root_s.cam_2_angle(_CA);
             transform.eulerAngles += new Vector3(0f, angle, 0f);
             reset_global_pos();
-            _S.POOL.rebuild_turned_ground();
-            _S.POOL.heart_lifes[0].transform.parent.parent = _S.POOL.transform;
+            GameState.POOL.rebuild_turned_ground();
+            GameState.POOL.heart_lifes[0].transform.parent.parent = GameState.POOL.transform;
 
-            _S.PL.Hero_bike.transform.parent = null;
-            _S.PL.Hero_shield.transform.parent = _S.POOL.transform;
-            _S.PL.Hero_bike.movement_angle = angle * 0.5f;
-            _S.PL.Hero_bike.cur_movement_angle = angle * 0.5f;
+            GameState.Player.Hero_bike.transform.parent = null;
+            GameState.Player.Hero_shield.transform.parent = GameState.POOL.transform;
+            GameState.Player.Hero_bike.movement_angle = angle * 0.5f;
+            GameState.Player.Hero_bike.cur_movement_angle = angle * 0.5f;
 
-            _S.PL.Hero_bike.transform.eulerAngles = new Vector3(0f, (angle * 0.5f), 0f);
-            _S.PL.Hero_bike.cur_bike_angle = angle * 0.5f;
-            if (_S.PL.auto_rotation & !_S.PL.Hero_bike.crashed())
+            GameState.Player.Hero_bike.transform.eulerAngles = new Vector3(0f, (angle * 0.5f), 0f);
+            GameState.Player.Hero_bike.cur_bike_angle = angle * 0.5f;
+            if (GameState.Player.auto_rotation & !GameState.Player.Hero_bike.crashed())
             {
-                _S.PL.Hero_bike.movement_angle = -angle * 0.5f;
-                _S.AU.play_rnd(_S.AU.BIKE.start);
-                _S.PL.Hero_bike.auto_drift = true;
+                GameState.Player.Hero_bike.movement_angle = -angle * 0.5f;
+                GameState.Audio.play_rnd(GameState.Audio.BIKE.start);
+                GameState.Player.Hero_bike.auto_drift = true;
             }
 
-            if (_S.PL.Hero_bike.Ttype == bike._Ttype.water)
+            if (GameState.Player.Hero_bike.Ttype == bike._Ttype.water)
             {
-                foreach (var it in _S.PL.Hero_bike.boat_wave) {
+                foreach (var it in GameState.Player.Hero_bike.boat_wave) {
                     it.POS = it.GO.transform.position;
                     // The boat wave angles are shifted by the turn so that the wake does not swing
                     // with the world.
@@ -250,26 +250,26 @@ public class gr_pointers_turn_ground : MonoBehaviour {
 
             }
 
-            newX = _S.PL.Hero_bike.transform.position.x;
+            newX = GameState.Player.Hero_bike.transform.position.x;
             // Any value above zero starts the arrow grow-in, which reaches full size in about 0.4
             // seconds.
             arrowF = 0.01f;
 
 
-            if (_S.LVLS.current_mission != null)
+            if (GameState.Levels.current_mission != null)
             {
-                if (_S.LVLS.current_mission.GetComponent<mt_turn>() == true)
+                if (GameState.Levels.current_mission.GetComponent<mt_turn>() == true)
                 {
-                    _S.LVLS.next_mission(false);
+                    GameState.Levels.next_mission(false);
                 }
                 else
                 {
 
-                    mt05_train m05 = _S.LVLS.current_mission.GetComponent<mt05_train>();
+                    mt05_train m05 = GameState.Levels.current_mission.GetComponent<mt05_train>();
 
                     if (m05 != null)
                     {
-                        GameObject[] T = m05.Train;
+                        var T = m05.Train;
                         foreach (var it in T)
                         {
                             it.transform.position = new Vector3(-30f,0f,0f);
@@ -287,54 +287,54 @@ public class gr_pointers_turn_ground : MonoBehaviour {
             arrow.localScale = new Vector3(quavevan.Berp01(arrowF), quavevan.Berp01(arrowF), quavevan.Berp01(arrowF))*3f;
         }
         {
-            float Xdist = Mathf.Abs(transform.position.x - _S.PL.Hero_bike.transform.position.x);
+            float Xdist = Mathf.Abs(transform.position.x - GameState.Player.Hero_bike.transform.position.x);
 
             if (Xdist <= 10f) {
-                if (_S.PL.HeroBikeT.position.y < 500f)
+                if (GameState.Player.HeroBikeT.position.y < 500f)
                 {
-                    if (transform.position.x > _S.PL.Hero_bike.transform.position.x)
+                    if (transform.position.x > GameState.Player.Hero_bike.transform.position.x)
                     {
-                        _S.PL.Hero_bike.hold_trail = 3;
+                        GameState.Player.Hero_bike.hold_trail = 3;
                     }
                     if (!turned) {
-                        _S.LVLS.water_prts.emissionRate = 0f;
-                        if (_S.PL.Hero_bike.cur_movement_speed > 1f) {
+                        GameState.Levels.water_prts.emissionRate = 0f;
+                        if (GameState.Player.Hero_bike.cur_movement_speed > 1f) {
 
-                            _S.cam_root_s.CamPos2 = transform.position;
+                            GameState.cam_root_s.CamPos2 = transform.position;
                             // The camera blend follows the distance, run through two curves. For
                             // example, at 10 units Xdist*0.1 is 1.
                             LERP = Mathf.Lerp(LERP, berp.Evaluate(berp2.Evaluate(Xdist * 0.1f)), Time.deltaTime * 25f);
                         } else {
-                            _S.cam_root_s.CamPos2 = transform.position;
-                            float krdt = Mathf.Clamp01((transform.position.x - (_S.PL.Hero_bike.transform.position.x + 3f)) * 0.1f);
+                            GameState.cam_root_s.CamPos2 = transform.position;
+                            float krdt = Mathf.Clamp01((transform.position.x - (GameState.Player.Hero_bike.transform.position.x + 3f)) * 0.1f);
                             LERP = Mathf.Lerp(LERP, berp.Evaluate(1f - krdt), Time.deltaTime * 5f);
                         }
                     } else {
-                        _S.LVLS.water_prts.emissionRate = 150f;
-                        if (_S.PL.Hero_bike.cur_movement_speed > 1f)
+                        GameState.Levels.water_prts.emissionRate = 150f;
+                        if (GameState.Player.Hero_bike.cur_movement_speed > 1f)
                         {
 
                             // kerd is the fraction of the way from the turn point to 10 units past
                             // the segment. This would divide by zero if the bike turned exactly 10
                             // units past it.
                             float kerd = transform.position.x + 10f - newX;
-                            kerd = (_S.PL.Hero_bike.transform.position.x - newX) / kerd;
+                            kerd = (GameState.Player.Hero_bike.transform.position.x - newX) / kerd;
                             LERP = Mathf.Lerp(LERP, berp.Evaluate(1f - kerd), Time.deltaTime * 25f);
 
                         }
                         else
                         {
-                            _S.cam_root_s.CamPos2 = transform.position;
+                            GameState.cam_root_s.CamPos2 = transform.position;
                             LERP = Mathf.Lerp(LERP, 0.025f, Time.deltaTime * 5f);
                         }
                     }
 
                 }
-                _S.cam_root_s.pos_lerp = LERP;
+                GameState.cam_root_s.pos_lerp = LERP;
 
             }
             // The segment turns itself off once the camera is more than 40 units past it.
-            if (_S.cam_root.transform.position.x - 40f > transform.position.x)
+            if (GameState.cam_root.transform.position.x - 40f > transform.position.x)
             {
                 gameObject.active = false;
             }

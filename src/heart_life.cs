@@ -15,7 +15,7 @@ public class heart_life : MonoBehaviour {
 	void Start() {
 		// Scale stays zero until Restart sets it to 2.
 		root.localScale = new Vector3(0f, 0f, 0f);
-		transform.eulerAngles = new Vector3(0f, _S.cam_root.transform.eulerAngles.y, 0f);
+		transform.eulerAngles = new Vector3(0f, GameState.cam_root.transform.eulerAngles.y, 0f);
 		root.GetChild (0).localEulerAngles = new Vector3(0, 30f, 0.0f);
 		gameObject.active = false;
 	}
@@ -26,9 +26,9 @@ public class heart_life : MonoBehaviour {
 		life_glow.active = true;
 
 		dead_timer = 1;
-		transform.eulerAngles = new Vector3(0f, _S.cam_root.transform.eulerAngles.y, 0f);
+		transform.eulerAngles = new Vector3(0f, GameState.cam_root.transform.eulerAngles.y, 0f);
 		root.GetChild (0).localEulerAngles = new Vector3(0, 30f, 0.0f);
-		_S.PL.hero_lifes.Add(gameObject);
+		GameState.Player.hero_lifes.Add(gameObject);
 		root.localScale = new Vector3(2f, 2f, 2f);
 	}
 	public void Kill() {
@@ -55,7 +55,7 @@ public class heart_life : MonoBehaviour {
 			// The world x adds a phase, so nearby hearts do not sway together.
 			float _Z = TIME*40f + transform.position.x*30f;
 			float _T = Mathf.Sin (_Z*Mathf.Deg2Rad)*25f;
-			transform.eulerAngles = new Vector3(0f, _S.cam_root.transform.eulerAngles.y, 0f);
+			transform.eulerAngles = new Vector3(0f, GameState.cam_root.transform.eulerAngles.y, 0f);
 			root.GetChild (0).localEulerAngles = new Vector3(0, 30f+_T, 0.0f);
 		} else {
 			dead_timer -= Deltatim;

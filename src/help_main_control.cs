@@ -24,10 +24,10 @@ public class help_main_control : MonoBehaviour {
 	void OnEnable () {
 		ANIM.Play ();
         ANIM["Take 001"].time = 0f;
-		if (_S.LVLS != null) {
+		if (GameState.Levels != null) {
             
 
-            if (_S.LVLS.start_from_flight)
+            if (GameState.Levels.start_from_flight)
             {
                 // The hold hint stays hidden when the level starts in flight.
                 hold_line.active = false;
@@ -35,7 +35,7 @@ public class help_main_control : MonoBehaviour {
             }
             else
             {
-                if (_S.PL.help.main_game)
+                if (GameState.Player.help.main_game)
                 {
                     hold_line.active = true;
                 }
@@ -46,14 +46,14 @@ public class help_main_control : MonoBehaviour {
                 
             
             }
-            Color colored = _S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].shadow_color;
+            Color colored = GameState.Levels.zone_theme[GameState.Levels.cur_zone_Ground_Mat].shadow_color;
 			foreach (Transform txt in TXT) {
-                txt.eulerAngles = new Vector3(55f, _S.cam_root_s.camera_ang + 90f, 0f);
+                txt.eulerAngles = new Vector3(55f, GameState.cam_root_s.camera_ang + 90f, 0f);
                 // Alpha is doubled from the zone shadow color, so the text is more opaque than the
                 // shadow.
                 txt.GetComponent<TextMesh>().color = new Color(colored.r, colored.g, colored.b, colored.a * 2f);
 			}
-            if (_S.LVLS.cur_zone_type == levels.zones_types.river)
+            if (GameState.Levels.cur_zone_type == levels.zones_types.river)
             {
                 // River zones lower the hint by half a unit.
                 transform.position = new Vector3(0f, -0.5f, 0f);

@@ -139,7 +139,7 @@ public class levels : MonoBehaviour
 
     public void new_crown_action()
     {
-        _S.NUI.open_crown_screen ();
+        GameState.MenuUi.open_crown_screen ();
     }
 
     /// <summary>
@@ -148,10 +148,10 @@ public class levels : MonoBehaviour
     /// </summary>
     public void next_zone ()
     {
-        _S.PL.current_zone_part = quavevan.cod (1);
-        _S.PL.current_zone++;
-        _S.PL.set_checkpoint ();
-        _S.PL.current_zone_part = quavevan.cod (0);
+        GameState.Player.current_zone_part = quavevan.cod (1);
+        GameState.Player.current_zone++;
+        GameState.Player.set_checkpoint ();
+        GameState.Player.current_zone_part = quavevan.cod (0);
     }
 
 //алгоритм выбора миссий
@@ -188,9 +188,9 @@ public class levels : MonoBehaviour
 
         if (PlayerPrefs.HasKey ("checkpoint_zone"))
         {
-            _S.SL.load_checkpoint ();
-            _S.PL.current_zone = _S.PL.checkpoint_zone;
-            _S.PL.current_zone_part = _S.PL.checkpoint_zone_part;
+            GameState.SaveLoad.load_checkpoint ();
+            GameState.Player.current_zone = GameState.Player.checkpoint_zone;
+            GameState.Player.current_zone_part = GameState.Player.checkpoint_zone_part;
         }
         // An empty queue set in the inspector means the run starts from the tavern.
         if (missions_order.Count > 0) //если миссии не в редакторе, берутся из таверны
@@ -226,20 +226,20 @@ public class levels : MonoBehaviour
 
         air_box_2 air_box = null;
         if ((shield_per_zone <= 0) && (Random.Range (0, 3) == 0))
-            air_box = _S.POOL.airbox.shield;
+            air_box = GameState.POOL.airbox.shield;
         // Life crates are skipped once the hero is at max lives.
-        if ((life_per_zone <= 0) && (Random.Range (0, 3) == 0) && (_S.PL.hero_lifes.Count < _S.PL.hero_max_life))
-            air_box = _S.POOL.airbox.life;
+        if ((life_per_zone <= 0) && (Random.Range (0, 3) == 0) && (GameState.Player.hero_lifes.Count < GameState.Player.hero_max_life))
+            air_box = GameState.POOL.airbox.life;
         if ((special_per_zone <= 0) && (Random.Range (0, 3) == 0))
         {
             special_airbox = null;
             List<air_box_2> list_только_у_нас = new List<air_box_2> ();
-            if (_S.PL && _S.PL.Hero_biker && !_S.PL.Hero_biker.enable_gun && _S.PL.upgrades.gun)
-                list_только_у_нас.Add (_S.POOL.airbox.weapon);
-            if (_S.PL.upgrades.megabomb && !_S.PL.upgrades.cur_megabomb)
-                list_только_у_нас.Add (_S.POOL.airbox.megabomb);
+            if (GameState.Player && GameState.Player.Hero_biker && !GameState.Player.Hero_biker.enable_gun && GameState.Player.upgrades.gun)
+                list_только_у_нас.Add (GameState.POOL.airbox.weapon);
+            if (GameState.Player.upgrades.megabomb && !GameState.Player.upgrades.cur_megabomb)
+                list_только_у_нас.Add (GameState.POOL.airbox.megabomb);
             if (Random.Range (0, 2) == 0)
-                list_только_у_нас.Add (_S.POOL.airbox.xxl);
+                list_только_у_нас.Add (GameState.POOL.airbox.xxl);
             if (list_только_у_нас.Count > 0)
                 special_airbox = list_только_у_нас [Random.Range (0, list_только_у_нас.Count)];
             if (special_airbox)
@@ -248,8 +248,8 @@ public class levels : MonoBehaviour
 
         if (air_box)
         {
-            if (air_box == _S.POOL.airbox.shield) airbox ("shield_per_zone");
-            if (air_box == _S.POOL.airbox.life) airbox ("life_per_zone");
+            if (air_box == GameState.POOL.airbox.shield) airbox ("shield_per_zone");
+            if (air_box == GameState.POOL.airbox.life) airbox ("life_per_zone");
             if (air_box == special_airbox)
             {
                 airbox ("set_special");
@@ -260,11 +260,11 @@ public class levels : MonoBehaviour
             List<string> baloon_text = new List<string> ();
             baloon_text.Add ("kiwi_throw_airbox" + mes);
             if(mes ==1)
-                _S.NUI.call_plane_girl (baloon_text, NUI_menu. _plane_girl_mode.online_short, NUI_kiwi._Atype.simple);
+                GameState.MenuUi.call_plane_girl (baloon_text, NUI_menu. _plane_girl_mode.online_short, NUI_kiwi._Atype.simple);
             else
-                _S.NUI.call_plane_girl (baloon_text, NUI_menu. _plane_girl_mode.online_short, NUI_kiwi._Atype.smile);
+                GameState.MenuUi.call_plane_girl (baloon_text, NUI_menu. _plane_girl_mode.online_short, NUI_kiwi._Atype.smile);
             
-            _S.POOL.get_airbox (air_box, pos, false);
+            GameState.POOL.get_airbox (air_box, pos, false);
             // Clears walls up to -7.5 around the crate. The 3-piece cooldown stops crates landing
             // on back-to-back pieces.
             walls_to = -7.5f;
@@ -305,21 +305,21 @@ public class levels : MonoBehaviour
 
 //СЕРИЯ
 
-        if (_S.LVLS.current_mission && !_S.LVLS.current_mission.GetComponent<mt00_tavern> ())
+        if (GameState.Levels.current_mission && !GameState.Levels.current_mission.GetComponent<mt00_tavern> ())
         {
             // Runs only after a real mission, so leaving the tavern does not move the checkpoint
             // forward.
-            _S.PL.current_zone_part++;
-            if (quavevan.decod (_S.PL.current_zone_part) > 3)
+            GameState.Player.current_zone_part++;
+            if (quavevan.decod (GameState.Player.current_zone_part) > 3)
             {
-                _S.PL.current_zone++;
-                _S.PL.current_zone_part = quavevan.cod (1);
+                GameState.Player.current_zone++;
+                GameState.Player.current_zone_part = quavevan.cod (1);
             }
-            _S.PL.set_checkpoint ();
+            GameState.Player.set_checkpoint ();
             missions_order.Add (turn_missions [Random.Range (0, 2)] ); //раз в зону поворот
 
-            _S.POOL.add_miss_point (_S.PL.HeroBikeT.position + new Vector3 (0.5f, 0, -0.5f));
-            _S.ZL.print_zone_number ();
+            GameState.POOL.add_miss_point (GameState.Player.HeroBikeT.position + new Vector3 (0.5f, 0, -0.5f));
+            GameState.ZoneLabels.print_zone_number ();
         }
 
         airbox ("set_special");
@@ -327,9 +327,9 @@ public class levels : MonoBehaviour
 
 //УРОВЕНЬ с повторами
 
-        int set_stap = quavevan.decod (_S.PL.current_zone_part);
+        int set_stap = quavevan.decod (GameState.Player.current_zone_part);
         // The tutorial has a fixed order and returns before the normal set.
-        if (!_S.PL.help.main_game) //обучалка
+        if (!GameState.Player.help.main_game) //обучалка
         {
             missions_order.Add (basic_missions [0]);
             missions_order.Add (bosses_missions [0]); 
@@ -338,9 +338,9 @@ public class levels : MonoBehaviour
             return;
         }
     
-        if (start_from_race && _S.PL.help.main_game && _S.LVLS.current_mission && _S.LVLS.current_mission.GetComponent<mt00_tavern> ())
+        if (start_from_race && GameState.Player.help.main_game && GameState.Levels.current_mission && GameState.Levels.current_mission.GetComponent<mt00_tavern> ())
             missions_order.Add (all_missions [4]);
-        else if (!start_from_flight || !_S.PL.help.main_game)
+        else if (!start_from_flight || !GameState.Player.help.main_game)
         {
             add_basic_missions (); //случайная последовательность длинных миссий
 
@@ -388,7 +388,7 @@ public class levels : MonoBehaviour
     public void add_basic_missions ()
     {
         List<GameObject> mis_list = new List<GameObject> ();
-        int stap = quavevan.decod (_S.PL.current_zone);
+        int stap = quavevan.decod (GameState.Player.current_zone);
         for (int i = 0; i < 2; i++)
         {
             if (Random.Range (0, 2) == 0)
@@ -417,18 +417,18 @@ public class levels : MonoBehaviour
     public void next_mission (bool clear)
     {
          
-        _S.AU.cur_princess = 0;
+        GameState.Audio.cur_princess = 0;
 
-        _S.POOL.gbx_mission_ruller.position = new Vector3 (_S.LVLS.ground_build_x, 0, 0);
+        GameState.POOL.gbx_mission_ruller.position = new Vector3 (GameState.Levels.ground_build_x, 0, 0);
         if (cur_zone_type == zones_types.river)
         {
             if (Random.Range (0, 10) < 7)
-                _S.POOL.border_type = pool._border_type.close;
+                GameState.POOL.border_type = pool._border_type.close;
             else
-                _S.POOL.border_type = pool._border_type.coast;
+                GameState.POOL.border_type = pool._border_type.coast;
         } else
         {
-            _S.POOL.border_type = (pool._border_type)Random.Range (0, 4);
+            GameState.POOL.border_type = (pool._border_type)Random.Range (0, 4);
         }
 
         water_prts.emissionRate = 150;
@@ -469,35 +469,35 @@ public class levels : MonoBehaviour
         if (!clear && current_mission && missions_order.Count > 0) //добавляем повороты
         {
 
-            if (missions_order [0].GetComponent<mt05_train> () && ((_S.cam_root_s.camera_ang != 90) && (_S.cam_root_s.camera_ang != 270)))
+            if (missions_order [0].GetComponent<mt05_train> () && ((GameState.cam_root_s.camera_ang != 90) && (GameState.cam_root_s.camera_ang != 270)))
             {
                 topush_missions.Add (turn_missions [Random.Range (0, 2)] );
             }
             if (missions_order [0].GetComponent<mt09_general_skeleton> ())
             {
-                if (_S.cam_root_s.camera_ang == 0)
+                if (GameState.cam_root_s.camera_ang == 0)
                 {
                     int i = Random.Range (0, 2);
                     topush_missions.Add (turn_missions [i] );
                     topush_missions.Add (turn_missions [i] );
                 } else
                 {
-                    if (_S.cam_root_s.camera_ang == 90) topush_missions.Add (turn_missions [0]);
-                    if (_S.cam_root_s.camera_ang == 270)  topush_missions.Add (turn_missions [1] );
+                    if (GameState.cam_root_s.camera_ang == 90) topush_missions.Add (turn_missions [0]);
+                    if (GameState.cam_root_s.camera_ang == 270)  topush_missions.Add (turn_missions [1] );
                 }
             }
 
             if (missions_order [0].GetComponent<mt10_flight> ())
             {
-                if (_S.cam_root_s.camera_ang == 180)
+                if (GameState.cam_root_s.camera_ang == 180)
                 {
                     int i = Random.Range (0, 2);
                     topush_missions.Add (turn_missions [i] );
                     topush_missions.Add (turn_missions [i] );
                 } else
                 {
-                    if (_S.cam_root_s.camera_ang == 90)  topush_missions.Add (turn_missions [1] );
-                    if (_S.cam_root_s.camera_ang == 270)  topush_missions.Add (turn_missions [0] );
+                    if (GameState.cam_root_s.camera_ang == 90)  topush_missions.Add (turn_missions [1] );
+                    if (GameState.cam_root_s.camera_ang == 270)  topush_missions.Add (turn_missions [0] );
                 }
             }
         }
@@ -529,7 +529,7 @@ public class levels : MonoBehaviour
         if (missions_order.Count > 0)
         {
             
-            if (_S.PL.help.main_game)
+            if (GameState.Player.help.main_game)
             {
                 if (missions_order [0].GetComponent<mt01_route> () ||
                 missions_order [0].GetComponent<mt02_save_the_fugitives> () ||
@@ -543,7 +543,7 @@ public class levels : MonoBehaviour
                         missions_order [0] = basic_missions [3];
                         bonus_miss_queue = 0;
                     }
-                    _S.SL.save_score_lvl ();
+                    GameState.SaveLoad.save_score_lvl ();
                 }
             }
 	       // Runs only when the queue is not empty. The code after long_boost_update reads
@@ -567,8 +567,8 @@ public class levels : MonoBehaviour
             last_wb_set = 2;
             if (current_mission.GetComponent<mt00_tavern> ())
             {
-                _S.LVLS.water_border_phase = 0.01f;
-                _S.LVLS.water_border_old = 4.5f;
+                GameState.Levels.water_border_phase = 0.01f;
+                GameState.Levels.water_border_old = 4.5f;
             }
         }
         if (current_mission.GetComponent<mt06_bonus> ())
@@ -597,10 +597,10 @@ public class levels : MonoBehaviour
 			// Meteors fade in as the queue runs down: xx = (10 - queued)/10 clamped 0 to 1. The
 			// cap grows with the zone: zone 3 caps at 0.5, zone 4 and above at 1. Example: 5
 			// queued, zone 4 gives meteor_global 0.5.
-			float xx = 10-_S.LVLS.missions_order.Count;
+			float xx = 10-GameState.Levels.missions_order.Count;
 			xx = Mathf.Clamp01(xx*0.1f);
 
-			meteor_global = Mathf.Lerp (0, Mathf.Clamp ((quavevan.decod (_S.PL.current_zone) - 2) * 0.5f, 0, 1), xx);
+			meteor_global = Mathf.Lerp (0, Mathf.Clamp ((quavevan.decod (GameState.Player.current_zone) - 2) * 0.5f, 0, 1), xx);
 		}
 
     }
@@ -621,14 +621,14 @@ public class levels : MonoBehaviour
                 speed = 7;
             if (current_mission.GetComponent<mt10_flight> () || current_mission.GetComponent<mt07_lava> () || current_mission.GetComponent<mt05_train> () || current_mission.GetComponent<mt03_trick> () || current_mission.GetComponent<mt04_race> ())
                 speed = 5.5f; //полеты на обычной скорости
-            if (!_S.PL.help.main_game)
+            if (!GameState.Player.help.main_game)
                 speed = 5.5f;
             if (speed != cur_lvl_speed)
             {
                 if (speed > cur_lvl_speed)
-                    _S.POOL.add_long_bost (new Vector3 (), 1);
+                    GameState.POOL.add_long_bost (new Vector3 (), 1);
                 else
-                    _S.POOL.add_long_bost (new Vector3 (), -1);
+                    GameState.POOL.add_long_bost (new Vector3 (), -1);
             }
 
         }
@@ -639,38 +639,38 @@ public class levels : MonoBehaviour
 
     public void goto_tavern()
     {
-        if (_S.AU.MUSIC.musicSource.loop)
+        if (GameState.Audio.MUSIC.musicSource.loop)
         {
-            _S.AU.MUSIC.culldown = true;
-            _S.AU.MUSIC.play = false;
+            GameState.Audio.MUSIC.culldown = true;
+            GameState.Audio.MUSIC.play = false;
         }
-        _S.PL.extra_life = false;
-        _S.PL.extra_life_used = false;
-        _S.PL.flight_checkpoint_timer = 0;
+        GameState.Player.extra_life = false;
+        GameState.Player.extra_life_used = false;
+        GameState.Player.flight_checkpoint_timer = 0;
         flight_bonus_mission = false;
         Load_List_fast = true;
-        _S.NUI.clear_plane_girl();
+        GameState.MenuUi.clear_plane_girl();
 
         airbox_ground_culldown = 0;
         fire_walls_float = 0;
         water_border_update_x = 0;
-        _S.PL.current_zone = _S.PL.checkpoint_zone;
-        _S.PL.current_zone_part = _S.PL.checkpoint_zone_part;
-        _S.ZL.hide_panel ();
+        GameState.Player.current_zone = GameState.Player.checkpoint_zone;
+        GameState.Player.current_zone_part = GameState.Player.checkpoint_zone_part;
+        GameState.ZoneLabels.hide_panel ();
 
-        _S.PL.current_score = quavevan.cod (0);
+        GameState.Player.current_score = quavevan.cod (0);
         // The theme comes from zone_queue indexed by zone number minus 1, wrapped into 0 to 14, so
         // zone_queue needs at least 15 entries.
-        switch_zone_type ( _S.LVLS.zone_queue[(int)Mathf.Repeat ((float)(quavevan.get_zone_N () - 1), 15f)]);
+        switch_zone_type ( GameState.Levels.zone_queue[(int)Mathf.Repeat ((float)(quavevan.get_zone_N () - 1), 15f)]);
         System.GC.Collect ();
         Time.timeScale = 1;
-        _S.NUI.elements_close_all ();
-		_S.cam_root_s.current_post = 0;
-        _S.NUI.pause_timer = -1;
-        _S.NUI.pause = false;
-		_S.POOL.clear_pool (string.Empty); 
+        GameState.MenuUi.elements_close_all ();
+		GameState.cam_root_s.current_post = 0;
+        GameState.MenuUi.pause_timer = -1;
+        GameState.MenuUi.pause = false;
+		GameState.POOL.clear_pool (string.Empty); 
         cur_lvl_speed = 5.5f;
-        _S.PL.reset_cur_upgrades();
+        GameState.Player.reset_cur_upgrades();
         way_list = new List<_way_list> ();
         last_mission = null;
         current_mission = null;
@@ -709,36 +709,36 @@ public class levels : MonoBehaviour
             zone_change_timer = 1;
         ground_material.shader = zone_theme[cur_zone_Ground_Mat].ground.shader;
         ground_material.CopyPropertiesFromMaterial (zone_theme[cur_zone_Ground_Mat].ground);
-        _S.POOL.ground_root.GetComponent<MeshRenderer> ().material = ground_material;
+        GameState.POOL.ground_root.GetComponent<MeshRenderer> ().material = ground_material;
         ground_decal_material.shader = zone_theme[cur_zone_Ground_Mat].road.shader;
         ground_decal_material.CopyPropertiesFromMaterial (zone_theme[cur_zone_Ground_Mat].road);
         border_material.shader = zone_theme[cur_zone_Ground_Mat].border.shader;
         border_material.CopyPropertiesFromMaterial (zone_theme[cur_zone_Ground_Mat].border);
         walls_material.SetColor ("_TintColor", zone_theme[cur_zone_Ground_Mat].wall_obstacle_color * 2); 
-        _S.POOL.switch_border_decor_mesh ();
+        GameState.POOL.switch_border_decor_mesh ();
 
         if (cur_zone_type == zones_types.ice)
-            _S.POOL.ground_root.GetComponent<ice_scroll>().enabled = true;
+            GameState.POOL.ground_root.GetComponent<autoscrooll>().enabled = true;
         else
-            _S.POOL.ground_root.GetComponent<ice_scroll>().enabled = false;
-        _S.POOL.ground_root.GetComponent<MeshRenderer> ().material = ground_material;
+            GameState.POOL.ground_root.GetComponent<autoscrooll>().enabled = false;
+        GameState.POOL.ground_root.GetComponent<MeshRenderer> ().material = ground_material;
         // For river the wave pieces swap sides and the ground is hidden, so the water edge is
         // drawn from the other side.
-        if (_S.LVLS.cur_zone_type == zones_types.river) {
-			_S.POOL.waveL.localPosition = new Vector3 (0, 0, -water_border);
-			_S.POOL.waveR.localPosition = new Vector3 (0, 0, water_border);
-			_S.POOL.ground.gameObject.active = false;
-			_S.POOL.ground_root.gameObject.active = false;
-			_S.POOL.wave_border_L.parent.gameObject.active = true;
-			_S.POOL.wave_border_R.parent.gameObject.active = true;
+        if (GameState.Levels.cur_zone_type == zones_types.river) {
+			GameState.POOL.waveL.localPosition = new Vector3 (0, 0, -water_border);
+			GameState.POOL.waveR.localPosition = new Vector3 (0, 0, water_border);
+			GameState.POOL.ground.gameObject.active = false;
+			GameState.POOL.ground_root.gameObject.active = false;
+			GameState.POOL.wave_border_L.parent.gameObject.active = true;
+			GameState.POOL.wave_border_R.parent.gameObject.active = true;
 
 		} else {
-			_S.POOL.waveL.localPosition = new Vector3 (0, 0, water_border);
-			_S.POOL.waveR.localPosition = new Vector3 (0, 0, -water_border);
-			_S.POOL.ground.gameObject.active = true;
-			_S.POOL.ground_root.gameObject.active = true;
-			_S.POOL.wave_border_L.parent.gameObject.active = false;
-			_S.POOL.wave_border_R.parent.gameObject.active = false;
+			GameState.POOL.waveL.localPosition = new Vector3 (0, 0, water_border);
+			GameState.POOL.waveR.localPosition = new Vector3 (0, 0, -water_border);
+			GameState.POOL.ground.gameObject.active = true;
+			GameState.POOL.ground_root.gameObject.active = true;
+			GameState.POOL.wave_border_L.parent.gameObject.active = false;
+			GameState.POOL.wave_border_R.parent.gameObject.active = false;
 		}
 
         // Null entries are removed first so destroyed shadow objects are skipped.
@@ -747,7 +747,7 @@ public class levels : MonoBehaviour
 		{
             XX.set_color();
 		}
-        _S.POOL.bike_dirt.startColor = zone_theme[cur_zone_Ground_Mat].dirt_color;
+        GameState.POOL.bike_dirt.startColor = zone_theme[cur_zone_Ground_Mat].dirt_color;
 
     }
 
@@ -787,22 +787,22 @@ public class levels : MonoBehaviour
     /// </summary>
     public void clear_levels ()
     {
-        _S.NUI.time_scale = 1;
-        _S.NUI.time_scaleGO = 1;
+        GameState.MenuUi.time_scale = 1;
+        GameState.MenuUi.time_scaleGO = 1;
         way_list = new List<_way_list> ();
         start_set_i = 0;
         ground_build_x = -15f;
         Load_List_step = 0;
 
 
-        _S.PL.Hero = null;
-        _S.PL.controlable = true;
-        _S.PL.Hero_shield_active = 0;
-        foreach (player._bikers XX in _S.PL.bikers)
+        GameState.Player.Hero = null;
+        GameState.Player.controlable = true;
+        GameState.Player.Hero_shield_active = 0;
+        foreach (player._bikers XX in GameState.Player.bikers)
         {
             Destroy (XX.GO);
         }
-        _S.PL.bikers = new List<player._bikers> ();
+        GameState.Player.bikers = new List<player._bikers> ();
 
         foreach (Transform child in transform) //удаляем группу Missions
         {
@@ -813,22 +813,22 @@ public class levels : MonoBehaviour
         {
             Destroy (Go.gameObject);
         }
-        if (_S.PL.hero_lifes.Count > 0)
+        if (GameState.Player.hero_lifes.Count > 0)
         {
-            foreach (GameObject Go in _S.PL.hero_lifes)
+            foreach (GameObject Go in GameState.Player.hero_lifes)
             {
                 Go.active = false;
             }
         }
-        _S.PL.hero_lifes = new List<GameObject> ();
+        GameState.Player.hero_lifes = new List<GameObject> ();
         clear_hierarchy ();
         Load_List_fast = true;
-        _S.cam_root_s.look_at = my_camera._look_at.Hero;
-        _S.cam_root_s.gameObject.transform.position = new Vector3 ();
-        _S.cam_root_s.camera_speed = 0;
-        _S.cam_root_s.set_post (1);
-        _S.cam_root_s.current_post = 0;
-        _S.cam_root_s.camera_speed = 0;
+        GameState.cam_root_s.look_at = my_camera._look_at.Hero;
+        GameState.cam_root_s.gameObject.transform.position = new Vector3 ();
+        GameState.cam_root_s.camera_speed = 0;
+        GameState.cam_root_s.set_post (1);
+        GameState.cam_root_s.current_post = 0;
+        GameState.cam_root_s.camera_speed = 0;
         Load_List = new List<GameObject> ();
 
 	
@@ -841,13 +841,13 @@ public class levels : MonoBehaviour
     /// </summary>
     void update_waterborder()
     {
-        if (_S.PL.HeroBikeT)
+        if (GameState.Player.HeroBikeT)
         {
 			// Requires phase to be exactly 0, so a new width never restarts a blend that is still
 			// running.
 			bool activate_update = (water_border_new != water_border) && (water_border_phase == 0);
 			float temp_update_x = water_border_update_x;
-			Vector3 HeroPos = _S.PL.HeroBikeT.position;
+			Vector3 HeroPos = GameState.Player.HeroBikeT.position;
             if ( activate_update && (temp_update_x < HeroPos.x))
             {
                 water_border_old = water_border;
@@ -861,17 +861,17 @@ public class levels : MonoBehaviour
             // Phase runs from 1 to 0, so the arguments are new first and old second: the curve
             // value at 1 gives the old width.
             water_border = Mathf.Lerp (water_border_new, water_border_old, wave_walk_Curve.Evaluate (water_border_phase));
-            if (_S.LVLS.cur_zone_type == zones_types.river) {
-				_S.POOL.waveL.localPosition = new Vector3 (0, 0, -water_border);
-				_S.POOL.waveR.localPosition = new Vector3 (0, 0, water_border);
+            if (GameState.Levels.cur_zone_type == zones_types.river) {
+				GameState.POOL.waveL.localPosition = new Vector3 (0, 0, -water_border);
+				GameState.POOL.waveR.localPosition = new Vector3 (0, 0, water_border);
 			} else
 			{
-				_S.POOL.waveL.localPosition = new Vector3 (0, 0, water_border);
-				_S.POOL.waveR.localPosition = new Vector3 (0, 0, -water_border);
+				GameState.POOL.waveL.localPosition = new Vector3 (0, 0, water_border);
+				GameState.POOL.waveR.localPosition = new Vector3 (0, 0, -water_border);
 			}
             // Ground strip width is twice the half-width border. Example: border 4.5 gives a scale
             // of 9.
-            _S.POOL.ground.transform.localScale = new Vector3 (55, water_border * 2, 1);
+            GameState.POOL.ground.transform.localScale = new Vector3 (55, water_border * 2, 1);
         }
 
         // Shore fill ratio: the border plus a wave offset taken from wave_Curve, with one cycle
@@ -886,20 +886,20 @@ public class levels : MonoBehaviour
         if (water_susha_phase > 0) {
             water_susha_phase = Mathf.Clamp01 (water_susha_phase -= Time.deltaTime * 0.35f);
             water_susha = Mathf.Lerp (set_susha, water_susha_from, water_susha_Curve.Evaluate (water_susha_phase));
-            _S.POOL.ground_root.transform.localScale = new Vector3 (1, 1, set_susha);
+            GameState.POOL.ground_root.transform.localScale = new Vector3 (1, 1, set_susha);
             // Multiplied by 6 again to go back to world units for the shader.
-            _S.LVLS.ground_material.SetFloat ("_WaterBorder", water_susha * 6);
-            if (_S.LVLS.cur_zone_type == zones_types.river) {
-				_S.POOL.wave_border_L.localPosition = new Vector3 (0, 0, water_border - set_susha * 6);
-				_S.POOL.wave_border_R.localPosition = new Vector3 (0, 0, water_border - set_susha * 6);
+            GameState.Levels.ground_material.SetFloat ("_WaterBorder", water_susha * 6);
+            if (GameState.Levels.cur_zone_type == zones_types.river) {
+				GameState.POOL.wave_border_L.localPosition = new Vector3 (0, 0, water_border - set_susha * 6);
+				GameState.POOL.wave_border_R.localPosition = new Vector3 (0, 0, water_border - set_susha * 6);
 			}
         }
 
 
-		_S.POOL.water_back.transform.localPosition = new Vector3 (0, 0, 0);
+		GameState.POOL.water_back.transform.localPosition = new Vector3 (0, 0, 0);
 		// Reset to the local origin first, then pushed 250 units back along the camera view each
 		// frame, so the back water always sits at a fixed depth behind the view.
-		_S.POOL.water_back.transform.position -= _S.cam_root_s.wiev_vec * 250;
+		GameState.POOL.water_back.transform.position -= GameState.cam_root_s.wiev_vec * 250;
 
 
 
@@ -917,7 +917,7 @@ public class levels : MonoBehaviour
 // обновление туч
     void meteor_controller ()
     {
-        if (_S.PL && _S.PL.HeroBikeT && _S.PL.help.main_game)
+        if (GameState.Player && GameState.Player.HeroBikeT && GameState.Player.help.main_game)
         {
             if (meteor_wait_timer > 0)
                 meteor_wait_timer -= Time.deltaTime;
@@ -927,7 +927,7 @@ public class levels : MonoBehaviour
                 meteor_phase -= Time.deltaTime * meteor_speed * meteor_global;
                 if (meteor_phase < 0)
                 {
-                    _S.POOL.add_meteor (quavevan.way_offroad_V3_by_X (_S.PL.HeroBikeT.position.x + _S.LVLS.cur_lvl_speed * 1.8f));
+                    GameState.POOL.add_meteor (quavevan.way_offroad_V3_by_X (GameState.Player.HeroBikeT.position.x + GameState.Levels.cur_lvl_speed * 1.8f));
                     meteor_phase = 0.5f + Random.Range (0, 11) * 0.1f;
                 }
                 
@@ -943,7 +943,7 @@ public class levels : MonoBehaviour
     {
         meteor_controller ();
 
-        if (_S.POOL.fire_speedUP.gameObject.active && _S.POOL.fire_speedUP.offset > 0.5)
+        if (GameState.POOL.fire_speedUP.gameObject.active && GameState.POOL.fire_speedUP.offset > 0.5)
             fire_walls_float = Mathf.Clamp01 (fire_walls_float + Time.deltaTime);
         else
             fire_walls_float = Mathf.Clamp01 (fire_walls_float - Time.deltaTime);
@@ -974,16 +974,16 @@ public class levels : MonoBehaviour
 
             for (int i = 0; i < 2; i++)
             {
-                _S.POOL.LAVA [i].localPosition = new Vector3 (0, -1.39f, set_lava);
+                GameState.POOL.LAVA [i].localPosition = new Vector3 (0, -1.39f, set_lava);
                 // Lava is shown only in air or hell zones, or when the new theme has lava. It is
                 // hidden once the blend finishes (timer still 1 on a new theme) if the theme has
                 // none.
-                if (_S.LVLS.cur_zone_type != zones_types.air && _S.LVLS.cur_zone_type != zones_types.hell)
-                    _S.POOL.LAVA [i].gameObject.active = false;
+                if (GameState.Levels.cur_zone_type != zones_types.air && GameState.Levels.cur_zone_type != zones_types.hell)
+                    GameState.POOL.LAVA [i].gameObject.active = false;
                 if (zone_theme [cur_zone_Ground_Mat].lava)
-                    _S.POOL.LAVA [i].gameObject.active = true;
+                    GameState.POOL.LAVA [i].gameObject.active = true;
                 if (zone_change_timer == 1 && !zone_theme [cur_zone_Ground_Mat].lava)
-                    _S.POOL.LAVA [i].gameObject.active = false;
+                    GameState.POOL.LAVA [i].gameObject.active = false;
             }
 
             fog_line.color = Vector4.Lerp (zone_theme [old_zone_Ground_Mat].fog_color, zone_theme [cur_zone_Ground_Mat].fog_color, 1 - zone_change_timer);
@@ -1009,10 +1009,10 @@ public class levels : MonoBehaviour
 
 		control_load_list ();
 
-		if (Input.GetKeyDown (KeyCode.UpArrow) && _S.PL.temp_hotkeys) {
+		if (Input.GetKeyDown (KeyCode.UpArrow) && GameState.Player.temp_hotkeys) {
 			cur_head_size = Mathf.Clamp (cur_head_size + 0.5f, 1, 3);
 		}
-		if (Input.GetKeyDown (KeyCode.DownArrow) && _S.PL.temp_hotkeys) {
+		if (Input.GetKeyDown (KeyCode.DownArrow) && GameState.Player.temp_hotkeys) {
 			cur_head_size = Mathf.Clamp (cur_head_size - 0.5f, 1, 3);
 
 		}
@@ -1040,18 +1040,18 @@ public class levels : MonoBehaviour
 
 			// The path stays 2 units inside the water border on each side. Example: border 6 gives
 			// a band from -4 to 4.
-			float set_W_border = _S.LVLS.water_border_new - 2;
-			float set_W2_border = -_S.LVLS.water_border_new + 2;
+			float set_W_border = GameState.Levels.water_border_new - 2;
+			float set_W2_border = -GameState.Levels.water_border_new + 2;
 
-			if (_S.LVLS.current_mission) {
-				mt05_train TR = _S.LVLS.current_mission.GetComponent<mt05_train> ();
+			if (GameState.Levels.current_mission) {
+				mt05_train TR = GameState.Levels.current_mission.GetComponent<mt05_train> ();
 				// While a train is still ahead of the hero, one side of the path band is moved
 				// across the centre line, which side depending on the camera angle, keeping the
 				// path on the other side of the train.
 				if (TR && TR.Train.Count > 0) {
 					Vector3 TRR = TR.Train [0].transform.position;
-					if (TRR.x > _S.PL.Hero.transform.position.x) {
-						if (_S.cam_root_s.camera_ang == 90)
+					if (TRR.x > GameState.Player.Hero.transform.position.x) {
+						if (GameState.cam_root_s.camera_ang == 90)
 							set_W2_border = 1;
 						else
 							set_W_border = -1;
@@ -1123,7 +1123,7 @@ public class levels : MonoBehaviour
                 meteor_speed = cur_GN.meteor_speed;
             }
             if (Load_List_step == 2 || Load_List_fast) {
-                _S.POOL.ground_UPD ();
+                GameState.POOL.ground_UPD ();
             }
             if (Load_List_step == 3 || Load_List_fast) {
                 walls_from = cur_GN.walls_from;
@@ -1131,24 +1131,24 @@ public class levels : MonoBehaviour
 				// first_GR widens the wall-free band to -7.5 for the first piece only, then clears
 				// itself.
 				if (first_GR) {first_GR = false; walls_from = -7.5f;}
-                if (_S.LVLS.current_mission) {
-                    mt06_bonus B = _S.LVLS.current_mission.GetComponent<mt06_bonus> ();
+                if (GameState.Levels.current_mission) {
+                    mt06_bonus B = GameState.Levels.current_mission.GetComponent<mt06_bonus> ();
                     // start_x below 1 marks a bonus mission that has not started yet. Setting it
                     // here makes this block run once per bonus mission and drops three bonus
                     // crates just behind the build edge.
                     if (B && B.start_x < 1) {
                         List<string> mes = new List<string> ();
                         mes.Add ("kiwi_lets_rock");
-                        _S.NUI.call_plane_girl (mes, NUI_menu. _plane_girl_mode.online_message, NUI_kiwi._Atype.passion);
+                        GameState.MenuUi.call_plane_girl (mes, NUI_menu. _plane_girl_mode.online_message, NUI_kiwi._Atype.passion);
                         B.start_x = ground_build_x - 5;
                         walls_from = -8f;
                         for (int i = 0; i < 3; i++) {
-                            Vector3 xx = new Vector3 (_S.LVLS.ground_build_x - 11, 0, 0);
+                            Vector3 xx = new Vector3 (GameState.Levels.ground_build_x - 11, 0, 0);
                             if (i == 1)
-                                xx = new Vector3 (_S.LVLS.ground_build_x - 10, 0, 2.5f);
+                                xx = new Vector3 (GameState.Levels.ground_build_x - 10, 0, 2.5f);
                             if (i == 2)
-                                xx = new Vector3 (_S.LVLS.ground_build_x - 12, 0, -2.5f);
-                            _S.POOL.get_airbox (_S.POOL._airbox_bonus [i], xx, false);
+                                xx = new Vector3 (GameState.Levels.ground_build_x - 12, 0, -2.5f);
+                            GameState.POOL.get_airbox (GameState.POOL._airbox_bonus [i], xx, false);
                         }
                     }
                 }
@@ -1169,11 +1169,11 @@ public class levels : MonoBehaviour
                 add_way ();
 
                 if (cur_GN.enable_borders)
-                    _S.POOL.border_decal_UPD ();
+                    GameState.POOL.border_decal_UPD ();
             }
             if (Load_List_step == 4 || Load_List_fast) {
                 if (cur_zone_type != zones_types.air)
-                    if (cur_GN.enable_airbox && _S.PL.help.main_game) {
+                    if (cur_GN.enable_airbox && GameState.Player.help.main_game) {
                         if (airbox_ground_culldown <= 0)
                             add_airbox ();
                         else
@@ -1184,13 +1184,13 @@ public class levels : MonoBehaviour
             if (cur_GN.ground_type == ground_new.GR_type.air) {
                 if (Load_List_step == 4 || Load_List_fast) {
                     if (cur_GN._fly_type == ground_new.air_type.takeoff)
-                        _S.POOL.build_takeoff_ground ();
+                        GameState.POOL.build_takeoff_ground ();
                     if (cur_GN._fly_type == ground_new.air_type.landing)
-                        _S.POOL.build_landing_ground ();
+                        GameState.POOL.build_landing_ground ();
                     if (cur_GN._fly_type == ground_new.air_type.angar_start)
-                        _S.POOL.build_angar_start ();
+                        GameState.POOL.build_angar_start ();
                     if (cur_GN._fly_type == ground_new.air_type.in_air)
-                        _S.POOL.build_in_air_ground ();
+                        GameState.POOL.build_in_air_ground ();
                 }
             }
             if (cur_GN.ground_type == ground_new.GR_type.turn) {
@@ -1200,7 +1200,7 @@ public class levels : MonoBehaviour
                         angle_rot = 1;
                     if (cur_GN.turn_type == ground_new.turn_to.left)
                         angle_rot = -1;
-                    _S.POOL.build_turn_ground (angle_rot);
+                    GameState.POOL.build_turn_ground (angle_rot);
                 }
             }
             if (cur_GN.ground_type == ground_new.GR_type.trick) {
@@ -1211,56 +1211,56 @@ public class levels : MonoBehaviour
             // Only forward and air pieces get walls. Hardness is looked up from the zone part
             // (rows) and the zone (columns, with zones above 4 sharing one column). Example: part
             // 2, zone 3 gives 3.
-            if (cur_GN.ground_type == ground_new.GR_type.forward || cur_GN.ground_type == ground_new.GR_type.air) {
+            if (cur_GN.ground_type == ground_new.GR_type.standart || cur_GN.ground_type == ground_new.GR_type.air) {
                 if (Load_List_step == 6 || Load_List_fast) {
-                    if (quavevan.decod (_S.PL.current_zone_part) == 1) { //1 этап
-                        if (quavevan.decod (_S.PL.current_zone) == 1) {
+                    if (quavevan.decod (GameState.Player.current_zone_part) == 1) { //1 этап
+                        if (quavevan.decod (GameState.Player.current_zone) == 1) {
                             wall_hardness = 0;
                         }
-                        if (quavevan.decod (_S.PL.current_zone) == 2) {
+                        if (quavevan.decod (GameState.Player.current_zone) == 2) {
                             wall_hardness = 1;
                         }
-                        if (quavevan.decod (_S.PL.current_zone) == 3) {
+                        if (quavevan.decod (GameState.Player.current_zone) == 3) {
                             wall_hardness = 2;
                         }
-                        if (quavevan.decod (_S.PL.current_zone) == 4) {
+                        if (quavevan.decod (GameState.Player.current_zone) == 4) {
                             wall_hardness = 2;
                         }
-                        if (quavevan.decod (_S.PL.current_zone) > 4) {
+                        if (quavevan.decod (GameState.Player.current_zone) > 4) {
                             wall_hardness = 3;
                         }
                     }
-                    if (quavevan.decod (_S.PL.current_zone_part) == 2) { //2 этап
-                        if (quavevan.decod (_S.PL.current_zone) == 1) {
+                    if (quavevan.decod (GameState.Player.current_zone_part) == 2) { //2 этап
+                        if (quavevan.decod (GameState.Player.current_zone) == 1) {
                             wall_hardness = 1;
                         }
-                        if (quavevan.decod (_S.PL.current_zone) == 2) {
+                        if (quavevan.decod (GameState.Player.current_zone) == 2) {
                             wall_hardness = 2;
                         }
-                        if (quavevan.decod (_S.PL.current_zone) == 3) {
+                        if (quavevan.decod (GameState.Player.current_zone) == 3) {
                             wall_hardness = 3;
                         }
-                        if (quavevan.decod (_S.PL.current_zone) == 4) {
+                        if (quavevan.decod (GameState.Player.current_zone) == 4) {
                             wall_hardness = 4;
                         }
-                        if (quavevan.decod (_S.PL.current_zone) > 4) {
+                        if (quavevan.decod (GameState.Player.current_zone) > 4) {
                             wall_hardness = 5;
                         }
                     }
-                    if (quavevan.decod (_S.PL.current_zone_part) == 3) { //3 этап
-                        if (quavevan.decod (_S.PL.current_zone) == 1) {
+                    if (quavevan.decod (GameState.Player.current_zone_part) == 3) { //3 этап
+                        if (quavevan.decod (GameState.Player.current_zone) == 1) {
                             wall_hardness = 2;
                         }
-                        if (quavevan.decod (_S.PL.current_zone) == 2) {
+                        if (quavevan.decod (GameState.Player.current_zone) == 2) {
                             wall_hardness = 3;
                         }
-                        if (quavevan.decod (_S.PL.current_zone) == 3) {
+                        if (quavevan.decod (GameState.Player.current_zone) == 3) {
                             wall_hardness = 4;
                         }
-                        if (quavevan.decod (_S.PL.current_zone) == 4) {
+                        if (quavevan.decod (GameState.Player.current_zone) == 4) {
                             wall_hardness = 6;
                         }
-                        if (quavevan.decod (_S.PL.current_zone) > 4) {
+                        if (quavevan.decod (GameState.Player.current_zone) > 4) {
                             wall_hardness = 7;
                         }
                     }
@@ -1274,7 +1274,7 @@ public class levels : MonoBehaviour
                     wall_hardness =(int)( wall_hardness * xx); // В ЗАВИСИМОСТИ ОТ КОЛИЧЕСТВА ПРОЙДЕНЫХ МИССИЙ
                     if (current_mission && current_mission.GetComponent<mt06_bonus>())
                         wall_hardness = 7;
-                    if (!_S.PL.help.main_game)
+                    if (!GameState.Player.help.main_game)
                         wall_hardness = 2;
 
                     // Final range is 1 to 8. The second wall layer below is added only when the
@@ -1284,13 +1284,13 @@ public class levels : MonoBehaviour
 
                 if (Load_List_step == 7 || Load_List_fast) {
                     if (cur_GN.walls_enable) {
-                        _S.POOL.walls_UPD (0);
+                        GameState.POOL.walls_UPD (0);
                     }
                 }
                 if (Load_List_step == 8 || Load_List_fast) {
                     if (cur_GN.walls_enable) {// слой 2
                         if (wall_hardness > 4) {
-                            _S.POOL.walls_UPD (1);
+                            GameState.POOL.walls_UPD (1);
                         }
                     }
                 }
@@ -1327,55 +1327,55 @@ public class levels : MonoBehaviour
     /// hero entry is moved to the new one.
     /// </summary>
     public void check_hero(){
-        if (!_S.PL.Hero) {
+        if (!GameState.Player.Hero) {
             Vector3 set_V3 = new Vector3 (1, 0, -2);
-            if (_S.LVLS.cur_zone_type == zones_types.river)
+            if (GameState.Levels.cur_zone_type == zones_types.river)
                 set_V3 = new Vector3 (1, -0.5f, -2);
-            if(!_S.PL.help.main_start)
+            if(!GameState.Player.help.main_start)
                 set_V3 = new Vector3 (-10, 0, 0);
-            GameObject Go = Instantiate (_S.PL.current_skin, set_V3, Quaternion.identity) as GameObject;
+            GameObject Go = Instantiate (GameState.Player.current_skin, set_V3, Quaternion.identity) as GameObject;
             biker BK = Go.GetComponent<biker> ();
             player._bikers set_biker = new player._bikers();
             set_biker.GO = Go;
             set_biker.crash_timer = 0;
-            _S.PL.bikers.Add (set_biker);
-            for (int i = 0; i < _S.PL.bikers.Count; i++) {
-                if (_S.PL.bikers [i].GO == _S.PL.Hero) {
-                    set_biker.AI = _S.PL.bikers [i].AI;
-                    _S.PL.bikers.RemoveAt (i);
+            GameState.Player.bikers.Add (set_biker);
+            for (int i = 0; i < GameState.Player.bikers.Count; i++) {
+                if (GameState.Player.bikers [i].GO == GameState.Player.Hero) {
+                    set_biker.AI = GameState.Player.bikers [i].AI;
+                    GameState.Player.bikers.RemoveAt (i);
                     break;
                 }
             }
-            _S.PL.Hero = Go;
+            GameState.Player.Hero = Go;
             GameObject PrBike = null;
-            if (_S.LVLS.cur_zone_Ground_Mat == 0 || _S.LVLS.cur_zone_Ground_Mat == 1 || _S.LVLS.cur_zone_Ground_Mat == 2 || _S.LVLS.cur_zone_Ground_Mat == 4) {
+            if (GameState.Levels.cur_zone_Ground_Mat == 0 || GameState.Levels.cur_zone_Ground_Mat == 1 || GameState.Levels.cur_zone_Ground_Mat == 2 || GameState.Levels.cur_zone_Ground_Mat == 4) {
                 if (BK.special_transport.ground)
                     PrBike = BK.special_transport.ground;
                 else
-                    PrBike = _S.IC.transport.bike;
+                    PrBike = GameState.InstanceContent.transport.bike;
             }
-            if (_S.LVLS.cur_zone_Ground_Mat == 3) {
+            if (GameState.Levels.cur_zone_Ground_Mat == 3) {
                 if (BK.special_transport.water)
                     PrBike = BK.special_transport.water;
                 else
-                    PrBike = _S.IC.transport.boat;
+                    PrBike = GameState.InstanceContent.transport.boat;
             }
-            if (_S.LVLS.cur_zone_Ground_Mat == 5) {
+            if (GameState.Levels.cur_zone_Ground_Mat == 5) {
                 if (BK.special_transport.air)
                     PrBike = BK.special_transport.air;
                 else
-                    PrBike = _S.IC.transport.plane;
+                    PrBike = GameState.InstanceContent.transport.plane;
             }
             GameObject BKE = Instantiate (PrBike, set_V3, Quaternion.identity) as GameObject;
             BK.bike = BKE;
             BK.biker_do = biker._biker_do.ride_bike;
             BK.biker2bike ();
-            _S.PL.update_hero_scripts ();
-            _S.PL.HeroBikeT.localScale = new Vector3 (_S.PL.bikers_scale, _S.PL.bikers_scale, _S.PL.bikers_scale) * _S.PL.Hero_biker.b_scale;
-            if (!_S.LVLS.start_from_race && _S.PL.help.main_start) {
-                _S.POOL.add_miss_point (new Vector3 (set_V3.x - 1, 0, set_V3.z - 1));
+            GameState.Player.update_hero_scripts ();
+            GameState.Player.HeroBikeT.localScale = new Vector3 (GameState.Player.bikers_scale, GameState.Player.bikers_scale, GameState.Player.bikers_scale) * GameState.Player.Hero_biker.b_scale;
+            if (!GameState.Levels.start_from_race && GameState.Player.help.main_start) {
+                GameState.POOL.add_miss_point (new Vector3 (set_V3.x - 1, 0, set_V3.z - 1));
             }
-            _S.AU.switch_drift_loop ();
+            GameState.Audio.switch_drift_loop ();
         }
     }
 
@@ -1393,7 +1393,7 @@ public class levels : MonoBehaviour
             mt02_save_the_fugitives FG = current_mission.GetComponent<mt02_save_the_fugitives> ();
             if (FG && !FG.fugitive && FG.start_x > 0)
             {
-				if (FG.start_x < _S.cam_root.transform.position.x) FG.add_fugitive();
+				if (FG.start_x < GameState.cam_root.transform.position.x) FG.add_fugitive();
             }
 
             mt07_lava L = current_mission.GetComponent<mt07_lava> ();

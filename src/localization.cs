@@ -113,7 +113,7 @@ public class localization : MonoBehaviour {
 			old_selected_lang = selected_lang;
 			set_lang ();
 			update_texts ();
-			_S.SL.save_sets();
+			GameState.SaveLoad.save_sets();
 		}
 	}
 

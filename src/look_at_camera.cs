@@ -15,6 +15,6 @@ public class look_at_camera : MonoBehaviour {
 	}
 
 	void LateUpdate () {
-		transform.LookAt(_S.cam_go.transform.position);
+		transform.LookAt(GameState.cam_go.transform.position);
 	}
 }

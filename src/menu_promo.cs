@@ -38,7 +38,7 @@ public class menu_promo : MonoBehaviour {
 	}
 
 	public void open_link () {
-		_S.ANAL.dont_miss (name);
+		GameState.ANAL.dont_miss (name);
 		Application.OpenURL (link);
 	}
 

@@ -22,33 +22,33 @@ public class meteor : MonoBehaviour {
 			PS.GetParticles(PRST);
 			for(int c=0;c<PRST.Length;c++) {
 				if(PRST[c].remainingLifetime<1 && PRST[c].remainingLifetime > 0.5f) {
-					if(!_S.PL.Hero_bike.crashed()) {
-					Vector2 my_pos = new Vector2(PRST[c].position.x - _S.PL.HeroBikeT.position.x, PRST[c].position.z - _S.PL.HeroBikeT.position.z); 
+					if(!GameState.Player.Hero_bike.crashed()) {
+					Vector2 my_pos = new Vector2(PRST[c].position.x - GameState.Player.HeroBikeT.position.x, PRST[c].position.z - GameState.Player.HeroBikeT.position.z); 
 					if(my_pos.magnitude < 1.5f) {
 						
 						// With a life left or god time running, a life is lost and a fresh god
 						// period begins; god time already running is kept at 0.3 or more. With
 						// neither, the bike crashes.
-						if(_S.PL.hero_lifes.Count > 0 || _S.PL.Hero_bike.god_culldown > 0) {
-							if(_S.PL.Hero_bike.god_culldown <= 0) {
-								_S.PL.destroy_life();
-								_S.POOL.add_hit_obstacle(_S.PL.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0f));
+						if(GameState.Player.hero_lifes.Count > 0 || GameState.Player.Hero_bike.god_culldown > 0) {
+							if(GameState.Player.Hero_bike.god_culldown <= 0) {
+								GameState.Player.destroy_life();
+								GameState.POOL.add_hit_obstacle(GameState.Player.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0f));
 							}
-							if(_S.PL.Hero_bike.god_culldown > 0) {
-								_S.PL.Hero_bike.god_culldown = Mathf.Clamp(_S.PL.Hero_bike.god_culldown, 0.3f, 1);
+							if(GameState.Player.Hero_bike.god_culldown > 0) {
+								GameState.Player.Hero_bike.god_culldown = Mathf.Clamp(GameState.Player.Hero_bike.god_culldown, 0.3f, 1);
 							} else {
-								_S.PL.Hero_bike.god_culldown = 1;
+								GameState.Player.Hero_bike.god_culldown = 1;
 							}
 						} else {
-							_S.PL.Hero_bike.crash(_S.PL.Hero_bike.bike_velocity);
+							GameState.Player.Hero_bike.crash(GameState.Player.Hero_bike.bike_velocity);
 						}
 					}
 					}
-					_S.POOL.crash_walls_point(PRST[c].position, 3f);
+					GameState.POOL.crash_walls_point(PRST[c].position, 3f);
 					if(bang_decor) {
-						_S.POOL.add_bang_decor(PRST[c].position + new Vector3(0f, 0.5f, 0f));
+						GameState.POOL.add_bang_decor(PRST[c].position + new Vector3(0f, 0.5f, 0f));
 					} else {
-						_S.POOL.add_bang(PRST[c].position + new Vector3(0f, 0.5f, 0f), true, false);
+						GameState.POOL.add_bang(PRST[c].position + new Vector3(0f, 0.5f, 0f), true, false);
 					}
 					// Setting lifetime to 0.5 leaves the hit window, and moving the particle away
 					// makes each one strike only once.

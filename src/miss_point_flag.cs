@@ -26,7 +26,7 @@ public class miss_point_flag : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Turns off once the camera is more than 15 units past it on x.
-		if(_S.cam_root.transform.position.x > transform.position.x + 15f) {
+		if(GameState.cam_root.transform.position.x > transform.position.x + 15f) {
 			gameObject.active = false;
 		}
 		// Full rise in 0.2 s; YH sets the height and tilt along the way.
@@ -44,10 +44,10 @@ public class miss_point_flag : MonoBehaviour {
 		float dir = -1;
 		// For camera yaw between 45 and 225 degrees the flag is mirrored on x, so it faces the
 		// view.
-		if(Mathf.Repeat(_S.cam_root.transform.eulerAngles.y, 360f) > 45f & Mathf.Repeat(_S.cam_root.transform.eulerAngles.y, 360f) < 225f) {
+		if(Mathf.Repeat(GameState.cam_root.transform.eulerAngles.y, 360f) > 45f & Mathf.Repeat(GameState.cam_root.transform.eulerAngles.y, 360f) < 225f) {
 			dir = 1;
 		}
 		transform.localScale = new Vector3(dir, 1, 1);
-		transform.eulerAngles = new Vector3(0 , _S.cam_root.transform.eulerAngles.y - 90f, 0f);
+		transform.eulerAngles = new Vector3(0 , GameState.cam_root.transform.eulerAngles.y - 90f, 0f);
 	}
 }

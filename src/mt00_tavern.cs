@@ -35,88 +35,88 @@ public class mt00_tavern : MonoBehaviour {
 	void Start () {
 
 		// When arriving from a previous mission, the level setup and the menu opening are skipped.
-		if (_S.LVLS.last_mission) {
+		if (GameState.Levels.last_mission) {
 			menu_start = false;
 		}
 
 		if (menu_start) {
-			if (_S.LVLS.start_from_flight & !_S.LVLS.start_from_race & _S.PL.help.main_game) {
+			if (GameState.Levels.start_from_flight & !GameState.Levels.start_from_race & GameState.Player.help.main_game) {
 
-				_S.LVLS.clear_levels ();
+				GameState.Levels.clear_levels ();
 
 				x_offset = 3f;
 				x_offset = 4f;
 
-				_S.cam_root_s.look_at_pos = new Vector3 (x_offset, 0f, 0f);
-				_S.cam_root_s.gameObject.transform.position = new Vector3 (x_offset, 0f, 0f);
-				_S.cam_root_s.CamPos = new Vector3 (x_offset, 0f, 0f);
-				_S.cam_root_s.pos_lerp = 0f;
-				_S.cam_root_s.look_at = my_camera._look_at.none;
-				_S.cam_root_s.cam_2_angle (0f);
-				_S.cam_root_s.hero_inert = 0f;
+				GameState.cam_root_s.look_at_pos = new Vector3 (x_offset, 0f, 0f);
+				GameState.cam_root_s.gameObject.transform.position = new Vector3 (x_offset, 0f, 0f);
+				GameState.cam_root_s.CamPos = new Vector3 (x_offset, 0f, 0f);
+				GameState.cam_root_s.pos_lerp = 0f;
+				GameState.cam_root_s.look_at = my_camera._look_at.none;
+				GameState.cam_root_s.cam_2_angle (0f);
+				GameState.cam_root_s.hero_inert = 0f;
 				
-				_S.LVLS.Load_List.Add (GR_start);
-				_S.LVLS.Load_List.Add (GR_take_off);
+				GameState.Levels.Load_List.Add (GR_start);
+				GameState.Levels.Load_List.Add (GR_take_off);
 
-				_S.PL.controlable = false;
+				GameState.Player.controlable = false;
 
-				_S.NUI.elements_close_all ();
+				GameState.MenuUi.elements_close_all ();
 
 			} else {
-				_S.LVLS.clear_levels ();
+				GameState.Levels.clear_levels ();
 
 				x_offset = 3f;
 				// Race starts in the main game use an offset of 3; every other start uses 4.
-				if (!_S.LVLS.start_from_race || !_S.PL.help.main_game) {
+				if (!GameState.Levels.start_from_race || !GameState.Player.help.main_game) {
 					x_offset = 4f;
 				}
 				
-				_S.cam_root_s.look_at_pos = new Vector3 (x_offset, 0f, 0f);
-				_S.cam_root_s.gameObject.transform.position = new Vector3 (x_offset, 0f, 0f);
-				_S.cam_root_s.CamPos = new Vector3 (x_offset, 0f, 0f);
-				_S.cam_root_s.pos_lerp = 0f;
-				_S.cam_root_s.look_at = my_camera._look_at.none;
+				GameState.cam_root_s.look_at_pos = new Vector3 (x_offset, 0f, 0f);
+				GameState.cam_root_s.gameObject.transform.position = new Vector3 (x_offset, 0f, 0f);
+				GameState.cam_root_s.CamPos = new Vector3 (x_offset, 0f, 0f);
+				GameState.cam_root_s.pos_lerp = 0f;
+				GameState.cam_root_s.look_at = my_camera._look_at.none;
 
-				if (_S.PL.help.main_game) {
-					_S.cam_root_s.cam_2_angle (UnityEngine.Random.Range (0, 4) * 90);
+				if (GameState.Player.help.main_game) {
+					GameState.cam_root_s.cam_2_angle (UnityEngine.Random.Range (0, 4) * 90);
 				} else {
-					_S.LVLS.switch_zone_type(levels.zones_types.hell);
-					_S.cam_root_s.cam_2_angle (180f);
-					_S.POOL.border_type = pool._border_type.help_start;
-					_S.AU.MUSIC.play = false;
+					GameState.Levels.switch_zone_type(levels.zones_types.hell);
+					GameState.cam_root_s.cam_2_angle (180f);
+					GameState.POOL.border_type = pool._border_type.help_start;
+					GameState.Audio.MUSIC.play = false;
 				}
 
-				_S.cam_root_s.hero_inert = 0f;
-				if (_S.LVLS.start_from_race & _S.PL.help.main_game) {
-					_S.LVLS.Load_List.Add (GR_race_start);
-					_S.LVLS.Load_List.Add (GR_race_start);
-				} else if (_S.LVLS.start_from_middle || !_S.PL.help.main_game) {
-					_S.LVLS.Load_List.Add (GR_start);
-					_S.LVLS.Load_List.Add (GR_start);
+				GameState.cam_root_s.hero_inert = 0f;
+				if (GameState.Levels.start_from_race & GameState.Player.help.main_game) {
+					GameState.Levels.Load_List.Add (GR_race_start);
+					GameState.Levels.Load_List.Add (GR_race_start);
+				} else if (GameState.Levels.start_from_middle || !GameState.Player.help.main_game) {
+					GameState.Levels.Load_List.Add (GR_start);
+					GameState.Levels.Load_List.Add (GR_start);
 				} else {
-					_S.LVLS.Load_List.Add (GR_start_angar);
-					_S.LVLS.Load_List.Add (GR_start);
+					GameState.Levels.Load_List.Add (GR_start_angar);
+					GameState.Levels.Load_List.Add (GR_start);
 				}
 
-				_S.PL.controlable = false;
+				GameState.Player.controlable = false;
 
-				_S.NUI.elements_close_all ();
+				GameState.MenuUi.elements_close_all ();
 			}
 		}
 		
-		if (_S.LVLS.start_from_race & _S.PL.help.main_game) {
+		if (GameState.Levels.start_from_race & GameState.Player.help.main_game) {
 			add_opponent ();
-			_S.AU.play (_S.AU.RACE.crowd_start);
-			_S.AU.next_cur_music ();
-			_S.AU.MUSIC.play = false;
+			GameState.Audio.play (GameState.Audio.RACE.crowd_start);
+			GameState.Audio.next_cur_music ();
+			GameState.Audio.MUSIC.play = false;
 		
-			_S.POOL.race_start_line.active = true;
-			_S.POOL.race_start_line.transform.position = new Vector3 (6.5f, 0f, 0f);
+			GameState.POOL.race_start_line.active = true;
+			GameState.POOL.race_start_line.transform.position = new Vector3 (6.5f, 0f, 0f);
 
-			_S.POOL.tribune.active = true;
-			_S.POOL.tribune.transform.position = new Vector3 (3f, 0f, 0f);
+			GameState.POOL.tribune.active = true;
+			GameState.POOL.tribune.transform.position = new Vector3 (3f, 0f, 0f);
 		} else {
-			_S.POOL.hide_maincontrol ();
+			GameState.POOL.hide_maincontrol ();
 		}
 
 	}
@@ -144,48 +144,48 @@ public class mt00_tavern : MonoBehaviour {
 		}
 
 		if (hm_check_time (2f)) {
-			_S.POOL.add_plane_shadow (_S.cam_root.transform.position, 245f);
+			GameState.POOL.add_plane_shadow (GameState.cam_root.transform.position, 245f);
 		}
 
 		if (hm_check_time (3.5f)) {
-			_S.NUI.call_plane_girl_str ("kiwi_mt00_help_start1", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.smile);
+			GameState.MenuUi.call_plane_girl_str ("kiwi_mt00_help_start1", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.smile);
 		}
 
 		if (hm_check_time (4f)) {
-			_S.NUI.elements.main_start[0].gameObject.active = true;
-			_S.NUI.elements.main_start[0].status = true;
+			GameState.MenuUi.elements.main_start[0].gameObject.active = true;
+			GameState.MenuUi.elements.main_start[0].status = true;
 		}
 
 		if (hm_check_time (4.2f) & Input.GetMouseButtonDown(0)) {
 			help_mission_progress++;
 
-			_S.NUI.elements.main_start[0].press_this ();
-			_S.AU.play (_S.AU.GUI.GUI_btn);
+			GameState.MenuUi.elements.main_start[0].press_this ();
+			GameState.Audio.play (GameState.Audio.GUI.GUI_btn);
 
 			if (help_mission_progress == 2) {
-				_S.NUI.call_plane_girl_str ("kiwi_mt00_help_start2", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.passion);
+				GameState.MenuUi.call_plane_girl_str ("kiwi_mt00_help_start2", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.passion);
 			}
 
 			if (help_mission_progress == 3) {
-				_S.NUI.elements.main_start[0].status = false;
-				_S.NUI.clear_plane_girl ();
+				GameState.MenuUi.elements.main_start[0].status = false;
+				GameState.MenuUi.clear_plane_girl ();
 			}
 		}
 
 		if (hm_check_time (5f)) {
-			_S.POOL.add_plane_shadow (_S.cam_root.transform.position, 45f);
+			GameState.POOL.add_plane_shadow (GameState.cam_root.transform.position, 45f);
 		}
 
 		for (int i = 0; i < 16; i++) {
 			// Sixteen rockets 0.1 s apart from 4.5 s, each 0.5 closer on x and z, from (8,0,4)
 			// down to (0.5,0,-3.5).
 			if (hm_check_time (4.5f + i * 0.1f)) {
-				_S.POOL.add_kiwi_rockets (new Vector3(8f - i * 0.5f, 0f, 4f - i * 0.5f));
+				GameState.POOL.add_kiwi_rockets (new Vector3(8f - i * 0.5f, 0f, 4f - i * 0.5f));
 			}
 		}
 				
 		if (hm_check_time (6.75f)) {
-			_S.cam_root.GetComponent<my_camera>().shake.phase = 1f;
+			GameState.cam_root.GetComponent<my_camera>().shake.phase = 1f;
 		}
 		
 		// From 7 s to 9.5 s, random explosions are spawned at intervals of 0.05 to 0.2 s and the
@@ -195,34 +195,34 @@ public class mt00_tavern : MonoBehaviour {
 			if (bang_timer < 0f) {
 				new_color += 0.025f;
 				bang_timer = UnityEngine.Random.Range(0.05f, 0.2f);
-				_S.POOL.add_bang_decor(new Vector3(UnityEngine.Random.Range(5f, 9f), UnityEngine.Random.Range(0f, 4f), UnityEngine.Random.Range(-3f, 3f)));
-				_S.cam_root.GetComponent<my_camera>().shake.phase = UnityEngine.Random.Range(0.5f, 1f);
+				GameState.POOL.add_bang_decor(new Vector3(UnityEngine.Random.Range(5f, 9f), UnityEngine.Random.Range(0f, 4f), UnityEngine.Random.Range(-3f, 3f)));
+				GameState.cam_root.GetComponent<my_camera>().shake.phase = UnityEngine.Random.Range(0.5f, 1f);
 				if (UnityEngine.Random.Range(0, 3) == 0) {
 					if (UnityEngine.Random.Range(0, 2) == 0) {
-						_S.AU.bang_count+=3;
+						GameState.Audio.bang_count+=3;
 					}
-					_S.POOL.add_bang_decor(new Vector3(UnityEngine.Random.Range(6f, 8f), UnityEngine.Random.Range(1f, 4f), UnityEngine.Random.Range(-1.5f, 1.5f)));
+					GameState.POOL.add_bang_decor(new Vector3(UnityEngine.Random.Range(6f, 8f), UnityEngine.Random.Range(1f, 4f), UnityEngine.Random.Range(-1.5f, 1.5f)));
 				}
 			}
 		}
 		
 		if (hm_check_time (7f)) {
-			_S.POOL.help_HR_grave_anim ["Take 001"].speed = 1f;
-			_S.POOL.help_HR_grave_anim.Play ();
+			GameState.POOL.help_HR_grave_anim ["Take 001"].speed = 1f;
+			GameState.POOL.help_HR_grave_anim.Play ();
 		}
 		
 		if (hm_check_time (9.5f)) {
 			
-			_S.POOL.help_HR_grave_dead.active = true;
+			GameState.POOL.help_HR_grave_dead.active = true;
 			
-			_S.PL.HeroBikeT.position = new Vector3 (1f, 0, -2f);
-			_S.POOL.crash_walls_point (new Vector3(), 210f);
+			GameState.Player.HeroBikeT.position = new Vector3 (1f, 0, -2f);
+			GameState.POOL.crash_walls_point (new Vector3(), 210f);
 			
 			new_color = 20f;
 		}
 		
 		if (hm_check_time (10f)) {
-			_S.AU.play_music (_S.AU.MUSIC.all_music [3], true);
+			GameState.Audio.play_music (GameState.Audio.MUSIC.all_music [3], true);
 		}
 		
 		// After the flash at 9.5 s, which sets the value to 20, the tint is clamped to at most
@@ -231,23 +231,23 @@ public class mt00_tavern : MonoBehaviour {
 			new_color = Mathf.Clamp (new_color - Time.unscaledDeltaTime * 0.3f, 0f, 0.85f);
 		}
 		
-		_S.POOL.help_HR_grave_screen.material.SetColor ("_TintColor", new Color (new_color * 1.2f, new_color, 0f, 1f));
+		GameState.POOL.help_HR_grave_screen.material.SetColor ("_TintColor", new Color (new_color * 1.2f, new_color, 0f, 1f));
 		
 		if (hm_check_time (12f)) {
-			_S.NUI.call_plane_girl_str ("kiwi_mt00_help_start3", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.simple);
+			GameState.MenuUi.call_plane_girl_str ("kiwi_mt00_help_start3", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.simple);
 		}
 
 		if (hm_check_time (13f)) {
-			_S.POOL.help_maincontrol.active = true;
-			_S.POOL.add_miss_point (_S.PL.HeroBikeT.position + new Vector3 (0f, 0f, -0.5f));
-			_S.POOL.show_finger (false);
+			GameState.POOL.help_maincontrol.active = true;
+			GameState.POOL.add_miss_point (GameState.Player.HeroBikeT.position + new Vector3 (0f, 0f, -0.5f));
+			GameState.POOL.show_finger (false);
 		}
 		
 		if (help_mission_time > 13.5f & Input.GetMouseButtonDown (0)) {
-			_S.PL.leave_tavern ();
-			_S.NUI.clear_plane_girl ();
-			_S.NUI.open_game ();
-			_S.POOL.hide_finger ();
+			GameState.Player.leave_tavern ();
+			GameState.MenuUi.clear_plane_girl ();
+			GameState.MenuUi.open_game ();
+			GameState.POOL.hide_finger ();
 		}
 	}
 
@@ -267,71 +267,71 @@ public class mt00_tavern : MonoBehaviour {
 	void Update () {
 		// Setting the language flag here every frame means the language menu branch below never
 		// opens.
-		_S.PL.help.language = true;
+		GameState.Player.help.language = true;
 
 		if (help_mission_progress > 0) {
 			help_mission_update ();
 		}
 		
-		if (_S.LVLS.start_with_life & !_S.LVLS.start_from_race & !add_life & _S.PL.help.main_game) {
-			_S.POOL.add_life (_S.PL.HeroBikeT.position);
+		if (GameState.Levels.start_with_life & !GameState.Levels.start_from_race & !add_life & GameState.Player.help.main_game) {
+			GameState.POOL.add_life (GameState.Player.HeroBikeT.position);
 			add_life = true;
 		}
 
 		// A new character unlock opens the shop with a message and stops this script.
-		if (menu_start & _S.LVLS.start_from_new_npc & _S.PL.help.language) {
+		if (menu_start & GameState.Levels.start_from_new_npc & GameState.Player.help.language) {
 			List<string> SS = new List<string>();
 			
-			foreach (AudioSource A in _S.POOL.audio_src) {
+			foreach (AudioSource A in GameState.POOL.audio_src) {
 				A.Stop ();
 			}
-			_S.AU.play (_S.AU.GUI.open_new_crown);
+			GameState.Audio.play (GameState.Audio.GUI.open_new_crown);
 			SS.Add("kiwi_new_skin_available");
 			
-			_S.NUI.call_plane_girl (SS, NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.smile);
+			GameState.MenuUi.call_plane_girl (SS, NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.smile);
 
-			_S.NUI.open_shop ();
+			GameState.MenuUi.open_shop ();
 			this.enabled = false;
 		}
 
 		// nui_timer goes from 0 to 1 in half a second; the menus open only on the first frame,
 		// when it is exactly 0.
 		if (nui_timer < 1 & menu_start) {
-			if (!_S.PL.help.language & nui_timer == 0) {
-                _S.LOC.set_systemLanguage();
+			if (!GameState.Player.help.language & nui_timer == 0) {
+                GameState.Localization.set_systemLanguage();
                 Debug.Log ("Update-open_lang");
-				_S.NUI.open_lang ();
+				GameState.MenuUi.open_lang ();
 			}
-			if (_S.PL.help.language & !_S.PL.help.main_start & nui_timer == 0) {
-				_S.NUI.open_main_start ();
+			if (GameState.Player.help.language & !GameState.Player.help.main_start & nui_timer == 0) {
+				GameState.MenuUi.open_main_start ();
 			}
 			nui_timer = Mathf.Clamp01 (nui_timer + Time.deltaTime * 2);
-			if (nui_timer == 1 & _S.PL.help.language & _S.PL.help.main_start) {
+			if (nui_timer == 1 & GameState.Player.help.language & GameState.Player.help.main_start) {
 
-				if (!_S.LVLS.start_from_new_npc) {
+				if (!GameState.Levels.start_from_new_npc) {
 
 					bool ff = false;
-					if (_S.PL.help.crown_screen) {
+					if (GameState.Player.help.crown_screen) {
 						int i = 0;
-						for (int I = 0; I < _S.PL.crown_UPG.Length; I++) {
-							if (_S.PL.crown_UPG [I].status) {
+						for (int I = 0; I < GameState.Player.crown_UPG.Length; I++) {
+							if (GameState.Player.crown_UPG [I].status) {
 								i = I + 1;
 							}
 						}
 						
 						// Counts upgrades up to the last active one; the crown screen opens again
 						// if the crowns allow another upgrade and one is still left.
-						if (i - 1 < quavevan.decod (_S.PL.crown_count) & i < _S.PL.crown_UPG.Length) {
+						if (i - 1 < quavevan.decod (GameState.Player.crown_count) & i < GameState.Player.crown_UPG.Length) {
 							ff = true;
 						}
 
 					}
 
-					if (!_S.PL.help.crown_screen | ff) {
-						_S.NUI.open_crown_screen ();
+					if (!GameState.Player.help.crown_screen | ff) {
+						GameState.MenuUi.open_crown_screen ();
 					} else {
 						
-						_S.NUI.auto_open_menu();
+						GameState.MenuUi.auto_open_menu();
 					}	
 				}
 
@@ -339,7 +339,7 @@ public class mt00_tavern : MonoBehaviour {
 			}
 			// When a help menu is still pending, the wait ends at once, so this block does not run
 			// again.
-			if (!_S.PL.help.language | !_S.PL.help.main_start) {
+			if (!GameState.Player.help.language | !GameState.Player.help.main_start) {
 				nui_timer = 1;
 			}
 		}
@@ -353,13 +353,13 @@ public class mt00_tavern : MonoBehaviour {
 	private void add_opponent () {
 
 		// Index 0 means no opponent was chosen yet, so one is requested first.
-		if (_S.LVLS.start_from_race_npc == 0) {
-			_S.PL.get_race_opponent ();
+		if (GameState.Levels.start_from_race_npc == 0) {
+			GameState.Player.get_race_opponent ();
 		}
-		GameObject skin = _S.PL.skins_SHOP [_S.LVLS.start_from_race_npc].GO;
+		GameObject skin = GameState.Player.skins_SHOP [GameState.Levels.start_from_race_npc].GO;
 
 		Vector3 pos = new Vector3 (4f, 0f, 2f);
-		if (_S.LVLS.cur_zone_type == levels.zones_types.river) {
+		if (GameState.Levels.cur_zone_type == levels.zones_types.river) {
 			pos -= new Vector3 (0f, 0.5f, 0f);
 		}
 		GameObject A = (GameObject)Instantiate(skin, pos, Quaternion.identity);
@@ -369,38 +369,38 @@ public class mt00_tavern : MonoBehaviour {
 		BS.GO = A;
 		BS.AI = true;
 		BS.crash_timer = 0f;
-		_S.PL.bikers.Add(BS);
+		GameState.Player.bikers.Add(BS);
 
 		opponent = A;
 	
 
 		GameObject bikeO = null;
 
-		if (_S.LVLS.cur_zone_Ground_Mat == 0 |
-		    _S.LVLS.cur_zone_Ground_Mat == 1 |
-		    _S.LVLS.cur_zone_Ground_Mat == 2 |
-		    _S.LVLS.cur_zone_Ground_Mat == 4) {
+		if (GameState.Levels.cur_zone_Ground_Mat == 0 |
+		    GameState.Levels.cur_zone_Ground_Mat == 1 |
+		    GameState.Levels.cur_zone_Ground_Mat == 2 |
+		    GameState.Levels.cur_zone_Ground_Mat == 4) {
 
 			if (BK.special_transport.ground) {
 				bikeO = BK.special_transport.ground;
 			} else {
-				bikeO = _S.IC.transport.bike;
+				bikeO = GameState.InstanceContent.transport.bike;
 			}
 		}
 
-		if (_S.LVLS.cur_zone_Ground_Mat == 3 ) {
+		if (GameState.Levels.cur_zone_Ground_Mat == 3 ) {
 			if (BK.special_transport.water) {
 				bikeO = BK.special_transport.water;
 			} else {
-				bikeO = _S.IC.transport.boat;
+				bikeO = GameState.InstanceContent.transport.boat;
 			}
 		}
 		
-		if (_S.LVLS.cur_zone_Ground_Mat == 5) {
+		if (GameState.Levels.cur_zone_Ground_Mat == 5) {
 			if (BK.special_transport.air) {
 				bikeO = BK.special_transport.air;
 			} else {
-				bikeO = _S.IC.transport.plane;
+				bikeO = GameState.InstanceContent.transport.plane;
 			}
 		}
 		

@@ -18,13 +18,13 @@ public class mt02_save_the_fugitives : MonoBehaviour {
 		fugitive_count = 1;
 		// When this is the last mission, the levels are not cleared and the camera angle is left
 		// as it is.
-		if (!_S.LVLS.last_mission) {
-			_S.LVLS.clear_levels();
+		if (!GameState.Levels.last_mission) {
+			GameState.Levels.clear_levels();
 			float start_angle = Random.Range(0, 4) * 90 ;
 			// Turns the enum name into degrees by removing the "deg" prefix, e.g. deg270 becomes
 			// 270; random keeps the 0, 90, 180 or 270 rolled above.
 			if (start_cam_angle != _start_angle.random) start_angle = int.Parse(start_cam_angle.ToString().Replace("deg", string.Empty));
-			_S.cam_root_s.cam_2_angle(start_angle);
+			GameState.cam_root_s.cam_2_angle(start_angle);
 		}
 	}
 	/// <summary>
@@ -41,10 +41,10 @@ public class mt02_save_the_fugitives : MonoBehaviour {
 			// If the player starts behind the fugitive, the fugitive spawns 6 units further ahead,
 			// at camera x + 16 instead of camera x + 10.
 			if (player_before) start_dist = 6f;
-			Vector3 pos = quavevan.way_V3_by_X(_S.cam_root.transform.position.x + 10f + start_dist);
-			_S.PL.cur_stat.bad ++;
+			Vector3 pos = quavevan.way_V3_by_X(GameState.cam_root.transform.position.x + 10f + start_dist);
+			GameState.Player.cur_stat.bad ++;
 			//npc_scared----------------------------------------------------------
-			fugitive_S = _S.POOL.add_npc_scared();
+			fugitive_S = GameState.POOL.add_npc_scared();
 			fugitive = fugitive_S.gameObject;
 			fugitive.SetActive(true);
 			fugitive.transform.position = pos;
@@ -55,8 +55,8 @@ public class mt02_save_the_fugitives : MonoBehaviour {
 			fugitive_S.old_skeleton_count = 5;
 			fugitive_S.gladness_timer = 0f;
 			fugitive_S.walk_point = pos;
-			fugitive_S.RenderM.material = _S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].forgitive;
-			if(_S.LVLS.cur_zone_type == levels.zones_types.river) {
+			fugitive_S.RenderM.material = GameState.Levels.zone_theme[GameState.Levels.cur_zone_Ground_Mat].forgitive;
+			if(GameState.Levels.cur_zone_type == levels.zones_types.river) {
 				fugitive.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
 				fugitive_S.shadow.SetActive(false);
 			}
@@ -68,7 +68,7 @@ public class mt02_save_the_fugitives : MonoBehaviour {
 			if (player_before) {
 				// The bomb drop place goes 6 units before the fugitive, in the area the player
 				// reaches first.
-				_S.POOL.add_bomb_drop_place(quavevan.way_V3_by_X(pos.x - 6f), 0f);
+				GameState.POOL.add_bomb_drop_place(quavevan.way_V3_by_X(pos.x - 6f), 0f);
 				fugitive_S.npc_do = npc_scared._npc_do.run_top;
 			}
 			else {
@@ -84,28 +84,28 @@ public class mt02_save_the_fugitives : MonoBehaviour {
 			for (int i = 0; i < 5; i++) {
 				float x_new = pos.x + 1.2f * dir;
 				pos = quavevan.way_V3_by_X(x_new);
-				_S.POOL.skeleton[i].gameObject.SetActive(true);
-				_S.POOL.skeleton[i].gameObject.transform.position = pos;
-				_S.POOL.skeleton[i].gameObject.transform.eulerAngles = new Vector3(0f, Mathf.Atan2(dir, 0f) * Mathf.Rad2Deg + 90f, 0f);
-				_S.POOL.skeleton[i].dead_timer = 1f;
-				_S.POOL.skeleton[i].skelet.SetActive(true);
-				_S.POOL.skeleton[i].death.SetActive(false);
-				_S.POOL.skeleton[i].ene_target.SetActive(true);
-				_S.POOL.skeleton[i].gameObject.transform.GetComponent<npc_life>().life = 1f;
-				_S.POOL.skeleton[i].walk_point = pos;
-				_S.POOL.skeleton[i].renderM.material = _S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].skeleton;
-				fugitive_S.persecutors.Add(_S.POOL.skeleton[i].gameObject);
-				if(_S.LVLS.cur_zone_type == levels.zones_types.river) {
-					_S.POOL.skeleton[i].gameObject.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
-					_S.POOL.skeleton[i].shadow.SetActive(false);
+				GameState.POOL.skeleton[i].gameObject.SetActive(true);
+				GameState.POOL.skeleton[i].gameObject.transform.position = pos;
+				GameState.POOL.skeleton[i].gameObject.transform.eulerAngles = new Vector3(0f, Mathf.Atan2(dir, 0f) * Mathf.Rad2Deg + 90f, 0f);
+				GameState.POOL.skeleton[i].dead_timer = 1f;
+				GameState.POOL.skeleton[i].skelet.SetActive(true);
+				GameState.POOL.skeleton[i].death.SetActive(false);
+				GameState.POOL.skeleton[i].ene_target.SetActive(true);
+				GameState.POOL.skeleton[i].gameObject.transform.GetComponent<npc_life>().life = 1f;
+				GameState.POOL.skeleton[i].walk_point = pos;
+				GameState.POOL.skeleton[i].renderM.material = GameState.Levels.zone_theme[GameState.Levels.cur_zone_Ground_Mat].skeleton;
+				fugitive_S.persecutors.Add(GameState.POOL.skeleton[i].gameObject);
+				if(GameState.Levels.cur_zone_type == levels.zones_types.river) {
+					GameState.POOL.skeleton[i].gameObject.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
+					GameState.POOL.skeleton[i].shadow.SetActive(false);
 				}
 				else {
-					_S.POOL.skeleton[i].gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-					_S.POOL.skeleton[i].shadow.SetActive(true);
+					GameState.POOL.skeleton[i].gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+					GameState.POOL.skeleton[i].shadow.SetActive(true);
 				}
-				_S.POOL.skeleton[i].behavior = npc_skeleton._behavior.overtake;
-				if (player_before) _S.POOL.skeleton[i].move = npc_skeleton._move.forward;
-				else _S.POOL.skeleton[i].move = npc_skeleton._move.backward;
+				GameState.POOL.skeleton[i].behavior = npc_skeleton._behavior.overtake;
+				if (player_before) GameState.POOL.skeleton[i].move = npc_skeleton._move.forward;
+				else GameState.POOL.skeleton[i].move = npc_skeleton._move.backward;
 			}
 		}
 	}
@@ -116,7 +116,7 @@ public class mt02_save_the_fugitives : MonoBehaviour {
 			// before it counts as left behind.
 			if (fugitive_S.npc_do == npc_scared._npc_do.run_bottom) utu_left_x += fugitive_S.persecutors.Count;
 			Vector3 oldUu_transform_position =  fugitive.transform.position;
-			if (oldUu_transform_position.x + utu_left_x < _S.cam_root.transform.position.x) {
+			if (oldUu_transform_position.x + utu_left_x < GameState.cam_root.transform.position.x) {
 				fugitive_S.persecutors = new List<GameObject>();
 				fugitive.SetActive(false);
 				fugitive = null;
@@ -131,17 +131,17 @@ public class mt02_save_the_fugitives : MonoBehaviour {
 		}
 		// New ground is only queued once the camera nears the build edge and the load queue is
 		// empty, so at most one piece is pending.
-		if (_S.LVLS.ground_build_x - _S.LVLS.ground_update_offset < _S.cam_root.transform.position.x && _S.LVLS.Load_List.Count == 0) {
+		if (GameState.Levels.ground_build_x - GameState.Levels.ground_update_offset < GameState.cam_root.transform.position.x && GameState.Levels.Load_List.Count == 0) {
 			if (fugitive_count > 0 || fugitive) {
 				// start_x is set only once, to the build x of the first ground laid while a
 				// fugitive is still due.
-				if (start_x < 1f) start_x = _S.LVLS.ground_build_x;
-				_S.LVLS.Load_List.Add(GR_land[(Random.Range(0, GR_land.Length))]);
+				if (start_x < 1f) start_x = GameState.Levels.ground_build_x;
+				GameState.Levels.Load_List.Add(GR_land[(Random.Range(0, GR_land.Length))]);
 			}
 		}
 		// A non-short-circuit &; both operands are side-effect free, so it behaves like &&.
 		if (fugitive_count == 0 & !fugitive) {
-			_S.LVLS.next_mission(false);
+			GameState.Levels.next_mission(false);
 		}
 	}
 }

@@ -28,10 +28,10 @@ public class mt04_race : MonoBehaviour {
 	void Start () {
         // A positive leftover total score raises score_lvl once; resetting it to the encoded zero
         // and saving stops it being counted again.
-        if (MathUtil.decod(GameState.Player.total_score) > 0)
+        if (quavevan.decod(GameState.Player.total_score) > 0)
         {
             GameState.Player.score_lvl++;
-            GameState.Player.total_score = MathUtil.cod(0);
+            GameState.Player.total_score = quavevan.cod(0);
             GameState.SaveLoad.save_score_lvl();
         }
         GameState.Levels.start_from_race = false;
@@ -58,7 +58,7 @@ public class mt04_race : MonoBehaviour {
         // at ground_count 0. speed_up_drop limits it to one drop per race.
         if (max_ground_count / 2 == ground_count + 1 && !speed_up_drop)
         {
-            Vector3 drop_pos = MathUtil.way_V3_airbox_by_X(GameState.Levels.ground_build_x - 3f);
+            Vector3 drop_pos = quavevan.way_V3_airbox_by_X(GameState.Levels.ground_build_x - 3f);
             GameState.POOL.crash_walls_point(drop_pos, 3f);
             // Phrase suffix 1 to 3; only phrase 1 uses the simple animation.
             int phrase = Random.Range(1, 4);
@@ -81,9 +81,9 @@ public class mt04_race : MonoBehaviour {
         }
         if (add_boosts)
         {
-            Vector3 boost_pos = MathUtil.way_V3_by_X(GameState.Levels.ground_build_x - 7.5f);
+            Vector3 boost_pos = quavevan.way_V3_by_X(GameState.Levels.ground_build_x - 7.5f);
             GameState.POOL.add_short_boost(boost_pos, false);
-            boost_pos = MathUtil.way_V3_by_X(GameState.Levels.ground_build_x + 7.5f);
+            boost_pos = quavevan.way_V3_by_X(GameState.Levels.ground_build_x + 7.5f);
             // Two times in three the second boost moves 2 units toward z = 0.
             if (Random.Range(0, 3) > 0)
             {
@@ -112,12 +112,12 @@ public class mt04_race : MonoBehaviour {
                 float max_dist = 10;
                 if (opp_bike_S.transform.position.x - max_dist > GameState.cam_root.transform.position.x)
                 {
-                    Vector3 way = MathUtil.way_V3_by_X(GameState.cam_root.transform.position.x + max_dist);
+                    Vector3 way = quavevan.way_V3_by_X(GameState.cam_root.transform.position.x + max_dist);
                     opp_bike_S.transform.position = new Vector3(way.x, opp_bike_S.transform.position.y, way.z);
                 }
                 if (opp_bike_S.transform.position.x + max_dist < GameState.cam_root.transform.position.x)
                 {
-                    Vector3 way = MathUtil.way_V3_by_X(GameState.cam_root.transform.position.x - max_dist);
+                    Vector3 way = quavevan.way_V3_by_X(GameState.cam_root.transform.position.x - max_dist);
                     opp_bike_S.transform.position = new Vector3(way.x, opp_bike_S.transform.position.y, way.z);
                 }
             }

@@ -54,7 +54,7 @@ public class mt05_base : MonoBehaviour {
 
         if (!heroBike)
         {
-            heroBike = MathUtil.bbike(GameState.Player.Hero);
+            heroBike = quavevan.bbike(GameState.Player.Hero);
         }else{
 
             // Half-extents of the contact box on X, Y and Z.

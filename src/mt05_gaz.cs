@@ -32,7 +32,7 @@ public class mt05_gaz : MonoBehaviour {
                 GameState.Audio.play_rnd(GameState.Audio.SPECIAL.take_airbox);
 
                 GameState.POOL.add_hit_obstacle(transform.GetChild(1).GetChild(5).GetChild(0).position);
-                MathUtil.add_cur_score("train_gaz_switch_off");
+                quavevan.add_cur_score("train_gaz_switch_off");
             }
 
             // The valve flies about 0.57 s (1 / 1.75), starting 8 to 10 upward under gravity 25,
@@ -74,7 +74,7 @@ public class mt05_gaz : MonoBehaviour {
                             }
                             if (pt.name.Replace("(Clone)", string.Empty) == "part_tower" && pt.transform.GetChild(1).gameObject.active)
                             {
-                                MathUtil.add_cur_score("bang_train_tower");
+                                quavevan.add_cur_score("bang_train_tower");
                                 pt.transform.GetChild(1).gameObject.active = false;
                                 GameState.POOL.add_bang(pt.transform.position + new Vector3(0, 2.5f, 0), false, false);
                                 GameState.POOL.add_skeleton_bones(pt.transform.position + new Vector3(0, 2.5f, 0),10);
@@ -82,7 +82,7 @@ public class mt05_gaz : MonoBehaviour {
                         }
                     }
                 }
-                MathUtil.add_cur_score("bang_train_gaz");
+                quavevan.add_cur_score("bang_train_gaz");
 
                 GameState.POOL.add_bang(transform.position + new Vector3(-1.0f,1.5f,-1.0f), true, false);
                 GameState.POOL.add_bang(transform.position + new Vector3( 1.0f,1.5f,-1.0f), true, false);

@@ -32,7 +32,7 @@ public class mt05_hostage : MonoBehaviour {
 	private mt05_train tr05; // just cache
 	
 	void Start () {
-		tr05 = _S.LVLS.current_mission.GetComponent<mt05_train>();
+		tr05 = GameState.Levels.current_mission.GetComponent<mt05_train>();
 		if (Random.Range(0,2) == 0) {
 			// A negative X scale mirrors the sprite so captives face either way.
 			transform.GetChild(0).localScale = new Vector3(-1,1.2f,1.2f);
@@ -48,12 +48,12 @@ public class mt05_hostage : MonoBehaviour {
 	
 	void LateUpdate () {
 		//BILLBOARD
-		transform.eulerAngles = new Vector3(0, _S.cam_root.transform.eulerAngles.y, 0);
+		transform.eulerAngles = new Vector3(0, GameState.cam_root.transform.eulerAngles.y, 0);
 		
 		
 		//walking 
-		if (jump == 0 && _S.PL.Hero) {
-			if (_S.PL.Hero.transform.position.x > transform.position.x-10) {
+		if (jump == 0 && GameState.Player.Hero) {
+			if (GameState.Player.Hero.transform.position.x > transform.position.x-10) {
 				// The sine sets a stepping rhythm: positive half walks, negative half stands and
 				// picks a new heading.
 				if ((Mathf.Sin(Time.time*10+off)>0)) {
@@ -82,17 +82,17 @@ public class mt05_hostage : MonoBehaviour {
 			
 			// Leaping is armed only when the rider is within 3 units of her train part and that
 			// part is the current one.
-			if (_S.PL.Hero.transform.position.x > transform.parent.position.x - 3 && tr05.cur_train_prt && tr05.cur_train_prt.transform == transform.parent.parent) {
+			if (GameState.Player.Hero.transform.position.x > transform.parent.position.x - 3 && tr05.cur_train_prt && tr05.cur_train_prt.transform == transform.parent.parent) {
 				jump = 0.1f;
 			}
 		}
 		
 		//JUMPING
-		if (jump > 0 && _S.PL.Hero) {
+		if (jump > 0 && GameState.Player.Hero) {
 			// Until launch, the start and target are refreshed every frame so the arc begins from
 			// her actual spot.
 			if (jump < 1) {
-				if (_S.PL.Hero.transform.position.x > transform.parent.position.x-0.75f && tr05.cur_train_prt && tr05.cur_train_prt.transform == transform.parent.parent) {
+				if (GameState.Player.Hero.transform.position.x > transform.parent.position.x-0.75f && tr05.cur_train_prt && tr05.cur_train_prt.transform == transform.parent.parent) {
 					jump = 1;
 				}
 				transform.localPosition = new Vector3(transform.localPosition.x, 1.75f, transform.localPosition.z);
@@ -101,17 +101,17 @@ public class mt05_hostage : MonoBehaviour {
 				jump_from = transform.position;
 				// The target is 11 ahead of the rider, with a lane picked from her own z mirrored
 				// plus a random offset of -1.5, 0 or 1.5.
-				jump_to = new Vector3(_S.PL.Hero.transform.position.x+11, 0.25f, -Mathf.Clamp(transform.position.z*10,-2f,2f) + Random.Range(-1,2)*1.5f);
+				jump_to = new Vector3(GameState.Player.Hero.transform.position.x+11, 0.25f, -Mathf.Clamp(transform.position.z*10,-2f,2f) + Random.Range(-1,2)*1.5f);
 				if (jump >= 1) {
-					_S.AU.play_rnd(_S.AU.FX.throwing);
+					GameState.Audio.play_rnd(GameState.Audio.FX.throwing);
 					// The first catch hint shows once per saved profile, with one second of slow
 					// motion.
-					if (!_S.PL.help.mt05_take_she) {
-						_S.NUI.call_plane_girl_str ("kiwi_mt10_take_them", NUI_menu._plane_girl_mode.online_midle, NUI_kiwi._Atype.shock);
-						_S.PL.help.mt05_take_she = true;
-						_S.SL.save_help();
+					if (!GameState.Player.help.mt05_take_she) {
+						GameState.MenuUi.call_plane_girl_str ("kiwi_mt10_take_them", NUI_menu._plane_girl_mode.online_midle, NUI_kiwi._Atype.shock);
+						GameState.Player.help.mt05_take_she = true;
+						GameState.SaveLoad.save_help();
 						
-						_S.NUI.slomo_timer=1; // 1 second slowmotion
+						GameState.MenuUi.slomo_timer=1; // 1 second slowmotion
 					}
 				}
 			}
@@ -127,41 +127,41 @@ public class mt05_hostage : MonoBehaviour {
 				// time, giving the rider a longer window to catch.
 				jump += Time.deltaTime*(1-Mathf.Clamp01((jump-1.5f)*5)*0.8f);
 				float ty_target = 0.4f;
-				if (_S.LVLS.cur_zone_type == levels.zones_types.river) {
+				if (GameState.Levels.cur_zone_type == levels.zones_types.river) {
 					ty_target = 0;
 				}
 				// The landing target keeps drifting toward the rider; river zones lower it to 0.
-				jump_to = Vector3.Lerp(jump_to, new Vector3(_S.PL.Hero.transform.position.x+1+Mathf.Sin((jump-1)*180f*Mathf.Deg2Rad)*5f,ty_target,jump_to.z), Time.deltaTime);
+				jump_to = Vector3.Lerp(jump_to, new Vector3(GameState.Player.Hero.transform.position.x+1+Mathf.Sin((jump-1)*180f*Mathf.Deg2Rad)*5f,ty_target,jump_to.z), Time.deltaTime);
 				
 				transform.position = Vector3.Lerp(jump_from, jump_to, jump-1)+new Vector3(0,Mathf.Sin((jump-1)*180*Mathf.Deg2Rad)*2,0);
 				frame = (women_type * 5 + 4);
 				if (jump>=1.6f) {frame += 1;}
 				transform.GetChild(0).localEulerAngles = new Vector3(35, 90,Mathf.Sin((jump-1.5f)*700*Mathf.Deg2Rad)*15);
 				// A catch is any contact within 1 unit of a point 0.35 above the rider.
-				if ((_S.PL.Hero.transform.position + new Vector3 (0,0.35f,0) - transform.position).magnitude < 1f) {
+				if ((GameState.Player.Hero.transform.position + new Vector3 (0,0.35f,0) - transform.position).magnitude < 1f) {
 					List<string> take_lines = new List<string>();
 					take_lines.Add("kiwi_mt05_take_girl");
-					_S.NUI.call_plane_girl(take_lines, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.smile);
+					GameState.MenuUi.call_plane_girl(take_lines, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.smile);
 					quavevan.add_cur_score("saved_hostage");
-					_S.PL.Hero_bike.god_culldown = 1;
-					_S.PL.Hero_bike.culldown_color = Color.white;
-					_S.PL.hero_get_woman = 1;
-					_S.AU.take_princess();
+					GameState.Player.Hero_bike.god_culldown = 1;
+					GameState.Player.Hero_bike.culldown_color = Color.white;
+					GameState.Player.hero_get_woman = 1;
+					GameState.Audio.take_princess();
 					Destroy(gameObject);
 				}
 				// Missed: the crash starts from the current position, so jump_from is reset here.
 				if (jump>=2) {
-					_S.AU.play(_S.AU.FX.hero_crash);
+					GameState.Audio.play(GameState.Audio.FX.hero_crash);
 					jump_from = transform.position;
 					List<string> kill_lines = new List<string>();
 					kill_lines.Add("kiwi_mt05_kill_girl");
-					_S.NUI.call_plane_girl(kill_lines, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.shock);
+					GameState.MenuUi.call_plane_girl(kill_lines, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.shock);
 				}
 			}
 			if(jump >= 2) {
 				jump += Time.deltaTime;
 				transform.GetChild(0).localEulerAngles = new Vector3(35, 90,(jump-2)*90);
-				jump_to = Vector3.Lerp(jump_to, new Vector3(_S.PL.Hero.transform.position.x+1+Mathf.Sin((jump-1)*180f*Mathf.Deg2Rad)*5,0.3f,jump_to.z), Time.deltaTime);
+				jump_to = Vector3.Lerp(jump_to, new Vector3(GameState.Player.Hero.transform.position.x+1+Mathf.Sin((jump-1)*180f*Mathf.Deg2Rad)*5,0.3f,jump_to.z), Time.deltaTime);
 				transform.position = jump_from + new Vector3 (jump-2, Mathf.Sin((jump-2)*180*Mathf.Deg2Rad),0);
 				// Repeat on jump*7 makes the alpha saw-tooth, blinking about seven times a second
 				// before removal at 3.

@@ -35,7 +35,7 @@ public class mt05_tower : MonoBehaviour {
 		if (tower.active) {
 			GameObject prt = null;
 			bool train_end = false;
-			mt05_train tr05 = _S.LVLS.current_mission.GetComponent<mt05_train>();
+			mt05_train tr05 = GameState.Levels.current_mission.GetComponent<mt05_train>();
 			// Looks at the current train part, if not this one: another tower with an active guard
 			// becomes the partner; any non-tower part ends the throwing.
 			if (tr05 && tr05.cur_train_prt && tr05.cur_train_prt != transform.parent.gameObject) {
@@ -48,10 +48,10 @@ public class mt05_tower : MonoBehaviour {
 				}
 			}
 			
-			skelet.transform.eulerAngles = new Vector3(0, _S.cam_root.transform.eulerAngles.y, 0);
+			skelet.transform.eulerAngles = new Vector3(0, GameState.cam_root.transform.eulerAngles.y, 0);
 			// Offset by 22.5 so each 45 degree sector centres on a view, e.g. 50 degrees gives
 			// sector 1.
-			float ang_cam = Mathf.Repeat((ang+22.5f) - _S.cam_root.transform.eulerAngles.y, 360);
+			float ang_cam = Mathf.Repeat((ang+22.5f) - GameState.cam_root.transform.eulerAngles.y, 360);
 			int a_frame = (int)(ang_cam/45);
 			
 			
@@ -83,11 +83,11 @@ public class mt05_tower : MonoBehaviour {
 			
 			set_frame();
 		
-			if (_S.PL.Hero) {
-		        if (Mathf.Abs(_S.PL.Hero.transform.position.x - skelet.transform.position.x) < 9) {
-		            ang = Mathf.Atan2(_S.PL.Hero.transform.position.x - skelet.transform.position.x, _S.PL.Hero.transform.position.z - skelet.transform.position.z) * Mathf.Rad2Deg - 90;
+			if (GameState.Player.Hero) {
+		        if (Mathf.Abs(GameState.Player.Hero.transform.position.x - skelet.transform.position.x) < 9) {
+		            ang = Mathf.Atan2(GameState.Player.Hero.transform.position.x - skelet.transform.position.x, GameState.Player.Hero.transform.position.z - skelet.transform.position.z) * Mathf.Rad2Deg - 90;
 		        }
-		        if (Mathf.Abs(_S.PL.Hero.transform.position.x - skelet.transform.position.x) < 5) {
+		        if (Mathf.Abs(GameState.Player.Hero.transform.position.x - skelet.transform.position.x) < 5) {
 		        	float bomb_phase_cash = bomb_drop_phase;
 		        	
 		        	if (!train_end) {
@@ -113,7 +113,7 @@ public class mt05_tower : MonoBehaviour {
 			        		opponent_bomb.active = false;
 			        		opponent_bomb = null;
 			        	}
-			        	opponent_bomb = _S.POOL.add_bomb(skelet.transform.position, false);
+			        	opponent_bomb = GameState.POOL.add_bomb(skelet.transform.position, false);
 			        	opponent_bomb.transform.localScale = new Vector3(0.01f,0.01f,0.01f);
 			        }
 			        
@@ -122,8 +122,8 @@ public class mt05_tower : MonoBehaviour {
 			        	bscript.BOMBtype = bomb._Btype.deployed;
 			        	// Aim lands a few units ahead of the rider; the whole train is excluded
 			        	// from hits.
-			        	Vector3 opp_direct = quavevan.way_train_tower_bomb(_S.PL.Hero.transform.position.x+5 + Random.Range(1f,2f));
-			        	_S.AU.play_rnd(_S.AU.FX.throwing);
+			        	Vector3 opp_direct = quavevan.way_train_tower_bomb(GameState.Player.Hero.transform.position.x+5 + Random.Range(1f,2f));
+			        	GameState.Audio.play_rnd(GameState.Audio.FX.throwing);
 			        	bscript.direct = opp_direct;
 			        	bscript.droped = true;
 			        	bscript.life = 2;
@@ -144,12 +144,12 @@ public class mt05_tower : MonoBehaviour {
 			        		bomb_drop_phase = 2.5f;
 			        		cur_bomb = max_bomb;
 			        		float znak = -90;
-			        		if (_S.PL.Hero.transform.position.z > skelet.transform.position.z) {
+			        		if (GameState.Player.Hero.transform.position.z > skelet.transform.position.z) {
 			        			znak = 90;
 			        		}
 			        		// After a group, a drop place is set 12 ahead on the rider's side of
 			        		// the guard.
-			        		_S.POOL.add_bomb_drop_place(new Vector3(_S.PL.Hero.transform.position.x + 12, 0, znak*0.035f), znak);
+			        		GameState.POOL.add_bomb_drop_place(new Vector3(GameState.Player.Hero.transform.position.x + 12, 0, znak*0.035f), znak);
 			        	}
 			        }
 			    }
@@ -158,7 +158,7 @@ public class mt05_tower : MonoBehaviour {
 			    	opponent_bomb.transform.position = Vector3.Lerp(opponent_bomb.transform.position, skelet.transform.position + new Vector3(0, 1 + opponent_bomb.transform.localScale.x*0.5f, 0), Time.deltaTime*20);
 		    	} 
 			    // A held bomb is dropped and the cycle reset when the rider leaves the bike.
-			    if (opponent_bomb && _S.PL.Hero_biker.biker_do != biker._biker_do.ride_bike) {
+			    if (opponent_bomb && GameState.Player.Hero_biker.biker_do != biker._biker_do.ride_bike) {
 			    	opponent_bomb.active = false;
 		    		opponent_bomb = null;
 		    		bomb_drop_phase = 1;

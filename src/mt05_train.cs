@@ -76,14 +76,14 @@ public class mt05_train : MonoBehaviour {
     {
 		GR_land = GR_land_NOwalls;
 
-		_S.ZL.print_train_lable();
+		GameState.ZoneLabels.print_train_lable();
 
-		if (_S.LVLS.cur_zone_type == levels.zones_types.river)
+		if (GameState.Levels.cur_zone_type == levels.zones_types.river)
 		{									
-			Train_base = _S.IC.train.b_water;
+			Train_base = GameState.InstanceContent.train.b_water;
 		} else
 		{			
-			Train_base = _S.IC.train.b_ground;
+			Train_base = GameState.InstanceContent.train.b_ground;
 		}
 
 
@@ -98,7 +98,7 @@ public class mt05_train : MonoBehaviour {
 			int container_count = 0;
 			int gaz_count = 0;
 
-			int lvl = _S.PL.get_lvl_train();
+			int lvl = GameState.Player.get_lvl_train();
 
 			fire_count = 1;
 			// Level thresholds: from 3, two fire bursts and 2 lives; from 4, 3 lives; from 5,
@@ -121,34 +121,34 @@ public class mt05_train : MonoBehaviour {
 			// build first part
 				if (lvl == 1) 
 				{
-					Build_Train.Add(_S.IC.train.c_tower);
-					Build_Train.Add(_S.IC.train.c_prizon);
+					Build_Train.Add(GameState.InstanceContent.train.c_tower);
+					Build_Train.Add(GameState.InstanceContent.train.c_prizon);
 					// bad counts each prison wagon added.
-					_S.PL.cur_stat.bad++;
+					GameState.Player.cur_stat.bad++;
 				}
 
-				if (lvl == 2) {Build_Train.Add(_S.IC.train.c_prizon); Build_Train.Add(_S.IC.train.c_gaz); Build_Train.Add(_S.IC.train.c_tower); _S.PL.cur_stat.bad++;}
-				if (lvl == 3) {Build_Train.Add(_S.IC.train.c_container); Build_Train.Add(_S.IC.train.c_prizon); Build_Train.Add(_S.IC.train.c_prizon); Build_Train.Add(_S.IC.train.c_tower); Build_Train.Add(_S.IC.train.c_tower); _S.PL.cur_stat.bad++; _S.PL.cur_stat.bad++;}
+				if (lvl == 2) {Build_Train.Add(GameState.InstanceContent.train.c_prizon); Build_Train.Add(GameState.InstanceContent.train.c_gaz); Build_Train.Add(GameState.InstanceContent.train.c_tower); GameState.Player.cur_stat.bad++;}
+				if (lvl == 3) {Build_Train.Add(GameState.InstanceContent.train.c_container); Build_Train.Add(GameState.InstanceContent.train.c_prizon); Build_Train.Add(GameState.InstanceContent.train.c_prizon); Build_Train.Add(GameState.InstanceContent.train.c_tower); Build_Train.Add(GameState.InstanceContent.train.c_tower); GameState.Player.cur_stat.bad++; GameState.Player.cur_stat.bad++;}
 
 			if (lvl > 3)
 			{
 				int iter;
 
 				iter = Random.Range(0,3);
-				if (iter == 0) {Build_Train.Add(_S.IC.train.c_container);}
+				if (iter == 0) {Build_Train.Add(GameState.InstanceContent.train.c_container);}
 
 				iter = Random.Range(1,4);
 				for (int n = 0; n < iter; n++)
 				{
-					Build_Train.Add(_S.IC.train.c_prizon);
-					_S.PL.cur_stat.bad++;
+					Build_Train.Add(GameState.InstanceContent.train.c_prizon);
+					GameState.Player.cur_stat.bad++;
 
 				}
 
 				iter = Random.Range(1,3);
 				for (int n = 0; n < iter; n++)
 				{
-					Build_Train.Add(_S.IC.train.c_tower);
+					Build_Train.Add(GameState.InstanceContent.train.c_tower);
 				}
 
 			}
@@ -162,10 +162,10 @@ public class mt05_train : MonoBehaviour {
 				int gap_count = Random.Range(1,4);
 				// All gas wagons are inserted at the same index, so they form one consecutive
 				// block.
-				for (int n = 0; n < gap_count; n++) {Build_Train.Insert(gap, _S.IC.train.c_gaz);}
+				for (int n = 0; n < gap_count; n++) {Build_Train.Insert(gap, GameState.InstanceContent.train.c_gaz);}
 			}
 
-			Build_Train.Insert(0, _S.IC.train.c_cabin);
+			Build_Train.Insert(0, GameState.InstanceContent.train.c_cabin);
 		}
 
 		// Both rules apply after level generation, so a hand-set covsh of false also forces a
@@ -176,9 +176,9 @@ public class mt05_train : MonoBehaviour {
 		cur_life = max_life;
 
 
-		if (_S.LVLS.last_mission == false) 
+		if (GameState.Levels.last_mission == false) 
 		{
-			_S.LVLS.clear_levels();
+			GameState.Levels.clear_levels();
 			// Random.Range(0, 2) gives 0 or 1, so a random start picks 90 or 270 degrees and never
 			// 0 or 180.
 			float new_cam_angle = Random.Range(0, 2) * 180 + 90;
@@ -189,7 +189,7 @@ public class mt05_train : MonoBehaviour {
 			if (start_cam_angle != _start_angle.random) {new_cam_angle = int.Parse(start_cam_angle.ToString().Replace("deg", ""));}
 
 
-			_S.cam_root_s.cam_2_angle(new_cam_angle);
+			GameState.cam_root_s.cam_2_angle(new_cam_angle);
 		}
     }
 
@@ -200,10 +200,10 @@ public class mt05_train : MonoBehaviour {
 		// Builds only once, while no train exists and a wagon list is set.
 		if ((Train.Count == 0) && (Build_Train.Count > 0))
 		{
-			_S.PL.Hero_bike.speed_UP = 0f;
+			GameState.Player.Hero_bike.speed_UP = 0f;
 
 			float road_bias = 2.5f;
-			if (_S.cam_root_s.camera_ang == 90f)
+			if (GameState.cam_root_s.camera_ang == 90f)
 			{
 				road_bias *= -1f;
 			}
@@ -236,7 +236,7 @@ public class mt05_train : MonoBehaviour {
 
 
 				Vector3 dvec = Vector3.zero;
-				if (_S.LVLS.cur_zone_type == levels.zones_types.river)
+				if (GameState.Levels.cur_zone_type == levels.zones_types.river)
 				{										
 					dvec = new Vector3(0f, -0.4f, 0f);
 				}
@@ -245,7 +245,7 @@ public class mt05_train : MonoBehaviour {
 				// Part n goes (Count - n) part lengths ahead of ground_build_x - 15, so the cabin
 				// at index 0 leads. With 4 parts and length 3.4, the cabin is at +13.6 and the
 				// last part at +3.4.
-				b.transform.position = new Vector3(_S.LVLS.ground_build_x - 15f, 0f, 0f) + dvec + (new Vector3(1f,0f,0f) * Build_Train.Count) * part_length - (new Vector3(1f, 0f, 0f) * part_length) * n;
+				b.transform.position = new Vector3(GameState.Levels.ground_build_x - 15f, 0f, 0f) + dvec + (new Vector3(1f,0f,0f) * Build_Train.Count) * part_length - (new Vector3(1f, 0f, 0f) * part_length) * n;
 
 				if (t.GetComponent<mt05_tower>())
 				{
@@ -288,7 +288,7 @@ public class mt05_train : MonoBehaviour {
 		CB.fire[1].emissionRate = 0;
 		CB.fire[2].emissionRate = 0;
 
-		if ((cur_train_prt != Train[0]) || (_S.cam_root_s.camera_ang != 180f))
+		if ((cur_train_prt != Train[0]) || (GameState.cam_root_s.camera_ang != 180f))
 		{
 			CB.covsh_dirt_mesh.material.SetTextureOffset("_MainTex", new Vector2(CB.covsh_dirt_mesh.material.GetTextureOffset("_MainTex").x, 0.3f));
 		} 
@@ -311,7 +311,7 @@ public class mt05_train : MonoBehaviour {
 
 
 
-		if (_S.PL.temp_hotkeys == true) 
+		if (GameState.Player.temp_hotkeys == true) 
 		{
 			if (Input.GetKeyDown(KeyCode.Backspace))
 			{
@@ -319,8 +319,8 @@ public class mt05_train : MonoBehaviour {
 
 				eyes_off();
 
-				_S.POOL.add_bang(Train[0].transform.position + new Vector3(2f, 1.5f,-1.5f), true, false);	
-				_S.POOL.add_skeleton_bones(Train[0].transform.position + new Vector3(2f, 1.5f, 0f), 10);
+				GameState.POOL.add_bang(Train[0].transform.position + new Vector3(2f, 1.5f,-1.5f), true, false);	
+				GameState.POOL.add_skeleton_bones(Train[0].transform.position + new Vector3(2f, 1.5f, 0f), 10);
 
 				quavevan.add_cur_score("bang_train_cabin");
 
@@ -339,7 +339,7 @@ public class mt05_train : MonoBehaviour {
 
 		if (cur_life > 0)
 		{
-			if ((_S.PL.Hero_biker.biker_do != biker._biker_do.ride_bike) || (_S.PL.Hero_bike.parachute != null) || _S.PL.Hero.activeSelf == false)
+			if ((GameState.Player.Hero_biker.biker_do != biker._biker_do.ride_bike) || (GameState.Player.Hero_bike.parachute != null) || GameState.Player.Hero.activeSelf == false)
 			{
 				// A try_hit_timer of exactly 1 marks the firing phase, so attack timers are reset
 				// only when the hero leaves the bike mid-attack. A cycle still in progress is
@@ -360,30 +360,30 @@ public class mt05_train : MonoBehaviour {
 				eyevec = Vector3.Lerp(eyevec, new Vector3(0f, Mathf.Sin((Time.time * 1700f) * Mathf.Deg2Rad) * 35f, Mathf.Cos((Time.time * 1700f) * Mathf.Deg2Rad) * 35f ), Time.deltaTime * 10f * Mathf.Clamp01(eyeshock * 2f));
 			} else {
 				eyevec = Vector3.Lerp(eyevec, 
-					new Vector3(0f, Mathf.Clamp(p.transform.position.x - _S.PL.Hero.transform.position.x + 6f, -3f, 3f) * 5f, Mathf.Clamp(p.transform.position.z - _S.PL.Hero.transform.position.z, -3f, 3f) * 5f ), Time.deltaTime * 5f);
+					new Vector3(0f, Mathf.Clamp(p.transform.position.x - GameState.Player.Hero.transform.position.x + 6f, -3f, 3f) * 5f, Mathf.Clamp(p.transform.position.z - GameState.Player.Hero.transform.position.z, -3f, 3f) * 5f ), Time.deltaTime * 5f);
 			}
 
 			CB.eye_l.transform.localEulerAngles = eyevec;
 			CB.eye_r.transform.localEulerAngles = eyevec;
 
-			if (((_S.PL.Hero.transform.position.x > cur_train_prt.transform.position.x + 2f) && (_S.PL.Hero.activeSelf == true) && (_S.PL.Hero_biker.biker_do == biker._biker_do.ride_bike) && (_S.PL.Hero_bike.parachute == null)) || ((covsh == true)&&(try_hit_timer > 0.5f) && (try_hit_timer < 1f)))
+			if (((GameState.Player.Hero.transform.position.x > cur_train_prt.transform.position.x + 2f) && (GameState.Player.Hero.activeSelf == true) && (GameState.Player.Hero_biker.biker_do == biker._biker_do.ride_bike) && (GameState.Player.Hero_bike.parachute == null)) || ((covsh == true)&&(try_hit_timer > 0.5f) && (try_hit_timer < 1f)))
 			{
 				float last_hit = try_hit_timer;
-				if (try_hit_timer == 0f) {_S.PC.prepare_shot("train_cabin");}
+				if (try_hit_timer == 0f) {GameState.PhotoCam.prepare_shot("train_cabin");}
 				// At speed 0.1 a full drill cycle takes 10 s. Without the cover, speed is halved,
 				// so it takes 20 s.
 				try_hit_timer = Mathf.Clamp01(try_hit_timer + Time.deltaTime * try_hit_speed);
 
 				if ((try_hit_timer > 0.3f)&&(last_hit <= 0.3f))
 				{
-					_S.POOL.add_bomb_drop_place(quavevan.way_V3_by_X(_S.cam_root.transform.position.x + 10f), 180f);
+					GameState.POOL.add_bomb_drop_place(quavevan.way_V3_by_X(GameState.cam_root.transform.position.x + 10f), 180f);
 
-					if (covsh == true) {_S.AU.play(_S.AU.TRAIN.start_drill);}
+					if (covsh == true) {GameState.Audio.play(GameState.Audio.TRAIN.start_drill);}
 				}
 
 				if ((try_hit_timer > 0.9f)&&(last_hit <= 0.9f)&&(covsh == true))
 				{
-					_S.AU.play(_S.AU.TRAIN.stop_drill);
+					GameState.Audio.play(GameState.Audio.TRAIN.stop_drill);
 				}
 
 
@@ -391,8 +391,8 @@ public class mt05_train : MonoBehaviour {
 				{
 					if ((covsh == true)&&(try_hit_timer > 0.35f) && (try_hit_timer < 0.95f))
 					{
-						if (_S.PL.enable_sound == true) 
-						{_S.AU.drift_loop_volume = 1.75f;}
+						if (GameState.Player.enable_sound == true) 
+						{GameState.Audio.drift_loop_volume = 1.75f;}
 					}
 
 					speed_down_timer = Mathf.Clamp01(speed_down_timer + Time.deltaTime * speed_down_speed);
@@ -403,17 +403,17 @@ public class mt05_train : MonoBehaviour {
 
 						if (!((covsh == true)&&(try_hit_timer > 0.5f) && (try_hit_timer < 1f)))
 						{
-							float rndz = Mathf.Clamp(_S.PL.Hero.transform.position.z + Random.Range(-4f, 5f),-3f,3f);
+							float rndz = Mathf.Clamp(GameState.Player.Hero.transform.position.z + Random.Range(-4f, 5f),-3f,3f);
 
-							_S.POOL.add_short_boost(quavevan.way_offroad_V3_by_X(_S.cam_root.transform.position.x + 10f), true);
+							GameState.POOL.add_short_boost(quavevan.way_offroad_V3_by_X(GameState.cam_root.transform.position.x + 10f), true);
 						}
 					}
 
 					if ((covsh == true)&&(try_hit_timer > 0.5f) && (try_hit_timer < 1f)) {} else
 					{
-						if (Mathf.Abs(s.z_coord - _S.PL.Hero.transform.position.z) > 1.25f)
+						if (Mathf.Abs(s.z_coord - GameState.Player.Hero.transform.position.z) > 1.25f)
 						{
-							s.z_coord = Mathf.Clamp(_S.PL.Hero.transform.position.z, -2.5f, 2.5f);	
+							s.z_coord = Mathf.Clamp(GameState.Player.Hero.transform.position.z, -2.5f, 2.5f);	
 						}
 					}
 
@@ -443,17 +443,17 @@ public class mt05_train : MonoBehaviour {
 
 					// A cosine above 0.999 means the two camera angles differ by less than about
 					// 2.6 degrees, so the cabin only fires once the camera has settled at 180.
-					if ((_S.PL.Hero.transform.position.x < cur_train_prt.transform.position.x + 7f) && (Mathf.Cos((_S.cam_root_s.camera_ang - _S.cam_root_s.camera_ang2) * Mathf.Deg2Rad) > 0.999f) && (_S.cam_root_s.camera_ang == 180f))
+					if ((GameState.Player.Hero.transform.position.x < cur_train_prt.transform.position.x + 7f) && (Mathf.Cos((GameState.cam_root_s.camera_ang - GameState.cam_root_s.camera_ang2) * Mathf.Deg2Rad) > 0.999f) && (GameState.cam_root_s.camera_ang == 180f))
 					{
 						s.z_coord = 0f;
 
-						if (cur_train_prt.transform.position.x + 5.5f < _S.PL.Hero.transform.position.x) 
+						if (cur_train_prt.transform.position.x + 5.5f < GameState.Player.Hero.transform.position.x) 
 						{	
 							if (train_attak_timer == 0f) 
 							{
-								_S.PC.prepare_shot("train_cabin");
+								GameState.PhotoCam.prepare_shot("train_cabin");
 
-								fire_offset = new Vector3(0f,0f, _S.PL.Hero.transform.position.z);
+								fire_offset = new Vector3(0f,0f, GameState.Player.Hero.transform.position.z);
 
 								fire_type = Random.Range(0,3);
 							}
@@ -472,7 +472,7 @@ public class mt05_train : MonoBehaviour {
 
 							if ((last_att < 0.85f) && (train_attak_timer >= 0.85f)) 
 							{
-								_S.AU.play(_S.AU.TRAIN.stop_fire);
+								GameState.Audio.play(GameState.Audio.TRAIN.stop_fire);
 							}
 
 							if (train_attak_timer < 0.85f) 
@@ -487,14 +487,14 @@ public class mt05_train : MonoBehaviour {
 								// 2.3 s of fire in each 2.9 s burst.
 								float iter = Mathf.Repeat(train_attak_timer, 0.29f);
 
-								if ((iter > 0.23f) && (train_attak_timer < 0.8f)) {fire_type = Random.Range(0,3); fire_offset = new Vector3(0f,0f, _S.PL.Hero.transform.position.z);}
+								if ((iter > 0.23f) && (train_attak_timer < 0.8f)) {fire_type = Random.Range(0,3); fire_offset = new Vector3(0f,0f, GameState.Player.Hero.transform.position.z);}
 
 								if (fire_type == 0)
 								{
 									// Multiplying z by 1000 before clamping turns it into a sign,
 									// so the aim drifts up to 2 units further toward the hero's
 									// side of the road.
-									fire_offset = Vector3.Lerp(fire_offset, new Vector3(0f,0f, _S.PL.Hero.transform.position.z + Mathf.Clamp(_S.PL.Hero.transform.position.z * 1000f,-2f,2f)), Time.deltaTime * 0.35f);
+									fire_offset = Vector3.Lerp(fire_offset, new Vector3(0f,0f, GameState.Player.Hero.transform.position.z + Mathf.Clamp(GameState.Player.Hero.transform.position.z * 1000f,-2f,2f)), Time.deltaTime * 0.35f);
 
 									if (iter < 0.23f)
 									{
@@ -510,7 +510,7 @@ public class mt05_train : MonoBehaviour {
 
 								if (fire_type == 1)
 								{
-									fire_offset = Vector3.Lerp(fire_offset, new Vector3(0f, 0f, _S.PL.Hero.transform.position.z), Time.deltaTime * 0.25f);
+									fire_offset = Vector3.Lerp(fire_offset, new Vector3(0f, 0f, GameState.Player.Hero.transform.position.z), Time.deltaTime * 0.25f);
 
 									if (iter < 0.23f)
 									{
@@ -519,7 +519,7 @@ public class mt05_train : MonoBehaviour {
 										CB.fire[2].emissionRate = 15;
 									} else
 									{
-										fire_offset = new Vector3(0f, 0f, _S.PL.Hero.transform.position.z);
+										fire_offset = new Vector3(0f, 0f, GameState.Player.Hero.transform.position.z);
 									}
 
 
@@ -530,14 +530,14 @@ public class mt05_train : MonoBehaviour {
 
 								if (fire_type == 2)
 								{
-									fire_offset = Vector3.Lerp(fire_offset, new Vector3(0f, 0f, _S.PL.Hero.transform.position.z + Mathf.Sin(Time.time * 3f)), Time.deltaTime * 0.5f);
+									fire_offset = Vector3.Lerp(fire_offset, new Vector3(0f, 0f, GameState.Player.Hero.transform.position.z + Mathf.Sin(Time.time * 3f)), Time.deltaTime * 0.5f);
 
 									if (iter < 0.23f)
 									{
 										CB.fire[1].emissionRate = 15;
 									} else
 									{
-										fire_offset = new Vector3(0f, 0f, _S.PL.Hero.transform.position.z + Random.Range(-1f,1f));
+										fire_offset = new Vector3(0f, 0f, GameState.Player.Hero.transform.position.z + Random.Range(-1f,1f));
 									}
 
 									targ_pos = cur_train_prt.transform.position + fire_offset + new Vector3(Mathf.Clamp(3f + iter * 17.5f, 0f ,10f),0f,0f);
@@ -548,23 +548,23 @@ public class mt05_train : MonoBehaviour {
 								{
 									if ((fire_type == 0) && (iter < 0.23f)) 
 									{
-										_S.AU.play_rnd(_S.AU.FX.shot_missing);
-										_S.POOL.add_train_bullet_holes(targ_pos + new Vector3(0f,0f,-2f));
-										_S.POOL.add_train_bullet_holes(targ_pos + new Vector3(0f,0f,2f));
+										GameState.Audio.play_rnd(GameState.Audio.FX.shot_missing);
+										GameState.POOL.add_train_bullet_holes(targ_pos + new Vector3(0f,0f,-2f));
+										GameState.POOL.add_train_bullet_holes(targ_pos + new Vector3(0f,0f,2f));
 									}
 
 									if ((fire_type == 1) && (iter < 0.23f)) 
 									{
-										_S.AU.play_rnd(_S.AU.FX.shot_missing);
-										_S.POOL.add_train_bullet_holes(targ_pos + new Vector3(0f,0f,-3f));
-										_S.POOL.add_train_bullet_holes(targ_pos + new Vector3(0f,0f,0f));
-										_S.POOL.add_train_bullet_holes(targ_pos + new Vector3(0f,0f,3f));
+										GameState.Audio.play_rnd(GameState.Audio.FX.shot_missing);
+										GameState.POOL.add_train_bullet_holes(targ_pos + new Vector3(0f,0f,-3f));
+										GameState.POOL.add_train_bullet_holes(targ_pos + new Vector3(0f,0f,0f));
+										GameState.POOL.add_train_bullet_holes(targ_pos + new Vector3(0f,0f,3f));
 									}
 
 									if ((fire_type == 2) && (iter < 0.23f)) 
 									{
-										_S.AU.play_rnd(_S.AU.FX.shot_missing);
-										_S.POOL.add_train_bullet_holes(targ_pos);
+										GameState.Audio.play_rnd(GameState.Audio.FX.shot_missing);
+										GameState.POOL.add_train_bullet_holes(targ_pos);
 									}
 
 									train_shot_timer = 0f;
@@ -635,7 +635,7 @@ public class mt05_train : MonoBehaviour {
 
 			float t_length = Train.Count * part_length;
 
-			if (_S.PL.Hero)
+			if (GameState.Player.Hero)
 			{
 				if (cur_life > 0)
 				{
@@ -652,7 +652,7 @@ public class mt05_train : MonoBehaviour {
 
 							if (content.transform.GetChild(11).gameObject.activeSelf == true)
 							{
-								if (_S.cam_root_s.camera_ang == 180f) 
+								if (GameState.cam_root_s.camera_ang == 180f) 
 								{
 
 									// During a drill cycle the cabin is pulled ahead (8), then
@@ -681,22 +681,22 @@ public class mt05_train : MonoBehaviour {
 						// Target speed runs from 0 to 11. With bias 0, a hero 3 units ahead of the
 						// current part gives 8.5, and a hero 6 or more behind gives 0. The bias
 						// shifts where the train tries to keep the part relative to the hero.
-						Train[0].transform.GetComponent<mt05_base>().speed_need = 5.5f + Mathf.Clamp(_S.PL.Hero.transform.position.x - (cur_train_prt.transform.position.x + bias), -5.5f, 5.5f);
+						Train[0].transform.GetComponent<mt05_base>().speed_need = 5.5f + Mathf.Clamp(GameState.Player.Hero.transform.position.x - (cur_train_prt.transform.position.x + bias), -5.5f, 5.5f);
 
-						if ((_S.PL.Hero_biker.biker_do != biker._biker_do.ride_bike) || (_S.PL.Hero_bike.parachute != null) || (_S.PL.Hero.activeSelf == false))
+						if ((GameState.Player.Hero_biker.biker_do != biker._biker_do.ride_bike) || (GameState.Player.Hero_bike.parachute != null) || (GameState.Player.Hero.activeSelf == false))
 						{
 							Train[0].transform.GetComponent<mt05_base>().speed_need = 0f;	
 						}
 
-						if (((cur_train_prt != null)&&(_S.PL.Hero_biker.biker_do != biker._biker_do.ride_bike)) || (cur_train_prt.transform.position.x - part_length * 0.75f > _S.PL.Hero.transform.position.x))
+						if (((cur_train_prt != null)&&(GameState.Player.Hero_biker.biker_do != biker._biker_do.ride_bike)) || (cur_train_prt.transform.position.x - part_length * 0.75f > GameState.Player.Hero.transform.position.x))
 						{
 							if (cur_train_prt != Train[0]) {cur_train_prt = null;}
 						}
 					} else
 					{
-						_S.PC.prepare_shot("train_side");
+						GameState.PhotoCam.prepare_shot("train_side");
 
-						if ((Train.Count > 0) && (_S.PL.Hero_biker.biker_do == biker._biker_do.ride_bike))
+						if ((Train.Count > 0) && (GameState.Player.Hero_biker.biker_do == biker._biker_do.ride_bike))
 						{
 							for (int n = Train.Count-1; n > -1; n--)
 							{
@@ -704,7 +704,7 @@ public class mt05_train : MonoBehaviour {
 								// handled is checked, and only once the hero is past its middle.
 								if (quavevan.GO_in_list(old_train_prts, Train[n]) == false)
 								{
-									if (Train[n].transform.position.x - part_length * 0.5f < _S.PL.Hero.transform.position.x) {cur_train_prt = Train[n];}
+									if (Train[n].transform.position.x - part_length * 0.5f < GameState.Player.Hero.transform.position.x) {cur_train_prt = Train[n];}
 									break;
 								}
 							}
@@ -720,42 +720,42 @@ public class mt05_train : MonoBehaviour {
 				{
 					// The cooldown is kept above 0.1 while the cabin is destroyed, so the hero is
 					// not hurt during the explosion.
-					if (_S.PL.Hero_bike.god_culldown < 0.1f) {_S.PL.Hero_bike.god_culldown = 1f;}
+					if (GameState.Player.Hero_bike.god_culldown < 0.1f) {GameState.Player.Hero_bike.god_culldown = 1f;}
 					Train[0].transform.GetComponent<mt05_base>().speed_need = 1f;
 
 					// The train is destroyed and the next mission starts only after the hero is 8
 					// units past the cabin.
-					if (Train[0].transform.position.x + 8f < _S.PL.Hero.transform.position.x)
+					if (Train[0].transform.position.x + 8f < GameState.Player.Hero.transform.position.x)
 					{
-						_S.PL.Hero_bike.god_culldown = 1f;
+						GameState.Player.Hero_bike.god_culldown = 1f;
 
 						eyes_off(false);
 
-						_S.cam_root.GetComponent<my_camera>().shake.phase = 1f;
+						GameState.cam_root.GetComponent<my_camera>().shake.phase = 1f;
 
-						_S.POOL.add_bang(Train[0].transform.position + new Vector3(3f,1.2f,1.8f), true, false);
-						_S.POOL.add_bang(Train[0].transform.position + new Vector3(3.5f,2f,0f), true, false);
-						_S.POOL.add_bang(Train[0].transform.position + new Vector3(2.75f,1f,-2f), true, false);
-						_S.POOL.add_bang(Train[0].transform.position + new Vector3(1.5f,1.75f,1.25f), true, false);
-						_S.POOL.add_bang(Train[0].transform.position + new Vector3(1f,1.25f,-1.5f), true, false);
+						GameState.POOL.add_bang(Train[0].transform.position + new Vector3(3f,1.2f,1.8f), true, false);
+						GameState.POOL.add_bang(Train[0].transform.position + new Vector3(3.5f,2f,0f), true, false);
+						GameState.POOL.add_bang(Train[0].transform.position + new Vector3(2.75f,1f,-2f), true, false);
+						GameState.POOL.add_bang(Train[0].transform.position + new Vector3(1.5f,1.75f,1.25f), true, false);
+						GameState.POOL.add_bang(Train[0].transform.position + new Vector3(1f,1.25f,-1.5f), true, false);
 
 						foreach (GameObject t in Train) {Object.Destroy(t);}
 
 						cur_train_prt = null;
 
-						_S.PL.flight_checkpoint_timer = 0.5f;
-						_S.PL.check_checkpoint_type = player._CPtype.flight;
+						GameState.Player.flight_checkpoint_timer = 0.5f;
+						GameState.Player.check_checkpoint_type = player._CPtype.flight;
 
 
-						_S.LVLS.meteor_wait_timer = 25f;
-						_S.NUI.close_elements(_S.NUI.elements.ene_lifes);
-						_S.LVLS.next_mission(false);
+						GameState.Levels.meteor_wait_timer = 25f;
+						GameState.MenuUi.close_elements(GameState.MenuUi.elements.ene_lifes);
+						GameState.Levels.next_mission(false);
 					}
 				}
 
 
 
-				if (_S.PL.Hero_biker.biker_do != biker._biker_do.ride_bike)
+				if (GameState.Player.Hero_biker.biker_do != biker._biker_do.ride_bike)
 				{
 					tramplin_null();
 				}
@@ -799,23 +799,23 @@ public class mt05_train : MonoBehaviour {
 
 						if ((content.name.Replace("(Clone)","") == "part_gaz")&&(cur_train_prt))
 						{
-							if (_S.PL.Hero_bike.crashed() == false) 
+							if (GameState.Player.Hero_bike.crashed() == false) 
 							{
-								if (_S.PL.Hero.transform.position.y < 1.8f)
+								if (GameState.Player.Hero.transform.position.y < 1.8f)
 								{
 									if (content.transform.position.z < 0f) 
 									{
-										if (_S.PL.Hero.transform.position.z < -3f)
+										if (GameState.Player.Hero.transform.position.z < -3f)
 										{
-											_S.PL.Hero_bike.crash(_S.PL.Hero_bike.bike_velocity);
-											_S.POOL.add_hit_obstacle(_S.PL.HeroBikeT.position);
+											GameState.Player.Hero_bike.crash(GameState.Player.Hero_bike.bike_velocity);
+											GameState.POOL.add_hit_obstacle(GameState.Player.HeroBikeT.position);
 										}
 									} else
 									{
-										if (_S.PL.Hero.transform.position.z > 3f)
+										if (GameState.Player.Hero.transform.position.z > 3f)
 										{
-											_S.PL.Hero_bike.crash(_S.PL.Hero_bike.bike_velocity);
-											_S.POOL.add_hit_obstacle(_S.PL.HeroBikeT.position);
+											GameState.Player.Hero_bike.crash(GameState.Player.Hero_bike.bike_velocity);
+											GameState.POOL.add_hit_obstacle(GameState.Player.HeroBikeT.position);
 										}
 									}
 								}
@@ -832,7 +832,7 @@ public class mt05_train : MonoBehaviour {
 							if (tramplin == null) 
 							{
 
-								if (_S.PL.Hero_biker.biker_do == biker._biker_do.ride_bike)
+								if (GameState.Player.Hero_biker.biker_do == biker._biker_do.ride_bike)
 								{
 									if ((content.transform.GetChild(1).gameObject.activeSelf == true)&&(content.GetComponent<mt05_gaz>().to_bang == 0f))
 									{
@@ -862,7 +862,7 @@ public class mt05_train : MonoBehaviour {
 										// The ramp sits 14 units ahead of the hero and on the
 										// opposite side to the wagon's z, scaled by 0.7. It is
 										// turned up to 45 degrees, its direction set by the side.
-										if ((f_left == true)) {tramplin = _S.POOL.add_tramplin_x150(new Vector3(_S.PL.Hero.transform.position.x + trmp_dist,(_S.LVLS.cur_zone_type == levels.zones_types.river)? -0.3f : 0f, -s.z_coord * 0.7f), Mathf.Clamp(s.z_coord, -1f, 1f) * -45f);}	
+										if ((f_left == true)) {tramplin = GameState.POOL.add_tramplin_x150(new Vector3(GameState.Player.Hero.transform.position.x + trmp_dist,(GameState.Levels.cur_zone_type == levels.zones_types.river)? -0.3f : 0f, -s.z_coord * 0.7f), Mathf.Clamp(s.z_coord, -1f, 1f) * -45f);}	
 
 										// Without a ramp this gas wagon counts as passed, so the
 										// search moves to the next part.
@@ -887,16 +887,16 @@ public class mt05_train : MonoBehaviour {
 							} else
 							{
 
-								if (!_S.PL.help.train_gaz_help)
+								if (!GameState.Player.help.train_gaz_help)
 								{
-									if ((tramplin.transform.position.x - 15f < _S.PL.HeroBikeT.position.x))
+									if ((tramplin.transform.position.x - 15f < GameState.Player.HeroBikeT.position.x))
 									{
-										_S.PL.help.train_gaz_help = true;
-										_S.SL.save_help();
-										_S.NUI.call_plane_girl_str("kiwi_mt05_gas_help", NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.passion);
-										_S.NUI.slomo_timer = 2f;
+										GameState.Player.help.train_gaz_help = true;
+										GameState.SaveLoad.save_help();
+										GameState.MenuUi.call_plane_girl_str("kiwi_mt05_gas_help", NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.passion);
+										GameState.MenuUi.slomo_timer = 2f;
 	
-										_S.POOL.get_help_arrow(cur_train_prt.transform.position, new Vector3(0.35f, 2f,0f), cur_train_prt.transform);
+										GameState.POOL.get_help_arrow(cur_train_prt.transform.position, new Vector3(0.35f, 2f,0f), cur_train_prt.transform);
 									}								
 								}
 
@@ -905,8 +905,8 @@ public class mt05_train : MonoBehaviour {
 								{		
 									if (content.transform.GetChild(1).GetChild(0).gameObject.activeSelf == false)
 									{
-										if ((_S.PL.Hero_bike.hit_B.transform &&(_S.PL.Hero_bike.hit_B.transform == content.transform.GetChild(1)))||
-											((_S.PL.Hero_bike.hit_F.transform &&(_S.PL.Hero_bike.hit_F.transform == content.transform.GetChild(1)))))
+										if ((GameState.Player.Hero_bike.hit_B.transform &&(GameState.Player.Hero_bike.hit_B.transform == content.transform.GetChild(1)))||
+											((GameState.Player.Hero_bike.hit_F.transform &&(GameState.Player.Hero_bike.hit_F.transform == content.transform.GetChild(1)))))
 										{
 											if (content.GetComponent<mt05_gaz>().switch_off == 0f)
 											{
@@ -937,8 +937,8 @@ public class mt05_train : MonoBehaviour {
 
 							if ((cur_train_prt != null)&&(content.GetComponent<mt05_gaz>().switch_off > 0f)) 
 							{
-								if ((_S.PL.Hero_bike.hit_B.transform &&(_S.PL.Hero_bike.hit_B.transform == content.transform.GetChild(1)))||
-									((_S.PL.Hero_bike.hit_F.transform &&(_S.PL.Hero_bike.hit_F.transform == content.transform.GetChild(1)))))
+								if ((GameState.Player.Hero_bike.hit_B.transform &&(GameState.Player.Hero_bike.hit_B.transform == content.transform.GetChild(1)))||
+									((GameState.Player.Hero_bike.hit_F.transform &&(GameState.Player.Hero_bike.hit_F.transform == content.transform.GetChild(1)))))
 								{									
 									if ((content.GetComponent<mt05_gaz>().to_bang == 0f)&&(content.GetComponent<mt05_gaz>().switch_off < 1f))
 									{
@@ -952,7 +952,7 @@ public class mt05_train : MonoBehaviour {
 										if (unscrew > 1f)
 										{
 											unscrew = 0f;
-											_S.AU.play(_S.AU.TRAIN.unscrew);
+											GameState.Audio.play(GameState.Audio.TRAIN.unscrew);
 										}
 									}
 								} else {unscrew = 0.5f;}
@@ -964,12 +964,12 @@ public class mt05_train : MonoBehaviour {
 								{
 									if (cur_train_prt.GetComponent<mt05_base>().Tparent)
 									{
-										_S.PL.Hero_bike.speed_UP = -0.75f;										
+										GameState.Player.Hero_bike.speed_UP = -0.75f;										
 									}
 
 									cur_train_prt.GetComponent<mt05_base>().Tparent = null;	
 									cur_train_prt.GetComponent<mt05_base>().speed_need = 0f;
-									if (_S.PL.Hero.transform.position.x - 2f > content.transform.position.x)
+									if (GameState.Player.Hero.transform.position.x - 2f > content.transform.position.x)
 									{
 										tramplin_null();
 										old_train_prts.Add(cur_train_prt);
@@ -988,9 +988,9 @@ public class mt05_train : MonoBehaviour {
 								{
 									// The bomb marker is placed on the hero's side: the angle is
 									// ±90, giving a z of about ±3.15.
-									float ang = Mathf.Clamp((_S.PL.Hero.transform.position.z - cur_train_prt.transform.position.z) * 100f, -1f, 1f) * 90f;
+									float ang = Mathf.Clamp((GameState.Player.Hero.transform.position.z - cur_train_prt.transform.position.z) * 100f, -1f, 1f) * 90f;
 
-									_S.POOL.add_bomb_drop_place(new Vector3(_S.PL.Hero.transform.position.x + 8f, 0f, ang*0.035f), ang);	
+									GameState.POOL.add_bomb_drop_place(new Vector3(GameState.Player.Hero.transform.position.x + 8f, 0f, ang*0.035f), ang);	
 								}
 
 								// With an active container, the part is held for 2 s at 0.5 per
@@ -1023,14 +1023,14 @@ public class mt05_train : MonoBehaviour {
 
 				// If the hero falls behind the whole train plus 15 units, the train stops and
 				// returns to its side lane.
-				if ((_S.PL.Hero.transform.position.x + t_length + 15f < Train[0].transform.position.x)&&(cur_life > 0))
+				if ((GameState.Player.Hero.transform.position.x + t_length + 15f < Train[0].transform.position.x)&&(cur_life > 0))
 				{
 
 					Train[0].transform.GetComponent<mt05_base>().speed_need = 0f;
 					Train[0].transform.GetComponent<mt05_base>().speed = 0f;
 
 					float road_bias = 2.5f;
-					if (_S.cam_root_s.camera_ang == 90f)
+					if (GameState.cam_root_s.camera_ang == 90f)
 					{
 						road_bias *= -1f;
 					}
@@ -1057,7 +1057,7 @@ public class mt05_train : MonoBehaviour {
 
 			// The ramp is hidden only when it is more than 12 units from the hero. Nearer, it
 			// stays active and is just released.
-			if (Mathf.Abs(tramplin.transform.position.x - _S.PL.Hero.transform.position.x) > 12f)
+			if (Mathf.Abs(tramplin.transform.position.x - GameState.Player.Hero.transform.position.x) > 12f)
 			{
 				tramplin.SetActive(false);
 			}
@@ -1080,38 +1080,38 @@ public class mt05_train : MonoBehaviour {
 		control_train();
 		cabin_hit_garbage();
 
-		if ((_S.cam_root_s.camera_ang == 180f)&&(_S.PL)&&(_S.PL.HeroBikeT)&&(Train.Count > 0)&&(Train[0]))
+		if ((GameState.cam_root_s.camera_ang == 180f)&&(GameState.Player)&&(GameState.Player.HeroBikeT)&&(Train.Count > 0)&&(Train[0]))
 		{
-			if (((Train[0].transform.position.x + 11f > _S.PL.HeroBikeT.position.x) && (_S.NUI.pause == false)) && (_S.NUI.elements.dead[1].gameObject.activeSelf == false))
+			if (((Train[0].transform.position.x + 11f > GameState.Player.HeroBikeT.position.x) && (GameState.MenuUi.pause == false)) && (GameState.MenuUi.elements.dead[1].gameObject.activeSelf == false))
 			{
-				if (cur_life > 0) {_S.NUI.elements.ene_lifes[0].gameObject.SetActive(true); _S.NUI.elements.ene_lifes[0].status = true;} else {_S.NUI.elements.ene_lifes[0].status = false;}
+				if (cur_life > 0) {GameState.MenuUi.elements.ene_lifes[0].gameObject.SetActive(true); GameState.MenuUi.elements.ene_lifes[0].status = true;} else {GameState.MenuUi.elements.ene_lifes[0].status = false;}
 
 				// Slots 1 to 3 show one life each, so cur_life above 3 is not displayed.
 				for (int n = 1; n < 4; n++)
 				{
 					if (n > cur_life)
 					{
-						if (_S.NUI.elements.ene_lifes[n].status == true) {_S.NUI.elements.ene_lifes[0].press_this();}
-						_S.NUI.elements.ene_lifes[n].status = false;
+						if (GameState.MenuUi.elements.ene_lifes[n].status == true) {GameState.MenuUi.elements.ene_lifes[0].press_this();}
+						GameState.MenuUi.elements.ene_lifes[n].status = false;
 					} else
 					{
-						_S.NUI.elements.ene_lifes[n].gameObject.SetActive(true);
-						_S.NUI.elements.ene_lifes[n].status = true;
+						GameState.MenuUi.elements.ene_lifes[n].gameObject.SetActive(true);
+						GameState.MenuUi.elements.ene_lifes[n].status = true;
 					}
 
 				}
 			}
 		}
 
-		if (_S.cam_root)
+		if (GameState.cam_root)
 		{
 			// One ground piece is queued each time the camera nears the built edge and the load
 			// list is empty.
-			if ((_S.LVLS.ground_build_x - _S.LVLS.ground_update_offset < _S.cam_root.transform.position.x) && (_S.LVLS.Load_List.Count == 0))
+			if ((GameState.Levels.ground_build_x - GameState.Levels.ground_update_offset < GameState.cam_root.transform.position.x) && (GameState.Levels.Load_List.Count == 0))
 			{
 
 
-				if ((Train.Count > 0)&&(cur_train_prt == Train[0])&&(cur_life > 0)&&(covsh == true) && (_S.cam_root_s.camera_ang != 180f))
+				if ((Train.Count > 0)&&(cur_train_prt == Train[0])&&(cur_life > 0)&&(covsh == true) && (GameState.cam_root_s.camera_ang != 180f))
 				{
 					// covsh_turn makes the turn piece and its three boosts queue only once. The
 					// boosts go at camera x + 9, 15 and 21 if that ground is already built.
@@ -1120,25 +1120,25 @@ public class mt05_train : MonoBehaviour {
 						covsh_turn = true;
 						for (int n = 1; n < 4; n++)
 						{
-							float cut_x = _S.cam_root.transform.position.x + 3f + n * 6; 
+							float cut_x = GameState.cam_root.transform.position.x + 3f + n * 6; 
 
-							if (cut_x < _S.LVLS.ground_build_x)
+							if (cut_x < GameState.Levels.ground_build_x)
 							{
-								_S.POOL.add_short_boost(new Vector3(cut_x, 0f, Random.Range(-3f, 3f)), false);	
+								GameState.POOL.add_short_boost(new Vector3(cut_x, 0f, Random.Range(-3f, 3f)), false);	
 							}
 						}
 
 
-						if (_S.cam_root_s.camera_ang == 90f) {_S.LVLS.Load_List.Add(GR_land_turn_L);} else {_S.LVLS.Load_List.Add(GR_land_turn_R);}
+						if (GameState.cam_root_s.camera_ang == 90f) {GameState.Levels.Load_List.Add(GR_land_turn_L);} else {GameState.Levels.Load_List.Add(GR_land_turn_R);}
 					}
 				} else {
 					// Walled ground is used only once the hero is past the cabin.
-					if ((Train.Count > 0) && (Train[0].transform.position.x < _S.PL.Hero.transform.position.x))
+					if ((Train.Count > 0) && (Train[0].transform.position.x < GameState.Player.Hero.transform.position.x))
 					{
-						_S.LVLS.Load_List.Add(GR_land);
+						GameState.Levels.Load_List.Add(GR_land);
 					} else
 					{
-						_S.LVLS.Load_List.Add(GR_land_NOwalls);
+						GameState.Levels.Load_List.Add(GR_land_NOwalls);
 					}
 				}
 			}

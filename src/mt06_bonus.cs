@@ -80,7 +80,7 @@ public class mt06_bonus : MonoBehaviour
                 if (GameState.Player.Hero_bike.speed_UP > 0)
                 {
                     GameState.MenuUi.elements.indicators[0].press_this();
-                    MathUtil.add_cur_score("bonus_win");
+                    quavevan.add_cur_score("bonus_win");
                     // This 2 second pause holds off the mission end below, so the win feedback can
                     // play.
                     win_timer = 2;

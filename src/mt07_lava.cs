@@ -36,7 +36,7 @@ public class mt07_lava : MonoBehaviour
         ASLavaLoop.volume = 0;
         reset_delta();
 
-        int zone = MathUtil.decod(GameState.Player.checkpoint_zone);
+        int zone = quavevan.decod(GameState.Player.checkpoint_zone);
         // 10 s plus 5 per zone, capped at 30: zone 2 gives 20 s, zone 4 and up give 30.
         lava_timer = 10 + zone * 5;
         if (lava_timer > 30) lava_timer = 30;
@@ -99,11 +99,11 @@ public class mt07_lava : MonoBehaviour
             {
                 if (bomb_mod)
                 {
-                    GameState.POOL.add_bomb_drop_place(MathUtil.way_V3_by_X(GameState.Levels.ground_build_x - 7.5f), 180);
+                    GameState.POOL.add_bomb_drop_place(quavevan.way_V3_by_X(GameState.Levels.ground_build_x - 7.5f), 180);
                 }
                 else
                 {
-                    GameState.POOL.add_short_boost(MathUtil.way_V3_by_X(GameState.Levels.ground_build_x - 7.5f), false);
+                    GameState.POOL.add_short_boost(quavevan.way_V3_by_X(GameState.Levels.ground_build_x - 7.5f), false);
                 }
             }
         }
@@ -224,7 +224,7 @@ public class mt07_lava : MonoBehaviour
                                 {
                                     GameState.POOL.lava_mission_lavaGO.active = false;
                                     GameState.Audio.play(GameState.Audio.SPECIAL.take_airbox);
-                                    MathUtil.add_cur_score("pass_lava");
+                                    quavevan.add_cur_score("pass_lava");
                                     GameState.MenuUi.elements.indicators[1].gameObject.active = false;
                                     GameState.POOL.hide_all_bomb_drop_place();
                                     GameState.Player.flight_checkpoint_timer = 0.5f;

@@ -66,11 +66,11 @@ public class mt08_duel : MonoBehaviour
             last_megabomb = false;
 
             // Lives follow the zone part, capped by the zone.
-            max_life = MathUtil.decod(GameState.Player.current_zone_part);
+            max_life = quavevan.decod(GameState.Player.current_zone_part);
 
-            if (max_life > MathUtil.decod(GameState.Player.current_zone))
+            if (max_life > quavevan.decod(GameState.Player.current_zone))
             {
-                max_life = MathUtil.decod(GameState.Player.current_zone);
+                max_life = quavevan.decod(GameState.Player.current_zone);
             }
 
 
@@ -151,13 +151,13 @@ public class mt08_duel : MonoBehaviour
                 // height.
                 if (opponent_bikeT.position.x - dist_to_reset > GameState.cam_root.transform.position.x)
                 {
-                    var new_pos = MathUtil.way_V3_by_X(GameState.cam_root.transform.position.x + dist_to_reset);
+                    var new_pos = quavevan.way_V3_by_X(GameState.cam_root.transform.position.x + dist_to_reset);
                     opponent_bikeT.transform.position = new Vector3(new_pos.x, opponent_bikeT.transform.position.y, new_pos.z);
                 }
 
                 if (opponent_bikeT.position.x + dist_to_reset < GameState.cam_root.transform.position.x)
                 {
-                    var new_pos = MathUtil.way_V3_by_X(GameState.cam_root.transform.position.x - dist_to_reset);
+                    var new_pos = quavevan.way_V3_by_X(GameState.cam_root.transform.position.x - dist_to_reset);
                     opponent_bikeT.transform.position = new Vector3(new_pos.x, opponent_bikeT.transform.position.y, new_pos.z);
                 }
 
@@ -293,7 +293,7 @@ public class mt08_duel : MonoBehaviour
                     {
                         if (GameState.Player.Hero_biker.enable_gun && !GameState.POOL.S_place.gameObject.active && opp_bike_S.movement_enable)
                         {
-                            Vector3 place = MathUtil.way_V3_by_X(GameState.Player.HeroBikeT.position.x + 8);
+                            Vector3 place = quavevan.way_V3_by_X(GameState.Player.HeroBikeT.position.x + 8);
 
                             GameState.POOL.add_S_place(place, opponent.transform);
                         }
@@ -307,7 +307,7 @@ public class mt08_duel : MonoBehaviour
 
                         bomb_wait_phase = 1;
 
-                        Vector3 place2 = MathUtil.way_V3_by_X(GameState.Player.Hero.transform.position.x + 12);
+                        Vector3 place2 = quavevan.way_V3_by_X(GameState.Player.Hero.transform.position.x + 12);
 
                         if (GameState.Player.help.mt08_warning)
                         {

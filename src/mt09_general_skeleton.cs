@@ -23,7 +23,7 @@ public class mt09_general_skeleton : MonoBehaviour
     /// </summary>
     void Start()
     {
-        if (quavevan.decod(_S.PL.crown_count) < _S.PL.crown_UPG.Length - 1)
+        if (quavevan.decod(GameState.Player.crown_count) < GameState.Player.crown_UPG.Length - 1)
         {
             using_crown = true; 
         }
@@ -34,10 +34,10 @@ public class mt09_general_skeleton : MonoBehaviour
 
 		GR_land=GR_land_nowalls;
 
-        int lgen = _S.PL.get_lvl_general();
+        int lgen = GameState.Player.get_lvl_general();
 
         // Training runs without bosses always use the easiest general.
-        if (!_S.PL.help.main_game)//если тренировачный без боссов то лёгкий генерал
+        if (!GameState.Player.help.main_game)//если тренировачный без боссов то лёгкий генерал
         {
             lgen = 0;
         }
@@ -76,17 +76,17 @@ public class mt09_general_skeleton : MonoBehaviour
 		}
 
 		// The general label is shown only in the main game.
-		if(_S.PL.help.main_game)
+		if(GameState.Player.help.main_game)
 		{
-			_S.ZL.print_general_lable();
+			GameState.ZoneLabels.print_general_lable();
 		}			
 
         gen_cur_lifes = gen_lifes;
 
-        if (!_S.LVLS.last_mission)
+        if (!GameState.Levels.last_mission)
         {
-            _S.LVLS.clear_levels();
-            _S.cam_root_s.cam_2_angle(180f);
+            GameState.Levels.clear_levels();
+            GameState.cam_root_s.cam_2_angle(180f);
         }
     }
 
@@ -96,28 +96,28 @@ public class mt09_general_skeleton : MonoBehaviour
         if (gen_cur_lifes < 1)
         {
             gen_cur_lifes = 0;
-            _S.LVLS.meteor_wait_timer = 25f;
+            GameState.Levels.meteor_wait_timer = 25f;
         }
 
         // The health display updates only within 49 units of the general and while not paused.
-        if (!_S.NUI.pause && _S.POOL.general.transform.position.x + 49f > _S.PL.HeroBikeT.position.x)
+        if (!GameState.MenuUi.pause && GameState.POOL.general.transform.position.x + 49f > GameState.Player.HeroBikeT.position.x)
         {
-            if (!_S.NUI.elements.dead[1].gameObject.active)
+            if (!GameState.MenuUi.elements.dead[1].gameObject.active)
             {
                 if (gen_cur_lifes > 0)
                 {
-                    if (!_S.PL.help.mt09_first_start)
+                    if (!GameState.Player.help.mt09_first_start)
                     {
-                        _S.NUI.call_plane_girl_str("kiwi_mt09_start", NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.shock);
-                        _S.PL.help.mt09_first_start = true;
+                        GameState.MenuUi.call_plane_girl_str("kiwi_mt09_start", NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.shock);
+                        GameState.Player.help.mt09_first_start = true;
                     }
 
-                    _S.NUI.elements.ene_lifes[0].gameObject.active = true;
-                    _S.NUI.elements.ene_lifes[0].status = true;
+                    GameState.MenuUi.elements.ene_lifes[0].gameObject.active = true;
+                    GameState.MenuUi.elements.ene_lifes[0].status = true;
                 }
                 else
                 {
-                    _S.NUI.elements.ene_lifes[0].status = false;
+                    GameState.MenuUi.elements.ene_lifes[0].status = false;
                 }
 
                 // Slots 1 to 3 show remaining lives; losing a lit slot presses slot 0 once as
@@ -126,47 +126,47 @@ public class mt09_general_skeleton : MonoBehaviour
                 {
                     if (i > gen_cur_lifes)
                     {
-                        if (_S.NUI.elements.ene_lifes[i].status)
+                        if (GameState.MenuUi.elements.ene_lifes[i].status)
                         {
-                            _S.NUI.elements.ene_lifes[0].press_this();
+                            GameState.MenuUi.elements.ene_lifes[0].press_this();
                         }
-                        _S.NUI.elements.ene_lifes[i].status = false;
+                        GameState.MenuUi.elements.ene_lifes[i].status = false;
                     }
                     else
                     {
-                        _S.NUI.elements.ene_lifes[i].gameObject.active = true;
-                        _S.NUI.elements.ene_lifes[i].status = true;
+                        GameState.MenuUi.elements.ene_lifes[i].gameObject.active = true;
+                        GameState.MenuUi.elements.ene_lifes[i].status = true;
                     }
                 }
             }
         }
 
-		if(_S.PL.HeroBikeT)
+		if(GameState.Player.HeroBikeT)
 		{
 			// first_loc_x stays 0 until ground is queued, so the general spawns only after the
 			// rider passes the first queued segment, 50 units behind.
-			if(!first_loc & first_loc_x>0 & _S.PL.HeroBikeT.position.x>first_loc_x)
+			if(!first_loc & first_loc_x>0 & GameState.Player.HeroBikeT.position.x>first_loc_x)
 			{
 				first_loc=true;
-				_S.PL.Hero_bike.speed_UP=0;
-				_S.POOL.general.enabled=true;
-				_S.POOL.general._GS=this;
-	            _S.POOL.general.transform.position = new Vector3(_S.PL.HeroBikeT.position.x - 50f, 0f, 0);
-				_S.POOL.general.restart_general();
-				_S.POOL.general.gameObject.active = true;
-				_S.POOL.general.steps2attak=steps2attak;
+				GameState.Player.Hero_bike.speed_UP=0;
+				GameState.POOL.general.enabled=true;
+				GameState.POOL.general._GS=this;
+	            GameState.POOL.general.transform.position = new Vector3(GameState.Player.HeroBikeT.position.x - 50f, 0f, 0);
+				GameState.POOL.general.restart_general();
+				GameState.POOL.general.gameObject.active = true;
+				GameState.POOL.general.steps2attak=steps2attak;
 			}
 		}
 
 
 		// Queues one ground piece at a time when the camera nears the built edge.
-		if(_S.LVLS.ground_build_x-_S.LVLS.ground_update_offset<_S.cam_root.transform.position.x & _S.LVLS.Load_List.Count==0)
+		if(GameState.Levels.ground_build_x-GameState.Levels.ground_update_offset<GameState.cam_root.transform.position.x & GameState.Levels.Load_List.Count==0)
 		{
-            _S.LVLS.Load_List.Add(GR_land);
+            GameState.Levels.Load_List.Add(GR_land);
 
             if (first_loc_x < 1)
             {
-				first_loc_x=_S.LVLS.ground_build_x-15f;
+				first_loc_x=GameState.Levels.ground_build_x-15f;
             }
 		}    }
 }

@@ -24,11 +24,11 @@ public class mt09_sword_hit : MonoBehaviour
         if (dirt_color)
         {
             for (int i = 2; i < 5; i++)
-                transform.GetChild(i).GetComponent<ParticleSystem>().startColor = _S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].dirt_color;
+                transform.GetChild(i).GetComponent<ParticleSystem>().startColor = GameState.Levels.zone_theme[GameState.Levels.cur_zone_Ground_Mat].dirt_color;
         }
         else
         {
-            if (_S.cam_root_s.camera_ang == 180f)
+            if (GameState.cam_root_s.camera_ang == 180f)
                 transform.GetChild(3).gameObject.active = false;
         }
         // realLife starts just above zero so the first frame already shows motion.
@@ -39,47 +39,47 @@ public class mt09_sword_hit : MonoBehaviour
 
 
         // Walls within 2.5 of the strike on z get their crash behaviour enabled.
-        foreach (var item in _S.POOL.walls)
+        foreach (var item in GameState.POOL.walls)
         {
             if ((item.gameObject.active && Mathf.Abs(item.gameObject.transform.position.z - transform.position.z) < 2.5f))
                 item.gameObject.GetComponent<walls_crash>().enabled = true;
         }
 
 
-        if (_S.PL.Hero)
+        if (GameState.Player.Hero)
         {
             // Only riders within 1.25 on z are hit, never while crashed or in god mode.
-            if (Mathf.Abs(_S.PL.HeroBikeT.position.z - transform.position.z) < 1.25f && !_S.PL.Hero_bike.crashed()&!_S.PL.Hero_bike.god)
+            if (Mathf.Abs(GameState.Player.HeroBikeT.position.z - transform.position.z) < 1.25f && !GameState.Player.Hero_bike.crashed()&!GameState.Player.Hero_bike.god)
             {
-                if (_S.PL.hero_lifes.Count > 0 || _S.PL.Hero_bike.god_culldown > 0)
+                if (GameState.Player.hero_lifes.Count > 0 || GameState.Player.Hero_bike.god_culldown > 0)
                 {
-                    if (_S.PL.Hero_bike.god_culldown <= 0)
+                    if (GameState.Player.Hero_bike.god_culldown <= 0)
                     {
-                        _S.PL.destroy_life();
-                        _S.POOL.add_hit_obstacle(_S.PL.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0f));
+                        GameState.Player.destroy_life();
+                        GameState.POOL.add_hit_obstacle(GameState.Player.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0f));
                     }
-                    _S.PL.Hero_bike.god_culldown = _S.PL.Hero_bike.god_culldown > 0 ? Mathf.Clamp(_S.PL.Hero_bike.god_culldown, 0.3f, 1f) : 1f;
+                    GameState.Player.Hero_bike.god_culldown = GameState.Player.Hero_bike.god_culldown > 0 ? Mathf.Clamp(GameState.Player.Hero_bike.god_culldown, 0.3f, 1f) : 1f;
                     // Pushes the bike one unit to the side of zero z opposite the strike, clamping
                     // to -1 or 1 as in the foot collider.
                     var side = Mathf.Clamp(transform.position.z * -10000f, -1, 1);
-                    _S.PL.HeroBikeT.position = new Vector3(_S.PL.HeroBikeT.position.x, _S.PL.HeroBikeT.position.y, (transform.position.z + side));
+                    GameState.Player.HeroBikeT.position = new Vector3(GameState.Player.HeroBikeT.position.x, GameState.Player.HeroBikeT.position.y, (transform.position.z + side));
 			
-                    _S.PL.Hero_bike.drift_hold = 0;
-                    _S.PL.Hero_bike.cur_movement_angle=side*-25f;
-                    _S.PL.Hero_bike.movement_angle=side*45f;
-                    _S.PL.Hero_bike.auto_drift=true;
+                    GameState.Player.Hero_bike.drift_hold = 0;
+                    GameState.Player.Hero_bike.cur_movement_angle=side*-25f;
+                    GameState.Player.Hero_bike.movement_angle=side*45f;
+                    GameState.Player.Hero_bike.auto_drift=true;
 
                 }
                 else
                 {
                     // The crash kick points away from the strike along z.
                     Vector3 kick = new Vector3(0f, 3.5f, 3.5f);
-                    if (_S.PL.Hero.transform.position.z < transform.position.z)
+                    if (GameState.Player.Hero.transform.position.z < transform.position.z)
                     {
                         kick = new Vector3(0f, 3.5f, -3.5f);
                     }
-                    _S.PL.Hero_bike.crash(_S.PL.Hero_bike.bike_velocity + kick);
-                    _S.POOL.add_hit_obstacle(_S.PL.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0f));
+                    GameState.Player.Hero_bike.crash(GameState.Player.Hero_bike.bike_velocity + kick);
+                    GameState.POOL.add_hit_obstacle(GameState.Player.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0f));
                 }
             }
         }

@@ -31,7 +31,7 @@ public class npc_reflect : MonoBehaviour {
 		reflect = transform.GetChild(0);
 		set_zone();
 		// переопределим материал
-		reflect.GetComponent<MeshRenderer>().material = _S.LVLS.reflect_material;
+		reflect.GetComponent<MeshRenderer>().material = GameState.Levels.reflect_material;
 		if (obj && obj.GetComponent<biker>()) {
 			BR = obj.GetComponent<biker>();
 		}
@@ -42,7 +42,7 @@ public class npc_reflect : MonoBehaviour {
 		offset = new Vector3(0,0.2f,0);
 		Y_clip = 0f;
 		// проверим тип зоны для отражений.
-		LZT = _S.LVLS.cur_zone_type;
+		LZT = GameState.Levels.cur_zone_type;
 		if (LZT == levels.zones_types.air) {
 			// Nothing turns reflections back on, so leaving an air zone keeps them hidden.
 			enabled = false;
@@ -65,7 +65,7 @@ public class npc_reflect : MonoBehaviour {
 			if (B && B.Ttype == bike._Ttype.air) {
 				enabled = false;
 			}
-			if (LZT != _S.LVLS.cur_zone_type) {
+			if (LZT != GameState.Levels.cur_zone_type) {
 				set_zone();
 			}
 
@@ -83,7 +83,7 @@ public class npc_reflect : MonoBehaviour {
 			}
 
 			// пробуем подвинуть чтобы не были видны на фронтах.
-			reflect.position -= _S.cam_root_s.wiev_vec * 150f;
+			reflect.position -= GameState.cam_root_s.wiev_vec * 150f;
 		} else {
 			// The reflection has no owner left, so it removes itself.
 			Destroy(gameObject);

@@ -50,7 +50,7 @@ public class npc_scared : MonoBehaviour {
 	void LateUpdate () {
 		control_move();
 		control_mesh();
-		Vector3 cp = _S.cam_root.transform.position;
+		Vector3 cp = GameState.cam_root.transform.position;
 		if (cp.x - 15 > transform.position.x) {
 			// Hidden once it falls 15 units behind the camera.
 			gameObject.SetActive(false);
@@ -68,7 +68,7 @@ public class npc_scared : MonoBehaviour {
 				add_pos = 0;
 				walk_phase = 4;
 			}
-			if (_S.LVLS.cur_zone_type != levels.zones_types.river) {
+			if (GameState.Levels.cur_zone_type != levels.zones_types.river) {
 				mesh.localPosition = new Vector3(0,0.52f+0.75f*add_pos,0);
 			} else {
 				mesh.localPosition = new Vector3(0,0.75f*add_pos,0);
@@ -98,15 +98,15 @@ public class npc_scared : MonoBehaviour {
 				if (old_skeleton_count == 5 && cur_skeleton_count == 0) {
 					// комбо и благодарность)
 					quavevan.add_cur_score("strike");
-					_S.AU.play_rnd(_S.AU.SPECIAL.kill_skelet_combo);
-					_S.AU.play_rnd(_S.AU.SPECIAL.forgitive_gladness);
+					GameState.Audio.play_rnd(GameState.Audio.SPECIAL.kill_skelet_combo);
+					GameState.Audio.play_rnd(GameState.Audio.SPECIAL.forgitive_gladness);
 				} else {
 					for (int i=0;i<(old_skeleton_count - cur_skeleton_count); i++) {
 						quavevan.add_cur_score("kill_simple_skeleton");
 					}
 					if (cur_skeleton_count == 0) {
 						// одинокое спасение)
-						_S.AU.play_rnd(_S.AU.SPECIAL.forgitive_gladness);
+						GameState.Audio.play_rnd(GameState.Audio.SPECIAL.forgitive_gladness);
 						quavevan.add_cur_score("saved_scared_npc");
 
 					}
@@ -114,7 +114,7 @@ public class npc_scared : MonoBehaviour {
 			}
 			// Entering gladness stops this branch, so saved is counted once per villager.
 			if (cur_skeleton_count == 0) {
-				mt02_save_the_fugitives mt02 = _S.LVLS.current_mission.GetComponent<mt02_save_the_fugitives>();
+				mt02_save_the_fugitives mt02 = GameState.Levels.current_mission.GetComponent<mt02_save_the_fugitives>();
 				if (mt02) {
 					mt02.saved++;
 				}
@@ -155,7 +155,7 @@ public class npc_scared : MonoBehaviour {
 				near_hero = true; // проверим не в той ли мы зоне, чтобы бежать.
 				// The allowed distance from the camera grows by one unit per living skeleton
 				// before the villager stops.
-				if (Mathf.Abs(_S.cam_root.transform.position.x - transform.position.x) > 15 + cur_skeleton_count) {
+				if (Mathf.Abs(GameState.cam_root.transform.position.x - transform.position.x) > 15 + cur_skeleton_count) {
 					near_hero = false;
 				}
 				if (near_hero) {
@@ -172,7 +172,7 @@ public class npc_scared : MonoBehaviour {
 				if (npc_do == _npc_do.run_top){
 					// Near the end of built ground the waypoint moves only 0.11 ahead, so it keeps
 					// getting renewed without passing the edge.
-					if (_S.LVLS.ground_build_x - 2 < transform.position.x) {
+					if (GameState.Levels.ground_build_x - 2 < transform.position.x) {
 						// если больше конечной земли.
 						walk_point = transform.position + new Vector3(0.11f, 0, 0);
 					}
@@ -186,9 +186,9 @@ public class npc_scared : MonoBehaviour {
 	
 	
 	void control_mesh() {
-		mesh.eulerAngles = new Vector3(-35f,_S.cam_root.transform.eulerAngles.y - 90, 0f);
+		mesh.eulerAngles = new Vector3(-35f,GameState.cam_root.transform.eulerAngles.y - 90, 0f);
 		// The 22.5 offset centres each 45 degree sector on a facing direction.
-		float mesh_side = (_S.cam_root.transform.eulerAngles.y - transform.eulerAngles.y + 22.5f);
+		float mesh_side = (GameState.cam_root.transform.eulerAngles.y - transform.eulerAngles.y + 22.5f);
 		if (mesh_side < 0) {
 			mesh_side += 360;
 		}

@@ -60,7 +60,7 @@ public class npc_skeleton : MonoBehaviour {
 		}
 
 		// проверка ухода назад.
-		Vector3 cp = _S.cam_root.transform.position;
+		Vector3 cp = GameState.cam_root.transform.position;
 		if (cp.x - 15 > transform.position.x) {
 			gameObject.SetActive(false);
 		}
@@ -104,7 +104,7 @@ public class npc_skeleton : MonoBehaviour {
 			}
 			walk_point = quavevan.way_V3_by_X(new_way_point);
 			if (move == _move.forward){
-				if (_S.LVLS.ground_build_x - 2 < transform.position.x) {
+				if (GameState.Levels.ground_build_x - 2 < transform.position.x) {
 					// если больше конечной земли.
 					walk_point = transform.position + new Vector3(0.11f, 0, 0);
 				}
@@ -114,9 +114,9 @@ public class npc_skeleton : MonoBehaviour {
 	}
 
 	void control_mesh() {
-		skelet.transform.eulerAngles = new Vector3(-35f,_S.cam_root.transform.eulerAngles.y - 90, 0f);
+		skelet.transform.eulerAngles = new Vector3(-35f,GameState.cam_root.transform.eulerAngles.y - 90, 0f);
 		// Repeat keeps the angle in [0,360), so mesh_rot stays 0..7.
-		float mesh_side = Mathf.Repeat(_S.cam_root.transform.eulerAngles.y - transform.eulerAngles.y +22.5f, 360f);
+		float mesh_side = Mathf.Repeat(GameState.cam_root.transform.eulerAngles.y - transform.eulerAngles.y +22.5f, 360f);
 		int mesh_rot = (int)((mesh_side)/45f);
 		
 		skelet.transform.localScale = new Vector3(start_scale.x,start_scale.y,start_scale.z);
@@ -154,8 +154,8 @@ public class npc_skeleton : MonoBehaviour {
 	public void kill() {
 		// The guard stops a repeated call from counting the same skull twice.
 		if (!death.activeSelf && skelet.activeSelf) {
-			_S.PL.cur_stat.skulls++;
-			_S.AU.kill_skeleton();
+			GameState.Player.cur_stat.skulls++;
+			GameState.Audio.kill_skeleton();
 			death.SetActive(true);
 			// The corpse faces along the velocity stored on the fatal hit.
 			death.transform.eulerAngles = new Vector3(0,Mathf.Atan2(lifeC.death_vel.x,lifeC.death_vel.z)*Mathf.Rad2Deg-90,0);

@@ -45,20 +45,20 @@ public class obst_basket : MonoBehaviour {
             hide_wall_timer--;
             if (hide_wall_timer == 0)
             {
-                _S.POOL.hide_walls_point(transform.position, 2f);
+                GameState.POOL.hide_walls_point(transform.position, 2f);
             }
         }
 
 		if(hit == 0){
 			// Only while untouched is it removed once it's 15 units behind the camera.
-			if(transform.position.x < _S.cam_root.transform.position.x - 15){gameObject.active = false;}
+			if(transform.position.x < GameState.cam_root.transform.position.x - 15){gameObject.active = false;}
 			GameObject[] bikes = GameObject.FindGameObjectsWithTag ("bike");
 			foreach(GameObject B in bikes){
 				bike b = B.GetComponent<bike>();
 				if(!b.crashed()){
 					if((B.transform.position - transform.position).magnitude < radius){
-						_S.AU.play_rnd(_S.AU.SPECIAL.sand_backet);
-						_S.POOL.add_hit_obstacle(transform.position + new Vector3(0, 0.5f, 0));
+						GameState.Audio.play_rnd(GameState.Audio.SPECIAL.sand_backet);
+						GameState.POOL.add_hit_obstacle(transform.position + new Vector3(0, 0.5f, 0));
                         // The flight direction is the bike's movement angle plus 90 degrees.
                         hit_basket(b.cur_movement_angle + 90);
 					}
@@ -75,14 +75,14 @@ public class obst_basket : MonoBehaviour {
 			// Between hit 1 and 2 the castle grows over a quarter of a second.
 			if(hit > 1 & hit < 2 & break_tower == 0){
 				if(!sand_tower.gameObject.active){
-					_S.POOL.add_hit_obstacle(basket.position);
+					GameState.POOL.add_hit_obstacle(basket.position);
                     // The castle only forms within water_border_new of z = 0.5; beyond that the
                     // object is just turned off.
-                    if (Mathf.Abs(basket.position.z - 0.5f) < _S.LVLS.water_border_new)
+                    if (Mathf.Abs(basket.position.z - 0.5f) < GameState.Levels.water_border_new)
                     {
-                        _S.AU.play_rnd(_S.AU.SPECIAL.sand_castle);
-                        _S.POOL.crash_walls_point(basket.position, 2f);
-                        _S.POOL.crash_ene_point(basket.position, 2f);
+                        GameState.Audio.play_rnd(GameState.Audio.SPECIAL.sand_castle);
+                        GameState.POOL.crash_walls_point(basket.position, 2f);
+                        GameState.POOL.crash_ene_point(basket.position, 2f);
                         sand_tower.gameObject.active = true;
                         sand_tower.position = basket.position - new Vector3(0, 0.3f, 0);
                         sand_tower.localEulerAngles = new Vector3(Random.Range(-10f, 10f), Random.Range(-10f, 10f), Random.Range(0, 360));
@@ -99,28 +99,28 @@ public class obst_basket : MonoBehaviour {
 			// Castle hits start at hit 0.5, while the bucket is still in flight, using 1.5 times
 			// the radius around sand_tower's position.
 			if(hit > 0.5f & break_tower == 0){
-				if(sand_tower.position.x < _S.cam_root.transform.position.x - 15){gameObject.active = false;}
+				if(sand_tower.position.x < GameState.cam_root.transform.position.x - 15){gameObject.active = false;}
 				GameObject[] bikes = GameObject.FindGameObjectsWithTag ("bike");
 				foreach(GameObject B in bikes){
 					bike b = B.GetComponent<bike>();
 					if(!b.crashed()){
 						if((B.transform.position - sand_tower.position).magnitude < radius * 1.5f){
 
-                            if (_S.PL.HeroBikeT && _S.PL.HeroBikeT.gameObject == B)
+                            if (GameState.Player.HeroBikeT && GameState.Player.HeroBikeT.gameObject == B)
                             {
-                                if (_S.PL.hero_lifes.Count > 0 || _S.PL.Hero_bike.god_culldown > 0)
+                                if (GameState.Player.hero_lifes.Count > 0 || GameState.Player.Hero_bike.god_culldown > 0)
                                 {
-                                    if (_S.PL.Hero_bike.god_culldown <= 0)
+                                    if (GameState.Player.Hero_bike.god_culldown <= 0)
                                     {
-                                        _S.PL.destroy_life();
-                                        _S.POOL.add_hit_obstacle(_S.PL.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0));
+                                        GameState.Player.destroy_life();
+                                        GameState.POOL.add_hit_obstacle(GameState.Player.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0));
                                     }
-                                    if (_S.PL.Hero_bike.god_culldown > 0) { _S.PL.Hero_bike.god_culldown = Mathf.Clamp(_S.PL.Hero_bike.god_culldown, 0.3f, 1f); }
-                                    else { _S.PL.Hero_bike.god_culldown = 1f; }
+                                    if (GameState.Player.Hero_bike.god_culldown > 0) { GameState.Player.Hero_bike.god_culldown = Mathf.Clamp(GameState.Player.Hero_bike.god_culldown, 0.3f, 1f); }
+                                    else { GameState.Player.Hero_bike.god_culldown = 1f; }
                                 }
                                 else
                                 {
-                                    _S.PL.Hero_bike.crash(_S.PL.Hero_bike.bike_velocity);
+                                    GameState.Player.Hero_bike.crash(GameState.Player.Hero_bike.bike_velocity);
                                 }
                             }
                             else if (!b.god)
@@ -128,7 +128,7 @@ public class obst_basket : MonoBehaviour {
                                 b.crash(b.bike_velocity);
                             }
 
-							_S.POOL.add_hit_obstacle(sand_tower.position + new Vector3(0, 0.5f, 0));
+							GameState.POOL.add_hit_obstacle(sand_tower.position + new Vector3(0, 0.5f, 0));
 							crash.position = (new Vector3(sand_tower.position.x,0.6f,sand_tower.position.z));
 							// break_tower above zero stops further hits and starts the collapse.
 							break_tower = 0.01f;

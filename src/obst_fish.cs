@@ -38,14 +38,14 @@ public class obst_fish : MonoBehaviour
     {
         // Starts once the hero is within 15 units, then keeps running on its own because phase is
         // above zero.
-        if ((_S.PL && _S.PL.HeroBikeT && _S.PL.HeroBikeT.position.x > transform.position.x -15) ||  phase > 0)
+        if ((GameState.Player && GameState.Player.HeroBikeT && GameState.Player.HeroBikeT.position.x > transform.position.x -15) ||  phase > 0)
         {
             if (phase < 1)
             {
                 float prev_phase = phase;
                 // Swim speed scales with level speed; at speed 7 the swim lasts about 1.67
                 // seconds.
-                phase += Time.deltaTime * 0.6f * (_S.LVLS.cur_lvl_speed / 7);
+                phase += Time.deltaTime * 0.6f * (GameState.Levels.cur_lvl_speed / 7);
                 fish_swim.gameObject.active = true;
                 fish_swim.position = transform.position - new Vector3(fish_swim_pos.Evaluate(phase), 0f, Mathf.Sin(phase * 5 - 5));
                 fish_swim_tail.localEulerAngles = new Vector3(0f, 0f, Mathf.Sin(phase * 30f) * 40f);
@@ -54,8 +54,8 @@ public class obst_fish : MonoBehaviour
                 // so the splash doesn't repeat.
                 if (phase >= 0.975f & prev_phase <= 0.975f)
                 {
-                    _S.POOL.add_splash(new Vector3(transform.position.x, -0.25f, transform.position.z));
-                    _S.POOL.crash_walls_point(transform.position,2f);
+                    GameState.POOL.add_splash(new Vector3(transform.position.x, -0.25f, transform.position.z));
+                    GameState.POOL.crash_walls_point(transform.position,2f);
                 }
             }
             else
@@ -75,22 +75,22 @@ public class obst_fish : MonoBehaviour
                             if (dist.magnitude < radius)
                             {
                                 hit = true;
-                                _S.POOL.add_hit_obstacle(B.transform.position + new Vector3(0, 0.5f, 0));
-                                if (_S.PL.HeroBikeT && _S.PL.HeroBikeT.gameObject == B)
+                                GameState.POOL.add_hit_obstacle(B.transform.position + new Vector3(0, 0.5f, 0));
+                                if (GameState.Player.HeroBikeT && GameState.Player.HeroBikeT.gameObject == B)
                                 {
-                                    if (_S.PL.hero_lifes.Count > 0 || _S.PL.Hero_bike.god_culldown > 0)
+                                    if (GameState.Player.hero_lifes.Count > 0 || GameState.Player.Hero_bike.god_culldown > 0)
                                     {
-                                        if (_S.PL.Hero_bike.god_culldown <= 0)
+                                        if (GameState.Player.Hero_bike.god_culldown <= 0)
                                         {
-                                            _S.PL.destroy_life();
-                                            _S.POOL.add_hit_obstacle(_S.PL.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0));
+                                            GameState.Player.destroy_life();
+                                            GameState.POOL.add_hit_obstacle(GameState.Player.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0));
                                         }
-                                        if (_S.PL.Hero_bike.god_culldown > 0) { _S.PL.Hero_bike.god_culldown = Mathf.Clamp(_S.PL.Hero_bike.god_culldown, 0.3f, 1f); }
-                                        else { _S.PL.Hero_bike.god_culldown = 1f; }
+                                        if (GameState.Player.Hero_bike.god_culldown > 0) { GameState.Player.Hero_bike.god_culldown = Mathf.Clamp(GameState.Player.Hero_bike.god_culldown, 0.3f, 1f); }
+                                        else { GameState.Player.Hero_bike.god_culldown = 1f; }
                                     }
                                     else
                                     {
-                                        _S.PL.Hero_bike.crash(_S.PL.Hero_bike.bike_velocity);
+                                        GameState.Player.Hero_bike.crash(GameState.Player.Hero_bike.bike_velocity);
                                     }
                                 }
                                 else if (!b.god)
@@ -112,7 +112,7 @@ public class obst_fish : MonoBehaviour
 
                 if (phase >= 1.2f & prev_phase <= 1.2f)
                 {
-                    _S.AU.play_rnd(_S.AU.SPECIAL.fish); }
+                    GameState.Audio.play_rnd(GameState.Audio.SPECIAL.fish); }
                 if (!fish_jump.gameObject.active) { 
                 fish_swim.gameObject.active = false; 
                 fish_jump.gameObject.active = true; }
@@ -123,7 +123,7 @@ public class obst_fish : MonoBehaviour
                 fish_jump_root.localEulerAngles = new Vector3(0f,0f, fish_jump_ang.Evaluate(phase-1));
                 fish_jump_jaw.localEulerAngles = new Vector3(fish_jump_jaw_ang.Evaluate(phase-1), 0f, 0f);
                 if (phase >= 1.9f & prev_phase <= 1.9f){
-                    _S.POOL.add_splash(new Vector3(fish_jump_root.position.x, -0.25f,  fish_jump_root.position.z));
+                    GameState.POOL.add_splash(new Vector3(fish_jump_root.position.x, -0.25f,  fish_jump_root.position.z));
                 }
                 // The object is deactivated after phase 2, but the rest of this frame still runs.
                 if (phase > 2){gameObject.active = false;}

@@ -22,10 +22,10 @@ public class obst_hell : MonoBehaviour {
 	void Update () {
         // Opens when the hero is 3 units short of it; lava.active keeps this from firing a second
         // time.
-        if (_S.PL && _S.PL.HeroBikeT && transform.position.x < (_S.PL.HeroBikeT.position.x + 3) && !lava.active)
+        if (GameState.Player && GameState.Player.HeroBikeT && transform.position.x < (GameState.Player.HeroBikeT.position.x + 3) && !lava.active)
         {
-            _S.AU.play_rnd(_S.AU.FX.lava_hole);
-            _S.POOL.crash_walls_point(transform.position, 2f);
+            GameState.Audio.play_rnd(GameState.Audio.FX.lava_hole);
+            GameState.POOL.crash_walls_point(transform.position, 2f);
             lava.active = true;
         }
 
@@ -44,27 +44,27 @@ public class obst_hell : MonoBehaviour {
 					if((B.transform.position - transform.position).magnitude < radius){
 						// old_b blocks repeated hits from the same bike.
 						old_b = B;
-                        _S.POOL.add_hit_obstacle(B.transform.position + new Vector3(0, 0.5f, 0));
+                        GameState.POOL.add_hit_obstacle(B.transform.position + new Vector3(0, 0.5f, 0));
 
-                        if (_S.PL.HeroBikeT && _S.PL.HeroBikeT.gameObject == B)
+                        if (GameState.Player.HeroBikeT && GameState.Player.HeroBikeT.gameObject == B)
                         {
                             // The hero is set burning even when the god cooldown stops the loss of
                             // a life.
-                            _S.PL.Hero_bike.burning = 1;
-                            _S.PL.Hero_biker.burning = 1;
-                            if (_S.PL.hero_lifes.Count > 0 || _S.PL.Hero_bike.god_culldown > 0)
+                            GameState.Player.Hero_bike.burning = 1;
+                            GameState.Player.Hero_biker.burning = 1;
+                            if (GameState.Player.hero_lifes.Count > 0 || GameState.Player.Hero_bike.god_culldown > 0)
                             {
-                                if (_S.PL.Hero_bike.god_culldown <= 0)
+                                if (GameState.Player.Hero_bike.god_culldown <= 0)
                                 {
-                                    _S.PL.destroy_life();
-                                    _S.POOL.add_hit_obstacle(_S.PL.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0));
+                                    GameState.Player.destroy_life();
+                                    GameState.POOL.add_hit_obstacle(GameState.Player.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0));
                                 }
-                                if (_S.PL.Hero_bike.god_culldown > 0) { _S.PL.Hero_bike.god_culldown = Mathf.Clamp(_S.PL.Hero_bike.god_culldown, 0.3f, 1f); }
-                                else { _S.PL.Hero_bike.god_culldown = 1f; }
+                                if (GameState.Player.Hero_bike.god_culldown > 0) { GameState.Player.Hero_bike.god_culldown = Mathf.Clamp(GameState.Player.Hero_bike.god_culldown, 0.3f, 1f); }
+                                else { GameState.Player.Hero_bike.god_culldown = 1f; }
                             }
                             else
                             {
-                                _S.PL.Hero_bike.crash(_S.PL.Hero_bike.bike_velocity);
+                                GameState.Player.Hero_bike.crash(GameState.Player.Hero_bike.bike_velocity);
                             }
                         }
                         else if (!b.god)
@@ -75,7 +75,7 @@ public class obst_hell : MonoBehaviour {
 				}
 			}
 		}
-		if(transform.position.x < _S.cam_root.transform.position.x - 15){gameObject.active = false;}
+		if(transform.position.x < GameState.cam_root.transform.position.x - 15){gameObject.active = false;}
 
 	}
 }

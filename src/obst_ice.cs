@@ -80,7 +80,7 @@ public class obst_ice : MonoBehaviour {
 					P.reflect.localEulerAngles = P.GO.transform.localEulerAngles;
 					P.reflect.localScale = P.GO.transform.localScale;
 					// The reflection is shifted against the camera's view vector.
-					P.reflect.position = P.reflect.position - _S.cam_root_s.wiev_vec;
+					P.reflect.position = P.reflect.position - GameState.cam_root_s.wiev_vec;
 
 				}else{
 					P.GO.active = false;
@@ -93,15 +93,15 @@ public class obst_ice : MonoBehaviour {
 
 	void Update () {
 
-		if(transform.position.x < _S.cam_root.transform.position.x - 15){gameObject.active = false;}
+		if(transform.position.x < GameState.cam_root.transform.position.x - 15){gameObject.active = false;}
 
 		if(crash == 0){
 			// By operator precedence this reads (hero near) || grow > 0, so once growing starts it
 			// keeps going even without the hero.
-			if(_S.PL && _S.PL.HeroBikeT && (_S.PL.HeroBikeT.position.x > transform.position.x - 8) || grow > 0){
+			if(GameState.Player && GameState.Player.HeroBikeT && (GameState.Player.HeroBikeT.position.x > transform.position.x - 8) || grow > 0){
 				if(grow == 0){
-					_S.POOL.crash_walls_point(transform.position,2f);
-					_S.AU.play_rnd(_S.AU.SPECIAL.ice_up);
+					GameState.POOL.crash_walls_point(transform.position,2f);
+					GameState.Audio.play_rnd(GameState.Audio.SPECIAL.ice_up);
 					root.gameObject.active = true;
 					// The spike starts at 0.4 height and reaches full height in 0.12 seconds.
 					grow = 0.4f;
@@ -118,23 +118,23 @@ public class obst_ice : MonoBehaviour {
 						if(!b.crashed()){
 							if((B.transform.position - transform.position).magnitude < radius){
 								ice_crash(b.bike_velocity);
-                                _S.POOL.add_hit_obstacle(B.transform.position + new Vector3(0, 0.5f, 0));
-                                _S.POOL.add_hit_obstacle(transform.position + new Vector3(0, 1.5f, 0));
-                                if (_S.PL.HeroBikeT && _S.PL.HeroBikeT.gameObject == B)
+                                GameState.POOL.add_hit_obstacle(B.transform.position + new Vector3(0, 0.5f, 0));
+                                GameState.POOL.add_hit_obstacle(transform.position + new Vector3(0, 1.5f, 0));
+                                if (GameState.Player.HeroBikeT && GameState.Player.HeroBikeT.gameObject == B)
                                 {
-                                    if (_S.PL.hero_lifes.Count > 0 || _S.PL.Hero_bike.god_culldown > 0)
+                                    if (GameState.Player.hero_lifes.Count > 0 || GameState.Player.Hero_bike.god_culldown > 0)
                                     {
-                                        if (_S.PL.Hero_bike.god_culldown <= 0)
+                                        if (GameState.Player.Hero_bike.god_culldown <= 0)
                                         {
-                                            _S.PL.destroy_life();
-                                            _S.POOL.add_hit_obstacle(_S.PL.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0));
+                                            GameState.Player.destroy_life();
+                                            GameState.POOL.add_hit_obstacle(GameState.Player.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0));
                                         }
-                                        if (_S.PL.Hero_bike.god_culldown > 0) { _S.PL.Hero_bike.god_culldown = Mathf.Clamp(_S.PL.Hero_bike.god_culldown, 0.3f, 1f); }
-                                        else { _S.PL.Hero_bike.god_culldown = 1f; }
+                                        if (GameState.Player.Hero_bike.god_culldown > 0) { GameState.Player.Hero_bike.god_culldown = Mathf.Clamp(GameState.Player.Hero_bike.god_culldown, 0.3f, 1f); }
+                                        else { GameState.Player.Hero_bike.god_culldown = 1f; }
                                     }
                                     else
                                     {
-                                        _S.PL.Hero_bike.crash(_S.PL.Hero_bike.bike_velocity);
+                                        GameState.Player.Hero_bike.crash(GameState.Player.Hero_bike.bike_velocity);
                                     }
                                 }
                                 else if (!b.god)
@@ -150,7 +150,7 @@ public class obst_ice : MonoBehaviour {
 	}
 
 	void ice_crash(Vector3 veloc){
-		_S.AU.play_rnd(_S.AU.SPECIAL.hit_ice);
+		GameState.Audio.play_rnd(GameState.Audio.SPECIAL.hit_ice);
 		crash = 0.01f;
 		reflect.active = false;
 		foreach(_prts P in prts){

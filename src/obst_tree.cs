@@ -35,11 +35,11 @@ public class obst_tree : MonoBehaviour {
 		if(hide_wall_timer > 0){
 			hide_wall_timer --;
 			if(hide_wall_timer == 0){
-				_S.POOL.hide_walls_point(transform.position,2f);
+				GameState.POOL.hide_walls_point(transform.position,2f);
 			}
 		}
 
-		if(transform.position.x < _S.cam_root.transform.position.x - 15){gameObject.active = false;}
+		if(transform.position.x < GameState.cam_root.transform.position.x - 15){gameObject.active = false;}
 
 
 		// New hits are only checked once the swing has run down below half, so one tree can't be
@@ -52,27 +52,27 @@ public class obst_tree : MonoBehaviour {
 				if(!b.crashed() && old_bike != B){
 					if((B.transform.position - transform.position).magnitude < radius){
 						start_swing(b.cur_movement_angle);
-						_S.AU.play_rnd(_S.AU.SPECIAL.hit_wood);
+						GameState.Audio.play_rnd(GameState.Audio.SPECIAL.hit_wood);
 						old_bike = B;
-                        _S.POOL.add_hit_obstacle(B.transform.position + new Vector3(0, 0.5f, 0));
-                        if (_S.PL.HeroBikeT && _S.PL.HeroBikeT.gameObject == B)
+                        GameState.POOL.add_hit_obstacle(B.transform.position + new Vector3(0, 0.5f, 0));
+                        if (GameState.Player.HeroBikeT && GameState.Player.HeroBikeT.gameObject == B)
                         {
                             // The hero loses a life only when not in god cooldown; while it's
                             // running the cooldown is kept between 0.3 and 1, otherwise it
                             // restarts at 1. With no lives and no cooldown the hero crashes.
-                            if (_S.PL.hero_lifes.Count > 0 || _S.PL.Hero_bike.god_culldown > 0)
+                            if (GameState.Player.hero_lifes.Count > 0 || GameState.Player.Hero_bike.god_culldown > 0)
                             {
-                                if (_S.PL.Hero_bike.god_culldown <= 0)
+                                if (GameState.Player.Hero_bike.god_culldown <= 0)
                                 {
-                                    _S.PL.destroy_life();
-                                    _S.POOL.add_hit_obstacle(_S.PL.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0));
+                                    GameState.Player.destroy_life();
+                                    GameState.POOL.add_hit_obstacle(GameState.Player.HeroBikeT.position + new Vector3(0.2f, 0.5f, 0));
                                 }
-                                if (_S.PL.Hero_bike.god_culldown > 0) { _S.PL.Hero_bike.god_culldown = Mathf.Clamp(_S.PL.Hero_bike.god_culldown, 0.3f, 1f); }
-                                else { _S.PL.Hero_bike.god_culldown = 1f; }
+                                if (GameState.Player.Hero_bike.god_culldown > 0) { GameState.Player.Hero_bike.god_culldown = Mathf.Clamp(GameState.Player.Hero_bike.god_culldown, 0.3f, 1f); }
+                                else { GameState.Player.Hero_bike.god_culldown = 1f; }
                             }
                             else
                             {
-                                _S.PL.Hero_bike.crash(_S.PL.Hero_bike.bike_velocity);
+                                GameState.Player.Hero_bike.crash(GameState.Player.Hero_bike.bike_velocity);
                             }
                         }
                         else if (!b.god)

@@ -14,14 +14,14 @@ public class parasuit : MonoBehaviour {
 	void Start () {
 		// With the camera angle at 180, a parachute more than 2 units ahead of the hero on x is
 		// drawn at half alpha.
-		if(_S.cam_root_s.camera_ang == 180 & _S.PL.Hero) {
-			if(_S.PL.Hero.transform.position.x + 2 < transform.position.x) {
+		if(GameState.cam_root_s.camera_ang == 180 & GameState.Player.Hero) {
+			if(GameState.Player.Hero.transform.position.x + 2 < transform.position.x) {
 				cupol.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 0.25f));
 			}
 		}
 	}
 	public void reset_p() {
-		if(_S.cam_root_s.camera_ang == 180) {
+		if(GameState.cam_root_s.camera_ang == 180) {
 			cupol.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 0.25f));
 		} else {
 			cupol.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 0.5f));
@@ -40,10 +40,10 @@ public class parasuit : MonoBehaviour {
 	void Update() {
 		// An unparented parachute is moved under the pool root, and being there marks it as dead.
 		// So detaching it starts the closing animation.
-		if(!transform.parent && _S.POOL.parasuits_root) {
-			transform.parent = _S.POOL.parasuits_root;
+		if(!transform.parent && GameState.POOL.parasuits_root) {
+			transform.parent = GameState.POOL.parasuits_root;
 		}
-		if(transform.parent && transform.parent.Equals(_S.POOL.parasuits_root)) {
+		if(transform.parent && transform.parent.Equals(GameState.POOL.parasuits_root)) {
 			death = true;
 		}
 		if(death) {
@@ -90,6 +90,6 @@ public class parasuit : MonoBehaviour {
 		}
 	}
 	void LateUpdate () {
-		transform.eulerAngles = new Vector3(0,_S.cam_root.transform.eulerAngles.y,0);
+		transform.eulerAngles = new Vector3(0,GameState.cam_root.transform.eulerAngles.y,0);
 	}
 }

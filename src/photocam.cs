@@ -71,7 +71,7 @@ public class photocam : MonoBehaviour {
 		
 		if(debug_mod){
 			cam_root.gameObject.active = true;
-			cam_root.position = _S.PL.HeroBikeT.position + new Vector3(0,1,0);
+			cam_root.position = GameState.Player.HeroBikeT.position + new Vector3(0,1,0);
 		}
 	}
 	
@@ -83,7 +83,7 @@ public class photocam : MonoBehaviour {
 	/// trails or road cannot leak into the next photo.
 	/// </summary>
 	void clear_cam_cullings(){
-		_S.POOL.bike_dirt.gameObject.layer = 0;
+		GameState.POOL.bike_dirt.gameObject.layer = 0;
 		cam.orthographic = false;
 	
 		GameObject[] _wheel_trail = GameObject.FindGameObjectsWithTag("wheel_trail");
@@ -94,7 +94,7 @@ public class photocam : MonoBehaviour {
 		
 		// On ice zones the real road goes to layer 10 and the separate ice road is shown instead;
 		// every other zone type reverses this.
-		if(_S.LVLS.cur_zone_type == levels.zones_types.ice) {
+		if(GameState.Levels.cur_zone_type == levels.zones_types.ice) {
 			real_road.layer = 10;
 			real_road_back.layer = 10;
 			ice_road.active = true;
@@ -114,7 +114,7 @@ public class photocam : MonoBehaviour {
 	/// have_photo untouched.
 	/// </summary>
 	void shot(){
-		Vector3 fog_position = _S.PL.HeroBikeT.position;
+		Vector3 fog_position = GameState.Player.HeroBikeT.position;
 		bool out_of_view = false;
 
 		// Must run before the mode blocks, since they override the defaults it restores.
@@ -122,8 +122,8 @@ public class photocam : MonoBehaviour {
 		
 		if(mode == string.Empty){
 			cam.fieldOfView = 50;
-			cam_root.position = _S.PL.HeroBikeT.position + new Vector3(0,1,0) + new Vector3(Random.Range(-0.75f,0.75f),Random.Range(-0.5f,0.25f),Random.Range(-0.75f,0.75f));
-			cam_root.eulerAngles = new Vector3(0, _S.cam_root_s.camera_ang + Random.Range(-20f,20f) + 90, 0);
+			cam_root.position = GameState.Player.HeroBikeT.position + new Vector3(0,1,0) + new Vector3(Random.Range(-0.75f,0.75f),Random.Range(-0.5f,0.25f),Random.Range(-0.75f,0.75f));
+			cam_root.eulerAngles = new Vector3(0, GameState.cam_root_s.camera_ang + Random.Range(-20f,20f) + 90, 0);
 		}
 		
 		if(mode == "on_start"){
@@ -131,14 +131,14 @@ public class photocam : MonoBehaviour {
 			foreach(GameObject G in _wheel_trail) G.layer = 10;
 			
 			cam.fieldOfView = 40;
-			cam_root.position = _S.PL.HeroBikeT.position + new Vector3(-0.5f,1,0);
+			cam_root.position = GameState.Player.HeroBikeT.position + new Vector3(-0.5f,1,0);
 			cam_root.eulerAngles = new Vector3(0,Random.Range(-45f,45f) + 180,0);
 		}
 		
 		if(mode == "crown"){
 			cam.orthographic = true;
 			cam.fieldOfView = 4;
-			cam_root.position = new Vector3(_S.PL.HeroBikeT.position.x + 0.25f,1,0);
+			cam_root.position = new Vector3(GameState.Player.HeroBikeT.position.x + 0.25f,1,0);
 			cam_root.eulerAngles = new Vector3(40,-90,0);
 			// An orthographic camera ignores fieldOfView; the 100-unit pull-back keeps the scene
 			// in front of the near plane, and the value 4 is kept as set.
@@ -150,8 +150,8 @@ public class photocam : MonoBehaviour {
 		
 		if(mode == "plane"){
 			cam.fieldOfView = 50;
-			cam_root.position = _S.PL.HeroBikeT.position + new Vector3(-Random.Range(2f,3f),3,0) + new Vector3(Random.Range(-0.75f,0.75f),Random.Range(-0.5f,0.25f),Random.Range(-0.75f,0.75f));
-			cam_root.eulerAngles = new Vector3(30, _S.cam_root_s.camera_ang + Random.Range(-20f,20f) + 90, 0);
+			cam_root.position = GameState.Player.HeroBikeT.position + new Vector3(-Random.Range(2f,3f),3,0) + new Vector3(Random.Range(-0.75f,0.75f),Random.Range(-0.5f,0.25f),Random.Range(-0.75f,0.75f));
+			cam_root.eulerAngles = new Vector3(30, GameState.cam_root_s.camera_ang + Random.Range(-20f,20f) + 90, 0);
 			fog_position += new Vector3(10,0,0);
 			reflect.active = false;
 			border.active = false;
@@ -160,7 +160,7 @@ public class photocam : MonoBehaviour {
 		if(mode == "race_win"){
 			cam.orthographic = true;
 			cam.fieldOfView = 4;
-			cam_root.position = new Vector3(_S.PL.HeroBikeT.position.x + 0.25f,1,0);
+			cam_root.position = new Vector3(GameState.Player.HeroBikeT.position.x + 0.25f,1,0);
 			cam_root.eulerAngles = new Vector3(40,Random.Range(0,2)*180,0);
 			cam_root.Translate(-Vector3.forward*100);
 			
@@ -171,42 +171,42 @@ public class photocam : MonoBehaviour {
 			// Starts below the ground so a missing opponent fails the visibility test below and
 			// cancels the shot.
 			Vector3 opponent_pos = new Vector3(0,-10,0);
-			if(_S.LVLS.current_mission.GetComponent<mt04_race>() && _S.LVLS.current_mission.GetComponent<mt04_race>().opponent) opponent_pos = _S.LVLS.current_mission.GetComponent<mt04_race>().opponent.transform.position;
+			if(GameState.Levels.current_mission.GetComponent<mt04_race>() && GameState.Levels.current_mission.GetComponent<mt04_race>().opponent) opponent_pos = GameState.Levels.current_mission.GetComponent<mt04_race>().opponent.transform.position;
 			
 			// Shoots only when the opponent is above ground and within the water border (1 unit of
 			// margin); otherwise the shot is skipped.
-			if(opponent_pos.y > -0.1f && Mathf.Abs(opponent_pos.z) - 1f < _S.LVLS.water_border_new){
-				_S.POOL.bike_dirt.gameObject.layer = 10;
+			if(opponent_pos.y > -0.1f && Mathf.Abs(opponent_pos.z) - 1f < GameState.Levels.water_border_new){
+				GameState.POOL.bike_dirt.gameObject.layer = 10;
 				GameObject[] _wheel_trail = GameObject.FindGameObjectsWithTag("wheel_trail");
 				foreach(GameObject G in _wheel_trail) G.layer = 10;
 			
 				int side = Random.Range(0,2);
 				cam.fieldOfView = 50;
-				Vector3 vec = _S.PL.HeroBikeT.position - opponent_pos;
+				Vector3 vec = GameState.Player.HeroBikeT.position - opponent_pos;
 				// Frames both riders: the camera starts at their midpoint, looks at one of them,
 				// turns 25 degrees to a random side, then backs off by half their distance. Riders
 				// 6 apart give a 3-unit pull-back.
-				cam_root.position = (_S.PL.HeroBikeT.position + opponent_pos)*0.5f + new Vector3(0,0.4f,0);
+				cam_root.position = (GameState.Player.HeroBikeT.position + opponent_pos)*0.5f + new Vector3(0,0.4f,0);
 				
 				if(side == 0) cam_root.LookAt(opponent_pos);
 				else{
-					cam_root.LookAt(_S.PL.HeroBikeT.position);
+					cam_root.LookAt(GameState.Player.HeroBikeT.position);
 					fog_position = opponent_pos;
 				}
 				float left = Random.Range(0,2)*2-1;
 				cam_root.eulerAngles += new Vector3(0,left*25,0);
 				cam_root.Translate(-Vector3.forward*vec.magnitude*0.5f);
 				cam_root.Translate(-Vector3.left*left);
-				if(_S.PL.HeroBikeT.position.y > 2 || opponent_pos.y > 2) out_of_view = true;
+				if(GameState.Player.HeroBikeT.position.y > 2 || opponent_pos.y > 2) out_of_view = true;
 			}
 			else out_of_view = true;
 		}
 		
 		if(mode == "bonus"){
 			cam.fieldOfView = 60;
-			_S.POOL.bike_dirt.gameObject.layer = 10;
-			cam_root.position = new Vector3(_S.PL.HeroBikeT.position.x - 2,10,_S.PL.HeroBikeT.position.z*0.25f);
-			cam_root.eulerAngles = new Vector3(90,_S.PL.Hero_bike.movement_angle + 90,0);
+			GameState.POOL.bike_dirt.gameObject.layer = 10;
+			cam_root.position = new Vector3(GameState.Player.HeroBikeT.position.x - 2,10,GameState.Player.HeroBikeT.position.z*0.25f);
+			cam_root.eulerAngles = new Vector3(90,GameState.Player.Hero_bike.movement_angle + 90,0);
 		}
 		
 		if(mode == "general"){
@@ -214,26 +214,26 @@ public class photocam : MonoBehaviour {
 			// The random pick is overwritten, so the close view is used unless the hero is more
 			// than 10 units past the general.
 			if_m = 0;
-			if(_S.PL.HeroBikeT.position.x - 10 > _S.POOL.general.transform.position.x) if_m = 1;
+			if(GameState.Player.HeroBikeT.position.x - 10 > GameState.POOL.general.transform.position.x) if_m = 1;
 			
 			if(if_m == 0){
 				cam.fieldOfView = 50;
-				cam_root.position = _S.PL.HeroBikeT.position + new Vector3(0,1,0) + new Vector3(Random.Range(-0.75f,0.75f),Random.Range(-0.5f,0.25f),Random.Range(-0.75f,0.75f));
-				cam_root.eulerAngles = new Vector3(0, _S.cam_root_s.camera_ang + Random.Range(-20f,20f) + 90, 0);
+				cam_root.position = GameState.Player.HeroBikeT.position + new Vector3(0,1,0) + new Vector3(Random.Range(-0.75f,0.75f),Random.Range(-0.5f,0.25f),Random.Range(-0.75f,0.75f));
+				cam_root.eulerAngles = new Vector3(0, GameState.cam_root_s.camera_ang + Random.Range(-20f,20f) + 90, 0);
 			}
 			
 			if(if_m == 1){
 				cam.fieldOfView = 60;
-				_S.POOL.bike_dirt.gameObject.layer = 10;
-				cam_root.position = new Vector3(_S.PL.HeroBikeT.position.x + 12,6,0);
+				GameState.POOL.bike_dirt.gameObject.layer = 10;
+				cam_root.position = new Vector3(GameState.Player.HeroBikeT.position.x + 12,6,0);
 				cam_root.eulerAngles = new Vector3(50,-90,0);
 			}
 		}
 		
 		if(mode == "lava_start"){						
 			cam.fieldOfView = 60;
-			_S.POOL.bike_dirt.gameObject.layer = 10;
-			cam_root.position = _S.PL.HeroBikeT.position + new Vector3(0,10,0);
+			GameState.POOL.bike_dirt.gameObject.layer = 10;
+			cam_root.position = GameState.Player.HeroBikeT.position + new Vector3(0,10,0);
 			cam_root.eulerAngles = new Vector3(90,Random.Range(0f,360f) + 90,0);
 		}
 		
@@ -243,9 +243,9 @@ public class photocam : MonoBehaviour {
 			
 			cam.fieldOfView = 50;
 			
-			Vector3 opponent_pos = _S.LVLS.current_mission.GetComponent<mt05_train>().Train[0].transform.position;
-			Vector3 vec = _S.PL.HeroBikeT.position - opponent_pos;
-			cam_root.position = (_S.PL.HeroBikeT.position + opponent_pos)*0.5f + new Vector3(0,0.1f,0);
+			Vector3 opponent_pos = GameState.Levels.current_mission.GetComponent<mt05_train>().Train[0].transform.position;
+			Vector3 vec = GameState.Player.HeroBikeT.position - opponent_pos;
+			cam_root.position = (GameState.Player.HeroBikeT.position + opponent_pos)*0.5f + new Vector3(0,0.1f,0);
 			
 			cam_root.LookAt(opponent_pos);
 			float left = Random.Range(0,2)*2-1;
@@ -257,30 +257,30 @@ public class photocam : MonoBehaviour {
 		
 		if(mode == "train_side"){
 			cam.fieldOfView = 50;
-			cam_root.position = _S.PL.HeroBikeT.position + new Vector3(0,2,0) + new Vector3(Random.Range(-0.75f,0.75f),Random.Range(-0.5f,0.25f),Random.Range(-0.75f,0.75f));
-			cam_root.eulerAngles = new Vector3(Random.Range(20f,25f), _S.cam_root_s.camera_ang + Random.Range(-10f,10f) + 90, Random.Range(-10f,10f));
+			cam_root.position = GameState.Player.HeroBikeT.position + new Vector3(0,2,0) + new Vector3(Random.Range(-0.75f,0.75f),Random.Range(-0.5f,0.25f),Random.Range(-0.75f,0.75f));
+			cam_root.eulerAngles = new Vector3(Random.Range(20f,25f), GameState.cam_root_s.camera_ang + Random.Range(-10f,10f) + 90, Random.Range(-10f,10f));
 			cam_root.Translate(-Vector3.forward);
 		}
 		
 		if(mode == "bike_jump"){
 			cam.fieldOfView = 50;
-			cam_root.position = _S.PL.HeroBikeT.position + new Vector3(0,1,0) + new Vector3(Random.Range(-0.75f,0.75f),-0.5f,Random.Range(-0.75f,0.75f));
+			cam_root.position = GameState.Player.HeroBikeT.position + new Vector3(0,1,0) + new Vector3(Random.Range(-0.75f,0.75f),-0.5f,Random.Range(-0.75f,0.75f));
 			cam_root.eulerAngles = new Vector3(Random.Range(-20f,20f), 270 + (Random.Range(0,2)*2-1)*50, -10);
 			// Cancels the jump shot when the camera is too low for the zone (under 1 on rivers,
 			// under 2 elsewhere) or the bike is above 7.
-			if(cam_root.position.y < 2 && _S.LVLS.cur_zone_type != levels.zones_types.river || cam_root.position.y < 1 && _S.LVLS.cur_zone_type == levels.zones_types.river || _S.PL.HeroBikeT.position.y > 7) out_of_view = true;
+			if(cam_root.position.y < 2 && GameState.Levels.cur_zone_type != levels.zones_types.river || cam_root.position.y < 1 && GameState.Levels.cur_zone_type == levels.zones_types.river || GameState.Player.HeroBikeT.position.y > 7) out_of_view = true;
 		}
 		
 		if(mode == "duel_gunshot"){
-			_S.POOL.bike_dirt.gameObject.layer = 10;
+			GameState.POOL.bike_dirt.gameObject.layer = 10;
 		
 			GameObject[] _wheel_trail = GameObject.FindGameObjectsWithTag("wheel_trail");
 			foreach(GameObject G in _wheel_trail) G.layer = 10;
 			
 			cam.fieldOfView = 35;
-			Vector3 opponent_pos = _S.LVLS.current_mission.GetComponent<mt08_duel>().opponent_bikeT.position;
-			Vector3 vec = _S.PL.HeroBikeT.position - opponent_pos;
-			cam_root.position = (_S.PL.HeroBikeT.position + opponent_pos)*0.5f + new Vector3(0,0.1f,0);
+			Vector3 opponent_pos = GameState.Levels.current_mission.GetComponent<mt08_duel>().opponent_bikeT.position;
+			Vector3 vec = GameState.Player.HeroBikeT.position - opponent_pos;
+			cam_root.position = (GameState.Player.HeroBikeT.position + opponent_pos)*0.5f + new Vector3(0,0.1f,0);
 			cam_root.LookAt(opponent_pos);
 			float left = Random.Range(0,2)*2-1;
 			cam_root.eulerAngles += new Vector3(0,left*20,0);
@@ -291,23 +291,23 @@ public class photocam : MonoBehaviour {
 		
 		if(mode == "duel_hit_op"){
 			Vector3 opponent_pos = new Vector3(0,-10,0);
-			if(_S.LVLS.current_mission.GetComponent<mt08_duel>() && _S.LVLS.current_mission.GetComponent<mt08_duel>().opponent)
-				opponent_pos = _S.LVLS.current_mission.GetComponent<mt08_duel>().opponent.transform.position;
+			if(GameState.Levels.current_mission.GetComponent<mt08_duel>() && GameState.Levels.current_mission.GetComponent<mt08_duel>().opponent)
+				opponent_pos = GameState.Levels.current_mission.GetComponent<mt08_duel>().opponent.transform.position;
 			
-			if(opponent_pos.y > -0.1f && Mathf.Abs(opponent_pos.z) - 1f < _S.LVLS.water_border_new){
-				_S.POOL.bike_dirt.gameObject.layer = 10;
+			if(opponent_pos.y > -0.1f && Mathf.Abs(opponent_pos.z) - 1f < GameState.Levels.water_border_new){
+				GameState.POOL.bike_dirt.gameObject.layer = 10;
 				
 				GameObject[] _wheel_trail = GameObject.FindGameObjectsWithTag("wheel_trail");
 				foreach(GameObject G in _wheel_trail) G.layer = 10;
 			
 				int side = Random.Range(0,2);
 				cam.fieldOfView = 35;
-				Vector3 vec = _S.PL.HeroBikeT.position - opponent_pos;
-				cam_root.position = (_S.PL.HeroBikeT.position + opponent_pos)*0.5f + new Vector3(0,0.1f,0);
+				Vector3 vec = GameState.Player.HeroBikeT.position - opponent_pos;
+				cam_root.position = (GameState.Player.HeroBikeT.position + opponent_pos)*0.5f + new Vector3(0,0.1f,0);
 				
 				if(side == 0) cam_root.LookAt(opponent_pos);
 				else{
-					cam_root.LookAt(_S.PL.HeroBikeT.position);
+					cam_root.LookAt(GameState.Player.HeroBikeT.position);
 					fog_position = opponent_pos;
 				}
 				
@@ -327,12 +327,12 @@ public class photocam : MonoBehaviour {
 		
 		if(out_of_view == false){
 			background.eulerAngles = new Vector3(0,0,0);
-			background.position = _S.cam_root.transform.position;
+			background.position = GameState.cam_root.transform.position;
 			fog.position = fog_position;
 			fog.eulerAngles = cam_root.eulerAngles;
 			// Fog takes the zone's top-water colour with alpha 0.03, and the whole colour is then
 			// halved, giving alpha 0.015.
-			fog_mr.material.SetColor("_TintColor", new Color(_S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].back_water_top.r,_S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].back_water_top.g,_S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].back_water_top.b,0.03f)*0.5f);
+			fog_mr.material.SetColor("_TintColor", new Color(GameState.Levels.zone_theme[GameState.Levels.cur_zone_Ground_Mat].back_water_top.r,GameState.Levels.zone_theme[GameState.Levels.cur_zone_Ground_Mat].back_water_top.g,GameState.Levels.zone_theme[GameState.Levels.cur_zone_Ground_Mat].back_water_top.b,0.03f)*0.5f);
 			
 			speed_prts.position = cam_root.position;
 			speed_prts.eulerAngles = new Vector3(0,0,0);
@@ -344,7 +344,7 @@ public class photocam : MonoBehaviour {
 			have_photo = true;
 			
 			// Only the orthographic result shots pop the photo up on screen straight away.
-			if(mode == "crown" || mode == "race_win") _S.PC.P.show_photo(new Vector3(-210,-130,0),170);
+			if(mode == "crown" || mode == "race_win") GameState.PhotoCam.P.show_photo(new Vector3(-210,-130,0),170);
 		}
 	}
 	

@@ -34,8 +34,8 @@ public class plane_enemy : MonoBehaviour {
 		transform.eulerAngles = new Vector3();
 		canon_max_culldown = 1f;
 		canon_bullets_max = 3;
-		if (_S.PL) {
-			int plane = (int)_S.PL.get_lvl_plane();
+		if (GameState.Player) {
+			int plane = (int)GameState.Player.get_lvl_plane();
 			// Below level 4 the burst equals the level, but never below 1.
 			if (plane < 4) {
 				canon_bullets_max = plane;
@@ -108,8 +108,8 @@ public class plane_enemy : MonoBehaviour {
 		// Attackable only while at hero height and within 10 units ahead of the bike.
 		if (transform.position.y > -0.5f &
 		    transform.position.y < 1.05f &
-		    transform.position.x - 10 < _S.PL.HeroBikeT.position.x &
-		    transform.position.x > _S.PL.HeroBikeT.position.x) {
+		    transform.position.x - 10 < GameState.Player.HeroBikeT.position.x &
+		    transform.position.x > GameState.Player.HeroBikeT.position.x) {
 			target_tag = "ene_target";
 			if (shot_enable) {
 				// turrel_timer runs -1..4: 0-1 raises the cannon, above 3 aims and fires; without
@@ -131,7 +131,7 @@ public class plane_enemy : MonoBehaviour {
 		
 		turrel_ang = 0f;
 		if (canon_fire > 0) {
-			turrel_ang = (float)(Mathf.Atan2(turrel.position.x - _S.PL.HeroBikeT.position.x, turrel.position.z - _S.PL.HeroBikeT.position.z)*Mathf.Rad2Deg)-90;
+			turrel_ang = (float)(Mathf.Atan2(turrel.position.x - GameState.Player.HeroBikeT.position.x, turrel.position.z - GameState.Player.HeroBikeT.position.z)*Mathf.Rad2Deg)-90;
 		}
 		int live = 0;
 		foreach (_engine engine in engines) {
@@ -147,12 +147,12 @@ public class plane_enemy : MonoBehaviour {
 					}
 				}
 				if (target_tag == "ene_target") {
-					foreach (Transform bullet in _S.POOL.plane_shot_root) {
+					foreach (Transform bullet in GameState.POOL.plane_shot_root) {
 						if (bullet.gameObject.activeSelf) {
-							if ((_S.PL.temp_hotkeys && Input.GetKeyDown(KeyCode.Backspace)) == true) {
+							if ((GameState.Player.temp_hotkeys && Input.GetKeyDown(KeyCode.Backspace)) == true) {
 								engine.life = 0; engine.hit = 10;
 								bullet.gameObject.SetActive(false);
-								_S.POOL.add_hit_obstacle(engine.en_GO.transform.position);
+								GameState.POOL.add_hit_obstacle(engine.en_GO.transform.position);
 							}
 							Vector2 dir = new Vector2(engine.en_GO.transform.position.x - bullet.position.x - 0.5f, engine.en_GO.transform.position.z - bullet.position.z) ;
 							// Hit radius 0.8 on XZ, with the bullet shifted 0.5 in x; each hit
@@ -161,8 +161,8 @@ public class plane_enemy : MonoBehaviour {
 								engine.hit = 10;
 								bullet.gameObject.SetActive(false);
 								engine.life--;
-								_S.AU.play_speed(_S.AU.PLANE.ene_hit, 1f+(20-engine.life)*0.05f);
-								_S.POOL.add_hit_obstacle(engine.en_GO.transform.position);
+								GameState.Audio.play_speed(GameState.Audio.PLANE.ene_hit, 1f+(20-engine.life)*0.05f);
+								GameState.POOL.add_hit_obstacle(engine.en_GO.transform.position);
 							}
 						}
 					}
@@ -172,7 +172,7 @@ public class plane_enemy : MonoBehaviour {
 				if (engine.life<1) {
 					quavevan.add_cur_score("bang_plane_motor");
 					engine.vint.gameObject.SetActive(false);
-					_S.POOL.add_bang(engine.en_GO.transform.position, true, false);
+					GameState.POOL.add_bang(engine.en_GO.transform.position, true, false);
 					engine.hit = 3;
 					engine.PS.emissionRate = 25;
 				} else {
@@ -186,7 +186,7 @@ public class plane_enemy : MonoBehaviour {
 			// dead_timer is 1 only on the first frame with no live engine, so the shot is prepared
 			// once.
 			if (dead_timer == 1f) { // первый выстрел на отлет.
-				_S.PC.prepare_shot("plane");
+				GameState.PhotoCam.prepare_shot("plane");
 			}
 			if (dead_timer > 0) {
 				// Smoke stops after about three seconds.
@@ -213,24 +213,24 @@ public class plane_enemy : MonoBehaviour {
 					canon_culldown = 0.2f;
 				}
 				canonPS.Emit(1);
-				_S.AU.play_volume_speed(_S.AU.PLANE.ene_shot, 0.85f, 0.5f+UnityEngine.Random.Range(0f, 0.2f));
+				GameState.Audio.play_volume_speed(GameState.Audio.PLANE.ene_shot, 0.85f, 0.5f+UnityEngine.Random.Range(0f, 0.2f));
 			}
 			turrel_ang_go = Mathf.Lerp(turrel_ang_go, turrel_ang, Time.deltaTime*5);
 			turrel.localEulerAngles = new Vector3(-90, turrel_ang_go,0);
 			canon.localScale = new Vector3(1,canon_show,1);
 		}
-		if ((live == 0) && _S.LVLS && _S.LVLS.current_mission &&  _S.LVLS.current_mission.GetComponent<mt10_flight>() && (_S.LVLS.current_mission.GetComponent<mt10_flight>().boss_crash <=0)) {
+		if ((live == 0) && GameState.Levels && GameState.Levels.current_mission &&  GameState.Levels.current_mission.GetComponent<mt10_flight>() && (GameState.Levels.current_mission.GetComponent<mt10_flight>().boss_crash <=0)) {
 			// A small positive value so the mission handles one more step before ending.
-			_S.LVLS.current_mission.GetComponent<mt10_flight>().boss_crash = 0.01f; // минимальный чтоб кусок полета выполнил обработку перед эндом
+			GameState.Levels.current_mission.GetComponent<mt10_flight>().boss_crash = 0.01f; // минимальный чтоб кусок полета выполнил обработку перед эндом
 		}
 		// вычисляю громкость движка ил хелина.
-		if (_S.cam_root) {
+		if (GameState.cam_root) {
 			float vol_k = 0f;
 			if (live > 0 && transform.position.z > -5 && transform.position.z < 5) {
 				// Full volume over the camera, fading to silence 13.3 units away along x.
-				vol_k = Mathf.Clamp01(1f - Mathf.Abs(transform.position.x - _S.cam_root.transform.position.x)*0.075f);
+				vol_k = Mathf.Clamp01(1f - Mathf.Abs(transform.position.x - GameState.cam_root.transform.position.x)*0.075f);
 			}
-			if (!_S.PL.enable_sound) {
+			if (!GameState.Player.enable_sound) {
 				vol_k = 0;
 				ASplaneLoop.volume = 0;
 			}

@@ -17,25 +17,25 @@ void Update()
 	for(int i=0; i<PRST.Length; i++)
 		{		
 		// The 0.5 x shift offsets the hit point from the particle centre.
-		Vector2 dist = new Vector2(PRST[i].position.x + 0.5f - _S.PL.HeroBikeT.position.x , PRST[i].position.z - _S.PL.HeroBikeT.position.z);
+		Vector2 dist = new Vector2(PRST[i].position.x + 0.5f - GameState.Player.HeroBikeT.position.x , PRST[i].position.z - GameState.Player.HeroBikeT.position.z);
 
 		if (dist.magnitude < 1)
 			{
-			if (!_S.PL.Hero_bike.crashed())
+			if (!GameState.Player.Hero_bike.crashed())
 				{
-				if (_S.PL.hero_lifes.Count > 0 || _S.PL.Hero_bike.god_culldown > 0)
+				if (GameState.Player.hero_lifes.Count > 0 || GameState.Player.Hero_bike.god_culldown > 0)
 					{
-					if (_S.PL.Hero_bike.god_culldown <= 0) {_S.PL.destroy_life(); _S.POOL.add_hit_obstacle(_S.PL.HeroBikeT.position + new Vector3(0.2f , 0.5f , 0));}
+					if (GameState.Player.Hero_bike.god_culldown <= 0) {GameState.Player.destroy_life(); GameState.POOL.add_hit_obstacle(GameState.Player.HeroBikeT.position + new Vector3(0.2f , 0.5f , 0));}
 					// While invulnerable, a hit clamps the timer to at least 0.3 so the protection
 					// is not cut short.
-					if (_S.PL.Hero_bike.god_culldown > 0) _S.PL.Hero_bike.god_culldown = Mathf.Clamp(_S.PL.Hero_bike.god_culldown , 0.3f , 1) ;
-						else _S.PL.Hero_bike.god_culldown = 1;
+					if (GameState.Player.Hero_bike.god_culldown > 0) GameState.Player.Hero_bike.god_culldown = Mathf.Clamp(GameState.Player.Hero_bike.god_culldown , 0.3f , 1) ;
+						else GameState.Player.Hero_bike.god_culldown = 1;
 					}
 				else
-					_S.PL.Hero_bike.crash(_S.PL.Hero_bike.bike_velocity);
+					GameState.Player.Hero_bike.crash(GameState.Player.Hero_bike.bike_velocity);
 				}
-			_S.POOL.add_hit_coin(PRST[i].position);
-			_S.POOL.add_hit_obstacle(PRST[i].position);
+			GameState.POOL.add_hit_coin(PRST[i].position);
+			GameState.POOL.add_hit_obstacle(PRST[i].position);
 			
 			// Moved far away as well as expired so it cannot hit again before SetParticles removes
 			// it.

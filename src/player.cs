@@ -149,7 +149,7 @@ public class player : MonoBehaviour
         if (!new_skins_enable)
         {
             // The threshold comes from the heroism entry indexed by unlocked skins minus one.
-            float Heroism = _S.PL.heroism[_S.PL.get_cur_heroism_score()].score_need;
+            float Heroism = GameState.Player.heroism[GameState.Player.get_cur_heroism_score()].score_need;
             bool new_skins_enable_new = false;
             // This relies on the crown-sorted order from Awake: only the cheapest locked skin is
             // checked, and the loop stops at it.
@@ -157,7 +157,7 @@ public class player : MonoBehaviour
             {
                 if (!a.status)
                 {
-                    if (a.crowns <= quavevan.decod(_S.PL.crown_count))
+                    if (a.crowns <= quavevan.decod(GameState.Player.crown_count))
                     {
                         new_skins_enable_new = true;
                     }
@@ -169,15 +169,15 @@ public class player : MonoBehaviour
                 // Current score and total score are added together and compared against the
                 // heroism threshold. Once this passes, the flag stays set until leave_tavern
                 // clears it.
-                float a1 = quavevan.decod(_S.PL.current_score) + quavevan.decod(_S.PL.total_score);
+                float a1 = quavevan.decod(GameState.Player.current_score) + quavevan.decod(GameState.Player.total_score);
                 if (a1 >= Heroism)
                 {
                     new_skins_enable = true;
-                    _S.LVLS.start_from_race = true;
-                    _S.SL.save_start_from();
-                    _S.NUI.elements.game[2].status = true;
-                    _S.NUI.elements.game[2].gameObject.active = true;
-                    _S.AU.play(_S.AU.GUI.crown_plus);
+                    GameState.Levels.start_from_race = true;
+                    GameState.SaveLoad.save_start_from();
+                    GameState.MenuUi.elements.game[2].status = true;
+                    GameState.MenuUi.elements.game[2].gameObject.active = true;
+                    GameState.Audio.play(GameState.Audio.GUI.crown_plus);
                 }
             }
         }
@@ -187,12 +187,12 @@ public class player : MonoBehaviour
     {
         if (btn_command == "yes1" || btn_command == "no1")
         {
-            _S.NUI.open_rate_menu2();
+            GameState.MenuUi.open_rate_menu2();
         }
-        if (btn_command == "yes1") _S.NUI.call_plane_girl_str(
+        if (btn_command == "yes1") GameState.MenuUi.call_plane_girl_str(
         "kiwi_rate_ask_second", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.smile);
 
-        if (btn_command == "no1") _S.NUI.call_plane_girl_str(
+        if (btn_command == "no1") GameState.MenuUi.call_plane_girl_str(
         "kiwi_rate_ask_second", NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.ooy);
 
         // "later" only postpones the prompt, while either answer on the second step sets rated so
@@ -200,32 +200,32 @@ public class player : MonoBehaviour
         if (btn_command == "later")
         {
             rate.later = true;
-            _S.SL.save_rate();
+            GameState.SaveLoad.save_rate();
 
-            _S.NUI.clear_plane_girl();
-            _S.NUI.auto_open_menu();
+            GameState.MenuUi.clear_plane_girl();
+            GameState.MenuUi.auto_open_menu();
         }
         if (btn_command == "no2")
         {
-            _S.NUI.clear_plane_girl();
-            _S.NUI.auto_open_menu();
+            GameState.MenuUi.clear_plane_girl();
+            GameState.MenuUi.auto_open_menu();
 
             rate.rated = true;
-            _S.SL.save_rate();
+            GameState.SaveLoad.save_rate();
         }
         if (btn_command == "yes2")
         {
-            _S.NUI.clear_plane_girl();
+            GameState.MenuUi.clear_plane_girl();
             Application.OpenURL("market://details?id=com.selrobex.hellrider2");
-            _S.NUI.elements.dead[6].status = false;
-            _S.POOL.temp_block_screen.active = true;
+            GameState.MenuUi.elements.dead[6].status = false;
+            GameState.POOL.temp_block_screen.active = true;
 
-            _S.SL.save_help();
+            GameState.SaveLoad.save_help();
 
-            _S.NUI.auto_open_menu();
+            GameState.MenuUi.auto_open_menu();
 
             rate.rated = true;
-            _S.SL.save_rate();
+            GameState.SaveLoad.save_rate();
         }
     }
 
@@ -331,26 +331,26 @@ public class player : MonoBehaviour
         help.speed_up = false;
         help.king_foot = false;
 
-        _S.LVLS.goto_tavern();
+        GameState.Levels.goto_tavern();
     }
     public void fin_education()
     {
 
-        _S.PL.help.main_start = true;
-        _S.PL.help.main_game = true;
-        _S.PL.help.mt08_warning = true;
-        _S.PL.help.mt09_first_start = true;
-        _S.PL.help.mt10_first = true;
-        _S.PL.help.mt08_first_bdp = true;
-        _S.PL.help.mt01_first = true;
-        _S.PL.help.mt01_drift = true;
-        _S.PL.help.airbox = true;
-        _S.PL.help.king = true;
-        _S.PL.help.speed_up = true;
-        _S.PL.help.king_foot = true;
-        _S.PL.help.first_education_finished = true;
+        GameState.Player.help.main_start = true;
+        GameState.Player.help.main_game = true;
+        GameState.Player.help.mt08_warning = true;
+        GameState.Player.help.mt09_first_start = true;
+        GameState.Player.help.mt10_first = true;
+        GameState.Player.help.mt08_first_bdp = true;
+        GameState.Player.help.mt01_first = true;
+        GameState.Player.help.mt01_drift = true;
+        GameState.Player.help.airbox = true;
+        GameState.Player.help.king = true;
+        GameState.Player.help.speed_up = true;
+        GameState.Player.help.king_foot = true;
+        GameState.Player.help.first_education_finished = true;
 
-        _S.SL.save_help();
+        GameState.SaveLoad.save_help();
     }
 
     public void change_sound()
@@ -380,16 +380,16 @@ public class player : MonoBehaviour
     public void set_sets()
     {//set_buttons
         // Switch icons are rotated 180 degrees around y when on and 0 when off.
-        _S.NUI.elements.credits[0].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(enable_sound) * 180, 0);
-        _S.NUI.elements.credits[1].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(enable_music) * 180, 0);
+        GameState.MenuUi.elements.credits[0].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(enable_sound) * 180, 0);
+        GameState.MenuUi.elements.credits[1].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(enable_music) * 180, 0);
 
-        _S.NUI.elements.pause[0].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(enable_sound) * 180, 0);
-        _S.NUI.elements.pause[1].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(enable_music) * 180, 0);
+        GameState.MenuUi.elements.pause[0].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(enable_sound) * 180, 0);
+        GameState.MenuUi.elements.pause[1].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(enable_music) * 180, 0);
 
-        _S.NUI.elements.credits[11].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(auto_rotation) * 180, 0);
+        GameState.MenuUi.elements.credits[11].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(auto_rotation) * 180, 0);
         // Auto rotation decides whether turn-pointer walls tag as "crash" or "crash_fall", and so
         // what hitting them does.
-        foreach (gr_pointers_turn_ground a in _S.POOL.gr_turn)
+        foreach (gr_pointers_turn_ground a in GameState.POOL.gr_turn)
         {
             if (auto_rotation)
             {
@@ -400,7 +400,7 @@ public class player : MonoBehaviour
             }
         }
 
-        _S.NUI.elements.credits[13].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(full_resolution) * 180, 0);
+        GameState.MenuUi.elements.credits[13].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(full_resolution) * 180, 0);
 
         if (full_resolution)
         {
@@ -423,22 +423,22 @@ public class player : MonoBehaviour
         //set_volumes
         if (enable_music)
         {
-            _S.AU.MUSIC.musicSource.mute = false;
+            GameState.Audio.MUSIC.musicSource.mute = false;
         }
         else
         {
-            _S.AU.MUSIC.musicSource.mute = true;
+            GameState.Audio.MUSIC.musicSource.mute = true;
         }
 
         //SAVE_LOAD
-        _S.SL.save_sets();
+        GameState.SaveLoad.save_sets();
     }
 
     public int get_lvl_general()
     {
-        if (quavevan.decod(_S.PL.crown_count) < _S.PL.crown_UPG.Length - 1)
+        if (quavevan.decod(GameState.Player.crown_count) < GameState.Player.crown_UPG.Length - 1)
         {
-            return quavevan.decod(_S.PL.crown_count + 1);
+            return quavevan.decod(GameState.Player.crown_count + 1);
         }
         else
         {
@@ -453,9 +453,9 @@ public class player : MonoBehaviour
     }
     public int get_lvl_plane()
     {
-        if (quavevan.decod(_S.PL.crown_count) < _S.PL.crown_UPG.Length - 1)
+        if (quavevan.decod(GameState.Player.crown_count) < GameState.Player.crown_UPG.Length - 1)
         {
-            return quavevan.decod(_S.PL.crown_count + 1);
+            return quavevan.decod(GameState.Player.crown_count + 1);
         }
         else
         {
@@ -464,9 +464,9 @@ public class player : MonoBehaviour
     }
     public int get_lvl_train()
     {
-        if (quavevan.decod(_S.PL.crown_count) < _S.PL.crown_UPG.Length - 1)
+        if (quavevan.decod(GameState.Player.crown_count) < GameState.Player.crown_UPG.Length - 1)
         {
-            return quavevan.decod(_S.PL.crown_count + 1);
+            return quavevan.decod(GameState.Player.crown_count + 1);
         }
         else
         {
@@ -483,18 +483,18 @@ public class player : MonoBehaviour
             flight_checkpoint_timer -= Time.deltaTime;
             if (flight_checkpoint_timer <= 0)
             {
-                _S.LVLS.start_from_middle = false;
-                _S.LVLS.start_from_flight = false;
+                GameState.Levels.start_from_middle = false;
+                GameState.Levels.start_from_flight = false;
 
-                if (check_checkpoint_type == _CPtype.middle) { _S.LVLS.start_from_middle = true; }
-                if (check_checkpoint_type == _CPtype.flight) { _S.LVLS.start_from_flight = true; }
+                if (check_checkpoint_type == _CPtype.middle) { GameState.Levels.start_from_middle = true; }
+                if (check_checkpoint_type == _CPtype.flight) { GameState.Levels.start_from_flight = true; }
 
-                _S.SL.save_start_from();
+                GameState.SaveLoad.save_start_from();
                 print(check_checkpoint_type);
 
-                _S.POOL.add_miss_point(_S.PL.HeroBikeT.position + new Vector3(0.5f, 0, -0.5f));
+                GameState.POOL.add_miss_point(GameState.Player.HeroBikeT.position + new Vector3(0.5f, 0, -0.5f));
 
-                _S.ZL.print_check_point();
+                GameState.ZoneLabels.print_check_point();
             }
         }
     }
@@ -546,19 +546,19 @@ public class player : MonoBehaviour
         }
 
         // lifeX3 is checked last, so it overrides lifeX2.
-        _S.PL.hero_max_life = 1;
-        if (upgrades.lifeX2) _S.PL.hero_max_life = 2;
-        if (upgrades.lifeX3) _S.PL.hero_max_life = 3;
+        GameState.Player.hero_max_life = 1;
+        if (upgrades.lifeX2) GameState.Player.hero_max_life = 2;
+        if (upgrades.lifeX3) GameState.Player.hero_max_life = 3;
 
         if (
-            _S.LVLS.start_with_life
-            && _S.LVLS.current_mission.GetComponent<mt04_race>() == null
-            && _S.PL.help.main_game
-            && !_S.LVLS.start_from_race
+            GameState.Levels.start_with_life
+            && GameState.Levels.current_mission.GetComponent<mt04_race>() == null
+            && GameState.Player.help.main_game
+            && !GameState.Levels.start_from_race
             )
         {
-            _S.LVLS.start_with_life = false;
-            _S.SL.save_start_from();
+            GameState.Levels.start_with_life = false;
+            GameState.SaveLoad.save_start_from();
         }
     }
     public void reset_cur_upgrades()
@@ -590,8 +590,8 @@ public class player : MonoBehaviour
             }
             if (Input.GetKeyDown(KeyCode.CapsLock) && temp_hotkeys)
             {
-                _S.PL.Hero_bike.god_culldown = 1;
-                _S.PL.Hero_bike.culldown_color = Color.white;
+                GameState.Player.Hero_bike.god_culldown = 1;
+                GameState.Player.Hero_bike.culldown_color = Color.white;
             }
             if (Hero_shield_active > 0)
             {
@@ -605,7 +605,7 @@ public class player : MonoBehaviour
                 // The shield only follows the bike while it is below y=500. A shielded
                 // crash_restart parks the bike at y=500, so the shield stays at the restart spot
                 // instead of following it up there.
-                Hero_shield.transform.position = _S.PL.HeroBikeT.position + new Vector3(0, 0.4f, 0) + _S.cam_root_s.wiev_vec * 10;
+                Hero_shield.transform.position = GameState.Player.HeroBikeT.position + new Vector3(0, 0.4f, 0) + GameState.cam_root_s.wiev_vec * 10;
             }
             // The shield spins at 100 degrees per second around y, and Repeat keeps the angle
             // within 0..360.
@@ -680,48 +680,48 @@ public class player : MonoBehaviour
             }
         }
 
-        if (Input.GetKeyDown(KeyCode.Tab) && _S.PL.temp_hotkeys && _S.PL.hero_lifes.Count < 3)
+        if (Input.GetKeyDown(KeyCode.Tab) && GameState.Player.temp_hotkeys && GameState.Player.hero_lifes.Count < 3)
         {
-            _S.POOL.add_life(_S.PL.Hero_bike.transform.position);
+            GameState.POOL.add_life(GameState.Player.Hero_bike.transform.position);
         }
 
         check_checkpoint_timer();
 
-        if (Input.GetKeyDown(KeyCode.W) && _S.PL.temp_hotkeys)
+        if (Input.GetKeyDown(KeyCode.W) && GameState.Player.temp_hotkeys)
         {
             Hero_biker.enable_gun = true;
         }
 
-        if (Input.GetKeyDown(KeyCode.LeftControl) && _S.PL.temp_hotkeys)
+        if (Input.GetKeyDown(KeyCode.LeftControl) && GameState.Player.temp_hotkeys)
         {
             Hero_bike.movement_enable = false;
         }
 
         //vertolet
-        if (_S.PL.Hero_biker)
+        if (GameState.Player.Hero_biker)
         {
-            if (_S.PL.Hero_bike.instability > 0 && !_S.PL.Hero_bike.crashed())
+            if (GameState.Player.Hero_bike.instability > 0 && !GameState.Player.Hero_bike.crashed())
             {
-                _S.POOL.helix.status = true;
-                _S.POOL.helix.gameObject.active = true;
+                GameState.POOL.helix.status = true;
+                GameState.POOL.helix.gameObject.active = true;
             }
             else
             {
-                _S.POOL.helix.status = false;
+                GameState.POOL.helix.status = false;
             }
 
-            if (_S.POOL.helix.phase > 0)
+            if (GameState.POOL.helix.phase > 0)
             {
-                _S.POOL.helix.transform.localEulerAngles = new Vector3(0, 0, Mathf.Repeat(Time.time * (-360), 360));
-                Vector2 wts = RectTransformUtility.WorldToScreenPoint(Camera.main, _S.PL.HeroBikeT.position + new Vector3(0, 0f + 1.5f + 0.1f, 0));
-                bool mask = RectTransformUtility.ScreenPointToWorldPointInRectangle(_S.POOL.addscore, wts, Camera.main, out var global_my_position);
+                GameState.POOL.helix.transform.localEulerAngles = new Vector3(0, 0, Mathf.Repeat(Time.time * (-360), 360));
+                Vector2 wts = RectTransformUtility.WorldToScreenPoint(Camera.main, GameState.Player.HeroBikeT.position + new Vector3(0, 0f + 1.5f + 0.1f, 0));
+                bool mask = RectTransformUtility.ScreenPointToWorldPointInRectangle(GameState.POOL.addscore, wts, Camera.main, out var global_my_position);
                 if (mask)
-                    _S.POOL.helix.transform.position = global_my_position;
+                    GameState.POOL.helix.transform.position = global_my_position;
             }
 
             if (temp_infinity_gun)
             {
-                _S.PL.Hero_biker.enable_gun = true;
+                GameState.Player.Hero_biker.enable_gun = true;
             }
         }
         control_bikers();
@@ -738,12 +738,12 @@ public class player : MonoBehaviour
     {
         if (hero_lifes.Count > 0)
         {
-            _S.AU.play(_S.AU.FX.hero_crash);
+            GameState.Audio.play(GameState.Audio.FX.hero_crash);
 
             Hero_biker.drop_weapon();
             // Lives are always taken from index 0, the heart closest to the hero, so the chain
             // built in control_hero_lives keeps its order.
-            _S.POOL.add_minus_heart(HeroBikeT.position);
+            GameState.POOL.add_minus_heart(HeroBikeT.position);
 
             hero_lifes[0].GetComponent<heart_life>().Kill();
             hero_lifes.RemoveAt(0);
@@ -761,7 +761,7 @@ public class player : MonoBehaviour
             if (hero_get_woman_phase < 0)
             {
                 hero_get_woman_phase = 1;
-                _S.POOL.add_hearts(HeroBikeT.position + new Vector3(0, 0.5f, 0));
+                GameState.POOL.add_hearts(HeroBikeT.position + new Vector3(0, 0.5f, 0));
             }
         }
 
@@ -777,7 +777,7 @@ public class player : MonoBehaviour
                 target_pos = new Vector3(Hero.transform.position.x, Mathf.Clamp(Hero.transform.position.y, 0, 10), Hero.transform.position.z) + new Vector3(0, 0.25f, 0);
                 if (target_pos.y > 10) { target_pos = new Vector3(target_pos.x, 0, target_pos.z); }
 
-                float spd = _S.LVLS.cur_lvl_speed * 0.5f;
+                float spd = GameState.Levels.cur_lvl_speed * 0.5f;
                 float scl = 0.8f;
 
                 int from = hero_lifes.Count;
@@ -786,7 +786,7 @@ public class player : MonoBehaviour
                 if (i != 0)
                 {
                     target_pos = hero_lifes[i - 1].transform.position;
-                    spd = _S.LVLS.cur_lvl_speed;
+                    spd = GameState.Levels.cur_lvl_speed;
                 }
 
                 bool to_ball = false;
@@ -797,7 +797,7 @@ public class player : MonoBehaviour
                     // When the hero is down and the life or dead panel is showing, and no shield
                     // is active, "from" drops below the heart count. That marks the first heart to
                     // fly to the offer spot.
-                    if ((_S.NUI.elements.life[1].status == start && Hero_shield_active <= 0) || (_S.NUI.elements.life[0].status == start && Hero_shield_active <= 0))
+                    if ((GameState.MenuUi.elements.life[1].status == start && Hero_shield_active <= 0) || (GameState.MenuUi.elements.life[0].status == start && Hero_shield_active <= 0))
                     {
                         from--;
                     }
@@ -812,16 +812,16 @@ public class player : MonoBehaviour
                         // The camera root is moved 10 units left, its position is read, and it is
                         // moved back, giving an offset point in camera space without keeping a
                         // separate transform.
-                        _S.cam_root.transform.Translate(Vector3.left * 10);
+                        GameState.cam_root.transform.Translate(Vector3.left * 10);
                         if (extra_life && !extra_life_used)
                         {
-                            target_pos = _S.cam_root_s.extralife_root.position;
+                            target_pos = GameState.cam_root_s.extralife_root.position;
                         }
                         else
                         {
-                            target_pos = new Vector3(_S.cam_root.transform.position.x, 6, _S.cam_root.transform.position.z);
+                            target_pos = new Vector3(GameState.cam_root.transform.position.x, 6, GameState.cam_root.transform.position.z);
                         }
-                        _S.cam_root.transform.Translate(Vector3.left * -10);
+                        GameState.cam_root.transform.Translate(Vector3.left * -10);
 
                         // The flying heart grows toward scale 5. player_action accepts a tap on it
                         // only after its scale passes 2.
@@ -863,37 +863,37 @@ public class player : MonoBehaviour
         }
         else
         {
-            if (temp_infinity_lifes && Hero && _S.LVLS.current_mission.GetComponent<mt00_tavern>() == null && Hero_bike.crashed() && Hero_shield_active <= 0)
+            if (temp_infinity_lifes && Hero && GameState.Levels.current_mission.GetComponent<mt00_tavern>() == null && Hero_bike.crashed() && Hero_shield_active <= 0)
             {
-                _S.POOL.add_life(Hero.transform.position);
+                GameState.POOL.add_life(Hero.transform.position);
             }
             // This offers an extra-life heart for a rewarded ad only when no heart is left, the
             // player is not in a race, the tavern or the tutorial, and the run is going well
             // enough per the checks below. The extra_life flag limits this to once until
             // no_extra_life clears it.
             if (
-                    _S.ADS.RewardedIsReady() && !temp_infinity_lifes && !extra_life
-                    && _S.PL.help.main_game
-                    && _S.LVLS.current_mission.GetComponent<mt04_race>() == null//гонка
+                    GameState.Ads.RewardedIsReady() && !temp_infinity_lifes && !extra_life
+                    && GameState.Player.help.main_game
+                    && GameState.Levels.current_mission.GetComponent<mt04_race>() == null//гонка
                     && Hero
-                    && _S.LVLS.current_mission.GetComponent<mt00_tavern>() == null
+                    && GameState.Levels.current_mission.GetComponent<mt00_tavern>() == null
                     && Hero_bike.crashed() && Hero_shield_active <= 0
-                    && _S.NUI.elements.dead[1].status == false
+                    && GameState.MenuUi.elements.dead[1].status == false
                 )
             {
                 if (
-                                _S.LVLS.current_mission.GetComponent<mt05_train>() != null
-                                || _S.LVLS.current_mission.GetComponent<mt10_flight>() != null && quavevan.decod(current_score) > 24
-                                || _S.LVLS.current_mission.GetComponent<mt09_general_skeleton>() != null
+                                GameState.Levels.current_mission.GetComponent<mt05_train>() != null
+                                || GameState.Levels.current_mission.GetComponent<mt10_flight>() != null && quavevan.decod(current_score) > 24
+                                || GameState.Levels.current_mission.GetComponent<mt09_general_skeleton>() != null
                                 || quavevan.decod(current_score) > quavevan.decod(max_score) * 0.75f
-                                || upgrades.cur_megabomb && _S.PL.Hero_biker.enable_gun
+                                || upgrades.cur_megabomb && GameState.Player.Hero_biker.enable_gun
                                 || quavevan.decod(current_score) > 20
                     )
                 {
 
                     // The offer heart spawns 100 units along z from the extra-life spot and flies
                     // in from there.
-                    _S.POOL.add_life(_S.cam_root_s.extralife_root.position + new Vector3(0, 0, 100));
+                    GameState.POOL.add_life(GameState.cam_root_s.extralife_root.position + new Vector3(0, 0, 100));
 
                     extra_life = true;
                     extra_life_used = false;
@@ -997,20 +997,20 @@ public class player : MonoBehaviour
                 if (bikers[i].crash_timer > 1.25f && old_timer <= 1.25f && hero_lifes.Count == 0)
                 {
                     if (
-                            _S.LVLS.current_mission != null && _S.LVLS.current_mission.GetComponent<mt04_race>() != null
-                            || !_S.PL.help.main_game
+                            GameState.Levels.current_mission != null && GameState.Levels.current_mission.GetComponent<mt04_race>() != null
+                            || !GameState.Player.help.main_game
                         )
                     {
                         crash_restart(Hero, false);
                     }
                     else
                     {
-                        _S.NUI.open_dead_screen();
+                        GameState.MenuUi.open_dead_screen();
                     }
                 }
                 if (bikers[i].crash_timer > 0.75f && old_timer <= 0.75f && hero_lifes.Count > 0)
                 {
-                    _S.NUI.open_life_screen();
+                    GameState.MenuUi.open_life_screen();
                 }
             }
 
@@ -1040,13 +1040,13 @@ public class player : MonoBehaviour
 
                         // Once the water border is active, riders within 1.5 units of either edge
                         // are forced back inward, and this overrides the path steering.
-                        if (_S.LVLS.water_border_phase > 0.1f)
+                        if (GameState.Levels.water_border_phase > 0.1f)
                         {
-                            if (bikers[i].GO.transform.position.z > _S.LVLS.water_border - 1.5f)
+                            if (bikers[i].GO.transform.position.z > GameState.Levels.water_border - 1.5f)
                             {
                                 b3.movement_angle = 45;
                             }
-                            if (bikers[i].GO.transform.position.z < -_S.LVLS.water_border + 1.5f)
+                            if (bikers[i].GO.transform.position.z < -GameState.Levels.water_border + 1.5f)
                             {
                                 b3.movement_angle = -45;
                             }
@@ -1056,11 +1056,11 @@ public class player : MonoBehaviour
                         {
                             if (b3.instability > 0)
                             {
-                                _S.AU.play_rnd(_S.AU.BIKE.oil);
+                                GameState.Audio.play_rnd(GameState.Audio.BIKE.oil);
                             }
                             else
                             {
-                                _S.AU.play_rnd(_S.AU.BIKE.turn_moto);
+                                GameState.Audio.play_rnd(GameState.Audio.BIKE.turn_moto);
                             }
                         }
                     }
@@ -1083,11 +1083,11 @@ public class player : MonoBehaviour
     {
         if (Hero)
         {
-            if (Input.GetKeyDown("up") && _S.PL.temp_hotkeys)
+            if (Input.GetKeyDown("up") && GameState.Player.temp_hotkeys)
             {
                 Hero_bike.speed_UP = 1;
             }
-            if (Input.GetKeyDown("down") && _S.PL.temp_hotkeys)
+            if (Input.GetKeyDown("down") && GameState.Player.temp_hotkeys)
             {
                 Hero_bike.speed_UP = -1;
             }
@@ -1111,13 +1111,13 @@ public class player : MonoBehaviour
     {
         checkpoint_zone = current_zone;
         checkpoint_zone_part = current_zone_part;
-        _S.SL.save_checkpoint();
+        GameState.SaveLoad.save_checkpoint();
     }
     public void leave_tavern_go()
     {
-        if (!_S.LVLS.start_from_race || !_S.PL.help.main_game)//в гонке не откатывается
+        if (!GameState.Levels.start_from_race || !GameState.Player.help.main_game)//в гонке не откатывается
         {
-            _S.NUI.open_game();
+            GameState.MenuUi.open_game();
         }
 
         // The stats are stored encoded, so zero is written through quavevan.cod as well.
@@ -1126,22 +1126,22 @@ public class player : MonoBehaviour
         cur_stat.bad = quavevan.cod(0);
         cur_stat.good = quavevan.cod(0);
 
-        _S.LVLS.first_GR = true;
+        GameState.Levels.first_GR = true;
 
-        if (!_S.LVLS.start_from_race || !_S.PL.help.main_game)
+        if (!GameState.Levels.start_from_race || !GameState.Player.help.main_game)
         {
         }
         else
         {
-            _S.AU.play_rnd(_S.AU.BIKE.speed_up);
+            GameState.Audio.play_rnd(GameState.Audio.BIKE.speed_up);
         }
 
-        _S.LVLS.meteor_wait_timer = Random.Range(10f, 20f);
-        _S.LVLS.meteor_attak_timer = Random.Range(2f, 10f);
+        GameState.Levels.meteor_wait_timer = Random.Range(10f, 20f);
+        GameState.Levels.meteor_attak_timer = Random.Range(2f, 10f);
 
         set_upgrades();
 
-        _S.LVLS.cur_finished_mission_count = 0;
+        GameState.Levels.cur_finished_mission_count = 0;
 
         start_zone = checkpoint_zone;
         start_zone_part = checkpoint_zone_part;
@@ -1150,26 +1150,26 @@ public class player : MonoBehaviour
 
         // Without the roulette upgrade, a saved wheel-of-fortune start is cleared so it cannot
         // trigger later.
-        if (!_S.PL.upgrades.roulette)
+        if (!GameState.Player.upgrades.roulette)
         {
-            _S.LVLS.start_from_wheel_of_fortune = false;
-            _S.SL.save_start_from();
+            GameState.Levels.start_from_wheel_of_fortune = false;
+            GameState.SaveLoad.save_start_from();
         }
 
-        if (!_S.LVLS.start_from_race || !_S.PL.help.main_game)
+        if (!GameState.Levels.start_from_race || !GameState.Player.help.main_game)
         {
-            if (_S.PL.upgrades.roulette && _S.LVLS.start_from_wheel_of_fortune && _S.PL.help.main_game)//wof
+            if (GameState.Player.upgrades.roulette && GameState.Levels.start_from_wheel_of_fortune && GameState.Player.help.main_game)//wof
             {
-                _S.ZL.hide_panel();
+                GameState.ZoneLabels.hide_panel();
 
-                _S.NUI.open_elements(_S.NUI.elements.wheel_of_fortune);
-                _S.POOL.hide_maincontrol();
+                GameState.MenuUi.open_elements(GameState.MenuUi.elements.wheel_of_fortune);
+                GameState.POOL.hide_maincontrol();
 
                 controlable = false;
             }
             else
             {
-                _S.PC.prepare_shot("on_start");
+                GameState.PhotoCam.prepare_shot("on_start");
 
                 Hero_bike.movement_enable = true;
                 Hero_bike.movement_angle = -45;
@@ -1178,11 +1178,11 @@ public class player : MonoBehaviour
 
                 controlable = true;
 
-                _S.cam_root_s.look_at = my_camera._look_at.Hero;
+                GameState.cam_root_s.look_at = my_camera._look_at.Hero;
 
-                _S.LVLS.next_mission(false);
+                GameState.Levels.next_mission(false);
 
-                _S.LVLS.airbox("reset");
+                GameState.Levels.airbox("reset");
             }
         }
         else
@@ -1190,75 +1190,75 @@ public class player : MonoBehaviour
             // Race starts leave control off, and the race mission takes over from here.
             controlable = false;
 
-            _S.LVLS.next_mission(false);
+            GameState.Levels.next_mission(false);
         }
-        if (_S.LVLS.start_from_race)
+        if (GameState.Levels.start_from_race)
         {
-            _S.NUI.elements_close_all();
+            GameState.MenuUi.elements_close_all();
         }
         Hero_biker.biker_do = biker._biker_do.ride_bike;
     }
     public void leave_tavern()
     {
-        _S.ZP.set_zp();
+        GameState.ZoneProgress.set_zp();
 
-        _S.NUI.clear_plane_girl();
+        GameState.MenuUi.clear_plane_girl();
 
         new_skins_enable = false;
 
-        if (_S.LVLS.start_from_race && _S.PL.help.main_game)
+        if (GameState.Levels.start_from_race && GameState.Player.help.main_game)
         {
-            _S.ZL.hide_panel();
+            GameState.ZoneLabels.hide_panel();
         }
 
         leave_tavern_go();
     }
     public void no_extra_life()
     {
-        _S.NUI.clear_plane_girl();
+        GameState.MenuUi.clear_plane_girl();
         extra_life = false;
         extra_life_used = false;
         destroy_life();
 
-        _S.NUI.open_dead_screen();
+        GameState.MenuUi.open_dead_screen();
     }
     public void add_extra_life()
     {
-        _S.ANAL.ad_rewarded("extralife");
-        _S.NUI.time_scale = 1;
+        GameState.ANAL.ad_rewarded("extralife");
+        GameState.MenuUi.time_scale = 1;
 
         // The offer heart is consumed here before the restart. The gun state saved at the crash is
         // then restored.
         hero_lifes[0].GetComponent<heart_life>().Kill();
         hero_lifes.RemoveAt(0);
 
-        _S.NUI.open_game();
+        GameState.MenuUi.open_game();
         crash_restart(Hero, false);
 
-        _S.NUI.clear_plane_girl();
+        GameState.MenuUi.clear_plane_girl();
 
-        _S.PL.Hero_biker.enable_gun = _S.PL.Hero_biker.old_enable_gun;
+        GameState.Player.Hero_biker.enable_gun = GameState.Player.Hero_biker.old_enable_gun;
 
         extra_life_used = true;
 
-        _S.AU.play_speed(_S.AU.SPECIAL.take_airbox, 1.5f);
+        GameState.Audio.play_speed(GameState.Audio.SPECIAL.take_airbox, 1.5f);
     }
     public void restart_race4ad()
     {
-        _S.ANAL.ad_rewarded("restart_race");
-        _S.LVLS.start_from_race = true;
-        _S.SL.save_start_from();
+        GameState.ANAL.ad_rewarded("restart_race");
+        GameState.Levels.start_from_race = true;
+        GameState.SaveLoad.save_start_from();
 
-        _S.PL.press_this();
+        GameState.Player.press_this();
     }
 
     public void player_action()
     {
-        if (Hero && controlable && !_S.NUI.pause)
+        if (Hero && controlable && !GameState.MenuUi.pause)
         {
             if (boom_arrow.active == false && shot_target.gameObject.active == false)
             {
-                if (Hero_biker.biker_do == biker._biker_do.free)
+                if (Hero_biker.biker_do == biker._biker_do.stay)
                 {
                     Hero_biker.biker_do = biker._biker_do.ride_bike;
                 }
@@ -1277,13 +1277,13 @@ public class player : MonoBehaviour
                         if (!wal)
                         {
 
-                            if (_S.PL.Hero_bike.instability > 0)
+                            if (GameState.Player.Hero_bike.instability > 0)
                             {
-                                _S.AU.play_rnd(_S.AU.BIKE.oil);
+                                GameState.Audio.play_rnd(GameState.Audio.BIKE.oil);
                             }
                             else
                             {
-                                _S.AU.play_rnd(_S.AU.BIKE.turn_moto);
+                                GameState.Audio.play_rnd(GameState.Audio.BIKE.turn_moto);
                             }
 
                             Hero_bike.set_autodrift(false);
@@ -1315,18 +1315,18 @@ public class player : MonoBehaviour
                         // A heart can be tapped to revive only after it has grown past scale 2 on
                         // its way to the offer spot, and only while the life panel is open and the
                         // dead panel is not.
-                        if (scl.x > 2 && _S.NUI.elements.dead[1].status == false && _S.NUI.elements.life[0].status == true)
+                        if (scl.x > 2 && GameState.MenuUi.elements.dead[1].status == false && GameState.MenuUi.elements.life[0].status == true)
                         {
-                            _S.NUI.time_scale = 1;
-                            _S.AU.play_speed(_S.AU.SPECIAL.take_airbox, 1.5f);
+                            GameState.MenuUi.time_scale = 1;
+                            GameState.Audio.play_speed(GameState.Audio.SPECIAL.take_airbox, 1.5f);
 
                             hero_lifes[0].GetComponent<heart_life>().Kill();
                             hero_lifes.RemoveAt(0);
 
-                            _S.NUI.open_game();
+                            GameState.MenuUi.open_game();
                             crash_restart(Hero, false);
 
-                            _S.NUI.clear_plane_girl();
+                            GameState.MenuUi.clear_plane_girl();
                         }
                     }
                 }
@@ -1365,7 +1365,7 @@ public class player : MonoBehaviour
             Hero = null;
         }
 
-        _S.LVLS.check_hero();
+        GameState.Levels.check_hero();
     }
     public void crash_restart(GameObject _biker, bool shield_on)
     {
@@ -1391,7 +1391,7 @@ public class player : MonoBehaviour
             Transform LParasuit = Hero.transform.Find("parasuit(Clone)");
             if (LParasuit) Destroy(LParasuit.gameObject);
 
-            pos_x = _S.cam_root.transform.position.x;
+            pos_x = GameState.cam_root.transform.position.x;
         }
 
         Vector3 pos = new Vector3();
@@ -1401,9 +1401,9 @@ public class player : MonoBehaviour
         // trick save point, nearby turn pointer, race end, then the last trick.
         bool today_is_mission3 = false;
         if (
-            _S.LVLS.current_mission != null && _S.LVLS.current_mission.GetComponent<mt09_general_skeleton>() != null && !today_is_mission3)
+            GameState.Levels.current_mission != null && GameState.Levels.current_mission.GetComponent<mt09_general_skeleton>() != null && !today_is_mission3)
         {
-            float boss_x = _S.POOL.general.transform.position.x;
+            float boss_x = GameState.POOL.general.transform.position.x;
             // A rider who crashed between 10 units before and 7 units past the boss is moved to 7
             // units past it. For example, with the boss at x=100, pos_x=95 becomes 107.
             if (pos_x > boss_x - 10 && pos_x < boss_x + 7)
@@ -1412,27 +1412,27 @@ public class player : MonoBehaviour
             }
             today_is_mission3 = true;
             pos = quavevan.way_V3_by_X(pos_x + 2);
-            if (_S.POOL.general.sword.transform.position.y < 50)
+            if (GameState.POOL.general.sword.transform.position.y < 50)
             {
                 // The clamp of -z*1000 comes out as -1 or +1 for any sword z further than 0.001
                 // from the centre line. The rider is then placed 2.5 units away from the sword on
                 // its far side: for a sword at z=0.6, the rider goes to z=0.6-2.5=-1.9.
-                pos = new Vector3(pos.x, pos.y, _S.POOL.general.sword.transform.position.z + Mathf.Clamp(-_S.POOL.general.sword.transform.position.z * 1000, -1, 1) * 2.5f);
+                pos = new Vector3(pos.x, pos.y, GameState.POOL.general.sword.transform.position.z + Mathf.Clamp(-GameState.POOL.general.sword.transform.position.z * 1000, -1, 1) * 2.5f);
             }
         }
         bool plane_landing = false;
         if (
-            _S.LVLS.current_mission != null && _S.LVLS.current_mission.GetComponent<mt10_flight>() != null && !today_is_mission3
-            && _S.LVLS.current_mission.GetComponent<mt10_flight>().change_zone_progress == 1
+            GameState.Levels.current_mission != null && GameState.Levels.current_mission.GetComponent<mt10_flight>() != null && !today_is_mission3
+            && GameState.Levels.current_mission.GetComponent<mt10_flight>().change_zone_progress == 1
             )
         {
-            pos = _S.POOL.flight_mission_angar.transform.position;
+            pos = GameState.POOL.flight_mission_angar.transform.position;
             plane_landing = true;
             today_is_mission3 = true;
         }
-        if (_S.LVLS.current_mission != null && _S.LVLS.current_mission.GetComponent<mt03_trick>() != null && !today_is_mission3)
+        if (GameState.Levels.current_mission != null && GameState.Levels.current_mission.GetComponent<mt03_trick>() != null && !today_is_mission3)
         {
-            mt03_trick MT03 = _S.LVLS.current_mission.GetComponent<mt03_trick>();
+            mt03_trick MT03 = GameState.Levels.current_mission.GetComponent<mt03_trick>();
             if (MT03.save_x > 1)
             {
                 pos = new Vector3(MT03.save_x, 0, 0);
@@ -1472,9 +1472,9 @@ public class player : MonoBehaviour
             }
         }
 
-        if (_S.LVLS.current_mission != null && !today_is_mission3)
+        if (GameState.Levels.current_mission != null && !today_is_mission3)
         {
-            mt04_race MT04 = _S.LVLS.current_mission.GetComponent<mt04_race>();
+            mt04_race MT04 = GameState.Levels.current_mission.GetComponent<mt04_race>();
             // In a race, the respawn point is kept at least 4 units before the last ground piece,
             // so the rider is never placed past the end of the track.
             if (MT04 != null && pos_x > MT04.last_ground_X - 4)
@@ -1484,9 +1484,9 @@ public class player : MonoBehaviour
             }
         }
 
-        if (_S.LVLS.last_mission != null && _S.LVLS.last_mission.GetComponent<mt03_trick>() != null && !today_is_mission3)
+        if (GameState.Levels.last_mission != null && GameState.Levels.last_mission.GetComponent<mt03_trick>() != null && !today_is_mission3)
         {
-            mt03_trick MT03 = _S.LVLS.last_mission.GetComponent<mt03_trick>();
+            mt03_trick MT03 = GameState.Levels.last_mission.GetComponent<mt03_trick>();
             if (MT03.save_x > 1 && pos.x < MT03.save_x)
             {
                 pos = quavevan.way_V3_by_X(MT03.save_x);
@@ -1512,9 +1512,9 @@ public class player : MonoBehaviour
         else if (shield_on)
         {
             b_bike.transform.position = new Vector3(pos.x, 500, pos.z);
-            _S.POOL.shield_restart.active = false;
-            _S.POOL.shield_restart.transform.position = new Vector3(pos.x, 0, pos.z);
-            _S.POOL.shield_restart.active = true;
+            GameState.POOL.shield_restart.active = false;
+            GameState.POOL.shield_restart.transform.position = new Vector3(pos.x, 0, pos.z);
+            GameState.POOL.shield_restart.active = true;
         }
         else if (!plane_landing)
         {
@@ -1525,7 +1525,7 @@ public class player : MonoBehaviour
             b_bike.transform.position = new Vector3(pos.x, 0, pos.z);
         }
 
-        b_bike.transform.localScale = new Vector3(_S.PL.bikers_scale, _S.PL.bikers_scale, _S.PL.bikers_scale) * b_biker.b_scale;
+        b_bike.transform.localScale = new Vector3(GameState.Player.bikers_scale, GameState.Player.bikers_scale, GameState.Player.bikers_scale) * b_biker.b_scale;
 
 
 
@@ -1555,7 +1555,7 @@ public class player : MonoBehaviour
 
         if (b_bike.parachute != null)
         {
-            _S.POOL.clear_parasuit(b_bike.parachute);
+            GameState.POOL.clear_parasuit(b_bike.parachute);
             b_bike.parachute = null;
         }
         // A parachute is attached only when the bike drops from height, so not for a shielded
@@ -1563,12 +1563,12 @@ public class player : MonoBehaviour
         // never left behind.
         if (!shield_on && b_bike.Ttype != bike._Ttype.air)
         {
-            b_bike.parachute = _S.POOL.get_parasuit();
+            b_bike.parachute = GameState.POOL.get_parasuit();
             b_bike.parachute.transform.position = b_bike.transform.position;
             b_bike.parachute.transform.parent = b_bike.transform;
             b_bike.parachute.transform.localPosition -= new Vector3(0.25f, 0, 0);
 
-            if (_biker == Hero) { _S.POOL.add_plane_shadow(new Vector3(HeroBikeT.position.x, 0, HeroBikeT.position.z), Random.Range(0, 360)); }
+            if (_biker == Hero) { GameState.POOL.add_plane_shadow(new Vector3(HeroBikeT.position.x, 0, HeroBikeT.position.z), Random.Range(0, 360)); }
         }
 
         b_bike.transform.eulerAngles = new Vector3(0f, b_bike.cur_movement_angle, 0f);
@@ -1590,16 +1590,16 @@ public class player : MonoBehaviour
         }
 
         //возврат в лаву
-        if (_S.LVLS.current_mission != null && _S.LVLS.current_mission.GetComponent<mt07_lava>())
+        if (GameState.Levels.current_mission != null && GameState.Levels.current_mission.GetComponent<mt07_lava>())
         {
-            mt07_lava L07 = _S.LVLS.current_mission.GetComponent<mt07_lava>();
+            mt07_lava L07 = GameState.Levels.current_mission.GetComponent<mt07_lava>();
 
             // If the lava section has not ended, the lava timer, depth and start point are reset
             // relative to the respawn x. If it has ended, the game moves straight on to the next
             // mission.
             if (!L07.lava_end)
             {
-                _S.AU.play(_S.AU.LAVA.start);
+                GameState.Audio.play(GameState.Audio.LAVA.start);
                 L07.ASLavaLoop.volume = 0;
                 L07.to_hero_depth = 0;
                 L07.reset_delta();
@@ -1607,15 +1607,15 @@ public class player : MonoBehaviour
 
                 L07.X_start = pos.x + 2;
 
-                _S.POOL.lava_mission_lavaGO.transform.position = new Vector3(-50f, 0, 0);
+                GameState.POOL.lava_mission_lavaGO.transform.position = new Vector3(-50f, 0, 0);
 
-                _S.POOL.clear_short_boost("near_hero");
+                GameState.POOL.clear_short_boost("near_hero");
 
-                _S.POOL.hide_all_bomb_drop_place();
+                GameState.POOL.hide_all_bomb_drop_place();
             }
             else
             {
-                _S.LVLS.next_mission(false);
+                GameState.Levels.next_mission(false);
             }
         }
 
@@ -1626,16 +1626,16 @@ public class player : MonoBehaviour
         // Starts at -1 so that one unlocked skin maps to index 0. For example, 3 unlocked skins
         // give 2, and the result is capped at the last heroism entry.
         int ret = -1;
-        foreach (player._skin a in _S.PL.skins_SHOP)
+        foreach (player._skin a in GameState.Player.skins_SHOP)
         {
             if (a.status)
             {
                 ret++;
             }
         }
-        if (ret > _S.PL.heroism.Count - 1)
+        if (ret > GameState.Player.heroism.Count - 1)
         {
-            ret = _S.PL.heroism.Count - 1;
+            ret = GameState.Player.heroism.Count - 1;
         }
         return ret;
     }
@@ -1643,22 +1643,22 @@ public class player : MonoBehaviour
     public void get_race_opponent()
     {
         List<player._skin> a = new List<player._skin>();
-        foreach (player._skin B in _S.PL.skins_SHOP)
+        foreach (player._skin B in GameState.Player.skins_SHOP)
         {
-            if (!B.status && B.crowns <= quavevan.decod(_S.PL.crown_count))
+            if (!B.status && B.crowns <= quavevan.decod(GameState.Player.crown_count))
             {
                 a.Add(B);
             }
         }
-        _S.LVLS.start_from_race_npc = 0;
+        GameState.Levels.start_from_race_npc = 0;
         if (a.Count > 0)
         {
             // This stores an index into skins_SHOP. If no affordable locked skin exists, it stays
             // 0.
-            _S.LVLS.start_from_race_npc = _S.PL.skins_SHOP.IndexOf(a[Random.Range(0, a.Count)]);
+            GameState.Levels.start_from_race_npc = GameState.Player.skins_SHOP.IndexOf(a[Random.Range(0, a.Count)]);
         }
 
-        _S.SL.save_opponent();
+        GameState.SaveLoad.save_opponent();
     }
 
 
@@ -1668,29 +1668,29 @@ public class player : MonoBehaviour
     /// </summary>
     public void mute_game()
     {
-        _S.PL.enable_sound = false;
-        _S.PL.enable_music = false;
+        GameState.Player.enable_sound = false;
+        GameState.Player.enable_music = false;
         if (enable_music)
         {
-            _S.AU.MUSIC.musicSource.mute = false;
+            GameState.Audio.MUSIC.musicSource.mute = false;
         }
         else
         {
-            _S.AU.MUSIC.musicSource.mute = true;
+            GameState.Audio.MUSIC.musicSource.mute = true;
         }
     }
     public void unmute_game()
     {
 
-        _S.PL.enable_sound = _S.SL.load_bool("enable_sound");
-        _S.PL.enable_music = _S.SL.load_bool("enable_music");
+        GameState.Player.enable_sound = GameState.SaveLoad.load_bool("enable_sound");
+        GameState.Player.enable_music = GameState.SaveLoad.load_bool("enable_music");
         if (enable_music)
         {
-            _S.AU.MUSIC.musicSource.mute = false;
+            GameState.Audio.MUSIC.musicSource.mute = false;
         }
         else
         {
-            _S.AU.MUSIC.musicSource.mute = true;
+            GameState.Audio.MUSIC.musicSource.mute = true;
         }
     }
     public enum weapon_type { pistol, uzi, shotgun, bomb }

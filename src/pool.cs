@@ -230,8 +230,8 @@ public class pool : MonoBehaviour
 
 
         // Resets any pending shot delay so a new run can fire immediately.
-        if(_S.PC)
-        _S.PC.shot_delay = 0;
+        if(GameState.PhotoCam)
+        GameState.PhotoCam.shot_delay = 0;
 
         foreach(_obstacles O in obstacles)
         {
@@ -328,7 +328,7 @@ public class pool : MonoBehaviour
             {
                Vector3 pos = G.transform.position;
 
-                if (Mathf.Abs(pos.x - _S.cam_root.transform.position.x) < 10)
+                if (Mathf.Abs(pos.x - GameState.cam_root.transform.position.x) < 10)
                     continue;
             }
 
@@ -429,7 +429,7 @@ public class pool : MonoBehaviour
 
         S_place.gameObject.SetActive(false);
 
-        _S.POOL.hide_maincontrol();
+        GameState.POOL.hide_maincontrol();
 
         GunTrail.active = false;
 
@@ -452,7 +452,7 @@ public class pool : MonoBehaviour
 
         ene_plane.SetActive(false);
 
-        _S.PL.shot_target.gameObject.SetActive(false);
+        GameState.Player.shot_target.gameObject.SetActive(false);
 
         race_mission_flag.SetActive(false);
 
@@ -528,7 +528,7 @@ public class pool : MonoBehaviour
 
     public void hide_maincontrol()
     {
-        _S.POOL.help_maincontrol.SetActive( false );
+        GameState.POOL.help_maincontrol.SetActive( false );
     }
 
     public AudioSource GetAudioSource()
@@ -544,7 +544,7 @@ public class pool : MonoBehaviour
 
     public void add_skeleton_bones(Vector3 pos, int rate)
     {
-        _S.AU.play_rnd(_S.AU.SPECIAL.kill_skelet_combo);
+        GameState.Audio.play_rnd(GameState.Audio.SPECIAL.kill_skelet_combo);
 
         skeleton_bones.transform.position = pos;
         skeleton_bones.Emit(rate);
@@ -609,7 +609,7 @@ public class pool : MonoBehaviour
 
     public void add_obstacle(Vector3 pos)
     {
-        foreach (GameObject GO in obstacles[_S.LVLS.cur_zone_Ground_Mat].GO)
+        foreach (GameObject GO in obstacles[GameState.Levels.cur_zone_Ground_Mat].GO)
         {            
             if (!GO.activeSelf)
             {
@@ -626,7 +626,7 @@ public class pool : MonoBehaviour
 
     public void add_kiwi_rockets(Vector3 pos)
     {
-        _S.AU.play_rnd( _S.AU.SPECIAL.meteor_falling );
+        GameState.Audio.play_rnd( GameState.Audio.SPECIAL.meteor_falling );
 
         kiwi_rockets.transform.position = pos + new Vector3(15, 21, 15);
         kiwi_rockets.transform.eulerAngles = new Vector3(45, 225, 0) + new Vector3(0, Random.Range(-20f, 20f), 0);
@@ -638,7 +638,7 @@ public class pool : MonoBehaviour
 
     public void add_meteor(Vector3 pos)
     {
-        _S.AU.play_rnd(_S.AU.SPECIAL.meteor_falling);
+        GameState.Audio.play_rnd(GameState.Audio.SPECIAL.meteor_falling);
 
         meteors.transform.position =  pos + new Vector3(0,30,0);
         meteors.Emit(1);
@@ -646,7 +646,7 @@ public class pool : MonoBehaviour
         meteors.gameObject.SetActive(true);
         
 
-        meteors_target.transform.position =  pos + (_S.cam_root_s.wiev_vec) * 5;
+        meteors_target.transform.position =  pos + (GameState.cam_root_s.wiev_vec) * 5;
         meteors_target.Emit(1);
 
         meteors_target.gameObject.SetActive(true);
@@ -665,15 +665,15 @@ public class pool : MonoBehaviour
     {
         // A dropped passenger always counts as a bad stat. In the flight mission it is also
         // tallied on that mission.
-        _S.PL.cur_stat.bad++;
+        GameState.Player.cur_stat.bad++;
 
         falling_woman.transform.position =  pos;
         falling_woman.gameObject.SetActive(true);
         falling_woman.Emit(1);
 
-        if (_S.LVLS.current_mission && _S.LVLS.current_mission.GetComponent<mt10_flight>())
+        if (GameState.Levels.current_mission && GameState.Levels.current_mission.GetComponent<mt10_flight>())
         {
-            _S.LVLS.current_mission.GetComponent<mt10_flight>().girl_dropped++;
+            GameState.Levels.current_mission.GetComponent<mt10_flight>().girl_dropped++;
         }
     }
 
@@ -711,7 +711,7 @@ public class pool : MonoBehaviour
 
                 Vector3 pos = SU.transform.position;
 
-                if (pos.x - 15 < _S.PL.HeroBikeT.position.x)
+                if (pos.x - 15 < GameState.Player.HeroBikeT.position.x)
                     SU.gameObject.SetActive(false);
 
             }
@@ -781,9 +781,9 @@ public class pool : MonoBehaviour
             minus_heart.gameObject.SetActive(true);
         }
 
-        minus_heart.transform.position = pos + _S.cam_root_s.wiev_vec * 25;
+        minus_heart.transform.position = pos + GameState.cam_root_s.wiev_vec * 25;
         // Particle rotations are in radians, hence the degree conversion.
-        minus_heart.startRotation3D = new Vector3(0, _S.cam_root_s.camera_ang * Mathf.Deg2Rad, -(35* Mathf.Deg2Rad));
+        minus_heart.startRotation3D = new Vector3(0, GameState.cam_root_s.camera_ang * Mathf.Deg2Rad, -(35* Mathf.Deg2Rad));
         minus_heart.Emit(1);
     }
 
@@ -792,8 +792,8 @@ public class pool : MonoBehaviour
 
         if (!plane_shadow.activeSelf)
         {
-            _S.AU.play_rnd( _S.AU.GIRL_PLANE.plane );
-            plane_shadow.transform.position = pos + _S.cam_root_s.wiev_vec * 50;
+            GameState.Audio.play_rnd( GameState.Audio.GIRL_PLANE.plane );
+            plane_shadow.transform.position = pos + GameState.cam_root_s.wiev_vec * 50;
             plane_shadow.transform.eulerAngles = new Vector3(0, ang, 0);
             plane_shadow.SetActive(true);
         }
@@ -805,7 +805,7 @@ public class pool : MonoBehaviour
 
     public void build_takeoff_ground()
     {
-        Vector3 pos = new Vector3(_S.LVLS.ground_build_x - 3, 0.125f, 0);
+        Vector3 pos = new Vector3(GameState.Levels.ground_build_x - 3, 0.125f, 0);
 
         flight_mission_angar.transform.eulerAngles = new Vector3(0, 0, 0);
 
@@ -817,12 +817,12 @@ public class pool : MonoBehaviour
 
         flight_mission_angar.reset_angar(bike._Ttype.air);
 
-        flight_mission_angar.reflect.position = pos - _S.cam_root_s.wiev_vec * 120;
+        flight_mission_angar.reflect.position = pos - GameState.cam_root_s.wiev_vec * 120;
     }
 
     public void build_angar_start()
     {
-        Vector3 pos = new Vector3(_S.LVLS.ground_build_x - 4.5f, 0.125f, 0);
+        Vector3 pos = new Vector3(GameState.Levels.ground_build_x - 4.5f, 0.125f, 0);
 
         flight_mission_angar.transform.eulerAngles = new Vector3(0, 180, 0);
 
@@ -834,7 +834,7 @@ public class pool : MonoBehaviour
 
         flight_mission_angar.GetComponent<angar>().decor = true;
 
-        flight_mission_angar.reflect.position = pos - _S.cam_root_s.wiev_vec * 120;
+        flight_mission_angar.reflect.position = pos - GameState.cam_root_s.wiev_vec * 120;
     }
 
 
@@ -842,7 +842,7 @@ public class pool : MonoBehaviour
     {
         // Integer Range excludes 3, so the landing z is -2..2.
         int y = Random.Range(-2, 3);
-        Vector3 pos = new Vector3(_S.LVLS.ground_build_x - 13, 0.125f, y);
+        Vector3 pos = new Vector3(GameState.Levels.ground_build_x - 13, 0.125f, y);
 
         flight_mission_angar.transform.eulerAngles = new Vector3(0, 180, 0);
 
@@ -851,16 +851,16 @@ public class pool : MonoBehaviour
         flight_mission_angar.gameObject.SetActive(true);
 
         flight_mission_angar.transform.position = pos;
-        if(_S.LVLS.cur_zone_type == levels.zones_types.river)
+        if(GameState.Levels.cur_zone_type == levels.zones_types.river)
             flight_mission_angar.reset_angar(bike._Ttype.water);
         else
             flight_mission_angar.reset_angar(bike._Ttype.ground);
 
-        flight_mission_angar.reflect.position = pos - _S.cam_root_s.wiev_vec * 120;
+        flight_mission_angar.reflect.position = pos - GameState.cam_root_s.wiev_vec * 120;
 
         // Two speed-up pads are placed 12.5 and 20 units past the landing hangar.
-        _S.POOL.add_short_boost(new Vector3(pos.x + 12.5f, 0, Random.Range(-3f, 3f)), false);
-        _S.POOL.add_short_boost(new Vector3(pos.x + 20   , 0, Random.Range(-3f, 3f)), false);
+        GameState.POOL.add_short_boost(new Vector3(pos.x + 12.5f, 0, Random.Range(-3f, 3f)), false);
+        GameState.POOL.add_short_boost(new Vector3(pos.x + 20   , 0, Random.Range(-3f, 3f)), false);
     }
 
     public void add_fire_sphere(Vector3 pos)
@@ -894,7 +894,7 @@ public class pool : MonoBehaviour
         train_bullet_holes[cur_tbh].transform.position = pos;
 
         // The dirt burst takes the color of the current zone's ground.
-        train_bullet_holes[cur_tbh].parts[0].startColor = _S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].dirt_color;
+        train_bullet_holes[cur_tbh].parts[0].startColor = GameState.Levels.zone_theme[GameState.Levels.cur_zone_Ground_Mat].dirt_color;
         train_bullet_holes[cur_tbh].parts[0].Emit(5);
         train_bullet_holes[cur_tbh].parts[1].Emit(1);
         train_bullet_holes[cur_tbh].parts[2].Emit(1);
@@ -902,29 +902,29 @@ public class pool : MonoBehaviour
         train_bullet_holes[cur_tbh].parts[4].Emit(1);
 
         // The hero is hurt only within 0.5 units, when not in god mode and not already crashed.
-        if (_S.PL.Hero && !_S.PL.Hero_bike.god)
+        if (GameState.Player.Hero && !GameState.Player.Hero_bike.god)
         {
-            if ((_S.PL.Hero.transform.position - pos).magnitude < 0.5f && !_S.PL.Hero_bike.crashed())
+            if ((GameState.Player.Hero.transform.position - pos).magnitude < 0.5f && !GameState.Player.Hero_bike.crashed())
             {
                 // A hit costs a life only when no cooldown runs. During a cooldown it is clamped
                 // to 0.3..1, so a hit can shorten but not lengthen it. With no lives and no
                 // cooldown, the bike crashes.
-                if (_S.PL.hero_lifes.Count > 0 || _S.PL.Hero_bike.god_culldown > 0)
+                if (GameState.Player.hero_lifes.Count > 0 || GameState.Player.Hero_bike.god_culldown > 0)
                 {
-                    if (_S.PL.Hero_bike.god_culldown <= 0)
-                        _S.PL.destroy_life();
+                    if (GameState.Player.Hero_bike.god_culldown <= 0)
+                        GameState.Player.destroy_life();
 
-                    if (_S.PL.Hero_bike.god_culldown > 0)
-                        _S.PL.Hero_bike.god_culldown = Mathf.Clamp(_S.PL.Hero_bike.god_culldown, 0.3f, 1);
+                    if (GameState.Player.Hero_bike.god_culldown > 0)
+                        GameState.Player.Hero_bike.god_culldown = Mathf.Clamp(GameState.Player.Hero_bike.god_culldown, 0.3f, 1);
                     else
-                        _S.PL.Hero_bike.god_culldown = 1;
+                        GameState.Player.Hero_bike.god_culldown = 1;
                 }
                 else
                 {
-                    _S.PL.Hero_bike.crash(_S.PL.Hero_bike.bike_velocity);
+                    GameState.Player.Hero_bike.crash(GameState.Player.Hero_bike.bike_velocity);
                 }
 
-                _S.POOL.add_hit_obstacle(pos);
+                GameState.POOL.add_hit_obstacle(pos);
             }
         }
     }
@@ -946,7 +946,7 @@ public class pool : MonoBehaviour
 
         // Child 0 is mirrored below ground (y negated) and moved back along the view vector, which
         // differs from the x150 variant.
-        tramplins_x100[cur_trump_x100].transform.GetChild(0).position = new Vector3( pos.x, -pos.y, pos.z ) - _S.cam_root_s.wiev_vec * 12;
+        tramplins_x100[cur_trump_x100].transform.GetChild(0).position = new Vector3( pos.x, -pos.y, pos.z ) - GameState.cam_root_s.wiev_vec * 12;
 
 
         return tramplins_x100[cur_trump_x100];
@@ -966,7 +966,7 @@ public class pool : MonoBehaviour
         tramplins_x150[cur_trump_x150].transform.position = pos;
         tramplins_x150[cur_trump_x150].transform.eulerAngles = new Vector3(0, ang, 0);
 
-        tramplins_x150[cur_trump_x150].transform.GetChild(0).position = pos - _S.cam_root_s.wiev_vec * 12;
+        tramplins_x150[cur_trump_x150].transform.GetChild(0).position = pos - GameState.cam_root_s.wiev_vec * 12;
 
         return tramplins_x150[cur_trump_x150];
     }
@@ -979,7 +979,7 @@ public class pool : MonoBehaviour
             cur_hitObst = 0;
         }
 
-        hit_obstacles[cur_hitObst].transform.position = pos + _S.cam_root_s.wiev_vec * 20;
+        hit_obstacles[cur_hitObst].transform.position = pos + GameState.cam_root_s.wiev_vec * 20;
         hit_obstacles[cur_hitObst].SetActive(false);
         hit_obstacles[cur_hitObst].SetActive(true);
 
@@ -989,7 +989,7 @@ public class pool : MonoBehaviour
     public void add_bang_decor( Vector3 pos )
     {
         // Walls within 3 units of the blast wake their crash script.
-        _S.POOL.crash_walls_point(pos, 3);
+        GameState.POOL.crash_walls_point(pos, 3);
 
         bang_decor.b_go.position = pos;
         bang_decor.light.Emit(2);
@@ -997,7 +997,7 @@ public class pool : MonoBehaviour
         bang_decor.parts.Emit(5);
         bang_decor.spheres.Emit(3);
 
-        _S.AU.bang_count++;
+        GameState.Audio.bang_count++;
     }
 
     public GameObject add_bang(Vector3 pos, bool decor, bool megabang)
@@ -1129,9 +1129,9 @@ public class pool : MonoBehaviour
             }
 
             gr_turn[gr_turn_Q].gameObject.SetActive(true);
-            gr_turn[gr_turn_Q].transform.position = new Vector3(_S.LVLS.ground_build_x - 5, 0, 0);
+            gr_turn[gr_turn_Q].transform.position = new Vector3(GameState.Levels.ground_build_x - 5, 0, 0);
 
-            if (_S.LVLS.cur_zone_type == levels.zones_types.river)
+            if (GameState.Levels.cur_zone_type == levels.zones_types.river)
             {
                 gr_turn[gr_turn_Q].MR_turn_ground.gameObject.SetActive(false);
             }
@@ -1145,17 +1145,17 @@ public class pool : MonoBehaviour
             gr_turn[gr_turn_Q].transform.eulerAngles = new Vector3(0, Mathf.Clamp01(side) * -90, 0);
             gr_turn[gr_turn_Q].angle = side * -90;
 
-            gr_turn[gr_turn_Q].arrow.position = new Vector3(_S.LVLS.ground_build_x - 5, 0.21f, -3 * side);
+            gr_turn[gr_turn_Q].arrow.position = new Vector3(GameState.Levels.ground_build_x - 5, 0.21f, -3 * side);
             gr_turn[gr_turn_Q].arrow.eulerAngles = new Vector3(270, 180 - 90 * side);
 
             // Arrow starts at zero scale, presumably grown by reset_this or later logic.
             gr_turn[gr_turn_Q].arrow.localScale = new Vector3();
             gr_turn[gr_turn_Q].reset_this();
 
-            gr_turn[gr_turn_Q].autoline.position = new Vector3(_S.LVLS.ground_build_x - 15, 0.06f, 0);
+            gr_turn[gr_turn_Q].autoline.position = new Vector3(GameState.Levels.ground_build_x - 15, 0.06f, 0);
             gr_turn[gr_turn_Q].autoline.eulerAngles = new Vector3(side * 90, 0, 0);
 
-            if (_S.PL.auto_rotation)
+            if (GameState.Player.auto_rotation)
             {
                 gr_turn[gr_turn_Q].arrow.gameObject.SetActive(false);
                 gr_turn[gr_turn_Q].autoline.gameObject.SetActive(true);
@@ -1168,7 +1168,7 @@ public class pool : MonoBehaviour
 
             // Wakes the crash script of walls within 10 units of the turn area so they do not
             // block the corner.
-            _S.POOL.crash_walls_point(new Vector3(_S.LVLS.ground_build_x - 12.5f, 0, 0), 10);
+            GameState.POOL.crash_walls_point(new Vector3(GameState.Levels.ground_build_x - 12.5f, 0, 0), 10);
         }
 
     }
@@ -1194,7 +1194,7 @@ public class pool : MonoBehaviour
         // point.
         if (pos.x < 1)
         {
-            pos = new Vector3(_S.LVLS.ground_build_x, 0.1f, 0);
+            pos = new Vector3(GameState.Levels.ground_build_x, 0.1f, 0);
         }
 
         long_boost.gameObject.SetActive(true);
@@ -1220,11 +1220,11 @@ public class pool : MonoBehaviour
     public void add_miss_point(Vector3 pos)
     { 
 
-        if (_S.LVLS.current_mission && _S.LVLS.current_mission.GetComponent<mt00_tavern>())
+        if (GameState.Levels.current_mission && GameState.Levels.current_mission.GetComponent<mt00_tavern>())
         { }
         else
         {
-            _S.AU.play(_S.AU.SPECIAL.CPflag);
+            GameState.Audio.play(GameState.Audio.SPECIAL.CPflag);
         }
 
         miss_point.gameObject.SetActive(true);
@@ -1301,7 +1301,7 @@ public class pool : MonoBehaviour
    
         // When every pooled parachute is active, a new one is instantiated. It is not added to
         // parasuits, so clear_pool will not reset it.
-        return Instantiate(_S.IC.effects.parasuit, new Vector3() , Quaternion.identity   );
+        return Instantiate(GameState.InstanceContent.effects.parasuit, new Vector3() , Quaternion.identity   );
     }
 
     public void add_coin(Vector3 pos, bool gold)
@@ -1335,7 +1335,7 @@ public class pool : MonoBehaviour
     {
         foreach(MeshFilter MF in border_decor_mf)
         {
-            MF.mesh = _S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].border_decor_mesh;
+            MF.mesh = GameState.Levels.zone_theme[GameState.Levels.cur_zone_Ground_Mat].border_decor_mesh;
         }
     }
 
@@ -1345,7 +1345,7 @@ public class pool : MonoBehaviour
         // six units behind the build point.
         if (border_type != _border_type.open)
         {
-            float X = _S.LVLS.ground_build_x - 6;
+            float X = GameState.Levels.ground_build_x - 6;
 
 
 
@@ -1364,17 +1364,17 @@ public class pool : MonoBehaviour
             {
                 // On coast, the side facing the camera is pushed 10 units in. The camera angle is
                 // compared exactly, so only the four right angles match.
-                if (_S.cam_root_s.camera_ang == 90)
+                if (GameState.cam_root_s.camera_ang == 90)
                 {
                     offset1 = 10;
                 }
 
-                if (_S.cam_root_s.camera_ang == 270)
+                if (GameState.cam_root_s.camera_ang == 270)
                 {
                     offset2 = 10;
                 }
 
-                if ( _S.cam_root_s.camera_ang == 0 || _S.cam_root_s.camera_ang == 180)
+                if ( GameState.cam_root_s.camera_ang == 0 || GameState.cam_root_s.camera_ang == 180)
                 {
                     offset1 = Random.Range(0, 4) * 3;
                     offset2 = Random.Range(0, 4) * 3;
@@ -1405,7 +1405,7 @@ public class pool : MonoBehaviour
 
             // The decal on the far side from the camera is sunk half a unit, with the side chosen
             // by camera angle.
-            if (_S.cam_root_s.camera_ang == 270)
+            if (GameState.cam_root_s.camera_ang == 270)
             {
                 add_dec = 0.5f;
             }
@@ -1417,14 +1417,14 @@ public class pool : MonoBehaviour
             }
 
             // A larger water_border_new moves both decals outward.
-            border_decals[border_decals_cur].localPosition = new Vector3(X, 0, 2.3f - _S.LVLS.water_border_new - offset2);
+            border_decals[border_decals_cur].localPosition = new Vector3(X, 0, 2.3f - GameState.Levels.water_border_new - offset2);
 
             border_decals[border_decals_cur].GetChild(0).localPosition = new Vector3(0,-add_dec,0);
 
 
 
             add_dec = 0;
-            if (_S.cam_root_s.camera_ang == 90)
+            if (GameState.cam_root_s.camera_ang == 90)
             {
                 add_dec = 0.5f;
             }
@@ -1435,7 +1435,7 @@ public class pool : MonoBehaviour
                 border_decals_cur = 0;
             }
 
-            border_decals[border_decals_cur].localPosition = new Vector3(X, 0, -2.3f + _S.LVLS.water_border_new + offset1);
+            border_decals[border_decals_cur].localPosition = new Vector3(X, 0, -2.3f + GameState.Levels.water_border_new + offset1);
 
             border_decals[border_decals_cur].GetChild(0).localPosition = new Vector3(0, -add_dec, 0);
         }
@@ -1445,21 +1445,21 @@ public class pool : MonoBehaviour
     {
         // Ground has just switched on: start it 30 units ahead so it slides back into place over
         // the next two updates at 15 per call.
-        if (_S.LVLS.cur_GN.ground_enable && !old_ground_enable)
+        if (GameState.Levels.cur_GN.ground_enable && !old_ground_enable)
         {
             ground_offset = 30;
         }
         // Ground has just switched off: pull it back 15 at once, and the next branch keeps pulling
         // it back every call while it stays off.
-        if (!_S.LVLS.cur_GN.ground_enable && old_ground_enable)
+        if (!GameState.Levels.cur_GN.ground_enable && old_ground_enable)
         {
             ground_offset = -15;
         }
-        if (!_S.LVLS.cur_GN.ground_enable && !old_ground_enable)
+        if (!GameState.Levels.cur_GN.ground_enable && !old_ground_enable)
         {
             ground_offset -= 15;
         }
-        if (_S.LVLS.cur_GN.ground_enable && old_ground_enable)
+        if (GameState.Levels.cur_GN.ground_enable && old_ground_enable)
         {
             // While ground stays on, the offset closes toward 0 in steps of 15 and is clamped
             // there, so it never ends up behind the build point.
@@ -1470,7 +1470,7 @@ public class pool : MonoBehaviour
 
         // Ground, its root and waves share one position, so they move as a single strip 22.5 units
         // behind the build point plus the transition offset.
-        Vector3 pos = new Vector3(_S.LVLS.ground_build_x - 22.5f + ground_offset, 0, 0);
+        Vector3 pos = new Vector3(GameState.Levels.ground_build_x - 22.5f + ground_offset, 0, 0);
 
         ground.position = pos;
         ground_root.position = pos;
@@ -1480,7 +1480,7 @@ public class pool : MonoBehaviour
         
         // Must be saved after the offset logic, because the four branches above compare the new
         // state with the previous call's state.
-        old_ground_enable = _S.LVLS.cur_GN.ground_enable;
+        old_ground_enable = GameState.Levels.cur_GN.ground_enable;
 
         if (mini_decals.gameObject.activeSelf)
         {
@@ -1508,12 +1508,12 @@ public class pool : MonoBehaviour
 
         walls[cur_wall].GetComponent<MeshCollider>().enabled = true;
         walls[cur_wall].GetChild(0).gameObject.SetActive(false);
-        walls[cur_wall].GetChild(1).position = pos - _S.cam_root_s.wiev_vec * 110;
+        walls[cur_wall].GetChild(1).position = pos - GameState.cam_root_s.wiev_vec * 110;
     }
 
     public void walls_UPD(int mod)
     {
-        int wall_hardness = _S.LVLS.wall_hardness;
+        int wall_hardness = GameState.Levels.wall_hardness;
 
         if (mod == 0)
         {
@@ -1524,7 +1524,7 @@ public class pool : MonoBehaviour
             // Obstacle placement is allowed only if at least one obstacle of the current zone's
             // set is inactive, matching add_obstacle, which only takes an inactive one.
             obstacle_skip = true;
-            foreach (GameObject GO in obstacles[_S.LVLS.cur_zone_Ground_Mat].GO)
+            foreach (GameObject GO in obstacles[GameState.Levels.cur_zone_Ground_Mat].GO)
             {
                 if (!GO.activeSelf)
                 {
@@ -1552,7 +1552,7 @@ public class pool : MonoBehaviour
 
 
         int speed_limit_factor = 0;
-        if (_S.LVLS.current_mission && _S.LVLS.current_mission.GetComponent<mt03_trick>())
+        if (GameState.Levels.current_mission && GameState.Levels.current_mission.GetComponent<mt03_trick>())
         {
             speed_limit_factor = 1;
         };
@@ -1612,11 +1612,11 @@ public class pool : MonoBehaviour
             // Walls are placed only at positive x and only when their one-unit footprint overlaps
             // the window from walls_from to walls_to around the build point.
             if ( posV.x > 0 )
-            if ( posV.x + 0.5f > _S.LVLS.ground_build_x + _S.LVLS.walls_from && posV.x - 0.5f < _S.LVLS.ground_build_x + _S.LVLS.walls_to)
+            if ( posV.x + 0.5f > GameState.Levels.ground_build_x + GameState.Levels.walls_from && posV.x - 0.5f < GameState.Levels.ground_build_x + GameState.Levels.walls_to)
             {
                 // The obstacle must sit at least half a unit inside the water border on either
                 // side. Otherwise this slot falls back to a wall.
-                if (i == obstaclePoint && Mathf.Abs(posV.z) < _S.LVLS.water_border_new - 0.5f)
+                if (i == obstaclePoint && Mathf.Abs(posV.z) < GameState.Levels.water_border_new - 0.5f)
                 {
                     add_obstacle(posV);
                 }
@@ -1642,7 +1642,7 @@ public class pool : MonoBehaviour
                     walls[cur_wall].GetChild(0).gameObject.SetActive(false);
                     // Child 1 is placed far back along the camera view vector, away from the wall
                     // itself.
-                    walls[cur_wall].GetChild(1).position = posV - _S.cam_root_s.wiev_vec * 110;
+                    walls[cur_wall].GetChild(1).position = posV - GameState.cam_root_s.wiev_vec * 110;
                 }
 
                 
@@ -1656,14 +1656,14 @@ public class pool : MonoBehaviour
         // Maps the ground_build_x of the segment one before the current one to a slot in
         // 0..length-1. Example: ground_length 15, ground_build_x 60, length 3 gives (60-15)/15 =
         // 3, and Repeat(3, 3) = 0.
-        return (int)Mathf.Repeat( (_S.LVLS.ground_build_x - _S.LVLS.ground_length) / _S.LVLS.ground_length, length);
+        return (int)Mathf.Repeat( (GameState.Levels.ground_build_x - GameState.Levels.ground_length) / GameState.Levels.ground_length, length);
     }
 
     public int queue(int length)
     {
         // Same mapping for the current segment. With the numbers above, 60/15 = 4 and Repeat(4, 3)
         // = 1, so queue and old_queue always differ by one slot modulo length.
-        return (int)Mathf.Repeat((_S.LVLS.ground_build_x) / _S.LVLS.ground_length, length);
+        return (int)Mathf.Repeat((GameState.Levels.ground_build_x) / GameState.Levels.ground_length, length);
 
 
     }
@@ -1672,12 +1672,12 @@ public class pool : MonoBehaviour
     {
         // Same as old_queue but for an explicit x. Fractional results are truncated by the int
         // cast, so any x inside one segment lands in the same slot.
-        return (int)Mathf.Repeat((x - _S.LVLS.ground_length) / _S.LVLS.ground_length, length);
+        return (int)Mathf.Repeat((x - GameState.Levels.ground_length) / GameState.Levels.ground_length, length);
     }
 
     public int queue_special(int length, float x)
     {
-        return (int)Mathf.Repeat((x) / _S.LVLS.ground_length, length);
+        return (int)Mathf.Repeat((x) / GameState.Levels.ground_length, length);
 
 
     }

@@ -29,7 +29,7 @@ public class progress_bar : MonoBehaviour {
 		csoundF = -1;
 		bonus_sound = false;
 		// Removes any opponent preview left in the race panel from an earlier showing.
-		foreach (Transform t in _S.NUI.elements.dead[3].transform.GetChild(0)) {
+		foreach (Transform t in GameState.MenuUi.elements.dead[3].transform.GetChild(0)) {
 			Destroy (t.gameObject);
 		}
 
@@ -48,7 +48,7 @@ public class progress_bar : MonoBehaviour {
 	}
 
 	void reset_PB() {
-		if (_S.PL && _S.PL.Hero) {
+		if (GameState.Player && GameState.Player.Hero) {
 			reward = false;
 
 			counter.text = "+0";
@@ -56,41 +56,41 @@ public class progress_bar : MonoBehaviour {
 			lerp_add_progress = 0;
 			lvlUP_pause_F = 0;
 			// Scores are stored encoded and must pass through quavevan.decod before any arithmetic.
-			old_score = quavevan.decod (_S.PL.total_score);
-			max_score = _S.PL.heroism [_S.PL.get_cur_heroism_score ()].score_need;
+			old_score = quavevan.decod (GameState.Player.total_score);
+			max_score = GameState.Player.heroism [GameState.Player.get_cur_heroism_score ()].score_need;
 			print ("max_score " + max_score);
 			skins_enable = false;	
 			// Only the first locked skin is checked; races are unlocked only if the crowns meet
 			// that skin's price.
-			foreach (player._skin skin in _S.PL.skins_SHOP) {
+			foreach (player._skin skin in GameState.Player.skins_SHOP) {
 				if (!skin.status) {
-					if (skin.crowns <= quavevan.decod (_S.PL.crown_count)) {
+					if (skin.crowns <= quavevan.decod (GameState.Player.crown_count)) {
 						skins_enable = true;
 					}
 					break;
 				}
 			}
 
-			add_score = quavevan.decod (_S.PL.current_score);
+			add_score = quavevan.decod (GameState.Player.current_score);
 			new_max = false;
 			// The raw stored values are compared here; the other score arithmetic in this class
 			// decodes them first.
-			if (_S.PL.max_score < _S.PL.current_score) {
-				_S.PL.max_score = _S.PL.current_score;
-				_S.SL.save_max_score ();
-				_S.LB.ReportMaxScore ();
+			if (GameState.Player.max_score < GameState.Player.current_score) {
+				GameState.Player.max_score = GameState.Player.current_score;
+				GameState.SaveLoad.save_max_score ();
+				GameState.Leaderboard.ReportMaxScore ();
 
 				new_max = true;
 			}
 
 			// The round's score is committed and saved before the animation plays, so closing the
 			// screen early keeps it.
-			_S.PL.total_score += add_score;
-			_S.SL.save_score_lvl ();
-			new_score = quavevan.decod (_S.PL.total_score);
+			GameState.Player.total_score += add_score;
+			GameState.SaveLoad.save_score_lvl ();
+			new_score = quavevan.decod (GameState.Player.total_score);
 
 			// Resetting the round score makes a second OnEnable add nothing.
-			_S.PL.current_score = quavevan.cod (0);
+			GameState.Player.current_score = quavevan.cod (0);
 
 			lerp_score = old_score;
 			set_visual ();
@@ -106,9 +106,9 @@ public class progress_bar : MonoBehaviour {
 	}
 
 	void control_add_progress () {
-		if (_S.NUI.elements.dead [7].status) {
+		if (GameState.MenuUi.elements.dead [7].status) {
 			lerp_add_progress = Mathf.Clamp01 (lerp_add_progress + Time.unscaledDeltaTime * 3);
-			float np = Mathf.Clamp (lerp_score + _S.PL.heroism [_S.PL.get_cur_heroism_score ()].score4add, 0, max_score);
+			float np = Mathf.Clamp (lerp_score + GameState.Player.heroism [GameState.Player.get_cur_heroism_score ()].score4add, 0, max_score);
 			// If less than 50 would be left to the next level, the preview bonus goes straight to
 			// full.
 			if (np + 50 > max_score) {
@@ -124,14 +124,14 @@ public class progress_bar : MonoBehaviour {
 	public void progress_reward () {
 		// When the shop's crown button is showing, the reward goes to the shop instead of this
 		// bar.
-		if (_S.SHOP.crown_lock_add_btn.gameObject.active) {
-			_S.ANAL.ad_rewarded ("progress_shop");
-			_S.SHOP.reward_progressor ();
+		if (GameState.SHOP.crown_lock_add_btn.gameObject.active) {
+			GameState.ANAL.ad_rewarded ("progress_shop");
+			GameState.SHOP.reward_progressor ();
 		} else {
-			_S.ANAL.ad_rewarded ("progress_deadscreen");
-			_S.NUI.elements.dead [7].status = false;
+			GameState.ANAL.ad_rewarded ("progress_deadscreen");
+			GameState.MenuUi.elements.dead [7].status = false;
 			old_score = lerp_score;
-			new_score = Mathf.Clamp (lerp_score + _S.PL.heroism [_S.PL.get_cur_heroism_score ()].score4add, 0, max_score);
+			new_score = Mathf.Clamp (lerp_score + GameState.Player.heroism [GameState.Player.get_cur_heroism_score ()].score4add, 0, max_score);
 			if (new_score + 50 > max_score) {
 				new_score = max_score;
 			}
@@ -139,8 +139,8 @@ public class progress_bar : MonoBehaviour {
 			// A full bar is left unsaved here, so Update can run the level-up and reset the total
 			// to 0.
 			if (lerp_score < max_score) {
-				_S.PL.total_score = quavevan.cod ((int)Mathf.RoundToInt (lerp_score));
-				_S.SL.save_score_lvl ();
+				GameState.Player.total_score = quavevan.cod ((int)Mathf.RoundToInt (lerp_score));
+				GameState.SaveLoad.save_score_lvl ();
 			}
 			lerp = 0;
 			reward = true;
@@ -158,23 +158,23 @@ public class progress_bar : MonoBehaviour {
 
 		// Filling waits for the panel to open, the zone progressor to finish and any rewarded ad
 		// to end; a press makes it go faster.
-		if (PARENT.phase == 1 && lerp < 1 && lvlUP_pause_F == 0 && NUIds.zone_progressor.phase > 0.5f  && NUIds.zone_progressor.GetComponent<zone_progressor> ().phase2 == 1 && !_S.ADS.RewardedIsPlaying ()) {
-			if (_S.PL.press) {
-				_S.AU.play (_S.AU.GUI.GUI_btn);
+		if (PARENT.phase == 1 && lerp < 1 && lvlUP_pause_F == 0 && NUIds.zone_progressor.phase > 0.5f  && NUIds.zone_progressor.GetComponent<zone_progressor> ().phase2 == 1 && !GameState.Ads.RewardedIsPlaying ()) {
+			if (GameState.Player.press) {
+				GameState.Audio.play (GameState.Audio.GUI.GUI_btn);
 				lerp_speed = 5;
 				new_skin_speed = 2;
 			}
 			lerp += Time.unscaledDeltaTime * lerp_speed;
-			lerp_score = Mathf.Lerp (old_score, new_score + quavevan.decod (_S.PL.current_score), lerp_curve.Evaluate (lerp));
+			lerp_score = Mathf.Lerp (old_score, new_score + quavevan.decod (GameState.Player.current_score), lerp_curve.Evaluate (lerp));
 			string counter_string;
 			// Reaching max levels up once; lvlUP_pause_F becoming non-zero stops this block until
 			// the pause ends.
 			if (lerp_score >= max_score) {
-				_S.AU.play (_S.AU.SPECIAL.take_airbox);
+				GameState.Audio.play (GameState.Audio.SPECIAL.take_airbox);
 				lerp_score = max_score;
-				_S.PL.score_lvl++;
-				_S.PL.total_score = quavevan.cod (0);
-				_S.SL.save_score_lvl ();
+				GameState.Player.score_lvl++;
+				GameState.Player.total_score = quavevan.cod (0);
+				GameState.SaveLoad.save_score_lvl ();
 				lvlUP_pause_F = 0.01f;
 
 				counter_string = "+"+((int)(new_score - old_score)).ToString();
@@ -183,7 +183,7 @@ public class progress_bar : MonoBehaviour {
 				counter_string = "+"+((int)(lerp_score - old_score)).ToString();
 			}
 
-			if(new_max) counter_string = counter_string+ " " + _S.LOC.find_string("new_best");
+			if(new_max) counter_string = counter_string+ " " + GameState.Localization.find_string("new_best");
 
 			if (!reward) {
 				counter.text = counter_string;
@@ -194,7 +194,7 @@ public class progress_bar : MonoBehaviour {
 			if (((new_score - old_score) > 0) && csound != ((int)(lerp_score*0.1f)) && csoundF < 0) {
 				csoundF = 0.05f;
 				csound = (int)(lerp_score*0.1f);
-				_S.AU.play_speed(_S.AU.GUI.progressor, 1+(lerp_score/max_score)*0.5f );
+				GameState.Audio.play_speed(GameState.Audio.GUI.progressor, 1+(lerp_score/max_score)*0.5f );
 			}
 
 
@@ -212,8 +212,8 @@ public class progress_bar : MonoBehaviour {
 				bonus_sound = true;
 				NUIds.b_life_lbl.gameObject.active = true;
 				NUIds.b_life_lbl.status = true;
-				_S.LVLS.start_with_life = true;
-				_S.SL.save_start_from ();
+				GameState.Levels.start_with_life = true;
+				GameState.SaveLoad.save_start_from ();
 
 				lvlUP_pause_F = 1;
 				NUIds.new_skins++;
@@ -225,16 +225,16 @@ public class progress_bar : MonoBehaviour {
 				if (!skins_enable) {
 					List<string> ID = new List<string> ();
 					ID.Add ("kiwi_no_more_opp");
-					_S.LVLS.start_from_race = false;
-					_S.SL.save_start_from ();
-					_S.NUI.call_plane_girl (ID, NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.simple);
+					GameState.Levels.start_from_race = false;
+					GameState.SaveLoad.save_start_from ();
+					GameState.MenuUi.call_plane_girl (ID, NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.simple);
 				} else {
 					NUIds.b_race_lbl.gameObject.active = true;
 					NUIds.b_race_lbl.status = true;
 					bonus_sound = true;
-					_S.LVLS.start_from_race = true;
-					_S.PL.get_race_opponent ();
-					_S.SL.save_start_from ();
+					GameState.Levels.start_from_race = true;
+					GameState.Player.get_race_opponent ();
+					GameState.SaveLoad.save_start_from ();
 				}
 			}
 		}
@@ -242,42 +242,42 @@ public class progress_bar : MonoBehaviour {
 		if (PARENT.phase == 1 && lerp >= 1 && lvlUP_pause_F == 0) {
 			// The ad offer to add progress appears only when no level-up happened, a race is
 			// available and an ad is ready.
-			if (!NUIds.b_life_lbl.gameObject.active && skins_enable && _S.ADS.RewardedIsReady ()) {
-				_S.NUI.elements.dead [7].gameObject.active = true;
-				_S.NUI.elements.dead [7].status = true;
+			if (!NUIds.b_life_lbl.gameObject.active && skins_enable && GameState.Ads.RewardedIsReady ()) {
+				GameState.MenuUi.elements.dead [7].gameObject.active = true;
+				GameState.MenuUi.elements.dead [7].status = true;
 			}
 
 			if (NUIds.wheel_of_F && !NUIds.wheel_lbl.gameObject.active) {
 				NUIds.wheel_lbl.gameObject.active = true;
 				NUIds.wheel_lbl.status = true;
 				bonus_sound = true;
-				_S.LVLS.start_from_wheel_of_fortune = true;
-				_S.SL.save_start_from ();
+				GameState.Levels.start_from_wheel_of_fortune = true;
+				GameState.SaveLoad.save_start_from ();
 			}
 
 			if (bonus_sound) {
 				bonus_sound = false;
-				_S.AU.play (_S.AU.GUI.crown_plus);
+				GameState.Audio.play (GameState.Audio.GUI.crown_plus);
 			}
 
 			lerp += Time.unscaledDeltaTime;
 			// After the 0.15 second wait the continue button appears; setting lerp to 1.5 keeps it
 			// up until a press.
 			if (lerp > 1.15f) {
-				_S.NUI.elements.dead [2].gameObject.active = true;
-				_S.NUI.elements.dead [2].status = true;
+				GameState.MenuUi.elements.dead [2].gameObject.active = true;
+				GameState.MenuUi.elements.dead [2].status = true;
 
-				if (_S.PL.press) {
-					_S.AU.play (_S.AU.GUI.GUI_btn);
+				if (GameState.Player.press) {
+					GameState.Audio.play (GameState.Audio.GUI.GUI_btn);
 
 					// A new skin with races unlocked opens the opponent preview; otherwise the
 					// game goes to the tavern.
 					if (NUIds.new_skins > 0 && skins_enable) {
-						_S.LVLS.start_from_race = true;
-						_S.PL.get_race_opponent ();
-						_S.SL.save_start_from ();
+						GameState.Levels.start_from_race = true;
+						GameState.Player.get_race_opponent ();
+						GameState.SaveLoad.save_start_from ();
 
-						_S.PC.P.hide_photo ();
+						GameState.PhotoCam.P.hide_photo ();
 						NUIds.nopopup.status = false;
 						NUIds.crown_lbl.status = false;
 						NUIds.progress_lbl.status = false;
@@ -285,11 +285,11 @@ public class progress_bar : MonoBehaviour {
 						NUIds.b_life_lbl.status = false;
 						NUIds.b_race_lbl.status = false;
 						NUIds.zone_progressor.status = false;
-						_S.NUI.elements.dead [3].gameObject.active = true;
-						_S.NUI.elements.dead [3].status = true;
+						GameState.MenuUi.elements.dead [3].gameObject.active = true;
+						GameState.MenuUi.elements.dead [3].status = true;
 
-						op_preview = Instantiate (_S.PL.skins_SHOP [_S.LVLS.start_from_race_npc].shop_skin_GO, new Vector3 (), Quaternion.identity);
-						op_preview.transform.parent = _S.NUI.elements.dead [3].transform.GetChild (0);
+						op_preview = Instantiate (GameState.Player.skins_SHOP [GameState.Levels.start_from_race_npc].shop_skin_GO, new Vector3 (), Quaternion.identity);
+						op_preview.transform.parent = GameState.MenuUi.elements.dead [3].transform.GetChild (0);
 						op_preview.transform.localPosition = new Vector3 ();
 						// The preview is turned to 309 degrees with its outline off for the race
 						// panel.
@@ -299,13 +299,13 @@ public class progress_bar : MonoBehaviour {
 
 						List<string> ID = new List<string> ();
 
-						_S.AU.play (_S.AU.BIKE.speed_up);
+						GameState.Audio.play (GameState.Audio.BIKE.speed_up);
 
 						ID.Add ("PG_new_opp");
-						_S.NUI.call_plane_girl (ID, NUI_menu._plane_girl_mode.new_skin_chalange, NUI_kiwi._Atype.smile);
+						GameState.MenuUi.call_plane_girl (ID, NUI_menu._plane_girl_mode.new_skin_chalange, NUI_kiwi._Atype.smile);
 
 					} else {
-						_S.LVLS.goto_tavern ();
+						GameState.Levels.goto_tavern ();
 					}
 				}
 				lerp = 1.5f;

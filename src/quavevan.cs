@@ -31,7 +31,7 @@ public class quavevan
 	{
 		// Zones have three parts, so zone 2 part 1 gives (2 - 1) * 3 + 1 = 4. Both fields are
 		// stored shifted by cod.
-		return (decod(_S.PL.current_zone) - 1) * 3 + decod(_S.PL.current_zone_part);
+		return (decod(GameState.Player.current_zone) - 1) * 3 + decod(GameState.Player.current_zone_part);
 	}
 
 	public static int get_cur_lvl_max_score(int S_lvl)
@@ -43,8 +43,8 @@ public class quavevan
 	public static UnityEngine.Vector3 way_V3_airbox_by_X(float X)
 	{
 
-		float WB = _S.LVLS.water_border_new - 1;
-		float WBM = -_S.LVLS.water_border_new + 1;
+		float WB = GameState.Levels.water_border_new - 1;
+		float WBM = -GameState.Levels.water_border_new + 1;
 		float WBMed = (WB + WBM) * 0.5f;
 
 		// Picks a z one unit inside the water border on each side, then pushes it at least 4 units
@@ -56,7 +56,7 @@ public class quavevan
 
 		if (wnn > -1)
 		{
-			var TWZ = _S.LVLS.way_list[wnn].z_cord;
+			var TWZ = GameState.Levels.way_list[wnn].z_cord;
 			if (Mathf.Abs(R_v3.z - TWZ) < 4f)
 			{
 				if (TWZ > WBMed)
@@ -76,22 +76,22 @@ public class quavevan
 
 	public static UnityEngine.Vector3 way_V3_by_X(float X)
 	{
-		if (_S.LVLS.way_list.Count > 0)
+		if (GameState.Levels.way_list.Count > 0)
 		{
 			// Maps world X to a road index: entry W covers X from way_start_border + W - 0.5 up to
 			// the next half unit, so X = start + 3.4 gives W = 3. Values outside the road clamp to
 			// the first or last entry.
-			int W = (int)UnityEngine.Mathf.Clamp(X + 0.5f - _S.LVLS.way_start_border, 0, _S.LVLS.way_list.Count - 1);
-			return new UnityEngine.Vector3(_S.LVLS.way_start_border + W, 0, _S.LVLS.way_list[W].z_cord);
+			int W = (int)UnityEngine.Mathf.Clamp(X + 0.5f - GameState.Levels.way_start_border, 0, GameState.Levels.way_list.Count - 1);
+			return new UnityEngine.Vector3(GameState.Levels.way_start_border + W, 0, GameState.Levels.way_list[W].z_cord);
 		}
 		return new UnityEngine.Vector3();
 	}
 
 	public static int way_check_river_from_X(float X)
 	{
-		if (_S.LVLS.way_list.Count > 0)
+		if (GameState.Levels.way_list.Count > 0)
 		{
-			int W = (int)UnityEngine.Mathf.Clamp(X + 0.5f - _S.LVLS.way_start_border, 0, _S.LVLS.way_list.Count - 1);
+			int W = (int)UnityEngine.Mathf.Clamp(X + 0.5f - GameState.Levels.way_start_border, 0, GameState.Levels.way_list.Count - 1);
 			float RC = 0;
 			int Fd = 0;
 			// Scans at most 20 road entries ahead of X. A crossing is reported when one z step of
@@ -99,12 +99,12 @@ public class quavevan
 			// result sits two entries back from the last matching step.
 			for (int i = W; i < W + 20; i++)
 			{
-				if (i + 1 >= _S.LVLS.way_list.Count)
+				if (i + 1 >= GameState.Levels.way_list.Count)
 				{break;}
 
 				if (Fd == 0)
 				{
-					RC = _S.LVLS.way_list[i].z_cord - _S.LVLS.way_list[i + 1].z_cord;
+					RC = GameState.Levels.way_list[i].z_cord - GameState.Levels.way_list[i + 1].z_cord;
 					if (RC > 0.75f | RC < -0.75f)
 					{
 						Fd++;
@@ -112,7 +112,7 @@ public class quavevan
 				}
 				else
 				{
-					if (Mathf.Abs(_S.LVLS.way_list[i].z_cord - _S.LVLS.way_list[i + 1].z_cord - RC) < 0.5f)
+					if (Mathf.Abs(GameState.Levels.way_list[i].z_cord - GameState.Levels.way_list[i + 1].z_cord - RC) < 0.5f)
 					{
 						Fd++;
 						if (Fd > 5)
@@ -139,13 +139,13 @@ public class quavevan
 	{
 		// Random z between -water_border_new + 1 and water_border_new - 1; a point within 2 of the
 		// road is moved to exactly 2 away on its own side, without clamping to the border.
-		var R_v3 = new UnityEngine.Vector3(X, 0, -_S.LVLS.water_border_new + 1 + UnityEngine.Random.Range(0, _S.LVLS.water_border_new * 2 - 2));
+		var R_v3 = new UnityEngine.Vector3(X, 0, -GameState.Levels.water_border_new + 1 + UnityEngine.Random.Range(0, GameState.Levels.water_border_new * 2 - 2));
 
 		int wnn = way_WL_i(R_v3.x);
 
 		if (wnn > -1)
 		{
-			var TWZ = _S.LVLS.way_list[wnn].z_cord;
+			var TWZ = GameState.Levels.way_list[wnn].z_cord;
 			if (Mathf.Abs(R_v3.z - TWZ) < 2f)
 			{
 				if (R_v3.z > TWZ)
@@ -164,19 +164,19 @@ public class quavevan
 
 	public static UnityEngine.Vector3 way_train_tower_bomb(float X)
 	{
-		if (_S.LVLS.way_list.Count > 0)
+		if (GameState.Levels.way_list.Count > 0)
 		{
-			int W = (int)UnityEngine.Mathf.Clamp(X + 0.5f - _S.LVLS.way_start_border, 0, _S.LVLS.way_list.Count - 1);
+			int W = (int)UnityEngine.Mathf.Clamp(X + 0.5f - GameState.Levels.way_start_border, 0, GameState.Levels.way_list.Count - 1);
 			float Suk = -2;
 
 			// Base side is z = -2, or z = 2 when the camera angle is 90; the result is then moved
 			// 1.5 away from the road, so it lands at ±0.5 or ±3.5 at height 0.5.
-			if (_S.cam_root_s.camera_ang == 90)
+			if (GameState.cam_root_s.camera_ang == 90)
 			{
 				Suk = 2;
 			}
 
-			if (_S.LVLS.way_list[W].z_cord > Suk)
+			if (GameState.Levels.way_list[W].z_cord > Suk)
 			{
 				Suk -= 1.5f;
 			}
@@ -185,7 +185,7 @@ public class quavevan
 				Suk += 1.5f;
 			}
 			
-			return new UnityEngine.Vector3(_S.LVLS.way_start_border + W,0.5f, Suk);
+			return new UnityEngine.Vector3(GameState.Levels.way_start_border + W,0.5f, Suk);
 		}
 		return new UnityEngine.Vector3();
 	}
@@ -193,15 +193,15 @@ public class quavevan
 	public static UnityEngine.Vector3 way_pos_drift_hold()
 	{
 		float X;
-		X = _S.cam_root.transform.position.x + 12;
-		float Z = _S.PL.HeroBikeT.position.z;
+		X = GameState.cam_root.transform.position.x + 12;
+		float Z = GameState.Player.HeroBikeT.position.z;
 
-		if (_S.LVLS.way_list.Count > 0)
+		if (GameState.Levels.way_list.Count > 0)
 		{
-			int W = (int)UnityEngine.Mathf.Clamp(X + 0.5f - _S.LVLS.way_start_border, 0, _S.LVLS.way_list.Count - 1);
+			int W = (int)UnityEngine.Mathf.Clamp(X + 0.5f - GameState.Levels.way_start_border, 0, GameState.Levels.way_list.Count - 1);
 			// A hold point within 2 of the road is sent to x = -50 so callers can tell it was
 			// rejected.
-			if (Mathf.Abs(Z - _S.LVLS.way_list[W].z_cord) < 2f)
+			if (Mathf.Abs(Z - GameState.Levels.way_list[W].z_cord) < 2f)
 			{
 				X = -50;
 			}
@@ -212,10 +212,10 @@ public class quavevan
 
 	public static int way_WL_i(float X)
 	{
-		if (_S.LVLS.way_list.Count > 0)
+		if (GameState.Levels.way_list.Count > 0)
 		{
 
-			return (int)UnityEngine.Mathf.Clamp(X + 0.5f - _S.LVLS.way_start_border, 0, _S.LVLS.way_list.Count - 1);
+			return (int)UnityEngine.Mathf.Clamp(X + 0.5f - GameState.Levels.way_start_border, 0, GameState.Levels.way_list.Count - 1);
 		}
 		return -1;
 	}
@@ -224,13 +224,13 @@ public class quavevan
 	public static UnityEngine.Vector3 way_V3_wall_V3(float height, UnityEngine.Vector3 offset)
 	{
 
-		var R_v3 = new UnityEngine.Vector3(_S.LVLS.ground_build_x, 0, 0) + offset;
+		var R_v3 = new UnityEngine.Vector3(GameState.Levels.ground_build_x, 0, 0) + offset;
 
 		int wnn = way_WL_i(R_v3.x);
 
 		if (wnn > -1)
 		{
-			var TWZ = _S.LVLS.way_list[wnn].z_cord;
+			var TWZ = GameState.Levels.way_list[wnn].z_cord;
 			// Clearance grows with height: a wall of height 3 must stay 5 from the road. The push
 			// direction follows the sign of z, not which side of the road the point is on.
 			if (Mathf.Abs(R_v3.z - TWZ) < height + 2f)
@@ -250,19 +250,19 @@ public class quavevan
 
 	public static UnityEngine.Vector3 way_V3_wall(float height)
 	{
-		if (_S.LVLS.way_list.Count > 0)
+		if (GameState.Levels.way_list.Count > 0)
 		{
-			 var R_v3 = new UnityEngine.Vector3(_S.LVLS.ground_build_x + UnityEngine.Random.Range(-14, 15), 0, UnityEngine.Random.Range(-5, 6));
+			 var R_v3 = new UnityEngine.Vector3(GameState.Levels.ground_build_x + UnityEngine.Random.Range(-14, 15), 0, UnityEngine.Random.Range(-5, 6));
 			
 			 // Points outside the water border return a zero vector, which callers must treat as
 			 // "no spot".
-			 if (R_v3.z < _S.LVLS.water_border_new & R_v3.z > -_S.LVLS.water_border_new)
+			 if (R_v3.z < GameState.Levels.water_border_new & R_v3.z > -GameState.Levels.water_border_new)
 			 {
 				 int wnn = way_WL_i(R_v3.x);
 
 				 if (wnn > -1)
 				 {
-					 var TWZ = _S.LVLS.way_list[wnn].z_cord;
+					 var TWZ = GameState.Levels.way_list[wnn].z_cord;
 					 if (Mathf.Abs(R_v3.z - TWZ) < 3f + height)
 					 {
 						 if (R_v3.z > TWZ)
@@ -289,16 +289,16 @@ public class quavevan
 
 	public static UnityEngine.Vector3 way_V3_water_border(float height)
 	{
-		if (_S.LVLS.way_list.Count > 0)
+		if (GameState.Levels.way_list.Count > 0)
 		{
 			var R_v3 = new UnityEngine.Vector3();
 			// z is exactly -6 or +6; the spot is used only when more than height + 3 from the
 			// road.
-			R_v3 = new UnityEngine.Vector3(_S.LVLS.ground_build_x + UnityEngine.Random.Range(3, 13), 0, (UnityEngine.Random.Range(0, 2) * 2 - 1) * (6));
+			R_v3 = new UnityEngine.Vector3(GameState.Levels.ground_build_x + UnityEngine.Random.Range(3, 13), 0, (UnityEngine.Random.Range(0, 2) * 2 - 1) * (6));
 
 			int wnn = way_WL_i(R_v3.x);
 
-			var TWZ = _S.LVLS.way_list[wnn].z_cord;
+			var TWZ = GameState.Levels.way_list[wnn].z_cord;
 			if (Mathf.Abs(R_v3.z - TWZ) > height + 3f)
 			{
 				return R_v3;
@@ -313,22 +313,22 @@ public class quavevan
 
 	public static UnityEngine.Vector3 way_V3_water_center(int height)
 	{
-		if (_S.LVLS.way_list.Count > 0)
+		if (GameState.Levels.way_list.Count > 0)
 		{
-			var R_v3 = new UnityEngine.Vector3(_S.LVLS.ground_build_x + UnityEngine.Random.Range(-12, -2), 0, 0);
+			var R_v3 = new UnityEngine.Vector3(GameState.Levels.ground_build_x + UnityEngine.Random.Range(-12, -2), 0, 0);
 			
 			int wnn = way_WL_i(R_v3.x);
 
 			float PN = 1;
-			if (_S.LVLS.way_list[wnn].z_cord > 0){
+			if (GameState.Levels.way_list[wnn].z_cord > 0){
 				PN = -1;
 			}
 
 			// Tests a spot on the far side of the road from z = 0 at 1.5 past height, but returns
 			// one placed at 2 past height; anything not inside 6 - height gives a zero vector.
-			if (Mathf.Abs(_S.LVLS.way_list[wnn].z_cord + (height + 1.5f) * PN) < 6 - height)
+			if (Mathf.Abs(GameState.Levels.way_list[wnn].z_cord + (height + 1.5f) * PN) < 6 - height)
 			{
-				return new UnityEngine.Vector3(R_v3.x, 0, _S.LVLS.way_list[wnn].z_cord + (height + 2f) * PN);
+				return new UnityEngine.Vector3(R_v3.x, 0, GameState.Levels.way_list[wnn].z_cord + (height + 2f) * PN);
 			}
 			else
 			{
@@ -348,7 +348,7 @@ public class quavevan
 		if (score_event == "skull_combo")
 		{
 			score = 5;
-			_S.PL.cur_stat.stars += 1;
+			GameState.Player.cur_stat.stars += 1;
 		}
 		if (score_event == "bang_plane_motor")
 		{
@@ -370,12 +370,12 @@ public class quavevan
 		if (score_event == "skull_gold_coin")
 		{
 			score = 30;
-			_S.PL.cur_stat.stars += 1;
+			GameState.Player.cur_stat.stars += 1;
 		}		
 		if (score_event == "kill_plane")
 		{
 			score = 30;
-			_S.PL.cur_stat.stars += 1;
+			GameState.Player.cur_stat.stars += 1;
 		}
 		if (score_event == "kill_simple_skeleton")
 		{
@@ -384,13 +384,13 @@ public class quavevan
 		if (score_event == "saved_scared_npc")
 		{
 			score = 5;
-			_S.PL.cur_stat.good += 1;
-			_S.PL.cur_stat.bad -= 1;
+			GameState.Player.cur_stat.good += 1;
+			GameState.Player.cur_stat.bad -= 1;
 		}
 		if (score_event == "bang_train_container")
 		{
 			score = 10;
-			_S.PL.cur_stat.stars += 1;
+			GameState.Player.cur_stat.stars += 1;
 		}
 
 		if (score_event == "bang_train_tower")
@@ -399,8 +399,8 @@ public class quavevan
 		}
 		if (score_event == "saved_hostage")
 		{
-			_S.PL.cur_stat.good++;
-			_S.PL.cur_stat.bad--;
+			GameState.Player.cur_stat.good++;
+			GameState.Player.cur_stat.bad--;
 			score = 5;
 		}
 		if (score_event == "bang_train_gaz")
@@ -414,7 +414,7 @@ public class quavevan
 		if (score_event == "bang_train_cabin")
 		{
 			score = 50;
-			_S.PL.cur_stat.stars += 1;
+			GameState.Player.cur_stat.stars += 1;
 		}
 		if (score_event == "hit_train_cabin")
 		{
@@ -431,13 +431,13 @@ public class quavevan
 		if (score_event == "pass_lava")
 		{
 			score = 50;
-			_S.PL.cur_stat.stars += 1;
+			GameState.Player.cur_stat.stars += 1;
 		}
 
 		if (score_event == "kill_combat")
 		{
 			score = 50;
-			_S.PL.cur_stat.stars += 1;
+			GameState.Player.cur_stat.stars += 1;
 		}
 		if (score_event == "hit_combat")
 		{
@@ -455,7 +455,7 @@ public class quavevan
 		if (score_event == "kill_general")
 		{
 			score = 100;
-			_S.PL.cur_stat.stars += 1;
+			GameState.Player.cur_stat.stars += 1;
 		}
 		if (score_event == "plane_ene1")
 		{
@@ -473,46 +473,46 @@ public class quavevan
 		if (score_event == "bonus_win")
 		{
 			
-			_S.PL.cur_stat.stars++;
+			GameState.Player.cur_stat.stars++;
 			score = 25;
 		}
 	
 		if (score_event == "strike")
 		{
 			score = 25;
-			_S.PL.cur_stat.good+=1;
-			_S.PL.cur_stat.bad-=1;
+			GameState.Player.cur_stat.good+=1;
+			GameState.Player.cur_stat.bad-=1;
 		}
 
 		// The x10 multiplier applies before the main_game check, and the total is only added in
 		// the main game.
-		if (_S.PL.temp_x10_score)
+		if (GameState.Player.temp_x10_score)
 		{
 			score = score * 10;
 		}
 
-		if (_S.PL.help.main_game)
+		if (GameState.Player.help.main_game)
 		{
-			_S.PL.current_score += score;
+			GameState.Player.current_score += score;
 		}
 
 		// current_score is stored shifted by cod, so the sign check must go through decod; a
 		// negative total resets to a stored 0.
-		if (decod(_S.PL.current_score) < 0) {
-			_S.PL.current_score = cod(0);
+		if (decod(GameState.Player.current_score) < 0) {
+			GameState.Player.current_score = cod(0);
 		}
 		
 		if (score != 0)
 		{
-            _S.PL.check_new_skins_enable();
+            GameState.Player.check_new_skins_enable();
             string S_txt;
 
 			// "strike" awards a second star here on top of its score, and shows localized text
 			// instead of the number.
 			if (score_event == "strike")
 			{
-				_S.PL.cur_stat.stars++;
-				S_txt = _S.LOC.find_string("score_strike");
+				GameState.Player.cur_stat.stars++;
+				S_txt = GameState.Localization.find_string("score_strike");
 			}
 			else
 			{
@@ -526,7 +526,7 @@ public class quavevan
 				}
 			}
 
-			_S.POOL.add_addscore(S_txt, 45);
+			GameState.POOL.add_addscore(S_txt, 45);
 			
 		}
 	}

@@ -11,12 +11,12 @@ public class rewarded_events : MonoBehaviour
 	/// </summary>
 	public void RewardedStartEvent()
 	{
-		_S.POOL.temp_block_screen.active = true;
+		GameState.POOL.temp_block_screen.active = true;
 	}	
 	
 	public void RewardedEndEvent()
 	{
-		_S.POOL.temp_block_screen.active = false;
+		GameState.POOL.temp_block_screen.active = false;
 	}
 	
 	/// <summary>
@@ -29,17 +29,17 @@ public class rewarded_events : MonoBehaviour
             Debug.Log("Video completed. User rewarded.");
 			// The restart is queued through the player's requested-event mechanism instead of
 			// being called immediately.
-			_S.PL.set_requested_event(_S.PL.restart_race4ad);
+			GameState.Player.set_requested_event(GameState.Player.restart_race4ad);
         }
         else if (result == "Skipped")
         {
             Debug.LogWarning("Video was skipped.");
-			_S.PL.press_this();
+			GameState.Player.press_this();
         }
         else if (result == "Failed")
         {
             Debug.LogError("Video failed to show.");
-			_S.PL.press_this();
+			GameState.Player.press_this();
         }
 	}
 	
@@ -51,17 +51,17 @@ public class rewarded_events : MonoBehaviour
 		if (result == "Finished")
         {
             Debug.Log("Video completed. User rewarded.");
-			_S.PL.set_requested_event(_S.PL.add_extra_life);
+			GameState.Player.set_requested_event(GameState.Player.add_extra_life);
         }
         else if (result == "Skipped")
         {
             Debug.LogWarning("Video was skipped.");
-			_S.PL.set_requested_event(_S.PL.no_extra_life);
+			GameState.Player.set_requested_event(GameState.Player.no_extra_life);
         }
         else if (result == "Failed")
         {
             Debug.LogError("Video failed to show.");
-			_S.PL.set_requested_event(_S.PL.no_extra_life);
+			GameState.Player.set_requested_event(GameState.Player.no_extra_life);
         }
 	}
 	
@@ -72,18 +72,18 @@ public class rewarded_events : MonoBehaviour
                 Debug.Log("Video completed. User rewarded.");
 				// Only a finished ad lifts the overlay here; on Skipped or Failed it is left to
 				// the message opened instead.
-				_S.POOL.temp_block_screen.active = false;
-				_S.PL.set_requested_event(PB.progress_reward);
+				GameState.POOL.temp_block_screen.active = false;
+				GameState.Player.set_requested_event(PB.progress_reward);
             }
             else if (result == "Skipped")
             {
                 Debug.LogWarning("Video was skipped.");
-				_S.NUI.call_plane_girl_str("kiwi_ads_skipped",NUI_menu._plane_girl_mode.online_hold,NUI_kiwi._Atype.ooy);
+				GameState.MenuUi.call_plane_girl_str("kiwi_ads_skipped",NUI_menu._plane_girl_mode.online_hold,NUI_kiwi._Atype.ooy);
             }
             else if (result == "Failed")
             {
                 Debug.LogError("Video failed to show.");
-				_S.NUI.call_plane_girl_str("kiwi_ads_faild",NUI_menu._plane_girl_mode.online_hold,NUI_kiwi._Atype.ooy);
+				GameState.MenuUi.call_plane_girl_str("kiwi_ads_faild",NUI_menu._plane_girl_mode.online_hold,NUI_kiwi._Atype.ooy);
             }
         }
 }

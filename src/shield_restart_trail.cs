@@ -13,11 +13,11 @@ public class shield_restart_trail : MonoBehaviour {
 		MR = transform.GetChild(0).GetComponent<MeshRenderer>();
 	}
 	void OnEnable() {
-		_S.AU.play(_S.AU.SPECIAL.shield_restart);
+		GameState.Audio.play(GameState.Audio.SPECIAL.shield_restart);
 		timer = 0f;
 		// With no PL, Vfrom keeps its last value.
-		if(_S.PL) {
-			Vfrom = _S.PL.Hero_shield.transform.position;
+		if(GameState.Player) {
+			Vfrom = GameState.Player.Hero_shield.transform.position;
 		}
 		TrailT.position = Vfrom;
 	}
@@ -28,22 +28,22 @@ public class shield_restart_trail : MonoBehaviour {
 		timer += Time.deltaTime*1.5f;
 		
 		if(timer < 1.2f) {
-			_S.PL.Hero_bike.movement_speed = 0;
-			_S.PL.Hero_bike.cur_movement_speed = 0;
-			_S.PL.Hero_bike.culldown_color = Color.white;
-			_S.PL.Hero_bike.god_culldown = 1;
+			GameState.Player.Hero_bike.movement_speed = 0;
+			GameState.Player.Hero_bike.cur_movement_speed = 0;
+			GameState.Player.Hero_bike.culldown_color = Color.white;
+			GameState.Player.Hero_bike.god_culldown = 1;
 			// Curve input reaches 1 at timer 0.67; the target sits 10 units along the camera view
 			// vector.
-			_S.PL.Hero_shield.transform.position = Vector3.Lerp(Vfrom, transform.position + new Vector3(0,0.4f,0) + _S.cam_root_s.wiev_vec*10f, lerp.Evaluate(Mathf.Clamp01(timer*1.5f)));
-			TrailT.position = _S.PL.Hero_shield.transform.position;
+			GameState.Player.Hero_shield.transform.position = Vector3.Lerp(Vfrom, transform.position + new Vector3(0,0.4f,0) + GameState.cam_root_s.wiev_vec*10f, lerp.Evaluate(Mathf.Clamp01(timer*1.5f)));
+			TrailT.position = GameState.Player.Hero_shield.transform.position;
 		}
 		
 		// From timer 0.5 the bike is pinned to this point on the ground, with jump and cren at
 		// zero.
 		if(timer > 0.5f) {
-			_S.PL.HeroBikeT.position = new Vector3(transform.position.x, 0, transform.position.z);
-			_S.PL.Hero_bike.jump = 0f;
-			_S.PL.Hero_bike.cren = 0f;
+			GameState.Player.HeroBikeT.position = new Vector3(transform.position.x, 0, transform.position.z);
+			GameState.Player.Hero_bike.jump = 0f;
+			GameState.Player.Hero_bike.cren = 0f;
 		}
 		
 		if(timer > 1.5f) {

@@ -37,15 +37,15 @@ public class speed_up : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Turns off once more than 15 units behind the camera on x.
-		if(transform.position.x + 15f < _S.cam_root.transform.position.x) {
+		if(transform.position.x + 15f < GameState.cam_root.transform.position.x) {
 			gameObject.active = false;
 			speed_up_prts.active = false;
 			speed_down_prts.active = false;
 		}
-		if(!_S.PL.help.speed_up && _S.PL.HeroBikeT) {
-			if(_S.PL.HeroBikeT.position.x + 8f > transform.position.x) {
-				_S.PL.help.speed_up = true;
-				_S.POOL.get_help_arrow(transform.position, new Vector3(0,0.5f,0),null);
+		if(!GameState.Player.help.speed_up && GameState.Player.HeroBikeT) {
+			if(GameState.Player.HeroBikeT.position.x + 8f > transform.position.x) {
+				GameState.Player.help.speed_up = true;
+				GameState.POOL.get_help_arrow(transform.position, new Vector3(0,0.5f,0),null);
 			}
 		}
 
@@ -75,15 +75,15 @@ public class speed_up : MonoBehaviour {
 			// Turning the particles off and then on restarts them when the pad fires again.
 			speed_down_prts.active = false;
 			speed_down_prts.active = true;
-			_S.AU.play_rnd(_S.AU.BIKE.speed_down);
+			GameState.Audio.play_rnd(GameState.Audio.BIKE.speed_down);
 		} else {
-			_S.AU.play_rnd(_S.AU.BIKE.speed_up);
+			GameState.Audio.play_rnd(GameState.Audio.BIKE.speed_up);
 			speed_up_prts.active = false;
 			speed_up_prts.active = true;
 			_bike.GetComponent<bike>().speed_UP = 1f;
 			// With the shield upgrade, a boosted hero gets at least half a god period, without
 			// cutting a longer one short.
-			if(_S.PL.upgrades.shield_speed_up && _S.PL.HeroBikeT && _S.PL.HeroBikeT.Equals(_bike.transform) && _bike.GetComponent<bike>().god_culldown < 0.5f) {
+			if(GameState.Player.upgrades.shield_speed_up && GameState.Player.HeroBikeT && GameState.Player.HeroBikeT.Equals(_bike.transform) && _bike.GetComponent<bike>().god_culldown < 0.5f) {
 					_bike.GetComponent<bike>().culldown_color = Color.white;
 					_bike.GetComponent<bike>().god_culldown = 0.5f;
 			}

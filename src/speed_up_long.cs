@@ -58,10 +58,10 @@ public class speed_up_long : MonoBehaviour {
             child.transform.localScale = new Vector3(qp, qp, qp);
         }
         if (!deactivated) {
-            if (_S.PL.Hero != null) {
+            if (GameState.Player.Hero != null) {
                 // Growth starts 9 units before the pad, so at 3 per second it reaches full size in
                 // about a third of a second.
-                if (_S.PL.Hero.transform.position.x + 9f > transform.position.x){                
+                if (GameState.Player.Hero.transform.position.x + 9f > transform.position.x){                
                     sc = Mathf.Clamp01(sc + Time.deltaTime * 3f);
                 }
             }
@@ -76,19 +76,19 @@ public class speed_up_long : MonoBehaviour {
 
         }
 
-        if (!deactivated && _S.PL.Hero != null) {
+        if (!deactivated && GameState.Player.Hero != null) {
             // Only a bike that has not crashed triggers the pad, and setting deactivated below
             // makes it fire only once.
-            if (_S.PL.Hero.transform.position.x > transform.position.x && _S.PL.Hero_bike != null && !_S.PL.Hero_bike.crashed()) {
-                speed_up_bike(quavevan.bbike(_S.PL.Hero));
+            if (GameState.Player.Hero.transform.position.x > transform.position.x && GameState.Player.Hero_bike != null && !GameState.Player.Hero_bike.crashed()) {
+                speed_up_bike(quavevan.bbike(GameState.Player.Hero));
                 if (speed_down)
                 {
-                    _S.LVLS.cur_lvl_speed = 5.5f;
+                    GameState.Levels.cur_lvl_speed = 5.5f;
 
                 }
                 else
                 {
-                    _S.LVLS.cur_lvl_speed = 7f;
+                    GameState.Levels.cur_lvl_speed = 7f;
 
                 }
                 deactivated = true;
@@ -106,16 +106,16 @@ public class speed_up_long : MonoBehaviour {
         
         
         if (!speed_down) {
-            _S.AU.play_rnd(_S.AU.BIKE.speed_up);
+            GameState.Audio.play_rnd(GameState.Audio.BIKE.speed_up);
             // Turning the particles off and on again restarts them even if they were already
             // showing.
             speed_up_prts.active =false;
             speed_up_prts.active = true;
             speed_up_prts.transform.position = new Vector3(_bike.transform.position.x,0.1f,_bike.transform.position.z);
             B.speed_UP = 0.5f;
-            if (_S.PL.upgrades.shield_speed_up) {
-                if (_S.PL.HeroBikeT != null) {
-                    if (_S.PL.HeroBikeT == _bike.transform) {
+            if (GameState.Player.upgrades.shield_speed_up) {
+                if (GameState.Player.HeroBikeT != null) {
+                    if (GameState.Player.HeroBikeT == _bike.transform) {
                         B.god_culldown = 1f;
                         B.culldown_color = Color.white;
                     }
@@ -127,15 +127,15 @@ public class speed_up_long : MonoBehaviour {
             speed_down_prts.transform.position = new Vector3(_bike.transform.position.x, 0.1f, _bike.transform.position.z);
             B.speed_UP = -0.25f;
 
-            if (_S.PL.upgrades.shield_speed_up) {
-                if (_S.PL.HeroBikeT != null) {
-                    if (_S.PL.HeroBikeT == _bike.transform) {
+            if (GameState.Player.upgrades.shield_speed_up) {
+                if (GameState.Player.HeroBikeT != null) {
+                    if (GameState.Player.HeroBikeT == _bike.transform) {
                         B.god_culldown = 1f;
                         B.culldown_color = Color.white;
                     }
                 }
             }
-            _S.AU.play_rnd(_S.AU.BIKE.speed_down);
+            GameState.Audio.play_rnd(GameState.Audio.BIKE.speed_down);
 
         }
 

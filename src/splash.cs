@@ -16,20 +16,20 @@ public class splash : MonoBehaviour {
 	void OnEnable () {
         // The shared splash_cull_down is set to 1 here, so a sound only plays while it is zero.
         // This keeps a burst of splashes from stacking their sounds.
-        if (_S.AU != null && _S.AU.splash_cull_down==0f) {
+        if (GameState.Audio != null && GameState.Audio.splash_cull_down==0f) {
 
 
-            if (_S.LVLS.cur_zone_type==levels.zones_types.hell)
+            if (GameState.Levels.cur_zone_type==levels.zones_types.hell)
             {
-                _S.AU.play_rnd(_S.AU.LAVA.fall_in_lava);
+                GameState.Audio.play_rnd(GameState.Audio.LAVA.fall_in_lava);
 
             }
             else
             {
-                _S.AU.play_rnd(_S.AU.FX.water_splash);
+                GameState.Audio.play_rnd(GameState.Audio.FX.water_splash);
 
             }
-            _S.AU.splash_cull_down = 1f;
+            GameState.Audio.splash_cull_down = 1f;
 
         }
         // Timers and the animation time are reset on every enable, because the object is reused
@@ -41,11 +41,11 @@ public class splash : MonoBehaviour {
 			SPL_root.active=true;
 		}
 		transform.eulerAngles = new Vector3(0,Random.Range(0,360),0);
-        if (_S.LVLS != null)
+        if (GameState.Levels != null)
         {
             Color C = new Color(0.4f, 0.74f, 0.78f, 1f);
 
-            if (_S.LVLS.cur_zone_type == levels.zones_types.hell) {
+            if (GameState.Levels.cur_zone_type == levels.zones_types.hell) {
 
 
                 C = new Color(1f, 0.47f, 0.27f, 1f);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using STD;
 using Random = UnityEngine.Random;
 
 

@@ -15,6 +15,6 @@ public class swing : MonoBehaviour {
 			// The reflection swings the opposite way to mirror the child.
 			reflect.transform.localEulerAngles = new Vector3(30f,0f,-Mathf.Sin(sw * 720f * Mathf.Deg2Rad) * 30f * sw);
 		}
-		transform.eulerAngles = new Vector3 (0f,_S.cam_root.transform.eulerAngles.y + 90f,0f);
+		transform.eulerAngles = new Vector3 (0f,GameState.cam_root.transform.eulerAngles.y + 90f,0f);
 	}
 }

@@ -19,7 +19,7 @@ public class temp_block_screen : MonoBehaviour {
 		
 			// If flagged, the player is told the ad is not ready when the overlay hides itself.
 			if (send_error_connect_msg) {
-				_S.NUI.call_plane_girl_str ("kiwi_ads_not_ready", NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.ooy);
+				GameState.MenuUi.call_plane_girl_str ("kiwi_ads_not_ready", NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.ooy);
 			}
 
 			gameObject.active = false;

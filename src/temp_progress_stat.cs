@@ -30,7 +30,7 @@ public class temp_progress_stat : MonoBehaviour {
 
 			strn+=GameState.HardnessSets.temp_stat;
 
-		strn+="\nzone: "+MathUtil.decod(GameState.Player.current_zone);
+		strn+="\nzone: "+quavevan.decod(GameState.Player.current_zone);
 
 		strn+="\n(1)god: "+GameState.Player.temp_infinity_lifes;
 		strn+="\n(2)gun: "+GameState.Player.temp_infinity_gun;

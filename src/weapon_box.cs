@@ -20,7 +20,7 @@ void LateUpdate()
 		{
 		// Held at y=100 out of view until the hero comes within 15 units.
 		transform.position		= new Vector3(transform.position.x , 100f , transform.position.z);
-		if (_S.PL.Hero && (_S.PL.Hero.transform.position.x + 15 > transform.position.x))
+		if (GameState.Player.Hero && (GameState.Player.Hero.transform.position.x + 15 > transform.position.x))
 			{
 			falling				= true;
 			transform.position	= new Vector3(transform.position.x , 0f , transform.position.z);
@@ -43,20 +43,20 @@ void LateUpdate()
 				if (z2 > 1) z2 = 1;
 				parasuit.transform.localScale= new Vector3(2.5f * (1-z2), 2.5f * (1-z2*0.75f), 2.5f);
 				root.transform.localPosition= new Vector3(0, Mathf.Sin(z*180*Mathf.Deg2Rad) * 0.35f, 0);
-				} else if (_S.PL.Hero)
+				} else if (GameState.Player.Hero)
 					{
-					Vector3 dist = _S.PL.Hero.transform.position - transform.position;
+					Vector3 dist = GameState.Player.Hero.transform.position - transform.position;
 					if (dist.magnitude < 1)
 						{						
 						GameObject new_weapon 											= Instantiate(weapon, transform.position, Quaternion.identity) as GameObject;
 						// The old weapon is unparented before the new one replaces it.
-						if (_S.PL.Hero_biker.weapon) _S.PL.Hero_biker.weapon.transform.parent	= null;
-						_S.PL.Hero_biker.weapon											= new_weapon;
-						_S.PL.Hero_biker.weapon_to_item(_S.PL.Hero_biker.prt.item_s);
+						if (GameState.Player.Hero_biker.weapon) GameState.Player.Hero_biker.weapon.transform.parent	= null;
+						GameState.Player.Hero_biker.weapon											= new_weapon;
+						GameState.Player.Hero_biker.weapon_to_item(GameState.Player.Hero_biker.prt.item_s);
 						Destroy(gameObject);
 						}
 					}
-		transform.eulerAngles 						= new Vector3(0,_S.cam_root.transform.eulerAngles.y,0);
+		transform.eulerAngles 						= new Vector3(0,GameState.cam_root.transform.eulerAngles.y,0);
 		}
 	}
 }

@@ -13,9 +13,9 @@ public class z_way_hero_detector : MonoBehaviour {
 		// Always one unit above the way: at the hero's x with to_hero, else at its own x; without
 		// a hero it stays put.
 		if (to_hero) {
-			if (GameState.Player.Hero){transform.position=MathUtil.way_V3_by_X(GameState.Player.Hero.transform.position.x)+new Vector3(0,1,0);}
+			if (GameState.Player.Hero){transform.position=quavevan.way_V3_by_X(GameState.Player.Hero.transform.position.x)+new Vector3(0,1,0);}
 		}else{
-			transform.position=MathUtil.way_V3_by_X(transform.position.x)+new Vector3(0,1,0);
+			transform.position=quavevan.way_V3_by_X(transform.position.x)+new Vector3(0,1,0);
 		}
 	}
 }

@@ -38,10 +38,10 @@ public class zone_lable : MonoBehaviour {
 		ID.Add ("plane_lable");
 		ID.Add ("$</size>");
 		// The level line is left off once the crowns reach the last upgrade entry.
-		if(quavevan.decod(_S.PL.crown_count) < _S.PL.crown_UPG.Length-1) {
+		if(quavevan.decod(GameState.Player.crown_count) < GameState.Player.crown_UPG.Length-1) {
 			ID.Add ("n>");
 			ID.Add ("lvl_lable");
-			ID.Add ("$" + _S.PL.get_lvl_plane ().ToString ());
+			ID.Add ("$" + GameState.Player.get_lvl_plane ().ToString ());
 		}
 		 
 		set_string (ID, false);
@@ -52,10 +52,10 @@ public class zone_lable : MonoBehaviour {
 		ID.Add (_size);
 		ID.Add ("train_lable");
 		ID.Add ("$</size>");
-		if(quavevan.decod(_S.PL.crown_count) < _S.PL.crown_UPG.Length-1) {
+		if(quavevan.decod(GameState.Player.crown_count) < GameState.Player.crown_UPG.Length-1) {
 			ID.Add ("n>");
 			ID.Add ("lvl_lable");
-			ID.Add ("$" + _S.PL.get_lvl_train ().ToString ());
+			ID.Add ("$" + GameState.Player.get_lvl_train ().ToString ());
 		}
 		set_string (ID, true);
 	}
@@ -65,23 +65,23 @@ public class zone_lable : MonoBehaviour {
 		ID.Add (_size);
 		ID.Add ("duel_lable");
 		ID.Add ("$</size>");
-		if(quavevan.decod(_S.PL.crown_count) < _S.PL.crown_UPG.Length-1) {
+		if(quavevan.decod(GameState.Player.crown_count) < GameState.Player.crown_UPG.Length-1) {
 			ID.Add ("n>");
 			ID.Add ("lvl_lable");
-			ID.Add ("$" + _S.PL.get_lvl_duel ().ToString ());
+			ID.Add ("$" + GameState.Player.get_lvl_duel ().ToString ());
 		}
 		set_string (ID, true);
 	}
 
 	public void print_general_lable () {
 		List<string> ID = new List<string> ();
-		if(quavevan.decod(_S.PL.crown_count) < _S.PL.crown_UPG.Length-1) {
+		if(quavevan.decod(GameState.Player.crown_count) < GameState.Player.crown_UPG.Length-1) {
 			ID.Add (_size);
 			ID.Add ("king_lable");
 			ID.Add ("$</size>");
 			ID.Add ("n>");
 			ID.Add ("lvl_lable");
-			ID.Add ("$" + _S.PL.get_lvl_general ().ToString ());
+			ID.Add ("$" + GameState.Player.get_lvl_general ().ToString ());
 		}
 		else {
 			ID.Add (_size);
@@ -112,14 +112,14 @@ public class zone_lable : MonoBehaviour {
 	public void race_timer (int T) {
 		List<string> ID = new List<string> ();
 		if (T > 0) {
-			if (_S.LVLS.current_mission.GetComponent<mt04_race> ()) {
-				_S.AU.play (_S.AU.RACE.prepare_signal);
+			if (GameState.Levels.current_mission.GetComponent<mt04_race> ()) {
+				GameState.Audio.play (GameState.Audio.RACE.prepare_signal);
 			}
 			ID.Add ("$"+T.ToString());
 		} 
 		else {
-			if (_S.LVLS.current_mission.GetComponent<mt04_race> ()) {
-				_S.AU.play (_S.AU.RACE.prepare_signal_last);
+			if (GameState.Levels.current_mission.GetComponent<mt04_race> ()) {
+				GameState.Audio.play (GameState.Audio.RACE.prepare_signal_last);
 			}
 			ID.Add ("start_race_GO");
 		}
@@ -132,20 +132,20 @@ public class zone_lable : MonoBehaviour {
 		ID.Add ("zone_lable");
 		ID.Add ("$</size>");
 		ID.Add ("n>");
-		ID.Add ("$" + quavevan.decod (_S.PL.current_zone).ToString () + "-" + quavevan.decod (_S.PL.current_zone_part).ToString ());
+		ID.Add ("$" + quavevan.decod (GameState.Player.current_zone).ToString () + "-" + quavevan.decod (GameState.Player.current_zone_part).ToString ());
 		set_string (ID, true);
 	}
 
 	public void set_string (List<string> ID, bool shield) {
 		// Banners are ignored while the dead screen element is active.
-		if (!_S.NUI.elements.dead [1].gameObject.active) {
-			if (_S.PL.Hero_bike && _S.LVLS.current_mission && !_S.LVLS.current_mission.GetComponent<mt00_tavern> ()) {
+		if (!GameState.MenuUi.elements.dead [1].gameObject.active) {
+			if (GameState.Player.Hero_bike && GameState.Levels.current_mission && !GameState.Levels.current_mission.GetComponent<mt00_tavern> ()) {
 
 				// Shielded banners give the bike a white invulnerability cooldown, but not in the
 				// tavern.
 				if(shield) {
-					_S.PL.Hero_bike.culldown_color = Color.white;
-					_S.PL.Hero_bike.god_culldown = 1;
+					GameState.Player.Hero_bike.culldown_color = Color.white;
+					GameState.Player.Hero_bike.god_culldown = 1;
 				}
 			}
 
@@ -181,7 +181,7 @@ public class zone_lable : MonoBehaviour {
 		middle.active = false;
 		if (phase > 0 && phase < 1) {
 			// In the tavern the banner jumps to its end once past 0.15.
-			if (_S.LVLS && _S.LVLS.current_mission && _S.LVLS.current_mission.GetComponent<mt00_tavern> () && phase > 0.15f) {
+			if (GameState.Levels && GameState.Levels.current_mission && GameState.Levels.current_mission.GetComponent<mt00_tavern> () && phase > 0.15f) {
 				phase = 0.9f;
 			}
 			top.gameObject.active = true;

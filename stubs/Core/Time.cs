@@ -1,0 +1,26 @@
+// Stand-in for Unity's Time: the host steps the clock a fixed frame at a time; deltaTime is scaled
+// by timeScale, the unscaled values are not.
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float timeScale = 1f;
+		public static float fixedDeltaTime = 0.02f;
+		public static float maximumDeltaTime = 0.3333333f;
+		public static float unscaledDeltaTime { get; internal set; }
+		public static float unscaledTime { get; internal set; }
+		public static float time { get; internal set; }
+
+		public static float deltaTime
+		{
+			get { return System.Math.Min(unscaledDeltaTime, maximumDeltaTime) * timeScale; }
+		}
+
+		internal static void Advance(float frame)
+		{
+			unscaledDeltaTime = frame;
+			unscaledTime += frame;
+			time += deltaTime;
+		}
+	}
+}

@@ -1,0 +1,18 @@
+// Stand-in for Unity's AnimationClip and WrapMode: a named clip with a length in seconds; host/ makes them and adds them to an Animation.
+namespace UnityEngine
+{
+	public enum WrapMode
+	{
+		Default = 0,
+		Once = 1,
+		Loop = 2,
+	}
+
+	public class AnimationClip : Object
+	{
+		// Settable so that host/ can make blank clips of a given length.
+		public float length { get; set; } = 1f;
+		// Default and Once play the clip once and stop at its end; Loop keeps it playing.
+		public WrapMode wrapMode { get; set; } = WrapMode.Default;
+	}
+}

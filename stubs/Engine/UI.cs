@@ -1,0 +1,70 @@
+// Stand-in for Unity's uGUI components (Graphic, Image, Text, Selectable, Button, ScrollRect, Shadow): behaviours whose state is data; host/ presses buttons.
+using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+	public class Graphic : MonoBehaviour
+	{
+		public Color color { get; set; } = Color.white;
+
+		Material m_Material;
+		static Material defaultMaterial;
+
+		// Without a material of its own a graphic uses the one default UI material, shared by all, as in Unity.
+		public Material material
+		{
+			get { return m_Material ?? defaultMaterial ?? (defaultMaterial = new Material(Shader.Find("UI/Default"))); }
+			set { m_Material = value; }
+		}
+	}
+
+	public class Image : Graphic
+	{
+		public Sprite sprite { get; set; }
+	}
+
+	public class Text : Graphic
+	{
+		public string text { get; set; } = "";
+		public int fontSize { get; set; } = 14;
+	}
+
+	public class Selectable : MonoBehaviour
+	{
+		[NonSerialized] bool pressed;
+
+		// For host/: held down while host/ presses this button.
+		public void SetPressed(bool down)
+		{
+			pressed = down;
+		}
+
+		protected bool IsPressed()
+		{
+			return pressed && enabled && gameObject.activeInHierarchy;
+		}
+	}
+
+	public class Button : Selectable
+	{
+		UnityEvent m_OnClick;
+
+		// host/ wires the scene's buttons to their handlers here and invokes it on a click.
+		public UnityEvent onClick
+		{
+			get { return m_OnClick ?? (m_OnClick = new UnityEvent()); }
+			set { m_OnClick = value; }
+		}
+	}
+
+	public class ScrollRect : MonoBehaviour
+	{
+		public float horizontalNormalizedPosition { get; set; }
+		public Vector2 velocity { get; set; }
+	}
+
+	public class Shadow : MonoBehaviour
+	{
+	}
+}
