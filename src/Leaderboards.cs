@@ -13,20 +13,35 @@ public class Leaderboards : MonoBehaviour {
 	}
 	
 	void Start () {
+		login ();
 	}
 
 	void ProcessAuthentication (bool success) {
+		log_in = success;
 	}
 
 	public void ReportMaxScore () {
+		if (log_in) {
+			string board = Application.platform == RuntimePlatform.IPhonePlayer ? leaderboardID_ios : leaderboardID_android;
+			Social.ReportScore (quavevan.decod (GameState.Player.max_score), board, ok => { });
+		}
 	}
 
 	public void login () {
+		if (GC_on && !log_in) {
+			Social.localUser.Authenticate (ProcessAuthentication);
+		}
 	}
 
 	public void login_out () {
+		log_in = false;
 	}
 
 	public void open_leaderboards () {
+		if (log_in) {
+			Social.ShowLeaderboardUI ();
+		} else {
+			login ();
+		}
 	}
 }

@@ -75,8 +75,8 @@ public class NUI_shop : MonoBehaviour
             {
                 if (GameState.Player.current_skin == GameState.Player.skins_SHOP[i].GO)
                 {
-                    // This orange has red above 0.9, which reload_preview_skin reads as the
-                    // equipped skin.
+                    // This orange keeps red below 0.9, so reload_preview_skin shows no accept
+                    // button for the equipped skin; owned white skins get one.
                     shop_skins.transform.GetChild(i).GetComponent<Text>().color = new Color(0.898f, 0.341f, 0.156f);
                     selected_skin = i;
                 }

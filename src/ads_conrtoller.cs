@@ -93,7 +93,7 @@ public class ads_conrtoller : MonoBehaviour, IInterstitialAdListener, IRewardedV
 		{
 			if (name=="get_progress")
             {
-				new progress_bar().progress_reward();
+				GetComponent<rewarded_events>().PB.progress_reward();
             }else if (name == "restart_race4ad")
             {
 				GameState.Player.restart_race4ad();

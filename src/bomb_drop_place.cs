@@ -170,7 +170,6 @@ public class bomb_drop_place : MonoBehaviour
 					if (GameState.Player.hero_lifes.Count > 0)
 						{
 						GameState.Player.destroy_life();
-						GameState.Player.hero_lifes.RemoveAt(0);
 						GameState.Player.Hero_bike.god_culldown = 1;
 						} else
 							GameState.Player.Hero_bike.crash(GameState.Player.Hero_bike.bike_velocity);

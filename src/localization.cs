@@ -34,7 +34,7 @@ public class localization : MonoBehaviour {
 		if (old_selected_lang != selected_lang) {
 			// An out-of-range index set from outside is reverted to the previous language instead
 			// of being loaded.
-			if (selected_lang < all.Length) {
+			if (selected_lang >= 0 && selected_lang < all.Length) {
 				old_selected_lang = selected_lang;
 				set_lang ();
 				update_texts ();

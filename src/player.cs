@@ -726,6 +726,7 @@ public class player : MonoBehaviour
         }
         control_bikers();
         control_hero_lives();
+        Control_shield();
 
         if (Input.GetMouseButtonDown(2) && Hero && controlable && temp_hotkeys && Hero_biker.bike && Hero_bike.parachute == null)
         {
