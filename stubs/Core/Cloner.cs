@@ -144,9 +144,14 @@ namespace UnityEngine
 
 		static object CopyValue(object value, Dictionary<object, object> map)
 		{
-			if (value == null || value is string || value is Delegate)
+			if (value == null || value is string)
 			{
 				return value;
+			}
+			if (value is Delegate handler)
+			{
+				return Delegate.Combine(handler.GetInvocationList().Select(d => d.Target is Object target && map.ContainsKey(target)
+					? Delegate.CreateDelegate(d.GetType(), map[target], d.Method) : d).ToArray());
 			}
 			Type t = value.GetType();
 			if (t.IsPrimitive || t.IsEnum || t.IsValueType && t.Assembly == engine || value is Object && !map.ContainsKey(value))

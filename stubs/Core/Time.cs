@@ -11,13 +11,12 @@ namespace UnityEngine
 		public static float unscaledTime { get; internal set; }
 		public static float time { get; internal set; }
 
-		public static float deltaTime
-		{
-			get { return System.Math.Min(unscaledDeltaTime, maximumDeltaTime) * timeScale; }
-		}
+		/// <summary>Fixed at the start of the frame, as in Unity: a timeScale set during it counts from the next.</summary>
+		public static float deltaTime { get; private set; }
 
 		internal static void Advance(float frame)
 		{
+			deltaTime = System.Math.Min(frame, maximumDeltaTime) * timeScale;
 			unscaledDeltaTime = frame;
 			unscaledTime += frame;
 			time += deltaTime;

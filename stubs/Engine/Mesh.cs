@@ -3,6 +3,8 @@ namespace UnityEngine
 {
 	public class Mesh : Object
 	{
+		/// <summary>The blank mesh's extent around its origin (set by the host; a MeshCollider takes it).</summary>
+		public Vector3 size = new Vector3(1f, 1f, 1f);
 	}
 
 	public class MeshFilter : Component

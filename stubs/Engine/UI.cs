@@ -60,8 +60,19 @@ namespace UnityEngine.UI
 
 	public class ScrollRect : MonoBehaviour
 	{
+		public RectTransform content;
 		public float horizontalNormalizedPosition { get; set; }
 		public Vector2 velocity { get; set; }
+
+		/// <summary>The content moves by the velocity, which slows down as Unity's inertia does.</summary>
+		protected internal override void EngineFrame()
+		{
+			if (content != null)
+			{
+				content.localPosition += new Vector3(velocity.x, velocity.y, 0f) * Time.unscaledDeltaTime;
+				velocity = velocity * Mathf.Pow(0.135f, Time.unscaledDeltaTime);
+			}
+		}
 	}
 
 	public class Shadow : MonoBehaviour

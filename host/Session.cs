@@ -1,0 +1,180 @@
+// The host's side of Unity's player: registers the scenes built in code, loads the first one, reads
+// typed commands, steps the frames at 1/60 s and prints the screen as text after each command.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Session
+{
+	public const float Frame = 1f / 60f;
+
+	/// <summary>Starts the program with its PlayerPrefs file and random seed; the first scene is "privacy".</summary>
+	public Session(string playerPrefsPath, int seed)
+	{
+		Runtime.PlayerPrefsPath = playerPrefsPath;
+		Runtime.FrameTime = Frame;
+		Runtime.QuitRequested = false;
+		UnityEngine.Random.InitState(seed);
+		Runtime.RegisterScene("privacy", Scenes.Privacy);
+		Runtime.RegisterScene("logo", Scenes.Logo);
+		Runtime.RegisterScene("main_game_scene", MainGameScene.Build);
+		Runtime.LoadScene("privacy");
+	}
+
+	public bool Quit
+	{
+		get { return Runtime.QuitRequested; }
+	}
+
+	public void Frames(int count)
+	{
+		for (int i = 0; i < count && !Runtime.QuitRequested; i++)
+		{
+			Runtime.Step();
+		}
+	}
+
+	public void Wait(float seconds)
+	{
+		Frames(Mathf.RoundToInt(seconds / Frame));
+	}
+
+	/// <summary>Runs one typed command; returns false for an unknown or malformed one.</summary>
+	public bool Run(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return true;
+		}
+		string arg = string.Join(" ", words.Skip(1));
+		float number;
+		switch (words[0])
+		{
+			case "tap":
+				Runtime.SetMouseButton(true);
+				Touch();
+				Frames(1);
+				Runtime.SetMouseButton(false);
+				Frames(1);
+				return true;
+			case "hold":
+				if (!Parse(arg, out number)) return false;
+				Runtime.SetMouseButton(true);
+				Touch();
+				Wait(number);
+				Runtime.SetMouseButton(false);
+				Frames(1);
+				return true;
+			case "wait":
+				if (!Parse(arg, out number)) return false;
+				Wait(number);
+				return true;
+			case "click":
+				return Click(arg);
+			case "key":
+				KeyCode key;
+				if (!Enum.TryParse(arg, true, out key)) return false;
+				Runtime.PressKey(key);
+				Frames(1);
+				return true;
+			case "tilt":
+				float x, y, z;
+				if (words.Length != 4 || !Parse(words[1], out x) || !Parse(words[2], out y) || !Parse(words[3], out z)) return false;
+				Runtime.SetAcceleration(new Vector3(x, y, z));
+				Frames(1);
+				return true;
+			case "screen":
+				return true;
+			case "quit":
+				Runtime.QuitRequested = true;
+				return true;
+		}
+		return false;
+	}
+
+	static bool Parse(string s, out float value)
+	{
+		return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+	}
+
+	/// <summary>Presses the visible button of that name (its handler runs at once), then lets a frame pass.</summary>
+	public bool Click(string name)
+	{
+		Button button = Runtime.Live<Button>().FirstOrDefault(b => b.enabled && b.name == name);
+		if (button == null)
+		{
+			return false;
+		}
+		Press(button);
+		Frames(1);
+		return true;
+	}
+
+	/// <summary>The finger goes down on the screen: the full-screen touch area under it (a live button named "touch") gets the press.</summary>
+	void Touch()
+	{
+		Button area = Runtime.Live<Button>().FirstOrDefault(b => b.enabled && b.name == "touch");
+		if (area != null)
+		{
+			Press(area);
+		}
+	}
+
+	/// <summary>Runs a button's handlers; like Unity's player, an exception in one is logged and play goes on.</summary>
+	static void Press(Button button)
+	{
+		try
+		{
+			button.onClick.Invoke();
+		}
+		catch (Exception e)
+		{
+			Runtime.Errors.Add(e);
+			Console.Error.WriteLine("exception in button " + button.name + ": " + e);
+		}
+	}
+
+	public IEnumerable<string> Buttons()
+	{
+		return Runtime.Live<Button>().Where(b => b.enabled).Select(b => b.name).Distinct();
+	}
+
+	public IEnumerable<string> Texts()
+	{
+		return Runtime.Live<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)).Select(t => t.text.Trim())
+			.Concat(Runtime.Live<TextMesh>().Where(t => !string.IsNullOrEmpty(t.text)).Select(t => t.text.Trim()))
+			.Where(t => t.Length > 0);
+	}
+
+	/// <summary>Zone and part, score, hearts, crowns, current mission and time scale, read from the game's state.</summary>
+	public string Status()
+	{
+		if (Runtime.CurrentScene != "main_game_scene" || !GameState.Player)
+		{
+			return "scene " + Runtime.CurrentScene;
+		}
+		player p = GameState.Player;
+		GameObject mission = (GameObject)typeof(levels).GetField("current_mission", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameState.Levels);
+		return string.Format(CultureInfo.InvariantCulture, "zone {0}.{1} | score {2} | total {3} | hearts {4} | crowns {5} | mission {6} | time x{7:0.##}",
+			quavevan.decod(p.current_zone), quavevan.decod(p.current_zone_part), quavevan.decod(p.current_score),
+			quavevan.decod(p.total_score), p.hero_lifes.Count, quavevan.decod(p.crown_count), mission ? mission.name : "-", Time.timeScale);
+	}
+
+	public string Screen()
+	{
+		var sb = new StringBuilder();
+		sb.AppendLine("buttons: " + string.Join(", ", Buttons()));
+		foreach (string t in Texts())
+		{
+			sb.AppendLine("  " + t.Replace("\n", " / "));
+		}
+		sb.Append(Status());
+		return sb.ToString();
+	}
+}

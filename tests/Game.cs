@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Starts the program through the host with a PlayerPrefs file of the test's own and a fixed seed.</summary>
+static class Game
+{
+	public static string NewPrefs()
+	{
+		return Path.Combine(Path.GetTempPath(), "rider-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+	}
+
+	/// <summary>Starts (or restarts) the program with the prefs file and waits until main_game_scene has settled.</summary>
+	public static Session Start(string prefs, int seed = 1)
+	{
+		Runtime.Errors.Clear();
+		var session = new Session(prefs, seed);
+		session.Wait(5);
+		Assert.Equal("main_game_scene", Runtime.CurrentScene);
+		return session;
+	}
+
+	/// <summary>The saved keys as the PlayerPrefs file holds them.</summary>
+	public static Dictionary<string, string> Saved(string prefs)
+	{
+		return File.ReadAllLines(prefs).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => p[1]);
+	}
+
+	/// <summary>A player who has finished the tutorial: the main menu opens at the start.</summary>
+	public static void MakeReturningPlayer()
+	{
+		player p = GameState.Player;
+		p.help.first_education_finished = p.help.main_start = p.help.main_game = p.help.crown_screen = p.help.language = true;
+		p.help.mt01_first = p.help.mt01_drift = true;
+		p.crown_UPG[0].status = true;
+	}
+
+	public static void NoErrors()
+	{
+		Assert.True(Runtime.Errors.Count == 0, string.Join("\n", Runtime.Errors.Select(e => e.ToString())));
+	}
+}
