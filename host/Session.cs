@@ -19,6 +19,8 @@ public class Session
 		Runtime.PlayerPrefsPath = playerPrefsPath;
 		Runtime.FrameTime = Frame;
 		Runtime.QuitRequested = false;
+		Time.timeScale = 1f;
+		UnityEngine.Screen.SetResolution(1920, 1080, true);
 		UnityEngine.Random.InitState(seed);
 		Runtime.RegisterScene("privacy", Scenes.Privacy);
 		Runtime.RegisterScene("logo", Scenes.Logo);
@@ -103,10 +105,14 @@ public class Session
 		return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 	}
 
-	/// <summary>Presses the visible button of that name (its handler runs at once), then lets a frame pass.</summary>
+	/// <summary>
+	/// Presses the visible button of that name, or the list row whose own text reads so (rows are
+	/// clones of one name); its handler runs at once, then a frame passes.
+	/// </summary>
 	public bool Click(string name)
 	{
-		Button button = Runtime.Live<Button>().FirstOrDefault(b => b.enabled && b.name == name);
+		Button button = Runtime.Live<Button>().FirstOrDefault(b => b.enabled && b.name == name)
+			?? Runtime.Live<Button>().FirstOrDefault(b => b.enabled && b.GetComponent<Text>() != null && b.GetComponent<Text>().text.Trim() == name);
 		if (button == null)
 		{
 			return false;
@@ -140,9 +146,10 @@ public class Session
 		}
 	}
 
+	/// <summary>The visible buttons by name; a list row (a button with a text of its own) by its text.</summary>
 	public IEnumerable<string> Buttons()
 	{
-		return Runtime.Live<Button>().Where(b => b.enabled).Select(b => b.name).Distinct();
+		return Runtime.Live<Button>().Where(b => b.enabled).Select(b => b.GetComponent<Text>() != null ? b.GetComponent<Text>().text.Trim() : b.name).Distinct();
 	}
 
 	public IEnumerable<string> Texts()

@@ -49,13 +49,12 @@ static partial class MainGameScene
 		ic.test_box = Prefab("test_box", typeof(BoxCollider));
 		ic.UI = new instance_content._UI
 		{
-			skin_name = B.Ui("skin_name", prefabs, typeof(Text), typeof(get_string), typeof(NUI_skin_select_this)),
+			skin_name = SkinRow(),
 			lang_point = B.Ui("lang_point", prefabs, typeof(Text), typeof(NUI_lang_select_this)),
 			journal_point = B.Ui("journal_point", prefabs, typeof(Text)),
 		};
-		ic.train = new instance_content._train();
-		foreach (string n in new[] { "b_ground", "b_water", "c_cabin", "c_container", "c_gaz", "c_prizon", "c_tower" })
-			B.Set(ic.train, n, Prefab("train_" + n));
+		ic.UI.lang_point.Btn(ic.UI.lang_point.GetComponent<NUI_lang_select_this>().select_this);
+		ic.train = Train();
 		ic.grounds = new GameObject[0];
 	}
 

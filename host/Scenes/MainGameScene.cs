@@ -66,6 +66,8 @@ static partial class MainGameScene
 		Content();
 		Player();
 		Levels();
+		DebugPanel();
+		Services();
 		WireGameState();
 	}
 
@@ -104,7 +106,7 @@ static partial class MainGameScene
 	{
 		B.FillClips(audio);
 		audio.MUSIC.musicSource = audio.gameObject.AddComponent<AudioSource>();
-		audio.MUSIC.all_music = B.Many(5, i => B.Sound("music" + i));
+		audio.MUSIC.all_music = B.Many(6, i => B.Sound("music" + i)); // [5] is the race's
 		audio.BIKE.drift_loop = audio.gameObject.AddComponent<AudioSource>();
 	}
 

@@ -80,6 +80,8 @@ static partial class MainGameScene
 		train.GR_land_walls = walled;
 		train.GR_land_turn_L = turnL;
 		train.GR_land_turn_R = turnR;
+		train.generate_by_lvl = true;
+		train.start_cam_angle = mt05_train._start_angle.random;
 		var king = Mission<mt09_general_skeleton>("mt09_general_skeleton");
 		king.GR_land_start = plain;
 		king.GR_land_walls = walled;

@@ -168,7 +168,7 @@ static partial class MainGameScene
 		pool.bridge = Off("bridge").transform;
 		B.Go("bridge_up", pool.bridge);
 		B.Go("bridge_down", pool.bridge);
-		pool.general = Off<mt09_general>("general");
+		pool.general = General(Off<mt09_general>("general"));
 		angar an = pool.flight_mission_angar = Off<angar>("angar");
 		an.Arrow = B.Go("arrow", an.transform).transform;
 		an.reflect = B.Go("reflect", an.transform).Mesh<MeshRenderer>().transform;
@@ -188,9 +188,11 @@ static partial class MainGameScene
 		});
 		pool.addscore_scale = B.Curve();
 
+		// The hearts' holder's holder turns with a turn segment and comes back under the pool.
+		Transform hearts = B.Go("hearts", P("hearts_root")).transform;
 		pool.heart_lifes = B.Many(5, i =>
 		{
-			heart_life h = B.Add<heart_life>("heart_life" + i, pool.transform);
+			heart_life h = B.Add<heart_life>("heart_life" + i, hearts);
 			h.root = B.Go("root", h.transform).transform;
 			B.Go("heart", h.root);
 			h.life = B.Go("life", h.transform);

@@ -114,7 +114,8 @@ static partial class MainGameScene
 			E("restore", () => gas.gas_restore(), "btn_restore"),
 			S(E("autorotation", pl.change_autorotation, "$Autorotation")),
 			E("login", () => leaderboards.login(), "btn_leaderboard"),
-			S(E("resolution", pl.change_full_resolution, "$Full resolution")));
+			S(E("resolution", pl.change_full_resolution, "$Full resolution")),
+			E("next_language", loc.next_lang, "btn_next"));
 
 		el.dead = Panel("dead",
 			E("dead_close", menu.close_dead_screen, "btn_close"),
@@ -124,11 +125,11 @@ static partial class MainGameScene
 			E("dead_extra"),
 			E("dead_bonus"),
 			E("dead_rate", () => pl.Rate_btn("yes1"), "btn_rate"),
-			E("dead_more"));
+			E("add_progress", () => ads.ShowRewarded("get_progress"), "btn_watch_video"));
 
 		el.life = Panel("life",
 			E("touch", () => pl.player_action(), "lbl_extra_life"),
-			E("extra_life", () => pl.add_extra_life(), "btn_watch_video"),
+			E("extra_life", () => ads.ShowRewarded("extralife"), "btn_watch_video"),
 			E("no_extra_life", () => pl.no_extra_life(), "btn_no"));
 
 		el.plane_girl = Panel("plane_girl", E("kiwi"), E("speech"));
@@ -160,7 +161,7 @@ static partial class MainGameScene
 		el.indicators[1].gameObject.AddComponent<Text>();
 		el.take_crown = Panel("take_crown", E("take_crown0", null, "lbl_new_crown"), E("take_crown1"), E("take_crown2"));
 		el.ene_lifes = Panel("ene_lifes", B.Many(6, i => E("ene_life" + i)));
-		el.wheel_of_fortune = Panel("wof", E("wof_wheel", null, "lbl_wheel"));
+		el.wheel_of_fortune = WheelOfFortune();
 		el.race_restart4ad = Panel("race_restart4ad",
 			E("restart_race4ad", () => ads.ShowRewarded("restart_race4ad"), "btn_restart_race"));
 		el.promo = new NUI_elements[0];
@@ -175,7 +176,7 @@ static partial class MainGameScene
 		NUI_shop sh = menu.shop.GetComponent<NUI_shop>();
 		el.shop = new[] { sh.back_btn, sh.accept_btn };
 		NUI_lang ln = menu.lang.GetComponent<NUI_lang>();
-		el.lang = new[] { ln.accept_btn, Element(ln.transform, E("next_language", loc.next_lang, "btn_next")) };
+		el.lang = new[] { ln.accept_btn };
 		CrownScreen(el.crown_screen[0]);
 		DeadScreen();
 	}
@@ -205,51 +206,15 @@ static partial class MainGameScene
 		zl.GS = new[] { zl.top.gameObject.AddComponent<get_string>(), zl.middle.AddComponent<get_string>(), zl.bottom.gameObject.AddComponent<get_string>() };
 	}
 
-	static GameObject Shop()
-	{
-		NUI_shop shop = B.AddUi<NUI_shop>("shop", nuiGo.transform);
-		Transform t = shop.transform;
-		shop.content = B.Ui("content", t).transform;
-		shop.cur_skin = B.Ui("cur_skin", t).transform;
-		shop._SR_controller = B.Ui("scroll_controller", t).transform;
-		shop.shop_skins = B.Ui("shop_skins", shop._SR_controller).transform;
-		shop._SR = shop._SR_controller.gameObject.AddComponent<ScrollRect>();
-		shop._PREV_SR = B.AddUi<ScrollRect>("preview_scroll", t);
-		shop.accept_btn = Element(t, E("select_skin", shop.select_this, "btn_select"));
-		shop.back_btn = Element(t, E("shop_close", menu.close_shop, "btn_back"));
-		shop.crown_lock = Element(t, E("crown_lock", menu.plane_girl_skin_crown_help, "lbl_locked"));
-		shop.crown_lock_crown = Element(t, V(E("crown_lock_crown", null, "lbl_need_crowns")));
-		shop.crown_lock_progress = Element(t, E("crown_lock_progress"));
-		shop.crown_lock_progress_lable = B.Loc(shop.crown_lock_progress.transform, "progress");
-		shop.crown_lock_add_btn = Element(t, E("crown_lock_add", () => ads.ShowRewarded("get_progress"), "btn_watch_video"));
-		NUI_elements promo = Element(t, E("skin_promo"));
-		NUI_skin_promo sp = pl.skin_promo = promo.gameObject.AddComponent<NUI_skin_promo>();
-		promo.gameObject.Btn(sp.press_this);
-		sp.EL = promo;
-		sp.IM = B.AddUi<Image>("promo_image", promo.transform);
-		sp.GS = B.Loc(promo.transform, "promo_label", "promo_lable", "n>", "$", "$");
-		shop.MR = B.Go("preview", t).Mesh<MeshRenderer>();
-		shop.MR_mask = B.Go("preview_mask", t).Mesh<MeshRenderer>();
-		return shop.gameObject;
-	}
-
 	static GameObject Lang()
 	{
 		NUI_lang lang = B.AddUi<NUI_lang>("lang", nuiGo.transform);
 		lang.gameObject.SetActive(false);
 		lang.lang_points = B.Ui("lang_points", lang.transform).transform;
 		lang._SR = lang.gameObject.AddComponent<ScrollRect>();
+		lang._SR.content = lang.lang_points.GetComponent<RectTransform>();
 		lang.accept_btn = Element(lang.transform, E("lang_ok", menu.close_shop, "btn_ok"));
 		return lang.gameObject;
-	}
-
-	static void CrownScreen(NUI_elements root)
-	{
-		root.gameObject.SetActive(false);
-		NUI_crown_screen cs = root.gameObject.AddComponent<NUI_crown_screen>();
-		root.gameObject.AddComponent<CanvasGroup>();
-		cs.activation_turn = B.Curve();
-		cs.parent = B.Ui("cards", root.transform).transform;
 	}
 
 	static void DeadScreen()
@@ -266,7 +231,7 @@ static partial class MainGameScene
 		ds.wheel_lbl = Element(t, E("wheel_lbl", null, "lbl_wheel"));
 		ds.b_life_lbl = Element(t, E("b_life_lbl", null, "lbl_bonus_life"));
 		ds.b_race_lbl = Element(t, E("b_race_lbl", null, "lbl_bonus_race"));
-		ds.btn_add_progress = Element(t, E("add_progress", () => ads.ShowRewarded("get_progress"), "btn_watch_video"));
+		ds.btn_add_progress = menu.elements.dead[7];
 		ds.score_lvl = B.Loc(t, "score_lvl");
 		ds.zone_progressor = Element(t, E("zone_progress"));
 		ZoneProgressor(ds.zone_progressor);

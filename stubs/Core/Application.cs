@@ -21,9 +21,14 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 
+		// As on a device, the directory exists.
 		public static string persistentDataPath
 		{
-			get { return Runtime.PersistentDataPath; }
+			get
+			{
+				System.IO.Directory.CreateDirectory(Runtime.PersistentDataPath);
+				return Runtime.PersistentDataPath;
+			}
 		}
 
 		public static void LoadLevel(string name)
