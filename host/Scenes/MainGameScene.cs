@@ -66,6 +66,7 @@ static partial class MainGameScene
 		Content();
 		Player();
 		Levels();
+		Flight();
 		DebugPanel();
 		Services();
 		WireGameState();

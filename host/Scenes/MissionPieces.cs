@@ -137,7 +137,10 @@ static partial class MainGameScene
 		return c;
 	}
 
-	/// <summary>The cabin: child 1 the head with the eyes (its child 0 flies off), child 11 the drill.</summary>
+	/// <summary>
+	/// The cabin: child 1 the head with the eyes (its child 0 flies off), children 2-10 shields,
+	/// engine, skulls, fire and smoke, child 11 the armour (covsh) that bombs ricochet off.
+	/// </summary>
 	static GameObject Cabin()
 	{
 		GameObject c = Car("part_cabin");
@@ -146,16 +149,14 @@ static partial class MainGameScene
 		cb.eye_l = B.Add<mt09_eyes>("eye_l", head).gameObject;
 		B.Prts("burst", cb.eye_l.transform);
 		cb.eye_r = Part("eye_r", head);
-		cb.covsh = Part("covsh", c.transform);
-		cb.covsh_dirt_mesh = Part("covsh_dirt", cb.covsh.transform).GetComponent<MeshRenderer>();
 		cb.shields = Part("shields", c.transform);
 		cb.engine = Part("engine", c.transform);
 		cb.engineMR = cb.engine.GetComponent<MeshRenderer>();
 		cb.skulls = Part("skulls", c.transform);
 		cb.fire = B.Many(3, i => B.Prts("fire" + i, c.transform));
 		cb.smoke = B.Many(3, i => B.Prts("smoke" + i, c.transform));
-		while (c.transform.childCount < 11) B.Go("deco" + c.transform.childCount, c.transform);
-		Part("drill", c.transform).SetActive(false);
+		cb.covsh = Part("covsh", c.transform);
+		cb.covsh_dirt_mesh = Part("covsh_dirt", cb.covsh.transform).GetComponent<MeshRenderer>();
 		cb.motor_loop = c.AddComponent<AudioSource>();
 		return c;
 	}

@@ -55,7 +55,6 @@ static partial class MainGameScene
 				if (obstacleTypes[z] != null) g.AddComponent(obstacleTypes[z]);
 			})
 		});
-		pool.plane_shot_trail = OffGos("plane_shot_trail", 4);
 		pool.short_boost = Offs<speed_up>("short_boost", 3, s =>
 		{
 			s.Mat = s.gameObject.Mesh<MeshRenderer>();
@@ -148,11 +147,10 @@ static partial class MainGameScene
 		hmc.TXT[1].GetComponent<get_string>().ID.Add("help_hold");
 		hmc.tap = B.Many(2, i => new help_main_control._tap { source = B.Go("tap_source" + i, hmc.transform).transform, original = B.Go("tap_original" + i, hmc.transform).transform });
 
-		foreach (string n in new[] { "race_start_line", "GunTrail", "skyL", "skyR", "tribune", "ene_plane", "race_mission_flag", "lava_mission_lavaGO", "shield_restart", "help_HR_grave_dead" })
+		foreach (string n in new[] { "race_start_line", "GunTrail", "skyL", "skyR", "tribune", "race_mission_flag", "lava_mission_lavaGO", "shield_restart", "help_HR_grave_dead" })
 			B.Set(pool, n, Off(n));
 		pool.plane_shadow = Off("plane_shadow", typeof(plane_shadow));
 		pool.mt_tribune = pool.tribune.AddComponent<mt04_tribuna>();
-		pool.ene_plane_S = pool.ene_plane.AddComponent<plane_enemy>();
 		pool.fire_speedUP = Off<fire_speed_up>("fire_speedUP");
 		pool.fire_speedUP.PS = B.Prts("prts", pool.fire_speedUP.transform);
 		pool.S_place = Off<shot_place>("shot_place");
@@ -210,7 +208,7 @@ static partial class MainGameScene
 		pool.water_back = B.Go("water_back", pool.transform).Mesh<MeshRenderer>().transform;
 		pool.gbx_mission_ruller = P("gbx_mission_ruller");
 		pool.parasuits_root = P("parasuits_root");
-		pool.plane_shot_root = P("plane_shot_root");
+		pool.plane_shot_root = P("plane_shot_root"); // its bullets (plane_shot_trail) and ene_plane: Flight.cs
 		pool.trails_root = P("trails_root");
 		pool.circle_progress_mat = B.Go("circle_progress", pool.transform).Mesh<MeshRenderer>();
 

@@ -96,6 +96,15 @@ namespace UnityEngine
 
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
+			for (Transform t = newParent; t != null; t = t.parentField)
+			{
+				if (t == this)
+				{
+					// As in Unity: an object can't become a child of itself or of its own children.
+					Debug.LogError("Cannot make " + name + " a child of its own child " + newParent.name);
+					return;
+				}
+			}
 			Vector3 pos = position;
 			Quaternion rot = rotation;
 			Vector3 scale = lossyScale;
