@@ -138,25 +138,25 @@ namespace UnityEngine
 			return b == 0 ? 0 : a / b;
 		}
 
-		public Vector3 TransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 local = localPositionField + localRotationField * Vector3.Scale(localScaleField, p);
 			return parentField == null ? local : parentField.TransformPoint(local);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 inParent = parentField == null ? p : parentField.InverseTransformPoint(p);
 			Vector3 v = Quaternion.Inverse(localRotationField) * (inParent - localPositionField);
 			return new Vector3(Div(v.x, localScaleField.x), Div(v.y, localScaleField.y), Div(v.z, localScaleField.z));
 		}
 
-		public Vector3 TransformDirection(Vector3 d)
+		internal Vector3 TransformDirection(Vector3 d)
 		{
 			return rotation * d;
 		}
 
-		public Vector3 InverseTransformDirection(Vector3 d)
+		internal Vector3 InverseTransformDirection(Vector3 d)
 		{
 			return Quaternion.Inverse(rotation) * d;
 		}
