@@ -18,8 +18,7 @@ public class Session
 	{
 		Runtime.PlayerPrefsPath = playerPrefsPath;
 		Runtime.FrameTime = Frame;
-		Runtime.QuitRequested = false;
-		Time.timeScale = 1f;
+		Runtime.Restart();
 		UnityEngine.Screen.SetResolution(1920, 1080, true);
 		UnityEngine.Random.InitState(seed);
 		Runtime.RegisterScene("privacy", Scenes.Privacy);

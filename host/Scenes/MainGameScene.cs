@@ -63,6 +63,7 @@ static partial class MainGameScene
 		Ads();
 		Menu();
 		Pool();
+		Run();
 		Content();
 		Player();
 		Levels();

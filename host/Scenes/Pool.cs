@@ -107,7 +107,7 @@ static partial class MainGameScene
 		pool._Coin = B.Many(16, i =>
 		{
 			coin c = Off<coin>("coin" + i, typeof(npc_life));
-			c.MeshR = c.gameObject.Mesh<MeshRenderer>();
+			c.MeshR = B.Go("mesh", c.transform).Mesh<MeshRenderer>();
 			c.parts = B.Go("parts", c.transform);
 			c.target = B.Go("target", c.transform).Tagged("ene_target");
 			return c;

@@ -27,6 +27,18 @@ namespace UnityEngine
 		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
+		/// <summary>A fresh start of the player, as a new process has it: the clock at zero, time scale 1, no input held.</summary>
+		public static void Restart()
+		{
+			QuitRequested = false;
+			Errors.Clear();
+			Time.timeScale = 1f;
+			Time.time = Time.unscaledTime = 0f;
+			Input.mouseDown = Input.mouseDownBefore = false;
+			Input.keysDown.Clear();
+			Input.acceleration = new Vector3(0f, 0f, 0f);
+		}
+
 		public static void RegisterScene(string name, Action build)
 		{
 			scenes[name] = build;

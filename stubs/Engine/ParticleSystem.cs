@@ -30,7 +30,6 @@ namespace UnityEngine
 		[NonSerialized] float emitDebt;
 
 		// Spread of the emission direction; fixed seed so runs repeat.
-		static readonly System.Random spread = new System.Random(1);
 
 		List<Particle> particles
 		{
@@ -49,9 +48,9 @@ namespace UnityEngine
 			for (int i = 0; i < count; i++)
 			{
 				var jitter = new Vector3(
-					(float)(spread.NextDouble() - 0.5) * 0.1f,
-					(float)(spread.NextDouble() - 0.5) * 0.1f,
-					(float)(spread.NextDouble() - 0.5) * 0.1f);
+					(float)(UnityEngine.Random.engine.NextDouble() - 0.5) * 0.1f,
+					(float)(UnityEngine.Random.engine.NextDouble() - 0.5) * 0.1f,
+					(float)(UnityEngine.Random.engine.NextDouble() - 0.5) * 0.1f);
 				particles.Add(new Particle
 				{
 					position = origin,

@@ -6,10 +6,13 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
+		// The engine's own randomness (particle spread), apart from the game's draws but fixed by the same seed.
+		internal static System.Random engine = new System.Random(1);
 
 		public static void InitState(int seed)
 		{
 			rng = new System.Random(seed);
+			engine = new System.Random(seed);
 		}
 
 		// A float in [min, max], both ends inclusive (swapped when min > max, as Unity).
