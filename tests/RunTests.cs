@@ -253,7 +253,10 @@ public class RunTests
 		Assert.True(GameState.POOL.miss_point.gameObject.activeSelf);
 		Assert.True(GameState.POOL.fire_speedUP.gameObject.activeSelf);
 		Ride(s, 6);
-		RideInto(s, at => GameState.POOL.add_short_boost(at, false));
+		// With the gun drawn, the duel ahead shows its first shot place in slow motion: ride on until the pad is passed.
+		Vector3 pad_at = Ahead(3);
+		GameState.POOL.add_short_boost(pad_at, false);
+		for (int i = 0; i < 6 && GameState.Player.HeroBikeT.position.x < pad_at.x + 1; i++) Ride(s, 0.5f, pad_at);
 		Game.NoErrors();
 		Assert.Contains(GameState.POOL.short_boost, pad => F<GameObject>(pad, "last_bike") == Bike.gameObject);
 		Assert.False(Bike.crashed());
@@ -316,5 +319,53 @@ public class RunTests
 		Ride(s, 1);
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Bike.crashed());
+	}
+
+	[Fact]
+	public void A_weapon_crate_draws_the_gun_and_it_shoots_a_skull_beside_the_road()
+	{
+		var s = SetOff(Game.NewPrefs());
+		RideInto(s, at => GameState.POOL.get_airbox(GameState.POOL.airbox.weapon, at, true));
+		biker rider = F<biker>(GameState.Player, "Hero_biker");
+		Assert.True(rider.enable_gun);
+		GameState.POOL.add_coin(Ahead(6) + new Vector3(0, 0, 3), false);
+		coin skull = GameState.POOL._Coin[F<int>(GameState.POOL, "cur_coin")];
+		Ride(s, 3);
+		Game.NoErrors();
+		Assert.True(skull.GetComponent<npc_life>().life <= 0, "skull at " + skull.transform.position + " hero " + GameState.Player.HeroBikeT.position);
+		Assert.False(skull.target.activeSelf);
+		Assert.True(F<GameObject>(rider, "weapon").activeSelf);
+		Assert.False(Bike.crashed());
+	}
+
+	[Fact]
+	public void A_river_zone_is_ridden_by_boat_and_a_leaping_fish_costs_a_heart_and_without_one_sinks_it()
+	{
+		// Zone 2 part 1 is the river (levels.zone_queue): a checkpoint there starts the run on the water.
+		string prefs = Game.NewPrefs();
+		Game.Start(prefs);
+		Game.MakeReturningPlayer();
+		GameState.Player.checkpoint_zone = quavevan.cod(2);
+		GameState.Player.checkpoint_zone_part = quavevan.cod(1);
+		GameState.SaveLoad.save_all();
+		var s = Game.Start(prefs);
+		s.Click("play");
+		Ride(s, 3);
+		Assert.Equal(levels.zones_types.river, GameState.Levels.cur_zone_type);
+		Assert.Equal(bike._Ttype.water, Bike.Ttype);
+		// A fish set 16 units ahead starts to swim when the hero is 15 away and leaps as the boat comes.
+		GameState.POOL.add_life(GameState.Player.HeroBikeT.position);
+		Vector3 at = Ahead(16);
+		GameState.POOL.add_obstacle(at);
+		Ride(s, 4, at);
+		Game.NoErrors();
+		Assert.True(GameState.Player.hero_lifes.Count == 0, "heart left; hero " + GameState.Player.HeroBikeT.position + " fish " + at);
+		Assert.False(Bike.crashed());
+		for (int i = 0; i < 10 && F<float>(Bike, "god_culldown") > 0; i++) Ride(s, 0.5f);
+		at = Ahead(16);
+		GameState.POOL.add_obstacle(at);
+		Ride(s, 4, at);
+		Game.NoErrors();
+		Assert.True(Bike.crashed());
 	}
 }

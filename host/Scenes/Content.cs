@@ -30,7 +30,10 @@ static partial class MainGameScene
 			boat = Vehicle("boat", bike._Ttype.water, 0),
 			plane = Vehicle("plane", bike._Ttype.air, 0),
 		};
+		// The gun's fly-off script wakes only on a dropped copy (biker.drop_weapon enables it); left on,
+		// the hero's own gun would fly off and be gone a second after it is drawn.
 		droped_gun gun = Prefab<droped_gun>("gun");
+		gun.enabled = false;
 		gun.Yspeed = B.Curve();
 		gun.scale = B.Curve(1, 1);
 		gun.rotate = B.Curve();
