@@ -25,9 +25,11 @@ public class MissionTests
 	}
 
 	/// <summary>A returning player (seeded as save_all writes one) sets off from the tavern.</summary>
-	static Session Play(int seed = 1)
+	static Session Play(int seed = 1) => Play(out string _, seed);
+
+	static Session Play(out string prefs, int seed = 1)
 	{
-		string prefs = Game.NewPrefs();
+		prefs = Game.NewPrefs();
 		Game.Start(prefs, seed);
 		Game.MakeReturningPlayer();
 		GameState.Player.checkpoint_zone = GameState.Player.current_zone = quavevan.cod(2);
@@ -46,6 +48,14 @@ public class MissionTests
 		return UnityEngine.Object.FindObjectsOfType<T>().Single();
 	}
 
+	/// <summary>Presses the game's developer keys (player.temp_hotkeys): Tab drops a heart at the bike, Backspace ends the running mission's fight or timer.</summary>
+	static void Hotkeys(Session s, params string[] keys)
+	{
+		GameState.Player.temp_hotkeys = true;
+		foreach (string k in keys) s.Run("key " + k);
+		GameState.Player.temp_hotkeys = false;
+	}
+
 	static GameObject Mission()
 	{
 		return GameState.Levels._missions.transform.Cast<Transform>().Select(t => t.gameObject).Single(g => g.activeSelf);
@@ -59,6 +69,23 @@ public class MissionTests
 		Ride(s, 0.5f);
 		Game.NoErrors();
 		Assert.True(GameState.POOL._Coin.Count(c => c.gameObject.activeSelf) >= 5);
+	}
+
+	[Fact]
+	public void Route_on_a_first_run_holds_the_rider_for_the_turn_lesson_then_moves_on_to_drifting()
+	{
+		var s = Play();
+		GameState.Player.help.mt01_first = GameState.Player.help.mt01_drift = false;
+		Next<mt01_route>(GameState.Levels.basic_missions[0]);
+		s.Wait(1.5f);
+		Assert.Contains("Tap to turn away from the water!", s.Texts());
+		for (int i = 0; i < 3; i++) { s.Run("tap"); s.Wait(0.5f); }
+		Ride(s, 2);
+		Game.NoErrors();
+		Assert.Contains("Great, you've got it!", s.Texts());
+		Ride(s, 2);
+		Assert.True(GameState.Player.help.mt01_drift);
+		Assert.Contains("Hold your finger on the screen to drift!", s.Texts());
 	}
 
 	[Fact]
@@ -87,19 +114,28 @@ public class MissionTests
 	static string opponent_skin_name(mt08_duel duel) => duel.opponent_skin.name + "(Clone)";
 
 	[Fact]
-	public void Lava_counts_down_from_ten_plus_five_a_zone_shown_as_minutes_and_seconds()
+	public void Lava_counts_down_from_ten_plus_five_a_zone_as_minutes_and_seconds_and_passed_sets_the_checkpoint()
 	{
-		var s = Play();
-		Next<mt07_lava>(GameState.Levels.bosses_missions[4]);
+		var s = Play(out string prefs);
+		var lava = Next<mt07_lava>(GameState.Levels.bosses_missions[4]);
 		for (int i = 0; i < 30 && !GameState.MenuUi.elements.indicators[1].gameObject.activeSelf; i++) Ride(s, 0.25f);
 		Game.NoErrors();
 		string shown = GameState.MenuUi.elements.indicators[1].GetComponent<UnityEngine.UI.Text>().text;
 		Assert.Matches("^0:(20|19)$", shown);
 		Assert.True(GameState.POOL.lava_mission_lavaGO.activeSelf);
+		// Hearts take the road's walls; the lava's own key ends its timer.
+		Hotkeys(s, "Tab", "Tab", "Tab", "Backspace");
+		int score = quavevan.decod(GameState.Player.current_score);
+		for (int i = 0; i < 40 && lava.gameObject.activeSelf; i++) Ride(s, 0.25f);
+		s.Wait(1);
+		Game.NoErrors();
+		Assert.False(GameState.POOL.lava_mission_lavaGO.activeSelf);
+		Assert.True(quavevan.decod(GameState.Player.current_score) >= score + 50);
+		Assert.Equal("1", Game.Saved(prefs)["start_from_flight"]);
 	}
 
 	[Fact]
-	public void Fugitives_skeletons_blown_up_give_skulls_and_save_the_fugitive()
+	public void Fugitives_skeletons_blown_up_give_skulls_save_the_fugitive_and_hand_on()
 	{
 		var s = Play();
 		var fugitives = Next<mt02_save_the_fugitives>(GameState.Levels.basic_missions[1]);
@@ -113,6 +149,15 @@ public class MissionTests
 		Game.NoErrors();
 		Assert.Equal(skulls + 5, quavevan.decod(GameState.Player.cur_stat.skulls));
 		Assert.True(quavevan.decod(GameState.Player.current_score) > score);
+		Hotkeys(s, "Tab", "Tab", "Tab");
+		for (int i = 0; i < 120 && fugitives.gameObject.activeSelf; i++)
+		{
+			foreach (npc_skeleton k in GameState.POOL.skeleton.Where(k => k.gameObject.activeSelf)) GameState.POOL.add_bang(k.transform.position, false, false);
+			Ride(s, 0.25f);
+		}
+		Game.NoErrors();
+		Assert.False(fugitives.gameObject.activeSelf);
+		Assert.Null(Mission().GetComponent<mt02_save_the_fugitives>());
 	}
 
 	[Fact]
@@ -125,10 +170,9 @@ public class MissionTests
 		Assert.False(trick.gameObject.activeSelf);
 	}
 
-	[Fact]
-	public void Race_starts_after_the_countdown_against_an_opponent_skin()
+	/// <summary>A returning player set to race (as the shop's race button leaves one) rides off the start line.</summary>
+	static Session Race(string prefs, out mt04_race race)
 	{
-		string prefs = Game.NewPrefs();
 		Game.Start(prefs);
 		Game.MakeReturningPlayer();
 		GameState.Levels.start_from_race = true;
@@ -136,23 +180,69 @@ public class MissionTests
 		var s = Game.Start(prefs);
 		Assert.True(s.Click("play"));
 		for (int i = 0; i < 20 && !UnityEngine.Object.FindObjectsOfType<mt04_race>().Any(); i++) Ride(s, 0.5f);
-		var race = UnityEngine.Object.FindObjectsOfType<mt04_race>().Single();
+		race = UnityEngine.Object.FindObjectsOfType<mt04_race>().Single();
 		Ride(s, 4);
-		Game.NoErrors();
-		Assert.False(GameState.Levels.start_from_race);
-		Assert.NotNull(race.opponent);
+		return s;
 	}
 
 	[Fact]
-	public void General_walks_up_behind_the_rider()
+	public void Race_starts_after_the_countdown_and_a_loss_restarts_it_for_an_ad()
 	{
-		var s = Play();
+		string prefs = Game.NewPrefs();
+		var s = Race(prefs, out mt04_race race);
+		Game.NoErrors();
+		Assert.False(GameState.Levels.start_from_race);
+		Assert.NotNull(race.opponent);
+		for (int i = 0; i < 40 && !GameState.MenuUi.elements.race_restart4ad[0].gameObject.activeSelf; i++) Ride(s, 0.5f);
+		Assert.True(race.opp_bike_S.transform.position.x > GameState.Player.HeroBikeT.position.x - 3);
+		Assert.Equal("0", Game.Saved(prefs)["start_from_race"]);
+		s.Wait(1);
+		Assert.True(s.Click("restart_race4ad"));
+		s.Wait(2);
+		Assert.Equal("1", Game.Saved(prefs)["start_from_race"]);
+		Assert.True(s.Click("play"));
+		for (int i = 0; i < 20 && !UnityEngine.Object.FindObjectsOfType<mt04_race>().Any(); i++) Ride(s, 0.5f);
+		Game.NoErrors();
+		Assert.NotSame(race, UnityEngine.Object.FindObjectsOfType<mt04_race>().Single());
+	}
+
+	[Fact]
+	public void Race_won_when_the_opponent_crashed_saves_start_from_new_npc_and_the_tavern_opens_the_shop()
+	{
+		string prefs = Game.NewPrefs();
+		var s = Race(prefs, out mt04_race race);
+		race.opp_bike_S.crash(race.opp_bike_S.bike_velocity);
+		for (int i = 0; i < 40 && GameState.Player.controlable; i++) Ride(s, 0.5f);
+		Game.NoErrors();
+		Assert.True(GameState.POOL.mt_tribune.supporters_glad);
+		Assert.Equal("1", Game.Saved(prefs)["start_from_new_npc"]);
+		Assert.False(GameState.MenuUi.elements.race_restart4ad[0].gameObject.activeSelf);
+		s.Wait(2);
+		Assert.True(s.Click("take_crown0"));
+		s.Wait(1);
+		Game.NoErrors();
+		Assert.Contains("A new rider is unlocked!", s.Texts());
+		Assert.Contains("shop_close", s.Buttons());
+	}
+
+	[Fact]
+	public void General_walks_up_behind_the_rider_and_beaten_drops_a_crown()
+	{
+		var s = Play(out string prefs);
 		Next<mt09_general_skeleton>(GameState.Levels.bosses_missions[2]);
 		for (int i = 0; i < 40 && !GameState.POOL.general.gameObject.activeSelf; i++) Ride(s, 0.25f);
 		Ride(s, 3);
 		Game.NoErrors();
 		Assert.True(GameState.POOL.general.gameObject.activeSelf);
 		Assert.True(GameState.POOL.general.transform.position.x < GameState.Player.HeroBikeT.position.x);
+		// The general's own developer key takes his last life, as the last bomb on his feet does.
+		Hotkeys(s, "Backspace");
+		for (int i = 0; i < 20 && !s.Click("take_crown0"); i++) Ride(s, 0.5f);
+		Assert.Equal(quavevan.cod(1).ToString(), Game.Saved(prefs)["crown_count"]);
+		s.Wait(3);
+		Game.NoErrors();
+		Assert.False(GameState.POOL.general.gameObject.activeSelf);
+		Assert.Contains("crowns_close", s.Buttons());
 	}
 
 	[Fact]

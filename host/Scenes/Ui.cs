@@ -159,7 +159,8 @@ static partial class MainGameScene
 		el.clear_all_saves = Panel("clear_all_saves", E("clear_yes", menu.clear_all_saves, "btn_yes"), E("clear_no", menu.open_credits, "btn_no"));
 		el.indicators = Panel("indicators", E("bonus_indicator"), E("lava_timer"));
 		el.indicators[1].gameObject.AddComponent<Text>();
-		el.take_crown = Panel("take_crown", E("take_crown0", null, "lbl_new_crown"), E("take_crown1"), E("take_crown2"));
+		el.take_crown = Panel("take_crown", E("take_crown0", pl.press_this, "lbl_new_crown"), E("take_crown1"), E("take_crown2"));
+		menu.crown_counters = new[] { B.Label(el.crown_screen[0].transform, "", "crown_counter0"), B.Label(el.take_crown[2].transform, "", "crown_counter1") };
 		el.ene_lifes = Panel("ene_lifes", B.Many(6, i => E("ene_life" + i)));
 		el.wheel_of_fortune = WheelOfFortune();
 		el.race_restart4ad = Panel("race_restart4ad",
