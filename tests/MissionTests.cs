@@ -56,6 +56,22 @@ public class MissionTests
 		GameState.Player.temp_hotkeys = false;
 	}
 
+	/// <summary>Takes a frame, tapping first if the rider heads away from the line z (as Ride does for the road).</summary>
+	static void SteerTo(Session s, float z, float within)
+	{
+		Transform h = GameState.Player.HeroBikeT;
+		float off = h.position.z - z;
+		if (Mathf.Abs(off) > within && (off > 0) == (h.GetComponent<bike>().movement_angle < 0)) s.Run("tap");
+		else s.Frames(1);
+	}
+
+	/// <summary>Whether the bomb arrow's throw (its yaw turned 90 degrees, as bomb_drop_place throws) points along the offset.</summary>
+	static bool Aims(Transform arrow, Vector3 to)
+	{
+		float a = (arrow.eulerAngles.y + 90f) * Mathf.Deg2Rad;
+		return (Mathf.Sin(a) * to.x + Mathf.Cos(a) * to.z) / new Vector2(to.x, to.z).magnitude > 0.97f;
+	}
+
 	static GameObject Mission()
 	{
 		return GameState.Levels._missions.transform.Cast<Transform>().Select(t => t.gameObject).Single(g => g.activeSelf);
@@ -246,7 +262,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Train_is_built_for_the_zone_and_runs_beside_the_rider()
+	public void Train_built_for_the_zone_runs_beside_the_rider_and_its_cabin_bombed_to_zero_explodes_and_hands_on()
 	{
 		var s = Play();
 		GameState.Levels.missions_order.Insert(1, GameState.Levels.bosses_missions[1]);
@@ -260,5 +276,48 @@ public class MissionTests
 		Transform cabin = train.Train[0].transform.GetChild(5);
 		Assert.Equal("part_cabin(Clone)", cabin.name);
 		Assert.Equal("covsh", cabin.GetChild(11).name);
+		// The cabin drops bombs ahead of a rider who passes it; each is thrown back at the cabin when the arrow points at it.
+		int score = quavevan.decod(GameState.Player.current_score);
+		Hotkeys(s, "Tab", "Tab", "Tab"); // hearts take the cabin's fire
+		for (int i = 0; i < 2400 && train.gameObject.activeSelf; i++)
+		{
+			Transform arrow = GameState.Player.boom_arrow.transform;
+			Transform h = GameState.Player.HeroBikeT;
+			var spot = UnityEngine.Object.FindObjectsOfType<bomb_drop_place>().FirstOrDefault(b => b.transform.position.x > h.position.x);
+			if (!GameState.Player.boom_arrow.activeSelf && !spot) Ride(s, Session.Frame);
+			else if (!GameState.Player.boom_arrow.activeSelf) SteerTo(s, spot.transform.position.z, 0.3f);
+			else if (arrow.GetChild(1).localPosition.x > 2.4f && Aims(arrow, train.Train[0].transform.position - h.position)) s.Run("tap");
+			else s.Frames(1);
+		}
+		Game.NoErrors();
+		Assert.True(quavevan.decod(GameState.Player.current_score) > score);
+		Assert.Equal(player._CPtype.flight, GameState.Player.check_checkpoint_type);
+		Assert.False(train.gameObject.activeSelf);
+		Assert.Null(Mission().GetComponent<mt05_train>());
+	}
+
+	[Fact]
+	public void Bonus_walls_smashed_while_fire_boosted_win_the_bonus()
+	{
+		var s = Play();
+		var bonus = Next<mt06_bonus>(GameState.Levels.basic_missions[3]);
+		int stars = quavevan.decod(GameState.Player.cur_stat.stars);
+		while (GameState.Player.HeroBikeT.position.x < 18) Ride(s, Session.Frame);
+		// A fireball crate laid in the rider's path, then each wall ahead steered into.
+		bike b = GameState.Player.HeroBikeT.GetComponent<bike>();
+		GameState.POOL.get_airbox(GameState.POOL.airbox.fireball, Vector3.Scale(b.transform.position + b.bike_velocity * 0.3f, new Vector3(1f, 0f, 1f)), true);
+		s.Frames(30);
+		Assert.True(GameState.POOL.fire_speedUP.gameObject.activeSelf);
+		for (int i = 0; i < 1200 && bonus.gameObject.activeSelf; i++)
+		{
+			Transform h = GameState.Player.HeroBikeT;
+			Transform wall = GameState.POOL.walls.Where(w => w.gameObject.activeInHierarchy && w.position.x > h.position.x + 1.5f).OrderBy(w => w.position.x).FirstOrDefault();
+			if (wall) SteerTo(s, wall.position.z, 0.2f); else Ride(s, Session.Frame);
+		}
+		Game.NoErrors();
+		Assert.Contains("You're a true master!", s.Texts());
+		Assert.Equal(stars + 1, quavevan.decod(GameState.Player.cur_stat.stars));
+		Assert.False(bonus.gameObject.activeSelf);
+		Assert.Null(Mission().GetComponent<mt06_bonus>());
 	}
 }
