@@ -124,7 +124,6 @@ static partial class MainGameScene
 		pl.current_zone = pl.current_zone_part = pl.checkpoint_zone = pl.checkpoint_zone_part = 1;
 		pl.score_lvl = 1;
 		pl.rate = new player._rate { rate_wait_max = 2 };
-		pl.plane_landing = B.Curve();
 		pl.heroism = B.Many(10, i => new player._heroism { score_need = 500 * (i + 1), score4add = 100 }).ToList();
 		pl.crown_UPG = CrownCards.Select(n => new player._crown_UPG { GO = CrownCard(n) }).ToArray();
 		pl.skins_SHOP = Enumerable.Range(0, SkinNames.Length).Select(i => new player._skin
