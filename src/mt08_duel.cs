@@ -250,11 +250,11 @@ public class mt08_duel : MonoBehaviour
 
                             if (Physics.Raycast(to_place, -Vector3.up, out hit2, 10))
                             {
-                                to_place = new Vector3(to_place.x, hit2.point.y, to_place.z);
+                                to_place = opponent.transform.position + new Vector3(0, 0.4f, 0);
                             }
                             else
                             {
-                                to_place = opponent.transform.position + new Vector3(0, 0.4f, 0);
+                                to_place = new Vector3(to_place.x, hit2.point.y, to_place.z);
                             }
                         }
                         else

@@ -42,4 +42,15 @@ static class Game
 	{
 		Assert.True(Runtime.Errors.Count == 0, string.Join("\n", Runtime.Errors.Select(e => e.ToString())));
 	}
+
+	/// <summary>A script's non-public field (the scripts keep their run state internal).</summary>
+	public static T F<T>(object o, string name)
+	{
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+			if (f != null) return (T)f.GetValue(o);
+		}
+		throw new MissingFieldException(o.GetType().Name, name);
+	}
 }

@@ -1,3 +1,4 @@
+using static Game;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -130,6 +131,36 @@ public class MissionTests
 	static string opponent_skin_name(mt08_duel duel) => duel.opponent_skin.name + "(Clone)";
 
 	[Fact]
+	public void Duel_on_the_open_river_throws_its_bomb_onto_the_water_in_the_riders_lane()
+	{
+		// Zone 2 part 1 is the river (levels.zone_queue): a checkpoint there starts the run on the water.
+		string prefs = Game.NewPrefs();
+		Game.Start(prefs);
+		Game.MakeReturningPlayer();
+		GameState.Player.checkpoint_zone = quavevan.cod(2);
+		GameState.Player.checkpoint_zone_part = quavevan.cod(1);
+		GameState.SaveLoad.save_all();
+		var s = Game.Start(prefs);
+		Assert.True(s.Click("play"));
+		s.Wait(1);
+		Next<mt08_duel>(GameState.Levels.bosses_missions[0]);
+		bomb thrown = null;
+		for (int i = 0; i < 900 && !thrown; i++)
+		{
+			Ride(s, Session.Frame);
+			thrown = GameState.POOL.bombs.FirstOrDefault(b => b.gameObject.activeSelf && b.BOMBtype == bomb._Btype.deployed && F<bool>(b, "droped"));
+		}
+		Game.NoErrors();
+		Assert.Equal(levels.zones_types.river, GameState.Levels.cur_zone_type);
+		Assert.NotNull(thrown);
+		Vector3 to = F<Vector3>(thrown, "direct");
+		// Read a frame after the throw: the opponent and the rider have ridden on by up to 0.2.
+		Assert.InRange(to.x - GameState.Player.bikers.Last(b => b.AI && b.GO).GO.transform.position.x, -0.2f, 0.2f);
+		Assert.Equal(0f, to.y, 3);
+		Assert.InRange(to.z - GameState.Player.Hero.transform.position.z, -2.2f, 2.2f);
+	}
+
+	[Fact]
 	public void Lava_counts_down_from_ten_plus_five_a_zone_as_minutes_and_seconds_and_passed_sets_the_checkpoint()
 	{
 		var s = Play(out string prefs);
@@ -148,6 +179,28 @@ public class MissionTests
 		Assert.False(GameState.POOL.lava_mission_lavaGO.activeSelf);
 		Assert.True(quavevan.decod(GameState.Player.current_score) >= score + 50);
 		Assert.Equal("1", Game.Saved(prefs)["start_from_flight"]);
+	}
+
+	[Fact]
+	public void Lava_that_creeps_up_to_the_rider_takes_a_heart_and_with_none_left_crashes_him()
+	{
+		var s = Play();
+		var lava = Next<mt07_lava>(GameState.Levels.bosses_missions[4]);
+		for (int i = 0; i < 30 && !GameState.MenuUi.elements.indicators[1].gameObject.activeSelf; i++) Ride(s, 0.25f);
+		Hotkeys(s, "Tab");
+		bike b = GameState.Player.HeroBikeT.GetComponent<bike>();
+		lava.to_hero_depth = 0.99f; // the lava has crept up to the rider's wheel
+		Ride(s, 0.5f);
+		Game.NoErrors();
+		Assert.Empty(GameState.Player.hero_lifes);
+		Assert.False(b.crashed());
+		Assert.True(lava.to_hero_depth < 1);
+		Ride(s, 3f); // the heart's cooldown runs out
+		Assert.False(b.crashed());
+		lava.to_hero_depth = 0.99f;
+		Ride(s, 0.5f);
+		Game.NoErrors();
+		Assert.True(b.crashed());
 	}
 
 	[Fact]
@@ -177,13 +230,18 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Trick_lays_its_zone_layout_and_hands_on_once_its_pieces_are_queued()
+	public void Trick_lays_its_zone_layout_with_a_bonus_on_its_last_rock_and_hands_on_once_its_pieces_are_queued()
 	{
 		var s = Play();
 		var trick = Next<mt03_trick>(GameState.Levels.basic_missions[2]);
 		for (int i = 0; i < 30 && trick.gameObject.activeSelf; i++) Ride(s, 0.25f);
 		Game.NoErrors();
 		Assert.False(trick.gameObject.activeSelf);
+		Assert.Contains(trick.trick_type, new[] { mt03_trick._trick_type.tramplins_03, mt03_trick._trick_type.tramplins_02, mt03_trick._trick_type.bridge_01 }); // zone 2's
+		Transform last = GameState.POOL.Rocks.Where(r => r.gameObject.activeSelf).OrderBy(r => r.position.x).Last();
+		var boxes = new[] { GameState.POOL.airbox.life, GameState.POOL.airbox.shield, GameState.POOL.airbox.weapon, GameState.POOL.airbox.megabomb };
+		var bonus = GameState.POOL._Coin.Select(c => c.transform).Concat(boxes.Select(b => b.transform)).Where(t => t.gameObject.activeSelf && t.position.y > 1).ToList();
+		Assert.Contains(bonus, t => Mathf.Abs(t.position.x - last.position.x) <= 1.1f && Mathf.Abs(t.position.y - 0.05f - last.localScale.y) < 0.5f);
 	}
 
 	/// <summary>A returning player set to race (as the shop's race button leaves one) rides off the start line.</summary>

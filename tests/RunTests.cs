@@ -1,3 +1,4 @@
+using static Game;
 using System;
 using System.Linq;
 using UnityEngine;
@@ -13,17 +14,6 @@ public class RunTests
 		Game.MakeReturningPlayer();
 		GameState.SaveLoad.save_all();
 		return Game.Start(prefs);
-	}
-
-	/// <summary>A script's non-public field (the scripts keep their run state internal).</summary>
-	static T F<T>(object o, string name)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-			if (f != null) return (T)f.GetValue(o);
-		}
-		throw new MissingFieldException(o.GetType().Name, name);
 	}
 
 	static GameObject Mission => F<GameObject>(GameState.Levels, "current_mission");
