@@ -73,6 +73,17 @@ public class MissionTests
 		return (Mathf.Sin(a) * to.x + Mathf.Cos(a) * to.z) / new Vector2(to.x, to.z).magnitude > 0.97f;
 	}
 
+	/// <summary>Queues the train next and rides until levels has built it beside the road.</summary>
+	static mt05_train Train(Session s)
+	{
+		GameState.Levels.missions_order.Insert(1, GameState.Levels.bosses_missions[1]);
+		GameState.Levels.next_mission(false);
+		for (int i = 0; i < 80 && !UnityEngine.Object.FindObjectsOfType<mt05_train>().Any(); i++) Ride(s, 0.25f);
+		var train = UnityEngine.Object.FindObjectsOfType<mt05_train>().Single();
+		for (int i = 0; i < 40 && train.Train.Count == 0; i++) Ride(s, 0.25f);
+		return train;
+	}
+
 	static GameObject Mission()
 	{
 		return GameState.Levels._missions.transform.Cast<Transform>().Select(t => t.gameObject).Single(g => g.activeSelf);
@@ -323,11 +334,7 @@ public class MissionTests
 	public void Train_built_for_the_zone_runs_beside_the_rider_and_its_cabin_bombed_to_zero_explodes_and_hands_on()
 	{
 		var s = Play();
-		GameState.Levels.missions_order.Insert(1, GameState.Levels.bosses_missions[1]);
-		GameState.Levels.next_mission(false);
-		for (int i = 0; i < 80 && !UnityEngine.Object.FindObjectsOfType<mt05_train>().Any(); i++) Ride(s, 0.25f);
-		var train = UnityEngine.Object.FindObjectsOfType<mt05_train>().Single();
-		for (int i = 0; i < 40 && train.Train.Count == 0; i++) Ride(s, 0.25f);
+		var train = Train(s);
 		Ride(s, 3);
 		Game.NoErrors();
 		Assert.NotEmpty(train.Train);
@@ -352,6 +359,76 @@ public class MissionTests
 		Assert.Equal(player._CPtype.flight, GameState.Player.check_checkpoint_type);
 		Assert.False(train.gameObject.activeSelf);
 		Assert.Null(Mission().GetComponent<mt05_train>());
+	}
+
+	[Fact]
+	public void Train_tower_guard_throws_at_the_rider_and_a_gas_car_bombed_sets_off_the_next_and_knocks_out_the_tower()
+	{
+		var s = Play(39);
+		GameState.Player.crown_count = quavevan.cod(3); // three crowns: the level 4 train, with gas cars
+		var train = Train(s);
+		Transform[] parts = train.Train.Select(t => t.transform.GetChild(5)).ToArray();
+		Assert.Equal("part_cabin part_gaz part_gaz part_tower part_prison part_prison part_prison", string.Join(" ", parts.Select(p => p.name.Replace("(Clone)", ""))));
+		Transform tank = parts[2].GetChild(1), next = parts[1].GetChild(1);
+		GameObject guard = parts[3].GetComponent<mt05_tower>().tower;
+		Hotkeys(s, "Tab", "Tab", "Tab");
+		int score = quavevan.decod(GameState.Player.current_score);
+		bool thrown = false;
+		// The guard throws at the road ahead of the rider, then leaves a bomb there: the rider takes it and throws it into the gas car ahead of the tower.
+		for (int i = 0; i < 3600 && tank.gameObject.activeSelf; i++)
+		{
+			Transform arrow = GameState.Player.boom_arrow.transform;
+			Transform h = GameState.Player.HeroBikeT;
+			thrown |= GameState.POOL.bombs.Any(b => b.gameObject.activeSelf && b.BOMBtype == bomb._Btype.deployed && b.transform.position.x > h.position.x + 1);
+			var spot = UnityEngine.Object.FindObjectsOfType<bomb_drop_place>().FirstOrDefault(b => b.transform.position.x > h.position.x);
+			if (!GameState.Player.boom_arrow.activeSelf && !spot) Ride(s, Session.Frame);
+			else if (!GameState.Player.boom_arrow.activeSelf) SteerTo(s, spot.transform.position.z, 0.3f);
+			else if (arrow.GetChild(1).localPosition.x > 2.4f && Aims(arrow, tank.position - h.position)) s.Run("tap");
+			else s.Frames(1);
+		}
+		s.Frames(2);
+		Game.NoErrors();
+		Assert.True(thrown);
+		Assert.False(tank.gameObject.activeSelf);
+		Assert.False(guard.activeSelf);
+		Assert.Equal(score + 1 + 2, quavevan.decod(GameState.Player.current_score)); // bang_train_gaz, bang_train_tower
+		// The next gas car's fuse starts half burnt: its first two fire stages show at once, and it blows a second later.
+		Assert.True(next.GetChild(1).gameObject.activeSelf && next.GetChild(2).gameObject.activeSelf);
+		Assert.False(next.GetChild(3).gameObject.activeSelf);
+		s.Wait(1.5f);
+		Game.NoErrors();
+		Assert.False(next.gameObject.activeSelf);
+		Assert.Equal(score + 4, quavevan.decod(GameState.Player.current_score));
+	}
+
+	[Fact]
+	public void Train_hostages_leap_at_the_rider_beside_their_car_and_the_one_caught_scores_while_the_other_falls()
+	{
+		var s = Play(29); // a train met side-on, without a turn before it
+		var train = Train(s);
+		Transform car = train.Train.Select(b => b.transform.GetChild(5)).Single(c => c.name == "part_prison(Clone)");
+		Transform[] hostages = { car.GetChild(2), car.GetChild(3) };
+		int score = quavevan.decod(GameState.Player.current_score), good = quavevan.decod(GameState.Player.cur_stat.good);
+		var said = new System.Collections.Generic.HashSet<string>();
+		Transform target = null;
+		// The rider keeps beside the car, clear of it; once they leap he steers under the nearest one and lets the other go.
+		for (int i = 0; i < 900 && hostages.Any(h => h); i++)
+		{
+			Transform bike = GameState.Player.HeroBikeT;
+			if (ReferenceEquals(target, null)) target = hostages.Where(h => h && (h.position - car.position).magnitude > 3).OrderBy(h => Mathf.Abs(h.position.z - bike.position.z)).FirstOrDefault();
+			if (target) SteerTo(s, target.position.z, 0.1f);
+			else if (ReferenceEquals(target, null) && car.position.x < bike.position.x + 12) SteerTo(s, car.position.z - Mathf.Sign(car.position.z) * 3.5f, 0.3f);
+			else Ride(s, Session.Frame);
+			said.UnionWith(s.Texts());
+		}
+		Game.NoErrors();
+		Assert.Contains("Catch the girls!", said);
+		Assert.Contains("Got her! Well done!", said);
+		Assert.Equal(score + 5, quavevan.decod(GameState.Player.current_score));
+		Assert.Equal(good + 1, quavevan.decod(GameState.Player.cur_stat.good));
+		// The one left alone lands beside the rider, crash-falls and is gone.
+		Assert.Contains("No! Don't hurt the girls!", said);
+		Assert.True(hostages.All(h => !h));
 	}
 
 	[Fact]

@@ -110,6 +110,7 @@ static partial class MainGameScene
 		audio.MUSIC.musicSource = audio.gameObject.AddComponent<AudioSource>();
 		audio.MUSIC.all_music = B.Many(6, i => B.Sound("music" + i)); // [5] is the race's
 		audio.BIKE.drift_loop = audio.gameObject.AddComponent<AudioSource>();
+		audio.princess_song = new[] { 0, 2, 4, 5, 7 }; // the catch jingle's pitch steps (tenths), one per caught hostage
 	}
 
 	static void Gas()
