@@ -38,6 +38,17 @@ static class Game
 		p.crown_UPG[0].status = true;
 	}
 
+	/// <summary>Restarts as a returning player whose saved checkpoint is the zone's part.</summary>
+	public static Session StartAtCheckpoint(string prefs, int zone, int part)
+	{
+		Start(prefs);
+		MakeReturningPlayer();
+		GameState.Player.checkpoint_zone = quavevan.cod(zone);
+		GameState.Player.checkpoint_zone_part = quavevan.cod(part);
+		GameState.SaveLoad.save_all();
+		return Start(prefs);
+	}
+
 	public static void NoErrors()
 	{
 		Assert.True(Runtime.Errors.Count == 0, string.Join("\n", Runtime.Errors.Select(e => e.ToString())));

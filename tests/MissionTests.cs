@@ -145,13 +145,7 @@ public class MissionTests
 	public void Duel_on_the_open_river_throws_its_bomb_onto_the_water_in_the_riders_lane()
 	{
 		// Zone 2 part 1 is the river (levels.zone_queue): a checkpoint there starts the run on the water.
-		string prefs = Game.NewPrefs();
-		Game.Start(prefs);
-		Game.MakeReturningPlayer();
-		GameState.Player.checkpoint_zone = quavevan.cod(2);
-		GameState.Player.checkpoint_zone_part = quavevan.cod(1);
-		GameState.SaveLoad.save_all();
-		var s = Game.Start(prefs);
+		var s = Game.StartAtCheckpoint(Game.NewPrefs(), 2, 1);
 		Assert.True(s.Click("play"));
 		s.Wait(1);
 		Next<mt08_duel>(GameState.Levels.bosses_missions[0]);

@@ -332,13 +332,7 @@ public class RunTests
 	public void A_river_zone_is_ridden_by_boat_and_a_leaping_fish_costs_a_heart_and_without_one_sinks_it()
 	{
 		// Zone 2 part 1 is the river (levels.zone_queue): a checkpoint there starts the run on the water.
-		string prefs = Game.NewPrefs();
-		Game.Start(prefs);
-		Game.MakeReturningPlayer();
-		GameState.Player.checkpoint_zone = quavevan.cod(2);
-		GameState.Player.checkpoint_zone_part = quavevan.cod(1);
-		GameState.SaveLoad.save_all();
-		var s = Game.Start(prefs);
+		var s = Game.StartAtCheckpoint(Game.NewPrefs(), 2, 1);
 		s.Click("play");
 		Ride(s, 3);
 		Assert.Equal(levels.zones_types.river, GameState.Levels.cur_zone_type);
