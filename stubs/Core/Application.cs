@@ -6,16 +6,12 @@ namespace UnityEngine
 {
 	public enum SystemLanguage
 	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
-		Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian,
-		Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian,
-		Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified,
-		ChineseTraditional, Unknown
+		English, French, German, Portuguese, Russian, Spanish
 	}
 
 	public static class Application
 	{
-		public static int targetFrameRate = -1;
+		public static int targetFrameRate;
 		public static string version = "1.0";
 		public static bool isEditor = false;
 		public static RuntimePlatform platform = RuntimePlatform.Android;

@@ -36,12 +36,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal GameObject(string name, Transform transform)
-		{
-			this.name = name;
-			transformField = transform;
-		}
-
 		public Transform transform
 		{
 			get { return transformField; }

@@ -67,7 +67,6 @@ namespace UnityEngine
 
 		public Vector3 up
 		{
-			get { return rotation * Vector3.up; }
 			set
 			{
 				Vector3 to = value.normalized;
@@ -154,11 +153,6 @@ namespace UnityEngine
 		internal Vector3 TransformDirection(Vector3 d)
 		{
 			return rotation * d;
-		}
-
-		internal Vector3 InverseTransformDirection(Vector3 d)
-		{
-			return Quaternion.Inverse(rotation) * d;
 		}
 
 		public int childCount

@@ -3,16 +3,15 @@ namespace UnityEngine
 {
 	public enum WrapMode
 	{
-		Default = 0,
-		Once = 1,
-		Loop = 2,
+		Default,
+		Loop,
 	}
 
 	public class AnimationClip : Object
 	{
 		// Settable so that host/ can make blank clips of a given length.
 		public float length { get; set; } = 1f;
-		// Default and Once play the clip once and stop at its end; Loop keeps it playing.
+		// Default plays the clip once and stops at its end; Loop keeps it playing.
 		public WrapMode wrapMode { get; set; } = WrapMode.Default;
 	}
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public float normalizedTime
 		{
 			get { float l = length; return l > 0f ? time / l : 0f; }
-			set { time = value * length; }
 		}
 
 		internal bool loops

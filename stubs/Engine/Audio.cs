@@ -5,8 +5,8 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		// Seconds; settable so that host/ can make blank clips of a given length.
-		public float length { get; set; } = 1f;
+		// Seconds.
+		public float length { get; } = 1f;
 	}
 
 	public class AudioSource : Behaviour

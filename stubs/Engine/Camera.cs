@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView { get; set; } = 60f;
+		public float fieldOfView { get; set; }
 		public bool orthographic { get; set; }
 
 		public static Camera main

@@ -31,7 +31,6 @@ namespace UnityEngine
 
 		public Color color
 		{
-			get { return GetColor("_Color"); }
 			set { SetColor("_Color", value); }
 		}
 

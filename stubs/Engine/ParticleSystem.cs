@@ -11,7 +11,6 @@ namespace UnityEngine
 			public Vector3 position;
 			public Vector3 velocity;
 			public float remainingLifetime;
-			public float startLifetime;
 		}
 
 		// Particles a second, emitted while enableEmission is on and the system plays.
@@ -22,8 +21,8 @@ namespace UnityEngine
 		// For host/: how long a new particle lives, in seconds.
 		public float startLifetime = 5f;
 		public float startSpeed = 5f;
-		public float startSize = 1f;
-		public Color startColor = Color.white;
+		public float startSize;
+		public Color startColor;
 		public Vector3 startRotation3D;
 
 		[NonSerialized] List<Particle> live;
@@ -56,7 +55,6 @@ namespace UnityEngine
 					position = origin,
 					velocity = (forward + jitter) * startSpeed,
 					remainingLifetime = startLifetime,
-					startLifetime = startLifetime,
 				});
 			}
 		}

@@ -1,12 +1,11 @@
-// Stand-in for Unity's RuntimePlatform: the platforms src/ compares against plus the players host/ may report (Unity's values).
+// Stand-in for Unity's RuntimePlatform: the platforms src/ compares against and the one Application reports.
 namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13,
+		OSXEditor,
+		WindowsEditor,
+		IPhonePlayer,
+		Android,
 	}
 }

@@ -1,5 +1,4 @@
 // Stand-in for Unity's uGUI components (Graphic, Image, Text, Selectable, Button, ScrollRect, Shadow): behaviours whose state is data; host/ presses buttons.
-using System;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -8,14 +7,12 @@ namespace UnityEngine.UI
 	{
 		public Color color { get; set; } = Color.white;
 
-		Material m_Material;
 		static Material defaultMaterial;
 
-		// Without a material of its own a graphic uses the one default UI material, shared by all, as in Unity.
+		// A graphic uses the one default UI material, shared by all, as in Unity.
 		public Material material
 		{
-			get { return m_Material ?? defaultMaterial ?? (defaultMaterial = new Material(Shader.Find("UI/Default"))); }
-			set { m_Material = value; }
+			get { return defaultMaterial ?? (defaultMaterial = new Material(Shader.Find("UI/Default"))); }
 		}
 	}
 
@@ -27,22 +24,15 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text { get; set; } = "";
-		public int fontSize { get; set; } = 14;
+		public int fontSize { get; set; }
 	}
 
 	public class Selectable : MonoBehaviour
 	{
-		[NonSerialized] bool pressed;
-
-		// For host/: held down while host/ presses this button.
-		public void SetPressed(bool down)
-		{
-			pressed = down;
-		}
-
+		// Nothing holds a button down here.
 		protected bool IsPressed()
 		{
-			return pressed && enabled && gameObject.activeInHierarchy;
+			return false;
 		}
 	}
 
@@ -54,7 +44,6 @@ namespace UnityEngine.UI
 		public UnityEvent onClick
 		{
 			get { return m_OnClick ?? (m_OnClick = new UnityEvent()); }
-			set { m_OnClick = value; }
 		}
 	}
 

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Color: an RGBA colour with float fields r, g, b, a (0..1).
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -31,10 +30,5 @@ namespace UnityEngine
 
 		public static Color operator *(Color x, Color y) { return new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a); }
 		public static Color operator *(Color c, float d) { return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-		}
 	}
 }

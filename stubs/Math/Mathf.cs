@@ -6,7 +6,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI;
-		public const float Deg2Rad = PI * 2f / 360f;
+		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 1f / Deg2Rad;
 
 		public static float Abs(float f) { return Math.Abs(f); }

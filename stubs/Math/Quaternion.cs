@@ -1,6 +1,5 @@
 // Stand-in for Unity's Quaternion: a rotation (x, y, z, w); Euler(x, y, z) turns z around Z, then x around X, then y around Y.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -106,10 +105,6 @@ namespace UnityEngine
 				}
 				return new Vector3(ToDegrees360(ex), ToDegrees360(ey), ToDegrees360(ez));
 			}
-			set
-			{
-				this = Euler(value);
-			}
 		}
 
 		static float ToDegrees360(double rad)
@@ -119,11 +114,6 @@ namespace UnityEngine
 			float f = (float)d;
 			if (f >= 360f) f = 0f;
 			return f;
-		}
-
-		public static Quaternion LookRotation(Vector3 forward)
-		{
-			return LookRotation(forward, Vector3.up);
 		}
 
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
@@ -202,11 +192,6 @@ namespace UnityEngine
 			double m = Math.Sqrt((double)q.x * q.x + (double)q.y * q.y + (double)q.z * q.z + (double)q.w * q.w);
 			if (m < 1e-12) return identity;
 			return new Quaternion((float)(q.x / m), (float)(q.y / m), (float)(q.z / m), (float)(q.w / m));
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
 		}
 	}
 }

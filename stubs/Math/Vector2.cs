@@ -1,6 +1,5 @@
 // Stand-in for Unity's Vector2: a 2D vector with float fields x, y.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -17,8 +16,6 @@ namespace UnityEngine
 
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 
-		internal float sqrMagnitude { get { return x * x + y * y; } }
-
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 
 		public Vector2 normalized
@@ -26,16 +23,11 @@ namespace UnityEngine
 			get
 			{
 				float m = magnitude;
-				return m > 1E-05f ? new Vector2(x / m, y / m) : zero;
+				return m > 1e-5f ? new Vector2(x / m, y / m) : zero;
 			}
 		}
 
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
-		}
 	}
 }

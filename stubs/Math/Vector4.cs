@@ -1,5 +1,4 @@
 // Stand-in for Unity's Vector4: a 4D vector with float fields x, y, z, w, convertible to and from Color.
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -26,10 +25,5 @@ namespace UnityEngine
 
 		public static implicit operator Vector4(Color c) { return new Vector4(c.r, c.g, c.b, c.a); }
 		public static implicit operator Color(Vector4 v) { return new Color(v.x, v.y, v.z, v.w); }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2}, {3:F2})", x, y, z, w);
-		}
 	}
 }

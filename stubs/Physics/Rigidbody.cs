@@ -37,7 +37,6 @@ namespace UnityEngine
 
 		public Quaternion rotation
 		{
-			get { return transform.rotation; }
 			set { transform.rotation = value; }
 		}
 	}
