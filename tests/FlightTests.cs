@@ -9,17 +9,8 @@ public class FlightTests
 	{
 		// A player with a saved flight checkpoint in zone 2, part 2 (the part whose flight has the boss) and a heart.
 		string prefs = Game.NewPrefs();
-		Game.Start(prefs);
-		Game.MakeReturningPlayer();
+		var session = Game.StartAtCheckpoint(prefs, 2, 2, () => GameState.Levels.start_from_flight = GameState.Levels.start_with_life = true);
 		player p = GameState.Player;
-		p.checkpoint_zone = quavevan.cod(2);
-		p.checkpoint_zone_part = quavevan.cod(2);
-		GameState.Levels.start_from_flight = true;
-		GameState.Levels.start_with_life = true;
-		GameState.SaveLoad.save_all();
-
-		var session = Game.Start(prefs);
-		p = GameState.Player;
 		Assert.True(session.Click("play"));
 		mt10_flight flight = Object.FindObjectsOfType<mt10_flight>().Single();
 		Assert.Equal(1, flight.change_zone_progress);

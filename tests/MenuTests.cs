@@ -1,3 +1,4 @@
+using static Game;
 using System;
 using System.IO;
 using System.Linq;
@@ -7,18 +8,6 @@ using Xunit;
 
 public class MenuTests
 {
-	/// <summary>A player past the tutorial: saved, restarted, the main menu open.</summary>
-	static Session Returning(string prefs)
-	{
-		Game.Start(prefs);
-		Game.MakeReturningPlayer();
-		GameState.Player.checkpoint_zone = quavevan.cod(2);
-		GameState.SaveLoad.save_all();
-		var session = Game.Start(prefs);
-		Assert.Contains("settings", session.Buttons());
-		return session;
-	}
-
 	/// <summary>Clicks the visible buttons in turn, letting each screen settle a second.</summary>
 	static void Press(Session session, params string[] buttons)
 	{
@@ -27,22 +16,6 @@ public class MenuTests
 			Assert.True(session.Click(b), b + " is not on the screen: " + string.Join(", ", session.Buttons()));
 			session.Wait(1);
 		}
-	}
-
-	static string Printed(Action run)
-	{
-		TextWriter old = Console.Out;
-		var output = new StringWriter();
-		Console.SetOut(output);
-		try
-		{
-			run();
-		}
-		finally
-		{
-			Console.SetOut(old);
-		}
-		return output.ToString();
 	}
 
 	static float Icon(NUI_elements e)
@@ -167,7 +140,7 @@ public class MenuTests
 	public void Rate_prompt_asks_twice_opens_the_store_saves_the_answer_and_does_not_come_back()
 	{
 		string prefs = Game.NewPrefs();
-		var session = Returning(prefs);
+		var session = StartAtCheckpoint(prefs, 2, 1); // no rate prompt for a player still at the first part
 		// as after two runs: the wait is over and the fuel popup is due later
 		GameState.Player.rate.rate_wait = GameState.Player.rate.rate_wait_max;
 		GameState.GasSystem.popup_cur_queue = 1;
@@ -193,7 +166,7 @@ public class MenuTests
 	public void Rate_later_postpones_the_prompt_and_no_ends_it()
 	{
 		string prefs = Game.NewPrefs();
-		var session = Returning(prefs);
+		var session = StartAtCheckpoint(prefs, 2, 1); // no rate prompt for a player still at the first part
 		GameState.Player.rate.rate_wait = GameState.Player.rate.rate_wait_max;
 		GameState.GasSystem.popup_cur_queue = 1;
 		Press(session, "settings", "back", "rate_yes1", "rate_later");
@@ -224,6 +197,23 @@ public class MenuTests
 		Press(session, "settings", "next_language");
 		Assert.Equal(2, GameState.Localization.selected_lang);
 		Assert.Contains("Musique", session.Texts());
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void A_label_joins_its_ids_spaces_newlines_and_literals_and_a_language_index_out_of_range_is_undone()
+	{
+		var session = Returning(Game.NewPrefs());
+		get_string label = UnityEngine.Object.FindObjectsOfType<get_string>().First(g => g.transform.parent.name == "play");
+		label.set_ID(new System.Collections.Generic.List<string> { "new_best", "s>", "$42", "n>", "no_such_id" });
+		Assert.Equal("NEW BEST! 42\n$no_such_id", label.GetComponent<UnityEngine.UI.Text>().text);
+		foreach (int lang in new[] { 1, 6, -1 })
+		{
+			GameState.Localization.selected_lang = lang;
+			session.Frames(1);
+			Assert.Equal(1, GameState.Localization.selected_lang);
+			Assert.StartsWith("NEUER REKORD! 42\n", label.GetComponent<UnityEngine.UI.Text>().text);
+		}
 		Game.NoErrors();
 	}
 

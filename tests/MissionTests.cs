@@ -5,25 +5,8 @@ using Xunit;
 
 public class MissionTests
 {
-	/// <summary>Rides as a player does: looks at the road ahead and taps when the rider heads off it.</summary>
-	static void Ride(Session s, float seconds)
-	{
-		for (int f = 0; f < Mathf.RoundToInt(seconds / Session.Frame); f++)
-		{
-			Transform h = GameState.Player.HeroBikeT;
-			if (h && GameState.Levels.way_list.Count > 0)
-			{
-				float off = h.position.z - quavevan.way_V3_by_X(h.position.x + 2.5f).z;
-				float ang = h.GetComponent<bike>().movement_angle;
-				if (Mathf.Abs(off) > 0.3f && (off > 0) == (ang < 0))
-				{
-					s.Run("tap");
-					continue;
-				}
-			}
-			s.Frames(1);
-		}
-	}
+	/// <summary>Missions are ridden looking a little further ahead, a pace at which the race is lost.</summary>
+	static void Ride(Session s, float seconds) => Game.Ride(s, seconds, null, 2.5f);
 
 	/// <summary>A returning player (seeded as save_all writes one) sets off from the tavern.</summary>
 	static Session Play(int seed = 1) => Play(out string _, seed);
@@ -31,11 +14,7 @@ public class MissionTests
 	static Session Play(out string prefs, int seed = 1)
 	{
 		prefs = Game.NewPrefs();
-		Game.Start(prefs, seed);
-		Game.MakeReturningPlayer();
-		GameState.Player.checkpoint_zone = GameState.Player.current_zone = quavevan.cod(2);
-		GameState.SaveLoad.save_all();
-		var s = Game.Start(prefs, seed);
+		var s = Returning(prefs, () => GameState.Player.checkpoint_zone = GameState.Player.current_zone = quavevan.cod(2), seed);
 		Assert.True(s.Click("play"));
 		s.Wait(1);
 		return s;
@@ -55,15 +34,6 @@ public class MissionTests
 		GameState.Player.temp_hotkeys = true;
 		foreach (string k in keys) s.Run("key " + k);
 		GameState.Player.temp_hotkeys = false;
-	}
-
-	/// <summary>Takes a frame, tapping first if the rider heads away from the line z (as Ride does for the road).</summary>
-	static void SteerTo(Session s, float z, float within)
-	{
-		Transform h = GameState.Player.HeroBikeT;
-		float off = h.position.z - z;
-		if (Mathf.Abs(off) > within && (off > 0) == (h.GetComponent<bike>().movement_angle < 0)) s.Run("tap");
-		else s.Frames(1);
 	}
 
 	/// <summary>Whether the bomb arrow's throw (its yaw turned 90 degrees, as bomb_drop_place throws) points along the offset.</summary>
@@ -252,11 +222,7 @@ public class MissionTests
 	/// <summary>A returning player set to race (as the shop's race button leaves one) rides off the start line.</summary>
 	static Session Race(string prefs, out mt04_race race)
 	{
-		Game.Start(prefs);
-		Game.MakeReturningPlayer();
-		GameState.Levels.start_from_race = true;
-		GameState.SaveLoad.save_all();
-		var s = Game.Start(prefs);
+		var s = Returning(prefs, () => GameState.Levels.start_from_race = true);
 		Assert.True(s.Click("play"));
 		for (int i = 0; i < 20 && !UnityEngine.Object.FindObjectsOfType<mt04_race>().Any(); i++) Ride(s, 0.5f);
 		race = UnityEngine.Object.FindObjectsOfType<mt04_race>().Single();

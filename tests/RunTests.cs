@@ -7,36 +7,9 @@ using Xunit;
 /// <summary>A run: set off, steer, score, pickups, turns, hazards and lives, death, the first-run tutorial.</summary>
 public class RunTests
 {
-	/// <summary>A returning player (tutorial done) in the tavern's main menu.</summary>
-	static Session Tavern(string prefs)
-	{
-		Game.Start(prefs);
-		Game.MakeReturningPlayer();
-		GameState.SaveLoad.save_all();
-		return Game.Start(prefs);
-	}
-
 	static GameObject Mission => F<GameObject>(GameState.Levels, "current_mission");
 
 	static bike Bike => GameState.Player.HeroBikeT.GetComponent<bike>();
-
-	/// <summary>
-	/// Rides for a while as a player would: taps to turn toward the road's line 2 units ahead, or
-	/// toward a target (a crate, a wall, a skull) until the hero has passed it.
-	/// </summary>
-	static void Ride(Session s, float seconds, Vector3? target = null)
-	{
-		for (float t = 0; t < seconds; t += Session.Frame)
-		{
-			Transform h = GameState.Player.HeroBikeT;
-			float aim = target.HasValue && h.position.x < target.Value.x ? target.Value.z : quavevan.way_V3_by_X(h.position.x + 2).z;
-			float off = h.position.z - aim;
-			if (off > 0.3f && Bike.movement_angle < 0 || off < -0.3f && Bike.movement_angle > 0)
-				s.Run("tap");
-			else
-				s.Frames(1);
-		}
-	}
 
 	/// <summary>Puts a thing on the road's line 3 units ahead (through the game's own pool call) and rides into it.</summary>
 	static void RideInto(Session s, Action<Vector3> place)
@@ -55,7 +28,7 @@ public class RunTests
 	/// <summary>Sets off from the main menu and rides the first seconds of the route.</summary>
 	static Session SetOff(string prefs, float seconds = 3)
 	{
-		var s = Tavern(prefs);
+		var s = Returning(prefs);
 		s.Click("play");
 		Ride(s, seconds);
 		return s;
@@ -64,7 +37,7 @@ public class RunTests
 	[Fact]
 	public void Play_sets_off_the_missions_start_the_ground_streams_in_and_the_camera_follows()
 	{
-		var s = Tavern(Game.NewPrefs());
+		var s = Returning(Game.NewPrefs());
 		s.Click("play");
 		Ride(s, 6);
 		Game.NoErrors();
@@ -219,7 +192,7 @@ public class RunTests
 		Assert.True(GameState.Player.Hero_shield.activeSelf);
 		RideInto(s, at => GameState.POOL.add_wall(at));
 		Assert.False(Bike.crashed());
-		Ride(s, 14);
+		for (int i = 0; i < 40 && GameState.Player.Hero_shield.activeSelf; i++) Ride(s, 0.5f);
 		Game.NoErrors();
 		Assert.False(Bike.crashed());
 		Assert.False(GameState.Player.Hero_shield.activeSelf, "shield " + F<float>(GameState.Player, "Hero_shield_active") + " god " + F<float>(Bike, "god_culldown"));

@@ -1,3 +1,4 @@
+using static Game;
 using System;
 using System.IO;
 using System.Linq;
@@ -7,34 +8,6 @@ using Xunit;
 
 public class ServicesTests
 {
-	/// <summary>Runs the action with standard output and error captured; returns what was printed.</summary>
-	static string Printed(Action action)
-	{
-		TextWriter stdout = Console.Out, stderr = Console.Error;
-		var captured = new StringWriter();
-		Console.SetOut(captured);
-		Console.SetError(captured);
-		try
-		{
-			action();
-		}
-		finally
-		{
-			Console.SetOut(stdout);
-			Console.SetError(stderr);
-		}
-		return captured.ToString();
-	}
-
-	/// <summary>A returning player from the seed file: the main menu opens at the start.</summary>
-	static Session Returning(string prefs)
-	{
-		Game.Start(prefs);
-		Game.MakeReturningPlayer();
-		GameState.SaveLoad.save_all();
-		return Game.Start(prefs);
-	}
-
 	/// <summary>Lets time pass until the button shows (at most 20 s).</summary>
 	static void WaitForButton(Session session, string name)
 	{

@@ -9,13 +9,12 @@ public class ShopTests
 	/// <summary>A returning player with these crowns and the first cards open (and any more set up), restarted from the saved keys.</summary>
 	static Session ReturningPlayer(string prefs, int crowns, int cards, System.Action more = null)
 	{
-		Game.Start(prefs);
-		Game.MakeReturningPlayer();
-		GameState.Player.crown_count = quavevan.cod(crowns);
-		for (int c = 0; c < cards; c++) GameState.Player.crown_UPG[c].status = true;
-		if (more != null) more();
-		GameState.SaveLoad.save_all();
-		return Game.Start(prefs);
+		return Game.Returning(prefs, () =>
+		{
+			GameState.Player.crown_count = quavevan.cod(crowns);
+			for (int c = 0; c < cards; c++) GameState.Player.crown_UPG[c].status = true;
+			more?.Invoke();
+		});
 	}
 
 	static NUI_wheel_of_fortune Wheel()
