@@ -128,6 +128,7 @@ public class ads_conrtoller : MonoBehaviour, IInterstitialAdListener, IRewardedV
 	public void onInterstitialClosed()
 	{
 		print("Interstitial closed");
+		InterstitialClosedEvent.Invoke();
 	}
 	public void onInterstitialLoaded(bool isPrecache)
 	{

@@ -57,7 +57,8 @@ public class MenuTests
 		var session = Returning(Game.NewPrefs());
 		Press(session, "play", "pause");
 		Assert.Equal(0, Time.timeScale);
-		Assert.Contains("continue", session.Buttons());
+		// No page opens from the pause screen: a page's back leads to the main menu and leaves the ride paused.
+		Assert.Equal(new[] { "sound", "music", "continue", "menu", "photo" }, session.Buttons());
 
 		session.Click("continue");
 		Assert.Equal(0, Time.timeScale);

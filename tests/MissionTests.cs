@@ -397,10 +397,10 @@ public class MissionTests
 		var s = Play();
 		var bonus = Next<mt06_bonus>(GameState.Levels.basic_missions[3]);
 		int stars = quavevan.decod(GameState.Player.cur_stat.stars);
-		while (GameState.Player.HeroBikeT.position.x < 18) Ride(s, Session.Frame);
-		// A fireball crate laid in the rider's path, then each wall ahead steered into.
-		bike b = GameState.Player.HeroBikeT.GetComponent<bike>();
-		GameState.POOL.get_airbox(GameState.POOL.airbox.fireball, Vector3.Scale(b.transform.position + b.bike_velocity * 0.3f, new Vector3(1f, 0f, 1f)), true);
+		// The rider steers into the first of the three crates the bonus lays, then into each wall ahead.
+		air_box_2 crate = GameState.POOL._airbox_bonus[0];
+		for (int i = 0; i < 900 && !F<bool>(crate, "content_null"); i++)
+			if (crate.gameObject.activeSelf) SteerTo(s, crate.transform.position.z, 0.2f); else Ride(s, Session.Frame);
 		s.Frames(30);
 		Assert.True(GameState.POOL.fire_speedUP.gameObject.activeSelf);
 		for (int i = 0; i < 1200 && bonus.gameObject.activeSelf; i++)

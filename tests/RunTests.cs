@@ -111,6 +111,7 @@ public class RunTests
 		Assert.Contains("Game over", s.Texts());
 		s.Wait(3);
 		Assert.Equal(score, quavevan.decod(GameState.Player.total_score));
+		Assert.Contains("+" + score + " NEW BEST!", s.Texts()); // the counter counts up what the run added
 		var saved = Game.Saved(prefs);
 		Assert.Equal(GameState.Player.total_score.ToString(), saved["total_score"]);
 		Assert.Equal(GameState.Player.checkpoint_zone.ToString(), saved["checkpoint_zone"]);

@@ -77,6 +77,7 @@ public class ServicesTests
 		Assert.Contains("ad: interstitial shown", printed);
 		Assert.Contains("Interstitial opened", printed);
 		Assert.Contains("Interstitial closed", printed);
+		Assert.True(GameState.MenuUi.NUIds.nopopup.status); // the close is handed on to the dead screen
 		Assert.Equal(0, gas.popup_cur_queue);
 	}
 

@@ -86,7 +86,7 @@ static partial class MainGameScene
 		pool.train_bullet_holes = Offs<train_bullet_hole>("train_bullet_hole", 4);
 		pool.parasuits = Offs<parasuit>("parasuit", 3, Parachute);
 		pool.fire_spheres = OffGos("fire_sphere", 3);
-		pool._airbox_bonus = Offs<air_box_2>("airbox_bonus", 3);
+		pool._airbox_bonus = Offs<air_box_2>("airbox_bonus", 3, b => b.content = air_box_2._content.fireball);
 		pool.shops = OffGos("shop_stand", 2);
 		pool.airbox = new pool._airbox();
 		foreach (string n in new[] { "life", "xxl", "miss_point", "shop", "weapon", "shield", "fireball", "shield_SUP", "megabomb" })

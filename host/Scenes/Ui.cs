@@ -94,8 +94,7 @@ static partial class MainGameScene
 			S(E("music", pl.change_music, "lbl_music")),
 			E("continue", menu.unpause_game, "btn_continue"),
 			E("menu", menu.open_pause_confirm, "btn_menu"),
-			E("pause_how2play", menu.open_how2play, "lbl_how2play"),
-			E("pause_settings", menu.open_credits, "lbl_credits"),
+			E("pause_bg"), E("pause_frame"),
 			E("pause_label", null, "lbl_pause"),
 			E("race_offer", menu.open_pause_confirm, "lbl_bonus_race"),
 			E("debug", null, "$debug"));
@@ -228,7 +227,7 @@ static partial class MainGameScene
 		ds.crown_lbl = Element(t, E("crown_lbl", null, "lbl_crowns"));
 		ds.crown_counter = B.Label(ds.crown_lbl.transform, "", "crown_counter");
 		ds.nopopup = Element(t, E("nopopup"));
-		ds.progress_lbl = Element(t, E("progress_lbl"));
+		ds.progress_lbl = Element(t, E("progress_lbl"), false);
 		ds.wheel_lbl = Element(t, E("wheel_lbl", null, "lbl_wheel"));
 		ds.b_life_lbl = Element(t, E("b_life_lbl", null, "lbl_bonus_life"));
 		ds.b_race_lbl = Element(t, E("b_race_lbl", null, "lbl_bonus_race"));
