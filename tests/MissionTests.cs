@@ -5,8 +5,11 @@ using Xunit;
 
 public class MissionTests
 {
-	/// <summary>Missions are ridden looking a little further ahead, a pace at which the race is lost.</summary>
-	static void Ride(Session s, float seconds) => Game.Ride(s, seconds, null, 2.5f);
+	/// <summary>Missions are ridden a frame at a time looking a little further ahead, a pace at which the race is lost.</summary>
+	static void Ride(Session s, float seconds)
+	{
+		for (int f = 0; f < Mathf.RoundToInt(seconds / Session.Frame); f++) Game.Ride(s, Session.Frame, null, 2.5f);
+	}
 
 	/// <summary>A returning player (seeded as save_all writes one) sets off from the tavern.</summary>
 	static Session Play(int seed = 1) => Play(out string _, seed);
@@ -291,9 +294,23 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Train_built_for_the_zone_runs_beside_the_rider_and_its_cabin_bombed_to_zero_explodes_and_hands_on()
+	public void General_after_a_turn_is_set_up_after_the_turn_and_stays_on()
 	{
 		var s = Play();
+		GameState.Levels.missions_order.Insert(1, GameState.Levels.bosses_missions[2]);
+		Next<mt_turn>(GameState.Levels.turn_missions[0]);
+		float angle = GameState.cam_root_s.camera_ang;
+		for (int i = 0; i < 60 && angle == GameState.cam_root_s.camera_ang; i++) Ride(s, 0.25f);
+		Ride(s, 3);
+		Game.NoErrors();
+		Assert.NotNull(Mission().GetComponent<mt09_general_skeleton>());
+		Assert.True(GameState.POOL.general.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void Train_built_for_the_zone_runs_beside_the_rider_and_its_cabin_bombed_to_zero_explodes_and_hands_on()
+	{
+		var s = Play(6); // a train met after a turn
 		var train = Train(s);
 		Ride(s, 3);
 		Game.NoErrors();
@@ -324,11 +341,11 @@ public class MissionTests
 	[Fact]
 	public void Train_tower_guard_throws_at_the_rider_and_a_gas_car_bombed_sets_off_the_next_and_knocks_out_the_tower()
 	{
-		var s = Play(39);
+		var s = Play(198);
 		GameState.Player.crown_count = quavevan.cod(3); // three crowns: the level 4 train, with gas cars
 		var train = Train(s);
 		Transform[] parts = train.Train.Select(t => t.transform.GetChild(5)).ToArray();
-		Assert.Equal("part_cabin part_gaz part_gaz part_tower part_prison part_prison part_prison", string.Join(" ", parts.Select(p => p.name.Replace("(Clone)", ""))));
+		Assert.Equal("part_cabin part_gaz part_gaz part_tower part_prison", string.Join(" ", parts.Select(p => p.name.Replace("(Clone)", ""))));
 		Transform tank = parts[2].GetChild(1), next = parts[1].GetChild(1);
 		GameObject guard = parts[3].GetComponent<mt05_tower>().tower;
 		Hotkeys(s, "Tab", "Tab", "Tab");

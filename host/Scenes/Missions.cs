@@ -98,11 +98,8 @@ static partial class MainGameScene
 		lv.bosses_missions = new List<GameObject> { duel.gameObject, train.gameObject, king.gameObject, flight.gameObject, lava.gameObject };
 		lv.turn_missions = B.Many(2, i =>
 		{
-			var t = Mission<mt01_route>("mt_turn_" + (i == 0 ? "left" : "right"));
-			t.gameObject.AddComponent<mt_turn>();
-			t.GR_land = new[] { i == 0 ? turnL : turnR };
-			t.education_land = t.GR_land[0];
-			t.ground_count = 1;
+			var t = Mission<mt_turn>("mt_turn_" + (i == 0 ? "left" : "right"));
+			t.GR_land = i == 0 ? turnL : turnR;
 			return t.gameObject;
 		}).ToList();
 	}
