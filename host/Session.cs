@@ -172,6 +172,33 @@ public class Session
 			quavevan.decod(p.total_score), p.hero_lifes.Count, quavevan.decod(p.crown_count), mission ? mission.name : "-", Time.timeScale);
 	}
 
+	/// <summary>
+	/// While the hero rides (controlable, not crashed): where the road's middle runs 3 ahead of him, the way he heads
+	/// (movement_angle; he rides toward +x, so +z is his left), how far the water is on each side, and the nearest three
+	/// of the pool's pieces and the rivals from 1 behind to 15 ahead, each by name, distance ahead and side; else null.
+	/// </summary>
+	public string Road()
+	{
+		player p = GameState.Player;
+		bike b = p && p.HeroBikeT ? p.HeroBikeT.GetComponent<bike>() : null;
+		if (!b || !p.controlable || b.crashed())
+		{
+			return null;
+		}
+		Vector3 h = p.HeroBikeT.position;
+		IEnumerable<string> ahead = Runtime.Live<MonoBehaviour>().Where(m => m.transform.parent == GameState.POOL.transform && !(m is autoscrooll)).Select(m => m.gameObject)
+			.Concat(p.bikers.Where(r => r.AI && r.GO).Select(r => r.GO))
+			.Where(g => g.transform.position.x > h.x - 1 && g.transform.position.x < h.x + 15).OrderBy(g => g.transform.position.x).Take(3)
+			.Select(g => string.Format(CultureInfo.InvariantCulture, " {0} {1:0.0} ahead {2}", g.name, g.transform.position.x - h.x, Side(g.transform.position.z - h.z)));
+		return string.Format(CultureInfo.InvariantCulture, "road {0} at 3 ahead | heading {1} | water {2:0.0} left {3:0.0} right | ahead:{4}", Side(quavevan.way_V3_by_X(h.x + 3).z - h.z),
+			b.movement_angle < 0 ? "left" : "right", GameState.Levels.water_border - h.z, GameState.Levels.water_border + h.z, string.Join(",", ahead));
+	}
+
+	static string Side(float dz)
+	{
+		return string.Format(CultureInfo.InvariantCulture, "{0:0.0} {1}", Mathf.Abs(dz), dz > 0 ? "left" : "right");
+	}
+
 	public string Screen()
 	{
 		var sb = new StringBuilder();
@@ -179,6 +206,11 @@ public class Session
 		foreach (string t in Texts())
 		{
 			sb.AppendLine("  " + t.Replace("\n", " / "));
+		}
+		string road = Road();
+		if (road != null)
+		{
+			sb.AppendLine(road);
 		}
 		sb.Append(Status());
 		return sb.ToString();

@@ -69,6 +69,20 @@ public class RunTests
 	}
 
 	[Fact]
+	public void Steering_by_the_screens_road_line_alone_keeps_the_rider_out_of_the_water()
+	{
+		var s = Returning(Game.NewPrefs());
+		s.Click("play");
+		for (int f = 0; f < 300; f++)
+		{
+			// "road 1.2 left at 3 ahead | heading right | ...": tap when the road's middle lies on the other side.
+			string[] w = s.Screen().Split('\n').Single(l => l.StartsWith("road ")).Split(' ');
+			s.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture) > 0.3f && w[2] != w[8] ? "tap" : "wait 0.0167");
+		}
+		Assert.False(Bike.crashed());
+	}
+
+	[Fact]
 	public void Skulls_hit_on_the_way_add_points_that_the_HUD_shows_decoded()
 	{
 		var s = SetOff(Game.NewPrefs());
