@@ -318,6 +318,8 @@ public class MissionTests
 		Transform cabin = train.Train[0].transform.GetChild(5);
 		Assert.Equal("part_cabin(Clone)", cabin.name);
 		Assert.Equal("covsh", cabin.GetChild(11).name);
+		GameState.POOL.add_train_bullet_holes(cabin.position); // the holes that the cabin's shots leave
+		Game.NoErrors();
 		// The cabin drops bombs ahead of a rider who passes it; each is thrown back at the cabin when the arrow points at it.
 		int score = quavevan.decod(GameState.Player.current_score);
 		Hotkeys(s, "Tab", "Tab", "Tab"); // hearts take the cabin's fire

@@ -83,7 +83,7 @@ static partial class MainGameScene
 		pool.bombs = Offs<bomb>("bomb", 4);
 		pool.B_drop_place = Offs<bomb_drop_place>("bomb_drop_place", 2, b => b.ico = B.Go("ico", b.transform).transform);
 		pool.hit_obstacles = OffGos("hit_obstacle", 4);
-		pool.train_bullet_holes = Offs<train_bullet_hole>("train_bullet_hole", 4);
+		pool.train_bullet_holes = Offs<train_bullet_hole>("train_bullet_hole", 4, h => h.parts = B.Many(5, i => B.Prts("part" + i, h.transform)));
 		pool.parasuits = Offs<parasuit>("parasuit", 3, Parachute);
 		pool.fire_spheres = OffGos("fire_sphere", 3);
 		pool._airbox_bonus = Offs<air_box_2>("airbox_bonus", 3, b => b.content = air_box_2._content.fireball);
