@@ -186,7 +186,7 @@ public class Session
 			return null;
 		}
 		Vector3 h = p.HeroBikeT.position;
-		IEnumerable<string> ahead = Runtime.Live<MonoBehaviour>().Where(m => m.transform.parent == GameState.POOL.transform && !(m is autoscrooll)).Select(m => m.gameObject)
+		IEnumerable<string> ahead = Runtime.Live<MonoBehaviour>().Where(m => m.transform.parent == GameState.POOL.transform && !(m is autoscrooll)).Select(m => m.gameObject).Distinct()
 			.Concat(p.bikers.Where(r => r.AI && r.GO).Select(r => r.GO))
 			.Where(g => g.transform.position.x > h.x - 1 && g.transform.position.x < h.x + 15).OrderBy(g => g.transform.position.x).Take(3)
 			.Select(g => string.Format(CultureInfo.InvariantCulture, " {0} {1:0.0} ahead {2}", g.name, g.transform.position.x - h.x, Side(g.transform.position.z - h.z)));
