@@ -46,6 +46,18 @@ public class MissionTests
 		return (Mathf.Sin(a) * to.x + Mathf.Cos(a) * to.z) / new Vector2(to.x, to.z).magnitude > 0.97f;
 	}
 
+	/// <summary>One frame of bombing: rides for the next bomb place, and with a bomb in hand taps once the arrow is drawn out and points at the target.</summary>
+	static void Bomb(Session s, System.Func<Vector3> target)
+	{
+		Transform arrow = GameState.Player.boom_arrow.transform;
+		Transform h = GameState.Player.HeroBikeT;
+		var spot = UnityEngine.Object.FindObjectsOfType<bomb_drop_place>().FirstOrDefault(b => b.transform.position.x > h.position.x);
+		if (!GameState.Player.boom_arrow.activeSelf && !spot) Ride(s, Session.Frame);
+		else if (!GameState.Player.boom_arrow.activeSelf) SteerTo(s, spot.transform.position.z, 0.3f);
+		else if (arrow.GetChild(1).localPosition.x > 2.4f && Aims(arrow, target() - h.position)) s.Run("tap");
+		else s.Frames(1);
+	}
+
 	/// <summary>Queues the train next and rides until levels has built it beside the road.</summary>
 	static mt05_train Train(Session s)
 	{
@@ -323,16 +335,7 @@ public class MissionTests
 		// The cabin drops bombs ahead of a rider who passes it; each is thrown back at the cabin when the arrow points at it.
 		int score = quavevan.decod(GameState.Player.current_score);
 		Hotkeys(s, "Tab", "Tab", "Tab"); // hearts take the cabin's fire
-		for (int i = 0; i < 2400 && train.gameObject.activeSelf; i++)
-		{
-			Transform arrow = GameState.Player.boom_arrow.transform;
-			Transform h = GameState.Player.HeroBikeT;
-			var spot = UnityEngine.Object.FindObjectsOfType<bomb_drop_place>().FirstOrDefault(b => b.transform.position.x > h.position.x);
-			if (!GameState.Player.boom_arrow.activeSelf && !spot) Ride(s, Session.Frame);
-			else if (!GameState.Player.boom_arrow.activeSelf) SteerTo(s, spot.transform.position.z, 0.3f);
-			else if (arrow.GetChild(1).localPosition.x > 2.4f && Aims(arrow, train.Train[0].transform.position - h.position)) s.Run("tap");
-			else s.Frames(1);
-		}
+		for (int i = 0; i < 2400 && train.gameObject.activeSelf; i++) Bomb(s, () => train.Train[0].transform.position);
 		Game.NoErrors();
 		Assert.True(quavevan.decod(GameState.Player.current_score) > score);
 		Assert.Equal(player._CPtype.flight, GameState.Player.check_checkpoint_type);
@@ -356,14 +359,9 @@ public class MissionTests
 		// The guard throws at the road ahead of the rider, then leaves a bomb there: the rider takes it and throws it into the gas car ahead of the tower.
 		for (int i = 0; i < 3600 && tank.gameObject.activeSelf; i++)
 		{
-			Transform arrow = GameState.Player.boom_arrow.transform;
 			Transform h = GameState.Player.HeroBikeT;
 			thrown |= GameState.POOL.bombs.Any(b => b.gameObject.activeSelf && b.BOMBtype == bomb._Btype.deployed && b.transform.position.x > h.position.x + 1);
-			var spot = UnityEngine.Object.FindObjectsOfType<bomb_drop_place>().FirstOrDefault(b => b.transform.position.x > h.position.x);
-			if (!GameState.Player.boom_arrow.activeSelf && !spot) Ride(s, Session.Frame);
-			else if (!GameState.Player.boom_arrow.activeSelf) SteerTo(s, spot.transform.position.z, 0.3f);
-			else if (arrow.GetChild(1).localPosition.x > 2.4f && Aims(arrow, tank.position - h.position)) s.Run("tap");
-			else s.Frames(1);
+			Bomb(s, () => tank.position);
 		}
 		s.Frames(2);
 		Game.NoErrors();
