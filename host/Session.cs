@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public class Session
@@ -131,12 +132,12 @@ public class Session
 		}
 	}
 
-	/// <summary>Runs a button's handlers; like Unity's player, an exception in one is logged and play goes on.</summary>
+	/// <summary>Clicks a button through its click handler, as Unity's event system does; like Unity's player, an exception in one is logged and play goes on.</summary>
 	static void Press(Button button)
 	{
 		try
 		{
-			button.onClick.Invoke();
+			((IPointerClickHandler)button).OnPointerClick(new PointerEventData());
 		}
 		catch (Exception e)
 		{

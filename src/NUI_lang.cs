@@ -87,9 +87,9 @@ public class NUI_lang : MonoBehaviour {
 				}
 				if (select_hold==0){
 						// Moving more than half a row off centre steps the selection by one per
-						// frame.
-						if (current<half - skin_txt_size*0.5f){GameState.Localization.selected_lang--;}
-						if (current>half + skin_txt_size*0.5f){GameState.Localization.selected_lang++;}
+						// frame, as far as the first or the last language.
+						if (current<half - skin_txt_size*0.5f && GameState.Localization.selected_lang>0){GameState.Localization.selected_lang--;}
+						if (current>half + skin_txt_size*0.5f && GameState.Localization.selected_lang<GameState.Localization.all.Length-1){GameState.Localization.selected_lang++;}
 				}
 
 				if (last_select==GameState.Localization.selected_lang){

@@ -32,6 +32,7 @@ public class NUI_weapon_btn : Button, IPointerClickHandler
 
    public void OnPointerClick(PointerEventData eventData)
    {
+      base.OnPointerClick(eventData);
       if (transform.GetChild (0).gameObject.active)
       {
       }

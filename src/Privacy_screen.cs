@@ -5,7 +5,7 @@ using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// The consent screen: a white fader clears in, and pressing skip fades it back before loading
-/// "logo".
+/// "logo". Once consent has been given, "logo" loads at once.
 /// </summary>
 public class privacy_screen : MonoBehaviour {
 
@@ -18,7 +18,7 @@ public class privacy_screen : MonoBehaviour {
 
 	void Start () {
 		fader.gameObject.active = true;
-		Application.LoadLevel ("logo");
+		if (PlayerPrefs.GetString ("privacy_police") == "accepted") Application.LoadLevel ("logo");
 	}
 
 	void Update () {

@@ -92,7 +92,7 @@ public class air_box_2 : MonoBehaviour {
 			}
 		}
 
-		if (!content_null) {
+		if (!content_null && GameState.Player.Hero) {
 			
 			// Pickup checks only x and z within 1.25, so a crate can be taken while still falling.
 			if ((new Vector2(GameState.Player.Hero.transform.position.x,GameState.Player.Hero.transform.position.z)-new Vector2(transform.position.x,transform.position.z)).magnitude<1.25f && !GameState.Player.Hero_bike.crashed()) {

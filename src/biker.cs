@@ -193,10 +193,10 @@ public class biker : MonoBehaviour
 		if (biker_do == _biker_do.go_to)
 		{
 			Animation _a = GetComponent<Animation>();
-			GameObject _bhp = bike.GetComponent<bike>().hero_place;
 			
 			if (bike)
 			{
+				GameObject _bhp = bike.GetComponent<bike>().hero_place;
 				// While still seated, the rider stays on until the bike slows to 2 or less, then
 				// unparents upright and plays the dismount.
 				if (transform.parent == _bhp.transform)
@@ -319,13 +319,13 @@ public class biker : MonoBehaviour
 					// River boarding: _bd is the bike's distance and _t the rider's distance to
 					// the target, each reduced by 1.5 and clamped to 0..25. Their ratio _lr goes
 					// from 1 at the start to 0 on arrival. It blends height from a hop above the
-					// bike down to the target height. When _bd is 0 the ratio is not a finite
-					// number.
+					// bike down to the target height. With the bike at the target (_bd 0) the
+					// rider is on arrival.
 					float _bd = Mathf.Clamp(
 					(new Vector2(bike.transform.position.x - go_to_pos.x, bike.transform.position.z - go_to_pos.z)).magnitude - 1.5f, 0, 25);
 					float _t = Mathf.Clamp(
 					(new Vector2(transform.position.x - go_to_pos.x, transform.position.z - go_to_pos.z)).magnitude - 1.5f, 0, 25);
-					float _lr = _t / _bd;
+					float _lr = _bd > 0 ? _t / _bd : 0;
 					
 					transform.position = Vector3.Lerp(new Vector3(transform.position.x, go_to_pos.y,
 					                                             transform.position.z),

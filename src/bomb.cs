@@ -196,7 +196,7 @@ public class bomb : MonoBehaviour {
 				GameObject[] targets = GameObject.FindGameObjectsWithTag("ene_target");
 				foreach (GameObject ene in targets) {
 					Vector3 fl = ene.transform.position - transform.position;
-					if (fl.magnitude < hit_range*0.75f) bang();
+					if (fl.magnitude < hit_range*0.75f && banged == 0f) bang();
 				}
 
 				//check for units
@@ -242,8 +242,9 @@ public class bomb : MonoBehaviour {
 						if (Mt08.opponent) {
 							if (!quavevan.GO_in_list(excludes,quavevan.bbike(Mt08.opponent))) {
 								// The opponent is hit only if the bomb is ahead of them in x by
-								// less than hit_range, and within 1.66*hit_range in z.
-								if (Mathf.Abs(Mt08.opponent.transform.position.z - transform.position.z) < hit_range*1.66f  &  Mt08.opponent.transform.position.x < transform.position.x  && Mt08.opponent.transform.position.x+hit_range > transform.position.x) {
+								// less than hit_range, and within 1.66*hit_range in z, and only by
+								// a bomb that has not already banged on them this frame.
+								if (banged == 0f  &&  Mathf.Abs(Mt08.opponent.transform.position.z - transform.position.z) < hit_range*1.66f  &  Mt08.opponent.transform.position.x < transform.position.x  && Mt08.opponent.transform.position.x+hit_range > transform.position.x) {
 									Mt08.cur_life--;
 									GameState.Audio.play_rnd(GameState.Audio.SPECIAL.kill_skelet);
 									if (megabomb && Mt08.cur_life > 0) Mt08.cur_life--;

@@ -976,13 +976,12 @@ public class levels : MonoBehaviour
             {
                 GameState.POOL.LAVA [i].localPosition = new Vector3 (0, -1.39f, set_lava);
                 // Lava is shown only in air or hell zones, or when the new theme has lava. It is
-                // hidden once the blend finishes (timer still 1 on a new theme) if the theme has
-                // none.
+                // hidden once the blend finishes (timer down to 0) if the theme has none.
                 if (GameState.Levels.cur_zone_type != zones_types.air && GameState.Levels.cur_zone_type != zones_types.hell)
                     GameState.POOL.LAVA [i].gameObject.active = false;
                 if (zone_theme [cur_zone_Ground_Mat].lava)
                     GameState.POOL.LAVA [i].gameObject.active = true;
-                if (zone_change_timer == 1 && !zone_theme [cur_zone_Ground_Mat].lava)
+                if (zone_change_timer == 0 && !zone_theme [cur_zone_Ground_Mat].lava)
                     GameState.POOL.LAVA [i].gameObject.active = false;
             }
 

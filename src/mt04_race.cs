@@ -47,8 +47,11 @@ public class mt04_race : MonoBehaviour {
             if (start_cam_angle != _start_angle.random) angle = int.Parse(start_cam_angle.ToString().Replace("deg", string.Empty));
             GameState.cam_root_s.cam_2_angle(angle);
         }
-        opponent = GameState.Levels.last_mission.GetComponent<mt00_tavern>().opponent;
-        opp_bike_S = opponent.GetComponent<biker>().bike.GetComponent<bike>();
+        if (GameState.Levels.last_mission)
+        {
+            opponent = GameState.Levels.last_mission.GetComponent<mt00_tavern>().opponent;
+            opp_bike_S = opponent.GetComponent<biker>().bike.GetComponent<bike>();
+        }
         // Finish X: with ground_count 3 this is (3 + 1) * 15 - 1 = 59.
         last_ground_X = (ground_count + 1) * 15f - 1f;
 	}

@@ -231,8 +231,9 @@ public class mt08_duel : MonoBehaviour
                 }
 
 
-                // A throw takes 1/bomb_drop_speed seconds, e.g. about 0.77 s at 1.3.
-                bomb_drop_phase = Mathf.Clamp01(bomb_drop_phase - Time.deltaTime * bomb_drop_speed);
+                // A throw takes 1/bomb_drop_speed seconds, e.g. about 0.77 s at 1.3. A throw reset
+                // above (wait phase back at 1) starts from 1 again.
+                if (bomb_wait_phase == 0) bomb_drop_phase = Mathf.Clamp01(bomb_drop_phase - Time.deltaTime * bomb_drop_speed);
 
 
                 if (bomb_drop_phase == 0)

@@ -39,12 +39,12 @@ public class npc_reflect : MonoBehaviour {
 	}
 
 	void set_zone () {
+		enabled = true;
 		offset = new Vector3(0,0.2f,0);
 		Y_clip = 0f;
 		// проверим тип зоны для отражений.
 		LZT = GameState.Levels.cur_zone_type;
 		if (LZT == levels.zones_types.air) {
-			// Nothing turns reflections back on, so leaving an air zone keeps them hidden.
 			enabled = false;
 		}
 		if (LZT == levels.zones_types.river) {

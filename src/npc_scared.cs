@@ -125,7 +125,8 @@ public class npc_scared : MonoBehaviour {
 			// Living skeletons follow in a line 1.5, 2.6, 3.7... units behind, on the side
 			// opposite the run direction.
 			float skelet_shift = 1.5f;
-			for (int i=0; i<cur_skeleton_count; i++) {
+			for (int i=0; i<5; i++) {
+				if (persecutors[i].GetComponent<npc_life>().life <= 0) continue;
 				float mul = 1f;
 				if (npc_do == _npc_do.run_top) {
 					mul = -1f;

@@ -96,9 +96,9 @@ public class obst_basket : MonoBehaviour {
 				sand_tower.localScale = new Vector3(tower_sc_X.Evaluate(hit-1),tower_sc_X.Evaluate(hit-1),tower_sc_Y.Evaluate(hit-1));
 				hit += Time.deltaTime * 4;
 			}
-			// Castle hits start at hit 0.5, while the bucket is still in flight, using 1.5 times
-			// the radius around sand_tower's position.
-			if(hit > 0.5f & break_tower == 0){
+			// Castle hits start once the castle stands, using 1.5 times the radius around
+			// sand_tower's position.
+			if(hit > 0.5f & break_tower == 0 & sand_tower.gameObject.active){
 				if(sand_tower.position.x < GameState.cam_root.transform.position.x - 15){gameObject.active = false;}
 				GameObject[] bikes = GameObject.FindGameObjectsWithTag ("bike");
 				foreach(GameObject B in bikes){

@@ -37,6 +37,7 @@ public class photocam : MonoBehaviour {
 	public void share_photo()
 	{
 		RenderTexture.active = RT;
+		if (screenShot) Destroy(screenShot);
 		screenShot = new Texture2D(RT.width, RT.height);
 		screenShot.ReadPixels(new Rect(0, 0, RT.width, RT.height), 0, 0);
 		screenShot.Apply();

@@ -312,7 +312,6 @@ public class player : MonoBehaviour
 
         crown_count = quavevan.cod(crown_count);
 
-        current_score = quavevan.cod(current_score);
         max_score = quavevan.cod(max_score);
     }
 
@@ -961,14 +960,14 @@ public class player : MonoBehaviour
                 }
             }
         }
-        // At most one destroyed entry is removed per frame. Destroyed objects compare as null only
-        // after the frame ends, so removals happen on following frames.
+        // Destroyed entries are removed. Destroyed objects compare as null only after the frame
+        // ends, so removals happen on following frames.
         for (int bi = 0; bi < bikers.Count; bi++)
         {
             if (!bikers[bi].GO)
             {
                 bikers.RemoveAt(bi);
-                break;
+                bi--;
             }
         }
         for (int i = 0; i < bikers.Count; i++)

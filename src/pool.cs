@@ -1704,12 +1704,12 @@ public class pool : MonoBehaviour
 
             if ( dist.magnitude < range )
             {
-                // The killing impulse points away from the pool object's own position, with its
-                // vertical part scaled to a quarter, normalized and doubled.
+                // The killing impulse points away from the blast point, with its vertical part
+                // scaled to a quarter, normalized and doubled.
                 go.transform.parent.GetComponent<npc_life>().life = 0;
 
                 npc_life T = go.transform.parent.GetComponent<npc_life>();
-                Vector3 vel = new Vector3(go.transform.position.x - transform.position.x, (go.transform.position.y - transform.position.y) * 0.25f, go.transform.position.z - transform.position.z);
+                Vector3 vel = new Vector3(go.transform.position.x - pos.x, (go.transform.position.y - pos.y) * 0.25f, go.transform.position.z - pos.z);
                 T.death_vel = vel.normalized * 2;
             }
         }

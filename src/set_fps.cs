@@ -20,14 +20,14 @@ public class set_fps : MonoBehaviour {
 	}
 
 	void Start () {
-		nextUpdate = Time.time;
+		nextUpdate = Time.unscaledTime;
 	}
 
 	void Update () {
 		if (FpsText) {
 			frameCount++;
 			
-			if (Time.time > nextUpdate) {
+			if (Time.unscaledTime > nextUpdate) {
 				// Adding the interval, not resetting to Time.time, keeps readouts evenly spaced.
 				nextUpdate += 1.0f/updateRate;
 

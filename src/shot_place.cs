@@ -27,9 +27,11 @@ public class shot_place : MonoBehaviour
 	{
 		if (GameState.cam_root.transform.position.x - 15 > transform.position.x) gameObject.active = false;
 		// Disables itself when the duel target is already dead or a bomb aim is running, so the
-		// two slow-motion effects never overlap.
+		// two slow-motion effects never overlap. An effect already running is first ended
+		// through LateUpdate's cleanup.
 		if ((GameState.Levels.current_mission && GameState.Levels.current_mission.GetComponent<mt08_duel>() && GameState.Levels.current_mission.GetComponent<mt08_duel>().cur_life < 1) || GameState.Player.boom_arrow.active) 
 					{
+					if (effect_time > 0 && active == true) {effect_time = 2; return;}
 					effect_time = 0.001f;
 					active = false;
 					} 

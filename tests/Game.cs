@@ -15,11 +15,13 @@ static class Game
 		return Path.Combine(Path.GetTempPath(), "rider-test-" + Guid.NewGuid().ToString("N") + ".prefs");
 	}
 
-	/// <summary>Starts (or restarts) the program with the prefs file and waits until main_game_scene has settled.</summary>
+	/// <summary>Starts (or restarts) the program with the prefs file, gives the privacy consent when asked, and waits until main_game_scene has settled.</summary>
 	public static Session Start(string prefs, int seed = 1)
 	{
 		Runtime.Errors.Clear();
+		bool ask = !File.Exists(prefs) || !Saved(prefs).ContainsKey("privacy_police");
 		var session = new Session(prefs, seed);
+		if (ask) session.Click("skip_btn");
 		session.Wait(5);
 		Assert.Equal("main_game_scene", Runtime.CurrentScene);
 		return session;

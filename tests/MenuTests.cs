@@ -224,13 +224,14 @@ public class MenuTests
 		var session = Returning(Game.NewPrefs());
 		Press(session, "settings", "language");
 		Transform list = GameState.MenuUi.lang.GetComponent<NUI_lang>().lang_points;
-		foreach (var end in new[] { (y: -400f, lang: "Русский"), (y: 400f, lang: "English") })
+		foreach (var end in new[] { (y: -400f, lang: "Русский", centre: -150f), (y: 400f, lang: "English", centre: 150f) })
 		{
-			// the finger leaves the list dragged past the first or the last language
+			// the finger leaves the list dragged past the first or the last language: it springs back to that one
 			list.localPosition = new Vector3(0, end.y, 0);
 			session.Wait(1);
 			Game.NoErrors();
 			Assert.Equal(end.lang, GameState.Localization.find_string("lang_full"));
+			Assert.InRange(list.localPosition.y, end.centre - 30, end.centre + 30);
 		}
 		Press(session, "Deutsch");
 		Assert.Equal(1, GameState.Localization.selected_lang);

@@ -127,6 +127,42 @@ public class MissionTests
 	static string opponent_skin_name(mt08_duel duel) => duel.opponent_skin.name + "(Clone)";
 
 	[Fact]
+	public void Duel_bomb_that_runs_out_just_ahead_of_the_opponent_takes_one_life()
+	{
+		var s = Play();
+		var duel = Next<mt08_duel>(GameState.Levels.bosses_missions[0]);
+		for (int i = 0; i < 20 && !GameState.Player.bikers.Any(b => b.AI && b.GO); i++) Ride(s, 0.5f);
+		Transform opponent = GameState.Player.bikers.Last(b => b.AI && b.GO).GO.transform;
+		int lives = F<int>(duel, "cur_life");
+		// a dropped bomb on its last moment of life, half a unit ahead of the opponent
+		bomb b = GameState.POOL.add_bomb(opponent.position + new Vector3(0.5f, 0, 0), false).GetComponent<bomb>();
+		foreach (var (field, value) in new (string, object)[] { ("droped", true), ("life", 0.001f) })
+			typeof(bomb).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(b, value);
+		s.Frames(1);
+		Game.NoErrors();
+		Assert.Equal(lives - 1, F<int>(duel, "cur_life"));
+	}
+
+	[Fact]
+	public void Duel_opponent_who_stops_riding_with_a_bomb_in_hand_drops_it_and_next_throws_a_new_one()
+	{
+		var s = Play();
+		var duel = Next<mt08_duel>(GameState.Levels.bosses_missions[0]);
+		for (int i = 0; i < 1200 && !(F<GameObject>(duel, "opponent_bomb") && F<float>(duel, "bomb_wait_phase") == 0 && F<float>(duel, "bomb_drop_phase") is > 0 and < 1); i++) Ride(s, Session.Frame);
+		GameObject held = F<GameObject>(duel, "opponent_bomb");
+		biker opponent = F<GameObject>(duel, "opponent").GetComponent<biker>();
+		opponent.biker_do = biker._biker_do.stay;
+		s.Frames(1);
+		Assert.False(held.activeSelf);
+		opponent.biker_do = biker._biker_do.ride_bike;
+		int count = F<int>(duel, "cur_bomb_count");
+		for (int i = 0; i < 600 && F<int>(duel, "cur_bomb_count") == count; i++) Ride(s, Session.Frame);
+		Game.NoErrors();
+		GameObject thrown = F<GameObject>(duel, "opponent_bomb");
+		Assert.True(thrown.activeSelf && F<bool>(thrown.GetComponent<bomb>(), "droped"));
+	}
+
+	[Fact]
 	public void Duel_on_the_open_river_throws_its_bomb_onto_the_water_in_the_riders_lane()
 	{
 		// Zone 2 part 1 is the river (levels.zone_queue): a checkpoint there starts the run on the water.
@@ -202,6 +238,11 @@ public class MissionTests
 		for (int i = 0; i < 40 && !GameState.POOL.skeleton.Any(k => k.gameObject.activeSelf); i++) Ride(s, 0.25f);
 		var chasers = GameState.POOL.skeleton.Where(k => k.gameObject.activeSelf).ToList();
 		Assert.Equal(5, chasers.Count);
+		// The first in the line dies: the four living ones close up behind the fugitive.
+		npc_scared fugitive = UnityEngine.Object.FindObjectsOfType<npc_scared>().Single(n => n.persecutors.Count == 5);
+		GameState.POOL.crash_ene_point(fugitive.persecutors[0].transform.position, 0.5f);
+		s.Wait(0.25f);
+		Assert.All(fugitive.persecutors.Skip(1), k => Assert.InRange(Mathf.Abs(k.transform.position.x - fugitive.transform.position.x), 1.4f, 4.9f));
 		int score = quavevan.decod(GameState.Player.current_score);
 		foreach (npc_skeleton k in chasers) GameState.POOL.add_bang(k.transform.position, false, false);
 		s.Wait(0.5f);

@@ -157,10 +157,30 @@ public class RunTests
 	}
 
 	[Fact]
-	public void Each_zones_obstacle_and_a_meteor_cost_a_heart_and_without_one_the_bike_crashes()
+	public void The_desert_sand_bucket_ridden_into_flies_off_the_bike_harmlessly()
 	{
 		var s = SetOff(Game.NewPrefs());
-		foreach (levels.zones_types zone in new[] { levels.zones_types.forest, levels.zones_types.ice, levels.zones_types.desert, levels.zones_types.hell })
+		// only the castle it may land as is a hazard
+		GameState.Levels.switch_zone_type(levels.zones_types.desert);
+		Vector3 at = Ahead(4);
+		GameState.POOL.add_obstacle(at);
+		obst_basket bucket = UnityEngine.Object.FindObjectsOfType<obst_basket>().Single(b => b.gameObject.activeSelf && (b.transform.position - at).magnitude < 0.01f);
+		bool flew = false;
+		for (int i = 0; i < 60; i++)
+		{
+			Ride(s, Session.Frame, at);
+			flew |= F<float>(bucket, "hit") > 0.5f;
+		}
+		Assert.True(flew);
+		Assert.False(Bike.crashed());
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void Each_zones_obstacle_but_the_sand_bucket_and_a_meteor_cost_a_heart_and_without_one_the_bike_crashes()
+	{
+		var s = SetOff(Game.NewPrefs());
+		foreach (levels.zones_types zone in new[] { levels.zones_types.forest, levels.zones_types.ice, levels.zones_types.hell })
 		{
 			GameState.Levels.switch_zone_type(zone);
 			GameState.POOL.add_life(GameState.Player.HeroBikeT.position);

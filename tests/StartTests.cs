@@ -5,12 +5,16 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void First_start_goes_through_privacy_and_logo_writes_the_defaults_and_opens_the_tavern()
+	public void First_start_waits_for_the_privacy_consent_goes_through_logo_writes_the_defaults_and_opens_the_tavern()
 	{
 		string prefs = Game.NewPrefs();
 		var session = new Session(prefs, 1);
+		session.Wait(2);
 		Assert.Equal("privacy", Runtime.CurrentScene);
-		session.Frames(1);
+		Assert.True(session.Click("skip_btn"));
+		session.Wait(0.5f);
+		Assert.Equal("privacy", Runtime.CurrentScene);
+		for (int i = 0; i < 15 && Runtime.CurrentScene == "privacy"; i++) session.Frames(1);
 		Assert.Equal("logo", Runtime.CurrentScene);
 		session.Frames(2);
 		Assert.Equal("main_game_scene", Runtime.CurrentScene);
@@ -23,6 +27,10 @@ public class StartTests
 		Assert.Equal("0", saved["main_game"]);
 		Assert.Single(Object.FindObjectsOfType<mt00_tavern>());
 		Assert.Contains("Tap to start", session.Texts());
+
+		// once given, the consent is not asked again
+		new Session(prefs, 1).Frames(1);
+		Assert.Equal("logo", Runtime.CurrentScene);
 	}
 
 	[Fact]

@@ -49,9 +49,6 @@ static partial class MainGameScene
 		{
 			GO = OffGos("obstacle" + z + "_", 4, g =>
 			{
-				g.tag = "crash";
-				g.layer = IgnoreRaycast;
-				g.AddComponent<BoxCollider>().isTrigger = true;
 				if (obstacleTypes[z] != null) g.AddComponent(obstacleTypes[z]);
 			})
 		});

@@ -1,5 +1,6 @@
 // Stand-in for Unity's uGUI components (Graphic, Image, Text, Selectable, Button, ScrollRect, Shadow): behaviours whose state is data; host/ presses buttons.
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
@@ -36,14 +37,19 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Button : Selectable
+	public class Button : Selectable, IPointerClickHandler
 	{
 		UnityEvent m_OnClick;
 
-		// host/ wires the scene's buttons to their handlers here and invokes it on a click.
+		// host/ wires the scene's buttons to their handlers here; a click invokes it.
 		public UnityEvent onClick
 		{
 			get { return m_OnClick ?? (m_OnClick = new UnityEvent()); }
+		}
+
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			onClick.Invoke();
 		}
 	}
 
