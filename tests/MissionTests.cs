@@ -107,8 +107,7 @@ public class MissionTests
 		var s = Play();
 		var duel = Next<mt08_duel>(GameState.Levels.bosses_missions[0]);
 		int skulls = quavevan.decod(GameState.Player.cur_stat.skulls);
-		for (int i = 0; i < 20 && !GameState.Player.bikers.Any(b => b.AI && b.GO); i++) Ride(s, 0.5f);
-		GameObject opponent = GameState.Player.bikers.Last(b => b.AI && b.GO).GO;
+		GameObject opponent = Opponent(s);
 		Assert.Equal(opponent_skin_name(duel), opponent.name);
 		Assert.NotNull(quavevan.bbike(opponent));
 		for (int i = 0; i < 3 && !quavevan.bbike(opponent).GetComponent<bike>().crashed(); i++)
@@ -126,13 +125,19 @@ public class MissionTests
 
 	static string opponent_skin_name(mt08_duel duel) => duel.opponent_skin.name + "(Clone)";
 
+	/// <summary>Rides on until the duel's opponent has joined the riders; returns him.</summary>
+	static GameObject Opponent(Session s)
+	{
+		for (int i = 0; i < 20 && !GameState.Player.bikers.Any(b => b.AI && b.GO); i++) Ride(s, 0.5f);
+		return GameState.Player.bikers.Last(b => b.AI && b.GO).GO;
+	}
+
 	[Fact]
 	public void Duel_bomb_that_runs_out_just_ahead_of_the_opponent_takes_one_life()
 	{
 		var s = Play();
 		var duel = Next<mt08_duel>(GameState.Levels.bosses_missions[0]);
-		for (int i = 0; i < 20 && !GameState.Player.bikers.Any(b => b.AI && b.GO); i++) Ride(s, 0.5f);
-		Transform opponent = GameState.Player.bikers.Last(b => b.AI && b.GO).GO.transform;
+		Transform opponent = Opponent(s).transform;
 		int lives = F<int>(duel, "cur_life");
 		// a dropped bomb on its last moment of life, half a unit ahead of the opponent
 		bomb b = GameState.POOL.add_bomb(opponent.position + new Vector3(0.5f, 0, 0), false).GetComponent<bomb>();
